@@ -1,0 +1,34 @@
+using System;
+using Xamarin.Forms;
+
+namespace RenbeRex.GaltaZa.BL.Control
+{
+    public delegate void TappedStackLayout_delegate(object dataSource);
+
+    /// <summary>
+    /// StackLayout rendering aggiunto, per gestire l'evento Tapped
+    /// </summary>
+    public class TappedStackLayout : StackLayout
+    {
+        public event TappedStackLayout_delegate OnTapped;
+
+        public object DataSource { get; set; }
+
+        TapGestureRecognizer tapGestureRecognizer;
+
+        public TappedStackLayout()
+        {
+            tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += TapGestureRecognizer_Tapped;
+            GestureRecognizers.Add(tapGestureRecognizer);
+        }
+
+        void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+            if (OnTapped != null)
+            {
+                OnTapped(DataSource);
+            }
+        }
+    }
+}

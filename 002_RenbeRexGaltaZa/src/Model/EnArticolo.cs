@@ -1,0 +1,10 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on the article page.
+    /// </summary>
+    public enum EnArticolo
+    {
+        Aggiungi
+    }
+}

@@ -1,0 +1,12 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Items of the info menu.
+    /// </summary>
+    public enum EnInfo
+    {
+        RichiestaSupporto,
+        SegnalaUnErrore,
+        sitoWeb
+    }
+}

@@ -1,0 +1,13 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on a payment note.
+    /// </summary>
+    public enum EnMenuIncassi_Note
+    {
+        Fotocamera,
+        Salva,
+        Elimina,
+        Annulla
+    }
+}

@@ -1,0 +1,10 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on a work replacement.
+    /// </summary>
+    public enum EnOperazioneLavoriSostituzione
+    {
+        Salva,Sostituisci
+    }
+}

@@ -1,0 +1,14 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on attachments.
+    /// </summary>
+    public enum EnOperazioniAllegati
+    {
+        Fotocamera,
+        Galleria,
+        Salva,
+        Elimina,
+        Nuovo
+    }
+}

@@ -1,0 +1,13 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on the inventory page.
+    /// </summary>
+    public enum EnOperazioniInventario
+    {
+        SceltaMagazzino,
+        Leggi,
+        Annulla
+        
+    }
+}

@@ -1,0 +1,10 @@
+namespace RenbeRex.GaltaZa.Model
+{
+    /// <summary>
+    /// Actions on repair notes.
+    /// </summary>
+    public enum EnOperazioniRIparazioniNote
+    {
+        Salva
+    }
+}

@@ -1,0 +1,26 @@
+using System.Runtime.Serialization;
+namespace RenbeRex.ZenteniaMobile.Model
+{
+    /// <summary>
+    /// Shares 4 to 7 with EnStatoChiamata but numbers Restituita 8 and DaAccettare 9, which differ
+    /// from the main call states.
+    /// </summary>
+    [DataContract]
+    public enum EnStatoChiamataRisorsa
+    {
+        [EnumMember]
+        NonDefinito = 0,
+        [EnumMember]
+        Accettata = 4,
+        [EnumMember]
+        InEsecuzione = 5,
+        [EnumMember]
+        Sospesa = 6,
+        [EnumMember]
+        Chiusa = 7,
+        [EnumMember]
+        Restituita = 8,
+        [EnumMember]
+        DaAccettare = 9       
+    }
+}

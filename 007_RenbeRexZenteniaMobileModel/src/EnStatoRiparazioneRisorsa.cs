@@ -1,0 +1,28 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace RenbeRex.ZenteniaMobile.Model
+{
+    /// <summary>
+    /// 5 to 7 match the other resource states, and DaEseguire is 8.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public enum EnStatoRiparazioneRisorsa
+    {
+        [EnumMember]
+        NonDefinito = 0,
+
+        [EnumMember]
+        InEsecuzione = 5,
+
+        [EnumMember]
+        Sospesa = 6,
+
+        [EnumMember]
+        Chiusa = 7,
+
+        [EnumMember]
+        DaEseguire = 8,
+    }
+}

@@ -1,0 +1,21 @@
+using RenbeRex.Global.Model;
+using RenbeRex.Global.MVVMCore;
+using System;
+using System.Runtime.Serialization;
+
+namespace RenbeRex.ZenteniaMobile.Model
+{
+    [Serializable]
+    [DataContract]
+    public class MotivazioneCondizioneImpianto
+    {
+        /// <summary>
+        /// Code and Descrizione are the only members; Code is a string, so codes are compared as
+        /// text.
+        /// </summary>
+        [DataMember]
+        public String Code { get; set; }
+        [DataMember]
+        public String Descrizione { get; set; }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+using System.Runtime.Serialization;
+using RenbeRex.Global.Model;
+
+namespace RenbeRex.ElevApp.Model
+{
+    /// <summary>
+    /// Short administrator row for lists.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class Amministrator_ListItem : ModelBase
+    {
+
+        [DataMember]
+        public string Code { get; set; }
+        [DataMember]
+        public string Description { get; set; }
+        [DataMember]
+        public string Address { get; set; }
+        [DataMember]
+        public string Cap { get; set; }
+        [DataMember]
+        public string Locality { get; set; }
+        [DataMember]
+        public string Prov { get; set; }
+    }
+}

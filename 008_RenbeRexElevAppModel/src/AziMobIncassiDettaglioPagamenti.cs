@@ -1,0 +1,9 @@
+namespace RenbeRex.ElevApp.Model
+{
+    /// <summary>
+    /// No members, no contract attributes.
+    /// </summary>
+    public class AziMobIncassiDettaglioPagamenti
+    {
+    }
+}
