@@ -1,4 +1,5 @@
 using RenbeRex.Global.Model;
+using System.Linq;
 using System.Security.Principal;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -141,9 +142,9 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
                 credencials.Windows.AllowedImpersonationLevel = TokenImpersonationLevel.Identification;
                 // The existing ClientCredentials behavior is removed first, because an endpoint
                 // may hold only one behavior of a given type.
-                ClientCredentials cred = ((ChannelFactory)ChannelFactory).Endpoint.Behaviors.Find<ClientCredentials>();
-                ((ChannelFactory)ChannelFactory).Endpoint.Behaviors.Remove(cred);
-                ((ChannelFactory)ChannelFactory).Endpoint.Behaviors.Add(credencials);
+                ClientCredentials cred = ((ChannelFactory)ChannelFactory).Endpoint.EndpointBehaviors.OfType<ClientCredentials>().FirstOrDefault();
+                ((ChannelFactory)ChannelFactory).Endpoint.EndpointBehaviors.Remove(cred);
+                ((ChannelFactory)ChannelFactory).Endpoint.EndpointBehaviors.Add(credencials);
                 // Setting these after Add still takes effect, because the same object is the one
                 // now on the endpoint.
                 credencials.UserName.UserName = Credential.User;

@@ -3,12 +3,10 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
     #region "Import"
 
     using System.ServiceModel;
-    using RenbeRex.Quanelix.Wcf.Contract.ZenteniaMobile;
     using RenbeRex.Global.Model;
     using RenbeRex.ElevApp.Model;
     using RenbeRex.ElevApp.Services;
     using RenbeRex.ElevApp.Services.Model;
-    using RenbeRex.AppMag.Model.ModelDiff;
     using RenbeRex.ZenteniaMobile.Model;
     #endregion
 

@@ -3,7 +3,6 @@ using RenbeRex.ElevApp.Services;
 using RenbeRex.ElevApp.Services.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.Global.Model;
-using RenbeRex.Global.Shared;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
@@ -348,8 +347,8 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
             // These handlers are attached to the factory that was just created, so each factory
             // gets one subscription of each. Both handlers have empty bodies, so they have no
             // effect.
-            this.ChannelFactory.Faulted += InterventiClient_Faulted;
-            this.ChannelFactory.Opened += InterventiClient_Opened;
+            ((ChannelFactory<IInterventiServices>)this.ChannelFactory).Faulted += InterventiClient_Faulted;
+            ((ChannelFactory<IInterventiServices>)this.ChannelFactory).Opened += InterventiClient_Opened;
 
             // The cast is needed because the ChannelFactory property is not typed as the generic
             // factory. CreateChannel is exposed only on ChannelFactory<IInterventiServices>, so it

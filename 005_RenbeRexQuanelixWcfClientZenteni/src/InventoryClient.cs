@@ -1,7 +1,4 @@
 using System.ServiceModel;
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.ElevApp.Services;
@@ -104,7 +101,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new ChannelFactory<IInventoryServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((ChannelFactory<IInventoryServices>)ChannelFactory).CreateChannel();
         }
     }
 }

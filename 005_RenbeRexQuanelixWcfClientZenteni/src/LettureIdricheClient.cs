@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.ElevApp.Services;
@@ -70,7 +67,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new System.ServiceModel.ChannelFactory<ILettureIdricheServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((System.ServiceModel.ChannelFactory<ILettureIdricheServices>)ChannelFactory).CreateChannel();
         }
 
         /// <summary>

@@ -1,7 +1,4 @@
 using System.ServiceModel;
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.ElevApp.Services;
@@ -58,7 +55,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new System.ServiceModel.ChannelFactory<IMountingOrderServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((System.ServiceModel.ChannelFactory<IMountingOrderServices>)ChannelFactory).CreateChannel();
         }
 
         public Results Start_Work(string deviceId, string code, string activitycode)

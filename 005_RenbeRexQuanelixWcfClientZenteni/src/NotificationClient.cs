@@ -1,8 +1,5 @@
 using System;
 using System.ServiceModel;
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.ElevApp.Services;
@@ -76,7 +73,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new ChannelFactory<INotificationServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((ChannelFactory<INotificationServices>)ChannelFactory).CreateChannel();
         }
 
         /// <summary>

@@ -1,6 +1,3 @@
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.ElevApp.Services;
 using RenbeRex.ElevApp.Services.Model;
@@ -181,7 +178,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new ChannelFactory<IProductsServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((ChannelFactory<IProductsServices>)ChannelFactory).CreateChannel();
         }
 
         /// <summary>

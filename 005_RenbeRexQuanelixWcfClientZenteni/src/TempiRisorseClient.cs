@@ -1,8 +1,5 @@
 using System;
 using System.ServiceModel;
-using RenbeRex.GaltaZa.WCF.Client;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Wcf.Contract.ZenteniaMobile;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.ElevApp.Services;
@@ -81,7 +78,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         {
             ChannelFactory = new ChannelFactory<ITempiRisorseServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
-            client = ChannelFactory.CreateChannel();
+            client = ((ChannelFactory<ITempiRisorseServices>)ChannelFactory).CreateChannel();
         }
 
         public Results Set_Edit_TempiRisorse_Interventi(string deviceId, string idRisorsa, string IdTempoRisorsa, DateTime? DataInizio, DateTime? DataFine, string Note)

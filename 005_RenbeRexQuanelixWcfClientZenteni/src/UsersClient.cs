@@ -2,11 +2,9 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
 {
     using System;
     using System.ServiceModel;
-    using RenbeRex.Quanelix.Wcf.Contract.ZenteniaMobile;
     using RenbeRex.ElevApp.Model;
     using RenbeRex.ElevApp.Services;
     using RenbeRex.ElevApp.Services.Model;
-    using RenbeRex.ZenteniaMobile.Model.ViewModel;
     using RenbeRex.Global.Model;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using System.ServiceModel.Activation;
 using RenbeRex.AppMag.Model;
 
 namespace RenbeRex.ElevApp.Services

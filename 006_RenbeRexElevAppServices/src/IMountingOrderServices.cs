@@ -2,7 +2,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using RenbeRex.ElevApp.Services.Model;
-using System.ServiceModel.Activation;
 using RenbeRex.AppMag.Model;
 using RenbeRex.ZenteniaMobile.Model;
 

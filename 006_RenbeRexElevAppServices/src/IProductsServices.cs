@@ -6,7 +6,6 @@ using System.ServiceModel.Web;
 using RenbeRex.AppMag.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.ElevApp.Services.Model;
-using System.ServiceModel.Activation;
 using RenbeRex.Global.Model;
 
 namespace RenbeRex.ElevApp.Services

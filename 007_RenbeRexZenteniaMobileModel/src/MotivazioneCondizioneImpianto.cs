@@ -1,5 +1,4 @@
 using RenbeRex.Global.Model;
-using RenbeRex.Global.MVVMCore;
 using System;
 using System.Runtime.Serialization;
 

@@ -4,7 +4,6 @@ using System.Runtime.Serialization.Json;
 using RenbeRex.Global.Model;
 
 using RenbeRex.AppMag.Model;
-using RenbeRex.AppMag.Model.AziUtMaGru;
 
 
 namespace RenbeRex.ElevApp.Model

@@ -19,6 +19,35 @@ namespace RenbeRex.ElevApp.Services.Model
         [EnumMember]
         Alert = 98,
         [EnumMember]
-        Loading = 100
+        Loading = 100,
+        /// <summary>
+        /// The callers read Success and Corretto as one outcome, and OK and Ok as another.
+        /// </summary>
+        [EnumMember]
+        Success = 5,
+        Corretto = Success,
+        [EnumMember]
+        OK = 6,
+        Ok = OK,
+        [EnumMember]
+        OperationOK = 7,
+        [EnumMember]
+        InfoMessage = 8,
+        [EnumMember]
+        Warning = 9,
+        [EnumMember]
+        SessioneScaduta = 10,
+        [EnumMember]
+        NoData = 11,
+        [EnumMember]
+        Invalid = 12,
+        [EnumMember]
+        Incomplete = 13,
+        [EnumMember]
+        ErroreGenerico = 14,
+        [EnumMember]
+        ErrorGenericoMsg = 15,
+        [EnumMember]
+        DataFound = 16
     }
 }
