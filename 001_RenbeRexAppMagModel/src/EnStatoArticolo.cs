@@ -17,6 +17,8 @@ namespace RenbeRex.AppMag.Model
         [EnumMember]
         StatoNonUtilizzabile,
         [EnumMember]
-        StatoEliminabile
+        StatoEliminabile,
+        Non_Utilizzabile = StatoNonUtilizzabile,
+        Inutilizzabile = StatoNonUtilizzabile
     }
 }

@@ -14,7 +14,6 @@ using Xamarin.Forms;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
 using RenbeRex.ZenteniaMobile.Model;
 using System.Threading;
-using RenbeRex.GaltaZa.Droid.Resources.Controls;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Droid.viewerImage;
 using System.Linq;

@@ -16,6 +16,9 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         PositivoConRiserva,
         [EnumMember]
-        NonIndicato
+        NonIndicato,
+        [EnumMember]
+        NessunEsito,
+        PositivoRiserva = PositivoConRiserva
     }
 }

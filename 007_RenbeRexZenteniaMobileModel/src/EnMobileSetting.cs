@@ -15,6 +15,12 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Consentito_Facoltativo = 1,
         [EnumMember]
-        Obbligatorio = 2
+        Obbligatorio = 2,
+        [EnumMember]
+        False = 3,
+        [EnumMember]
+        True = 4,
+        NO = False,
+        Enable = True
     }
 }

@@ -28,6 +28,29 @@ namespace RenbeRex.ZenteniaMobile.Model
         /// A cancellation by the customer is stored as its own state after Chiusa.
         /// </summary>
         [EnumMember]
-        AnnullataDaCliente = 8         
+        AnnullataDaCliente = 8,
+        [EnumMember]
+        Aperta = 9,
+        [EnumMember]
+        Apertura = 10,
+        [EnumMember]
+        Assegnata = 11,
+        [EnumMember]
+        Avviata = 12,
+        [EnumMember]
+        Eseguita = 13,
+        [EnumMember]
+        InAttesaDiInizio = 14,
+        [EnumMember]
+        InAttesaPresaInCarico = 15,
+        [EnumMember]
+        InCorso = 16,
+        [EnumMember]
+        Iniziata = 17,
+        [EnumMember]
+        Proposta = 18,
+        [EnumMember]
+        Terminata = 19,
+        nothing = NonDefinito
     }
 }

@@ -21,6 +21,16 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Restituita = 8,
         [EnumMember]
-        DaAccettare = 9       
+        DaAccettare = 9,
+        [EnumMember]
+        Annullata = 10,
+        [EnumMember]
+        Avviata = 11,
+        [EnumMember]
+        Partecipazione_Chiusa = 12,
+        [EnumMember]
+        Terminata = 13,
+        None = NonDefinito,
+        nothing = NonDefinito
     }
 }

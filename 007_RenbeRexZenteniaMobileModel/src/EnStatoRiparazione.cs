@@ -17,6 +17,18 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Terminata,
         [EnumMember]
-        DaEseguire
+        DaEseguire,
+        [EnumMember]
+        Attiva,
+        [EnumMember]
+        Chiusa,
+        [EnumMember]
+        Eseguita,
+        [EnumMember]
+        Iniziata,
+        Daeseguire = DaEseguire,
+        Inesecuzione = InEsecuzione,
+        SOSPESO = Sospesa,
+        nd = NonDefinita
     }
 }

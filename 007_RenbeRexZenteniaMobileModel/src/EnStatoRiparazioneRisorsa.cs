@@ -24,5 +24,11 @@ namespace RenbeRex.ZenteniaMobile.Model
 
         [EnumMember]
         DaEseguire = 8,
+        [EnumMember]
+        RisorsaPartecipante = 9,
+        [EnumMember]
+        RisorsaSoloPartecipante = 10,
+        [EnumMember]
+        TerminaPartecipante = 11
     }
 }

@@ -17,6 +17,10 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Sospesa = 6,
         [EnumMember]
-        Chiusa = 7
+        Chiusa = 7,
+        [EnumMember]
+        InCarico = 8,
+        [EnumMember]
+        Validata = 9
     }
 }

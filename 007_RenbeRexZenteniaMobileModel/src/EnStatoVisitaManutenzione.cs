@@ -18,6 +18,28 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Sospesa = 6,
         [EnumMember]
-        Chiusa = 7
+        Chiusa = 7,
+        [EnumMember]
+        Associata = 8,
+        [EnumMember]
+        Azzerata = 9,
+        [EnumMember]
+        EsecuzioneSospesa = 10,
+        [EnumMember]
+        Eseguita = 11,
+        [EnumMember]
+        Fatturazione = 12,
+        [EnumMember]
+        Impegnata = 13,
+        [EnumMember]
+        InCorso = 14,
+        [EnumMember]
+        InLavorazione = 15,
+        [EnumMember]
+        Preparazione = 16,
+        [EnumMember]
+        Registrata = 17,
+        Chiuso = Chiusa,
+        Sospeso = Sospesa
     }
 }

@@ -17,6 +17,14 @@ namespace RenbeRex.ZenteniaMobile.Model
         [EnumMember]
         Sospesa = 6,
         [EnumMember]
-        Chiusa = 7
+        Chiusa = 7,
+        [EnumMember]
+        Accettata = 8,
+        [EnumMember]
+        EsecuzioneSospesa = 9,
+        Chiuso = Chiusa,
+        Sospeso = Sospesa,
+        Empty = NonDefinito,
+        Nessuna = NonDefinito
     }
 }

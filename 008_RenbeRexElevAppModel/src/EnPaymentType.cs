@@ -6,6 +6,7 @@ namespace RenbeRex.ElevApp.Model
     public enum EnPaymentType
     {
         BankCheck = 0x01,
-        Cash = 0x02
+        Cash = 0x02,
+        Check = BankCheck
     }
 }

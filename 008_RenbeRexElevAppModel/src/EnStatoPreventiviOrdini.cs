@@ -7,6 +7,9 @@ namespace RenbeRex.ElevApp.Model
     {
         PreventiviInCorso = 0,
         OrdiniInCorso = 1,
-        OrdiniEvasi = 2
+        OrdiniEvasi = 2,
+        Preventivo = PreventiviInCorso,
+        Ordine = OrdiniInCorso,
+        Evasi = OrdiniEvasi
     }
 }

@@ -13,6 +13,8 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember] nonValorizzato = 0,
         [EnumMember] Abilitato = 1,
         [EnumMember] Disabilitato = 2,
-        [EnumMember] Scaduto = 3
+        [EnumMember] Scaduto = 3,
+        [EnumMember] Ready = 4,
+        [EnumMember] Suspended = 5
     }
 }

@@ -10,6 +10,7 @@ namespace RenbeRex.ElevApp.Model
     {
         [EnumMember]NonVisibile = 0,
         [EnumMember]Abilitato = 1,
-        [EnumMember]Disabilitato = 2
+        [EnumMember]Disabilitato = 2,
+        Attivo = Abilitato
     }
 }

@@ -132,6 +132,158 @@ namespace RenbeRex.ElevApp.Model
         /// </summary>
         [EnumMember]
         Disconnesso_Chiamate=32,
+        [EnumMember]
+        ASK_MAGAZZINO_INVENTARIO_RILEVAZIONE_ = 47,
+        [EnumMember]
+        AssociaScheduleRicambiAlConsuntivo = 48,
+        [EnumMember]
+        CausaliUtilizzata = 49,
+        [EnumMember]
+        DataConferma = 50,
+        [EnumMember]
+        DataTermineRipresaLavori = 51,
+        [EnumMember]
+        Dispositivo_OFFLINE = 52,
+        [EnumMember]
+        Dispositivo_VOCE_1ON_0OFF = 53,
+        [EnumMember]
+        Elevamobile_Lettura02Nov = 54,
+        [EnumMember]
+        Elevapp_Ricerca_Amministratori = 55,
+        [EnumMember]
+        Elevapp_VisualizzazioneDati_Ricerca_Amministratori = 56,
+        [EnumMember]
+        Filter_Client_Search = 57,
+        [EnumMember]
+        Filter_Client_SearchTextChanged = 58,
+        [EnumMember]
+        Filter_Elevator_Search = 59,
+        [EnumMember]
+        Filter_Elevator_ShowCancelled = 60,
+        [EnumMember]
+        IMPIANTO_DISCONNESSO_PER_CHIAMATE = 61,
+        [EnumMember]
+        Infpal = 62,
+        [EnumMember]
+        Inventario_CodiceMagazzino = 63,
+        [EnumMember]
+        Inventario_Rilevazione = 64,
+        [EnumMember]
+        LettureContatori_DataA = 65,
+        [EnumMember]
+        LettureContatori_DataDa = 66,
+        [EnumMember]
+        LettureContatori_DescrizionePeriodo = 67,
+        [EnumMember]
+        LettureContatori_NumeroZona = 68,
+        [EnumMember]
+        LettureContatori_PeriodoSelezionato = 69,
+        [EnumMember]
+        LettureContatori_TipoData = 70,
+        [EnumMember]
+        Local_TTS_Active = 71,
+        [EnumMember]
+        MagazzinoDaCaricare = 72,
+        [EnumMember]
+        MagazzinoDaScaricare = 73,
+        [EnumMember]
+        MagazzinoDiScarico = 74,
+        [EnumMember]
+        MagazzinoPerScarico = 75,
+        [EnumMember]
+        ModalitaDiRicerca = 76,
+        [EnumMember]
+        ModalitaInserimento = 77,
+        [EnumMember]
+        ModalitàInserimCodArticoloInventario = 78,
+        [EnumMember]
+        MostraAttivo = 79,
+        [EnumMember]
+        MostraEliminabile = 80,
+        [EnumMember]
+        MostraFuoriListino = 81,
+        [EnumMember]
+        MostraStatusArticolo = 82,
+        [EnumMember]
+        MostraŃonUtilizzabile = 83,
+        [EnumMember]
+        Page_Elenco_Barcode_CheckDigit = 84,
+        [EnumMember]
+        Page_VisitaManutenzione_Giro_Elenco_OrdinaPer = 85,
+        [EnumMember]
+        PeriodoBimestraleDispari = 86,
+        [EnumMember]
+        PeriodoBimestralePari = 87,
+        [EnumMember]
+        PeriodoMensile = 88,
+        [EnumMember]
+        PeriodoTrimestrale = 89,
+        [EnumMember]
+        ProponiQuantitaInInventario = 90,
+        [EnumMember]
+        ProponiUno = 91,
+        [EnumMember]
+        ProponiUnoSuQuantitaRilevata = 92,
+        [EnumMember]
+        RadioEscludiCondominiCompletati = 93,
+        [EnumMember]
+        RicercaDigitazione = 94,
+        [EnumMember]
+        RicercaDigitazioneInventario = 95,
+        [EnumMember]
+        RicercaFiltro_TextChange = 96,
+        [EnumMember]
+        RicercaInDigitazione = 97,
+        [EnumMember]
+        RicercaPer = 98,
+        [EnumMember]
+        RilevazioniInventario = 99,
+        [EnumMember]
+        STATO_INVENTARIO_STEP_PEZZI = 100,
+        [EnumMember]
+        Scanner = 101,
+        [EnumMember]
+        SincronizzaListaImpianti = 102,
+        [EnumMember]
+        StatoAttivo = 103,
+        [EnumMember]
+        StatoAttivoArticolo = 104,
+        [EnumMember]
+        StatoEliminabile = 105,
+        [EnumMember]
+        StatoEliminabileArticolo = 106,
+        [EnumMember]
+        StatoFuoriListino = 107,
+        [EnumMember]
+        StatoFuoriListinoArticolo = 108,
+        [EnumMember]
+        StatoNonUtilizzabile = 109,
+        [EnumMember]
+        StatoNonUtilizzabileArticolo = 110,
+        [EnumMember]
+        TipoDocumentoUtilizzato = 111,
+        [EnumMember]
+        TipoRicercaRaccittaErogata = 112,
+        [EnumMember]
+        USER_MAIL = 113,
+        [EnumMember]
+        USER_NAME = 114,
+        [EnumMember]
+        USER_SOCIETA = 115,
+        [EnumMember]
+        USER_USERNAME = 116,
+        [EnumMember]
+        UltimaConfermaDPI = 117,
+        [EnumMember]
+        UltimaDataRilevazioneConsumi = 118,
+        [EnumMember]
+        UltimoPopUpDPI = 119,
+        [EnumMember]
+        UsaCacheGiroImpianti = 120,
+        [EnumMember]
+        UsaDisconesso_Chiamate = 121,
+        [EnumMember]
+        ZenteniaApp_MAGAZZINO_PERSCARICOINTERVENTO = 122
     }
 
     /// <summary>
@@ -160,7 +312,67 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         LettureIdriche=8,
         [EnumMember]
-        Chiamate = 9
+        Chiamate = 9,
+        [EnumMember]
+        AUTOCOMPLETE = 10,
+        [EnumMember]
+        AppParameter = 11,
+        [EnumMember]
+        Attivazione = 12,
+        [EnumMember]
+        CaricoInventario = 13,
+        [EnumMember]
+        Default = 14,
+        [EnumMember]
+        ElencoClienti = 15,
+        [EnumMember]
+        ElencoImpianti = 16,
+        [EnumMember]
+        EsportaParametriAndroid = 17,
+        [EnumMember]
+        FINE = 18,
+        [EnumMember]
+        GetImpianto = 19,
+        [EnumMember]
+        InventarioImpostazioniRicercaArticolo = 20,
+        [EnumMember]
+        LetturaIdrici = 21,
+        [EnumMember]
+        LettureContatori = 22,
+        [EnumMember]
+        M = 23,
+        [EnumMember]
+        MagazzinoCausali = 24,
+        [EnumMember]
+        MagazzinoImpostazioniRicercaArticolo = 25,
+        [EnumMember]
+        Mantenimento = 26,
+        [EnumMember]
+        Mobile = 27,
+        [EnumMember]
+        Msol07_MaterialiUtilizzati = 28,
+        [EnumMember]
+        Qta_Abilitati = 29,
+        [EnumMember]
+        RicercaDigitata = 30,
+        [EnumMember]
+        RicercaFiltri = 31,
+        [EnumMember]
+        Salva_IMEI_e_nome = 32,
+        [EnumMember]
+        Scanner_RicercaPerDigitazione = 33,
+        [EnumMember]
+        Scaricamento = 34,
+        [EnumMember]
+        TipoDiRicerca = 35,
+        [EnumMember]
+        Update = 36,
+        [EnumMember]
+        Utente = 37,
+        [EnumMember]
+        Valore = 38,
+        [EnumMember]
+        userParamValue = 39
     }
     /// <summary>
     /// No explicit values, so these are 0, 1 and 2 in declaration order; reordering changes their

@@ -117,5 +117,16 @@ namespace RenbeRex.Global.Model
         /// </summary>
         [EnumMember]
         Default = 12,
+        ApertaVerificaManuale = 13,
+        Chiamata = 14,
+        ChiamataAggiornata = 15,
+        Chiamata_Bloccata = 16,
+        Chiamata_Esclusa = 17,
+        Chiamata_inForse = 18,
+        ChiamateMancate = 19,
+        Chiamate_180Minuti = 20,
+        Chiamate_90Minuti = 21,
+        VisitaManutenzione = 22,
+        VisiteManutenzioniOltre60Minuti = 23
     }
 }

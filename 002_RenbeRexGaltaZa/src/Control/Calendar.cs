@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.ElevApp.Model.VO;
 using RenbeRex.GaltaZa.MasterDetail;
 using System.Globalization;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
-using RenbeRex.Localizzazione;
 
 namespace RenbeRex.GaltaZa.Control
 {

@@ -1,4 +1,3 @@
-using RenbeRex.Localizzazione;
 using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.Control

@@ -34,7 +34,7 @@ namespace RenbeRex.GaltaZa.Control
         Label titleLabel;
         Label valueTxt;
 
-        SearchPage page;
+        Pages.SearchPage page;
         public event EventHandler<ListView_EventArgs> Tapped;
         public event ListView_SelectedItem selectedItem;
 

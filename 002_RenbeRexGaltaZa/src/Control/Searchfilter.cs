@@ -5,7 +5,6 @@ using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
-using RenbeRex.GaltaZa.WCF.Client;
 using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.Control

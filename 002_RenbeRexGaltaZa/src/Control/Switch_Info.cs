@@ -1,6 +1,5 @@
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.WCF.Client;
 using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.Control

@@ -210,7 +210,7 @@ namespace RenbeRex.GaltaZa.Control
         string TitlePage;
         bool ShowSearch;
         bool SearchWithFilter;
-        SearchPage page;
+        Pages.SearchPage page;
         public System.Collections.Generic.List<PageSearch_ListItem> DataSource = null;
         Searchfilter pageSearchFilter;
 
@@ -357,7 +357,7 @@ namespace RenbeRex.GaltaZa.Control
                         // Builds the filter before the page, because the page receives
                         // pageSearchFilter in its constructor.
                         Load(false);
-                        page = new SearchPage(IdPopup, TitlePage, ShowSearch, pageSearchFilter, DataSource);
+                        page = new Pages.SearchPage(IdPopup, TitlePage, ShowSearch, pageSearchFilter, DataSource);
                         page.binding += Page_binding;
                         page.selectedItem += Search_selectedItem;
                         page.searchFilter_Closed += Page_searchFilter_Closed;

@@ -1,6 +1,5 @@
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Menu;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
 using System;

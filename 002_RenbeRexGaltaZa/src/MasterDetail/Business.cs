@@ -14,6 +14,11 @@ using RenbeRex.ElevApp.Model;
 using RenbeRex.ElevApp.Services.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.Global.Model;
+using DeviceParameter = RenbeRex.GaltaZa.Data.DataModel.DeviceParameter;
+using DictionaryLabel = RenbeRex.GaltaZa.BL.DataModel.DictionaryLabel;
+using Ditta = RenbeRex.GaltaZa.Data.DataModel.Ditta;
+using MobileSettings = RenbeRex.GaltaZa.Data.DataModel.MobileSettings;
+using UserLogin = RenbeRex.GaltaZa.Data.DataModel.UserLogin;
 
 namespace RenbeRex.GaltaZa.MasterDetail
 {

@@ -16,8 +16,6 @@ using RenbeRex.GaltaZa.Base;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 using NGraphics;
-using RenbeRex.GaltaZa.Wcf.Contract.ECHO;
-using RenbeRex.GaltaZa.Wcf.Contract.ZENTENIA;
 
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.AppMag.Model;

@@ -5,6 +5,7 @@ namespace RenbeRex.GaltaZa.Model
     /// </summary>
     public enum EnOperazioniDescrizioneApertura
     {
-        SalvaAperturaChiamata,IniziaChiamata
+        SalvaAperturaChiamata,IniziaChiamata,
+        ApriChiamata
     }
 }

@@ -5,6 +5,7 @@ namespace RenbeRex.GaltaZa.Model
     /// </summary>
     public enum EnTipo_EstrattoConto
     {
-        Incassi,EstrattoConto,Cliente,IncassiCliente
+        Incassi,EstrattoConto,Cliente,IncassiCliente,
+        Accounting
     }
 }

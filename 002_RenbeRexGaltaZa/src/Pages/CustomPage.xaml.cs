@@ -1,8 +1,6 @@
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Helper;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.Utils;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,6 @@
 using System.Linq;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.ModelView;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.Global.Model;
 using Xamarin.Forms;

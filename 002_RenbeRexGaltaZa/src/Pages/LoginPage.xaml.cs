@@ -1,6 +1,5 @@
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Converters;
 using RenbeRex.GaltaZa.Data.DataModel;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ElevApp.Model;

@@ -6,15 +6,9 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Control;
 using Xamarin.Forms;
-using RenbeRex.GaltaZa.Data.DAL;
-using RenbeRex.ZenteniaMobile.BL.Model;
-using RenbeRex.GaltaZa.Wcf.Contract;
-using RenbeRex.GaltaZa.Control.Popup;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.BL.Model;
-using RenbeRex.GaltaZa.Popup;
-using RenbeRex.GaltaZa.Extension;
 using RenbeRex.GaltaZa.BL;
 
 namespace RenbeRex.GaltaZa.Pages

@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 using Xamarin.Forms.Xaml;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.Control;
+using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.BL.Pages;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail.Helpers;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.ElevApp.Model;
 

@@ -4,11 +4,8 @@ using Xamarin.Forms.Xaml;
 using RenbeRex.GaltaZa.BL.Pages;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.ZenteniaMobile.Model;
-using RenbeRex.GaltaZa.BL.Wcf;
 using RenbeRex.GaltaZa.Data.DataModel;
-using RenbeRex.GaltaZa.MasterDetail.Helpers;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail.Items;
 using RenbeRex.GaltaZa.Control;
 
 namespace RenbeRex.GaltaZa.Pages

@@ -1,13 +1,14 @@
 using RenbeRex.GaltaZa.BL.Model;
+using RenbeRex.GaltaZa.BL.Pages;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using RenbeRex.GaltaZa.Base;
-using RenbeRex.GaltaZa.Control.MenuPulsanti;
 using Xamarin.Forms.Xaml;
 using RenbeRex.GaltaZa.MasterDetail;
+using SearchFilter_Closed = RenbeRex.GaltaZa.Control.SearchFilter_Closed;
 
 namespace RenbeRex.GaltaZa.Pages
 {

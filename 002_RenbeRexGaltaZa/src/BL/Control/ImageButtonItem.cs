@@ -1,5 +1,4 @@
 using System;
-using RenbeRex.GaltaZa.BL.Page;
 using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.BL.Control

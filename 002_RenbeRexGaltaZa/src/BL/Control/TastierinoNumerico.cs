@@ -2,7 +2,6 @@ using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.BL.Control
 {
-    public delegate void Buttondelegate(object dataSource, object dataSource2, object dataSource3);
 
     /// <summary>
     /// Numeric keypad laid out as a 3x4 grid: digits 1–9 fill rows 0–2, left to right, and 0 sits

@@ -1,6 +1,7 @@
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ZenteniaMobile.Model;
+using RenbeRex.Global.Model;
 using NGraphics;
 using System;
 using System.Collections.Generic;

@@ -35,4 +35,16 @@ namespace RenbeRex.GaltaZa.BL.Model
     }
 
 
+
+    //Tipo di ricerca degli impianti: per indirizzo cerca dal secondo carattere digitato, come le altre ricerche
+    public enum EnImpsearch
+    {
+        perindirizzo = 2
+    }
+
+    //Tipo di oggetto scritto su un tag NFC
+    public enum EnumTipoOggettoLettoNfc
+    {
+        Impianto = 0
+    }
 }

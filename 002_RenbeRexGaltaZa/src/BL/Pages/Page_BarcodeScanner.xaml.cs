@@ -1,10 +1,9 @@
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using APSApp = RenbeRex.GaltaZa.MasterDetail.App.BL;
 
 namespace RenbeRex.GaltaZa.BL.Pages
 {
@@ -33,7 +32,7 @@ namespace RenbeRex.GaltaZa.BL.Pages
             // Style and title are set here, not in the constructor, so the page has neither until
             // OnInit runs.
             Style = AppStyle.PageStyle;
-            Title = APSApp.Get_LabelText(this, "Title", "LETTURA BARCODE");
+            Title = App.BL.Get_LabelText(this, "Title", "LETTURA BARCODE");
         }
 
         public void OnLoad()

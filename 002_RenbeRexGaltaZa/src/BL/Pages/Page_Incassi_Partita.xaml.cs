@@ -8,6 +8,7 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ElevApp.Model;
 using Xamarin.Forms;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 using Xamarin.Forms.Xaml;
 
 namespace RenbeRex.GaltaZa.BL.Pages

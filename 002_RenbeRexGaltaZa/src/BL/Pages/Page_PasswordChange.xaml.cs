@@ -4,8 +4,6 @@ using Xamarin.Forms;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Pages;
-using RenbeRex.GaltaZa.Control.ReportCedolini;
-using RenbeRex.GaltaZa.MasterDetail.Pages;
 
 namespace RenbeRex.GaltaZa.BL.Pages{
     public partial class Page_PasswordChange : ContentPage, IPageModal, IPage{

@@ -1,6 +1,6 @@
 using System;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using Xamarin.Forms;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;

@@ -1,6 +1,6 @@
 using System;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ElevApp.Model;
 using Xamarin.Forms;
 namespace RenbeRex.GaltaZa.Pages.Elevamobile

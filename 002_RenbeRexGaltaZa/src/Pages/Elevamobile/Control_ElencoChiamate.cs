@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.BL;
 using RenbeRex.ZenteniaMobile.Model;
-using RenbeRex.GaltaZa.Interface;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -1,5 +1,4 @@
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Wcf.Client;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;

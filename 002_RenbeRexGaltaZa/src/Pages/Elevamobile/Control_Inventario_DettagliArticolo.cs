@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using RenbeRex.ElevApp.Model.Administration;
 using RenbeRex.ElevApp.Model.Inventory;
-using RenbeRex.GaltaZa.BL.ZenteniaMobile;
 using RenbeRex.Global.Model;
 using RenbeRex.GaltaZa.Control;
 
@@ -25,7 +23,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         LabelValue_Detail lblQuantitàTotale;
         public event Refresh ArticoloSalvato;
         public new Color BackgroundColor { get; private set; } 
-        public event RenbeRex.GaltaZa.Control.ShowMessage Alert;
+        public event RenbeRex.GaltaZa.Pages.Elevamobile.ShowMessage Alert;
         public Article Articolo { get; set; }
         public double UltimaRilevazione { get; set; }
         public int MagazzinoCode { get; set; }

@@ -3,7 +3,6 @@ using ImageCircle.Forms.Plugin.Abstractions;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.Data.DataModel;
 using Xamarin.Forms;
-using RenbeRex.GaltaZa.Wcf.Contract;
 using System.IO;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile

@@ -1,4 +1,4 @@
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.Data.DataModel;

@@ -5,8 +5,6 @@ using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Data.DataModel;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.Wcf.Contract.Business;
-using RenbeRex.GaltaZa.WCF.Client;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.ElevApp.Model;
 using System;
@@ -21,6 +19,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
     using RenbeRex.GaltaZa.Control;
     using System.Collections.Generic;
     using System.Linq;
+    using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+    using Lista_Chiamate_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Chiamate_Item;
 
     public partial class Page_Chiamata_Dettaglio : ContentPage, IPageModal, IPage
     {

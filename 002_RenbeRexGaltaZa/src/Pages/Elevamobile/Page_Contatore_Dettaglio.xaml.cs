@@ -4,7 +4,6 @@ using System.Linq;
 
 using Xamarin.Forms;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.ModalPage;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa;
@@ -14,6 +13,7 @@ using RenbeRex.ElevApp.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.Model;
 using static RenbeRex.GaltaZa.Control.Chiamata_ControlMenu;
+using LettureIdriche_Contatore = RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Contatore;
 
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
@@ -25,11 +25,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         TextBoxSearch ddlListaCausali { get; set; }
         TextBoxEntry txtLettura { get; set; }
         Label consumoAttuale { get; set; }
-        RenbeRex.GaltaZa.ModalPage.ModalPage PopupChiamataDetail;
+        RenbeRex.GaltaZa.Pages.ModalPage PopupChiamataDetail;
         public Chiamata_Menu menu { get; set; }
         public LettureIdriche_Contatore Contatore { get; set; }
-        public RenbeRex.GaltaZa.ModalPage.ModalPage pageModalBase { get; set; }
-        public RenbeRex.GaltaZa.ModalPage.ModalPage pageConfirmNFC { get; set; }
+        public RenbeRex.GaltaZa.Pages.ModalPage pageModalBase { get; set; }
+        public RenbeRex.GaltaZa.Pages.ModalPage pageConfirmNFC { get; set; }
 
         public Page_Contatore_Dettaglio(LettureIdriche_Contatore contatore, int nextContatoreIndex, bool reload)
         {

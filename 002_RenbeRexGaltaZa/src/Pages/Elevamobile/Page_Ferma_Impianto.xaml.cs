@@ -9,6 +9,7 @@ using RenbeRex.GaltaZa.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -1,5 +1,4 @@
 using RenbeRex.GaltaZa.Base;
-using RenbeRex.GaltaZa.BL.Componenti;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;

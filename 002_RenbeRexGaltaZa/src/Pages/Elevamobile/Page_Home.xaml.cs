@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 
-using AjUtility = RenbeRex.Utility;
 using AjModel = RenbeRex.GaltaZa.Model;
 using AjBL = RenbeRex.GaltaZa.BL;
-using AjLocalDB = RenbeRex.GaltaZa.Data.LocalDB;
 using AjDataModel = RenbeRex.GaltaZa.Data.DataModel;
 using AjControl = RenbeRex.GaltaZa.Control;
 using AjBase = RenbeRex.GaltaZa.Base;

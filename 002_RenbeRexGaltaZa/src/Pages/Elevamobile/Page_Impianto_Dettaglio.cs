@@ -4,7 +4,6 @@ using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.Utilities;
 using RenbeRex.ZenteniaMobile.Model;
 using System;
 using System.Collections.Generic;

@@ -8,17 +8,14 @@ using Plugin.TextToSpeech;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.Templates.Mobile;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.Helpers.Controls;
-using RenbeRex.GaltaZa.Control.BottomSheet;
-using RenbeRex.GaltaZa.Control.BottomSheet.Items;
 using RenbeRex.ZenteniaMobile.Model;
-using RenbeRex.GaltaZa.Wcf.Contract.Contracts;
-using RenbeRex.GaltaZa.Report;
 using Lavoro = RenbeRex.GaltaZa.BL.DataModel.Lavoro;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Lavoro_Componenti = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Componenti;
+using Lavoro_Prescritto = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Prescritto;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -7,6 +7,10 @@ using RenbeRex.ZenteniaMobile.Model;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Lavoro = RenbeRex.GaltaZa.BL.DataModel.Lavoro;
+using Lavoro_Componenti = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Componenti;
+using Lavoro_Prescritto = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Prescritto;
 
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile

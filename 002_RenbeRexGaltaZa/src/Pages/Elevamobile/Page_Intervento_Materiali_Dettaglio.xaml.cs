@@ -13,6 +13,7 @@ using RenbeRex.ZenteniaMobile.Model;
 using Plugin.TextToSpeech;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

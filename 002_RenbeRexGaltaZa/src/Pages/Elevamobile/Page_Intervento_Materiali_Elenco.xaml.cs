@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

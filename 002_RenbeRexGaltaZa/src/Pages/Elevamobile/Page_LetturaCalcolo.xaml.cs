@@ -6,6 +6,7 @@ using static RenbeRex.GaltaZa.Control.Chiamata_ControlMenu;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.ZenteniaMobile.Model;
+using LettureIdriche_Contatore = RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Contatore;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

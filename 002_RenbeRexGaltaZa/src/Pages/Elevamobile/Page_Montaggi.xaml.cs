@@ -8,7 +8,6 @@ using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using System.Windows.Input;
 using RenbeRex.ElevApp.Model;
-using RenbeRex.GaltaZa.Common;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

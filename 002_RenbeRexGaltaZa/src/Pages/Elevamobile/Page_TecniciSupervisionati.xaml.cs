@@ -1,6 +1,5 @@
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Data.Replication;
 using RenbeRex.GaltaZa.MasterDetail;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
 using static RenbeRex.GaltaZa.Control.Chiamata_ControlMenu;
-using RenbeRex.GaltaZa.Helpers;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages.Elevamobile;

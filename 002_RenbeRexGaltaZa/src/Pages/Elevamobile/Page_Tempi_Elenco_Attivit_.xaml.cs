@@ -2,8 +2,6 @@ using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Data.BL;
-using RenbeRex.GaltaZa.Data.Domain;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.ZenteniaMobile.Model;
@@ -13,6 +11,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

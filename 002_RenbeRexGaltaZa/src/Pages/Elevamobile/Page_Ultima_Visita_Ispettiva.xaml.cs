@@ -1,8 +1,7 @@
 using RenbeRex.GaltaZa.BL.DataModel;
-using RenbeRex.GaltaZa.BL.Interfaces.Pages;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.Global.Model;

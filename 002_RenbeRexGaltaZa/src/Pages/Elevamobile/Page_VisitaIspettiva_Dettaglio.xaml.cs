@@ -5,11 +5,9 @@ using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Control.Common;
 using RenbeRex.GaltaZa.Data.DataModel;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.Pages.Common;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 

@@ -14,7 +14,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RenbeRex.GaltaZa.Base.PageBase;
+using Lista_VisitaManutenzione_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_VisitaManutenzione_Item;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -10,7 +10,6 @@ using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.BL.Pages.Elevapp;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Data.DataModel;
-using RenbeRex.GaltaZa.Global;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.ElevApp.Services.Model;

@@ -3,7 +3,6 @@ using RenbeRex.GaltaZa.Control;
 using static RenbeRex.GaltaZa.Control.Chiamata_ControlMenu;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using GaltaZa.Client.BL.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -70,6 +70,18 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         InEsecuzione = 5,
         Sospesa = 6,
         Chiusa = 7,
+        Associata = 8,
+        Azzerata = 9,
+        EsecuzioneSospesa = 10,
+        Eseguita = 11,
+        Fatturazione = 12,
+        Impegnata = 13,
+        InCorso = 14,
+        InLavorazione = 15,
+        Preparazione = 16,
+        Registrata = 17,
+        Chiuso = Chiusa,
+        Sospeso = Sospesa
     }
 
     /// <summary>
@@ -82,6 +94,12 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         InEsecuzione = 5,
         Sospesa = 6,
         Chiusa = 7,
+        Accettata = 8,
+        EsecuzioneSospesa = 9,
+        Chiuso = Chiusa,
+        Sospeso = Sospesa,
+        Empty = NonDefinito,
+        Nessuna = NonDefinito
     }
 
     /// <summary>

@@ -9,6 +9,7 @@ namespace RenbeRex.GaltaZa.Data.DataModel
         Abilitato = 1,
         Disabilitato = 2,
         Scaduto = 3,
-
+        Ready = 4,
+        Suspended = 5
     }
 }

@@ -1,6 +1,6 @@
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -10,6 +10,7 @@ using RenbeRex.GaltaZa.Pages.Elevamobile;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

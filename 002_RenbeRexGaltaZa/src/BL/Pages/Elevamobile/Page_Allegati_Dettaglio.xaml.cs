@@ -2,7 +2,7 @@ using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ZenteniaMobile.Model;
 using System;
@@ -10,16 +10,16 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.IO;
-using RenbeRex.GaltaZa.BL.Data.Data;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using RenbeRex.GaltaZa.Base;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
     public partial class Page_Allegati_Dettaglio : ContentPage, IPageModal
     {
-        Control.TextBox TxtNote;
+        RenbeRex.GaltaZa.Control.TextBox TxtNote;
         Image imgAllegato;
 
         bool isNew;
@@ -122,7 +122,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         public void LoadControlMenu()
         {
-            Control.Chiamata_ControlMenu control = new Control.Chiamata_ControlMenu(GetControlMenuItems());
+            RenbeRex.GaltaZa.Control.Chiamata_ControlMenu control = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(GetControlMenuItems());
 
             control.Tapped += (sender, e) =>
             {
@@ -304,7 +304,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void OnLoad(bool reload)
         {
             // A new TextBox is made on every load, so any reload replaces the earlier one.
-            TxtNote = new Control.TextBox(App.BL.Get_LabelText(this, "TxtNote", "Note"), "", App.BL.Get_LabelText(this, "TxtNote", ""), Color.Gray);
+            TxtNote = new RenbeRex.GaltaZa.Control.TextBox(App.BL.Get_LabelText(this, "TxtNote", "Note"), "", App.BL.Get_LabelText(this, "TxtNote", ""), Color.Gray);
 
             if (ReadOnly)
             {

@@ -14,6 +14,7 @@ using RenbeRex.GaltaZa.Control;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.BL;
 using RenbeRex.Global.Model;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
@@ -119,7 +120,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         public void LoadControlMenu()
         {
-            Control.Chiamata_ControlMenu controlmenu = new Control.Chiamata_ControlMenu(this.GetControlMenuItems());
+            RenbeRex.GaltaZa.Control.Chiamata_ControlMenu controlmenu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(this.GetControlMenuItems());
             controlmenu.Tapped += (object sender, Chiamata_ControlMenuEventArgs e) =>
             {
                 // Operazione comes from GetControlMenuItems, which only adds EnCambioImpianto
@@ -195,7 +196,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             // Only service calls show the opening description above the search box.
             if (this.Chiamata != null)
-                ContentInput.Children.Add(new Control.LabelValue_Detail("Descrizione chiamata", this.Chiamata.DataApertura_Description, "CambioImpianto_DescrizioneAperturia", this));
+                ContentInput.Children.Add(new RenbeRex.GaltaZa.Control.LabelValue_Detail("Descrizione chiamata", this.Chiamata.DataApertura_Description, "CambioImpianto_DescrizioneAperturia", this));
 
 
 

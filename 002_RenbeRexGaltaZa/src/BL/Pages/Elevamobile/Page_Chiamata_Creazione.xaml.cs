@@ -155,7 +155,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         public void LoadControlMenu()
         {
-            Control.Chiamata_ControlMenu controlmenu = new Control.Chiamata_ControlMenu(this.GetControlMenuItems());
+            RenbeRex.GaltaZa.Control.Chiamata_ControlMenu controlmenu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(this.GetControlMenuItems());
             controlmenu.Tapped += (object sender, Chiamata_ControlMenuEventArgs e) =>
             {
                 EnMenuChiamata_Creazione item = (EnMenuChiamata_Creazione)e.Item.Operazione;

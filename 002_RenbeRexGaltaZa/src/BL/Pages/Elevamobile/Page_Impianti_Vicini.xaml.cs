@@ -3,24 +3,15 @@ using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Pages.Elevamobile;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Data.Local.Global;
-using RenbeRex.GaltaZa.Data.Local.Utility;
-using RenbeRex.GaltaZa.Data.Services.ZenteniaMobile;
-using RenbeRex.GaltaZa.Event;
-using RenbeRex.GaltaZa.Fragment.Calendario;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail.App.BL;
-using RenbeRex.GaltaZa.MasterDetail.App.BL.Custom;
-using RenbeRex.GaltaZa.MasterDetail.Global.Client.Model;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Wcf.Contract.Global.Model;
-using RenbeRex.GaltaZa.WCF.Client;
 using RenbeRex.ZenteniaMobile.Model;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Impianto = RenbeRex.GaltaZa.BL.DataModel.Impianto;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

@@ -1,7 +1,6 @@
 using RenbeRex.GaltaZa.Base;
 using System;
 using Xamarin.Forms;
-using RenbeRex.GaltaZa.Utility;
 using RenbeRex.GaltaZa.Control;
 
 using Xamarin.Forms.Xaml;

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
@@ -69,15 +70,15 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// </summary>
         public StackLayout LoadLista()
         {
-            var datalist = new List<Control.ListDetail_MenuItem>();
-            var datalist_admin = new List<Control.ListDetail_MenuItem>();
+            var datalist = new List<RenbeRex.GaltaZa.Control.ListDetail_MenuItem>();
+            var datalist_admin = new List<RenbeRex.GaltaZa.Control.ListDetail_MenuItem>();
 
 
             if (postIt != null)
             {
                 foreach (var item in postIt)
                 {
-                    datalist.Add(new Control.ListDetail_MenuItem
+                    datalist.Add(new RenbeRex.GaltaZa.Control.ListDetail_MenuItem
                     {
                         BackgroundColor = Color.Gray,
                         BackgroundColorStato = Color.White,
@@ -95,7 +96,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             {
                 foreach (var item in postIt_Adim)
                 {
-                    datalist_admin.Add(new Control.ListDetail_MenuItem
+                    datalist_admin.Add(new RenbeRex.GaltaZa.Control.ListDetail_MenuItem
                     {
                         BackgroundColor = Color.Black,
                         BackgroundColorStato = Color.White,
@@ -106,8 +107,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 }
             }
 
-            var listmenu = new Control.ListDetail_Menu(datalist);
-            var listmenuAdim = new Control.ListDetail_Menu(datalist_admin, Color.FromHex("#ff9000"));
+            var listmenu = new RenbeRex.GaltaZa.Control.ListDetail_Menu(datalist);
+            var listmenuAdim = new RenbeRex.GaltaZa.Control.ListDetail_Menu(datalist_admin, Color.FromHex("#ff9000"));
 
             listmenu.Tapped += Lista_Tapped;
             listmenuAdim.Tapped += Listamenu_Admin_Tapped;
@@ -124,11 +125,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// Tapping an administrator note never navigates; it only tells the user the note cannot be
         /// modified.
         /// </summary>
-        private void Listamenu_Admin_Tapped(object sender, Control.ListDetail_MenuTappedEventArgs e)
+        private void Listamenu_Admin_Tapped(object sender, RenbeRex.GaltaZa.Control.ListDetail_MenuTappedEventArgs e)
         {
             App.displayAlert(App.BL.Get_LabelText(this, "PostIT_Elenco_Admin_Title", "Operazione non consentita"), App.BL.Get_LabelText(this, "PostIT_Elenco_Admin_Text", "Non è possibile modificare il post-it amministratore"), "Canel");
         }
-        private void Lista_Tapped(object sender, Control.ListDetail_MenuTappedEventArgs e)
+        private void Lista_Tapped(object sender, RenbeRex.GaltaZa.Control.ListDetail_MenuTappedEventArgs e)
         {
 
             // The note is looked up by Id in postIt only; if the list was reloaded and the Id is
@@ -340,7 +341,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// </summary>
         public void LoadControlMenu()
         {
-            var Menu = new Control.Chiamata_ControlMenu(GetControlMenuItems());
+            var Menu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(GetControlMenuItems());
             this.ControlBar.Children.Clear();
             Menu.Tapped += (sender, e) =>
             {
@@ -363,14 +364,14 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             };
             this.ControlBar.Children.Add(Menu);
         }
-        public List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> GetControlMenuItems()
+        public List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> GetControlMenuItems()
         {
-            List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> Funzioni = new List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
+            List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> Funzioni = new List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
             // When the page is opened from an itinerary item, the bar has no add button, so the
             // list is read-only.
             if (this.VisitaManutenzioneGiro == null)
             {
-                Funzioni.Add(new Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem()
+                Funzioni.Add(new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem()
                 {
                     BackgroundColor = Color.Transparent,
                     IconImage = "ico_menu_aggiungi.png",

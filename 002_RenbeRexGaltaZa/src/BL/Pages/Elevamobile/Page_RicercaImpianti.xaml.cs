@@ -4,6 +4,8 @@ using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ZenteniaMobile.Model;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Impianto = RenbeRex.GaltaZa.BL.DataModel.Impianto;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
@@ -13,7 +15,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public ModalPage ModalPageBase { get; set; }
         static Impianto retObject { get; set; }
         StackLayout icoLoading;
-        Control.Searchfilter Search;
+        RenbeRex.GaltaZa.Control.Searchfilter Search;
         List<PageSearch_ListItem> ListValue;
         string ResultPlaceholder;
         string TypeSearch;

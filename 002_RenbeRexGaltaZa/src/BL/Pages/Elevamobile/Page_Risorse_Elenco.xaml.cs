@@ -12,6 +12,8 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Risorsa = RenbeRex.ZenteniaMobile.Model.Risorsa;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

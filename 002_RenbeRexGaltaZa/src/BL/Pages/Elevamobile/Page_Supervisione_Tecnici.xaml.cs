@@ -13,6 +13,8 @@ using Plugin.DeviceInfo;
 using Plugin.TextToSpeech;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Risorsa = RenbeRex.ZenteniaMobile.Model.Risorsa;
 
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile

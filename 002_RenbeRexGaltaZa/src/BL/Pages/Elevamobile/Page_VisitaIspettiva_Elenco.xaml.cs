@@ -8,7 +8,6 @@ using RenbeRex.GaltaZa.Data.DataModel;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.WCF.Client;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,16 +16,16 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// <summary>
         /// Picker for the inspection body; its selected value supplies the code sent on save.
         /// </summary>
-        private Control.TextBoxSearch TxtEnte;
+        private RenbeRex.GaltaZa.Control.TextBoxSearch TxtEnte;
         /// <summary>
         /// Picker for the engineer; its selected value supplies both the code and the name sent on
         /// save.
         /// </summary>
-        private Control.TextBoxSearch TxtIngegnere;
+        private RenbeRex.GaltaZa.Control.TextBoxSearch TxtIngegnere;
         /// <summary>
         /// Free-text engineer name, shown only while no engineer is picked in the list.
         /// </summary>
-        private Control.TextBox TxtNomeIngegnere;
+        private RenbeRex.GaltaZa.Control.TextBox TxtNomeIngegnere;
 
         public ModalPage pageModalBase { get; set; }
         private VisitaIspettivaDetail VisitaIspettiva { get; set; }
@@ -89,8 +89,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void LoadControlMenu()
         {
             // The menu is built once here. A second call would add another bar to ControlBar.
-            var menu = new Control.Chiamata_ControlMenu(GetControlMenuItems());
-            menu.Tapped += (object sender, Control.Chiamata_ControlMenuEventArgs e) =>
+            var menu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(GetControlMenuItems());
+            menu.Tapped += (object sender, RenbeRex.GaltaZa.Control.Chiamata_ControlMenuEventArgs e) =>
             {
                 EnCambioEnte operazione = (EnCambioEnte)e.Item.Operazione;
 
@@ -145,23 +145,23 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// </summary>
         public void OnLoad()
         {
-            TxtEnte = new Control.TextBoxSearch(true, App.BL.Get_LabelText(this, "TxtEnte", "Ente"), VisitaIspettiva.Ente_Descrizione, VisitaIspettiva.Ente_Codice, "SearchPage_CambioEnte", App.BL.GetLabelText(this.ToString(), "SearchControl_ricerca", "Ricerca"), true);
+            TxtEnte = new RenbeRex.GaltaZa.Control.TextBoxSearch(true, App.BL.Get_LabelText(this, "TxtEnte", "Ente"), VisitaIspettiva.Ente_Descrizione, VisitaIspettiva.Ente_Codice, "SearchPage_CambioEnte", App.BL.GetLabelText(this.ToString(), "SearchControl_ricerca", "Ricerca"), true);
             TxtEnte.binding += TxtEnte_binding;
             TxtEnte.selectedItem += TxtEnte_selectedItem;
            
             if (TxtEnte.SelectedValue != null) { TxtEnte.Text = TxtEnte.SelectedValue.Text; }
 
-            TxtNomeIngegnere = new Control.TextBox(App.BL.Get_LabelText(this, "TxtNomeIngegnere", "Nome ingegnere"), "", App.BL.Get_LabelText(this, "TxtNomeIngegnere", ""),Color.Gray);
+            TxtNomeIngegnere = new RenbeRex.GaltaZa.Control.TextBox(App.BL.Get_LabelText(this, "TxtNomeIngegnere", "Nome ingegnere"), "", App.BL.Get_LabelText(this, "TxtNomeIngegnere", ""),Color.Gray);
 
             // The form with no code is used when the visit has no engineer, so the field starts
             // empty.
             if (VisitaIspettiva.ingegnere != null)
             {        
-                TxtIngegnere = new Control.TextBoxSearch(true, App.BL.GetLabelText(this.ToString(), "TxtIngegnere", "Ingegnere"), VisitaIspettiva.ingegnere.Nome_Cognome, VisitaIspettiva.ingegnere.Codice, "SearchPage_CambioIngegnere", App.BL.GetLabelText(this.ToString(), "CambioIngegnere_Ricerca", "Ricerca"), true);
+                TxtIngegnere = new RenbeRex.GaltaZa.Control.TextBoxSearch(true, App.BL.GetLabelText(this.ToString(), "TxtIngegnere", "Ingegnere"), VisitaIspettiva.ingegnere.Nome_Cognome, VisitaIspettiva.ingegnere.Codice, "SearchPage_CambioIngegnere", App.BL.GetLabelText(this.ToString(), "CambioIngegnere_Ricerca", "Ricerca"), true);
             }           
             else
             {              
-                TxtIngegnere = new Control.TextBoxSearch(true, App.BL.GetLabelText(this.ToString(), "TxtIngegnere", "Ingegnere"), "","SearchPage_CambioIngegnere", App.BL.GetLabelText(this.ToString(), "CambioIngegnere_Ricerca", "Ricerca"), true);
+                TxtIngegnere = new RenbeRex.GaltaZa.Control.TextBoxSearch(true, App.BL.GetLabelText(this.ToString(), "TxtIngegnere", "Ingegnere"), "","SearchPage_CambioIngegnere", App.BL.GetLabelText(this.ToString(), "CambioIngegnere_Ricerca", "Ricerca"), true);
             }
                
 

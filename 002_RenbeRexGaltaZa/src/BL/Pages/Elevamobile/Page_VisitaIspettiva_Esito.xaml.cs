@@ -46,8 +46,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         public void LoadControlMenu()
         {
-            var menu = new Control.Chiamata_ControlMenu(GetControlMenuItems());
-            menu.Tapped += (object sender, Control.Chiamata_ControlMenuEventArgs e) =>
+            var menu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(GetControlMenuItems());
+            menu.Tapped += (object sender, RenbeRex.GaltaZa.Control.Chiamata_ControlMenuEventArgs e) =>
             {
                 // Only the save action does anything. Other values are ignored.
                 var operazione = (EnOperazioneCambioEsito)e.Item.Operazione;

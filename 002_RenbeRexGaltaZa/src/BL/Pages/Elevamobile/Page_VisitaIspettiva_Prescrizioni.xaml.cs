@@ -1,14 +1,11 @@
-using RenbeRex.GaltaZa.BL.Services;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.BL.Pages.Chiamata;
 using System;
 using System.Collections.Generic;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.BL.Services.Elevamobile;
 using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile

@@ -1,7 +1,5 @@
-using RenbeRex.GaltaZa.BL.Services;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.BL.Pages.Chiamata;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
@@ -9,7 +7,6 @@ using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ZenteniaMobile.Model;
-using RenbeRex.GaltaZa.BL.Services.Elevamobile;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Model;
 

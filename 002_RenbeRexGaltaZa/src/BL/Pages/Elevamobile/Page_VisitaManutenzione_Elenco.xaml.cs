@@ -1,16 +1,14 @@
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Convert;
 using RenbeRex.GaltaZa.Data.DataModel;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Services.BL;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
 using System.Collections.Generic;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Data;
 using System.Threading.Tasks;

@@ -1,5 +1,4 @@
 using RenbeRex.GaltaZa.BL.Control;
-using RenbeRex.GaltaZa.BL.Control.Input;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Dependency;
 using RenbeRex.GaltaZa.BL.Model;

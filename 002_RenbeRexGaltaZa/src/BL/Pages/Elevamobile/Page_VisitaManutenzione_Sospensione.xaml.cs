@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.ZenteniaMobile.Api;
-using RenbeRex.GaltaZa.Fonts;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ZenteniaMobile.Model;
-using RenbeRex.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -22,7 +19,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         EnOperazioniDescrizioneSospensione operazioneEsterna = EnOperazioniDescrizioneSospensione.SospendiVisita;
 
         public VisitaManutenzioneDetail visitaDetail { get; set; }
-        Control.TextBox TxtDescrizione;
+        RenbeRex.GaltaZa.Control.TextBox TxtDescrizione;
         bool isNew = false;
 
         #endregion
@@ -50,7 +47,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void OnInit()
         {
             Title = App.BL.Get_LabelText(this, "Title", "Descrizione sospensione");
-            TxtDescrizione = new Control.TextBox(App.BL.Get_LabelText(this, "TxtDescrizione", "Descrizione sospensione"), visitaDetail.DescrizioneSospensione, "", Color.Gray);
+            TxtDescrizione = new RenbeRex.GaltaZa.Control.TextBox(App.BL.Get_LabelText(this, "TxtDescrizione", "Descrizione sospensione"), visitaDetail.DescrizioneSospensione, "", Color.Gray);
 
             // Only modes other than SospendiVisita read visitaDetail.Impianto, so only they need
             // the plant loaded.
@@ -73,13 +70,13 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         public void LoadControlMenu()
         {
-            Control.Chiamata_ControlMenu ControlMenu = new Control.Chiamata_ControlMenu(GetControlMenuItems());
+            RenbeRex.GaltaZa.Control.Chiamata_ControlMenu ControlMenu = new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu(GetControlMenuItems());
             ControlMenu.Tapped -= _ControlMenu_Tapped_;
             ControlMenu.Tapped += _ControlMenu_Tapped_;
             this.ControlBar.Children.Add(ControlMenu);
         }
 
-        void _ControlMenu_Tapped_(object sender, Control.Chiamata_ControlMenuEventArgs e)
+        void _ControlMenu_Tapped_(object sender, RenbeRex.GaltaZa.Control.Chiamata_ControlMenuEventArgs e)
         {
             // Any tap outside SospendiVisita is ignored and leaves the dialog open.
             EnOperazioniDescrizioneSospensione operazione = (EnOperazioniDescrizioneSospensione)e.Item.Operazione;
@@ -91,14 +88,14 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             }
         }
 
-        public List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> GetControlMenuItems()
+        public List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> GetControlMenuItems()
         {
-            List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> lstControlMenu = new List<Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
+            List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem> lstControlMenu = new List<RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
 
             //caso normale
             if (operazioneEsterna == EnOperazioniDescrizioneSospensione.SospendiVisita)
             {
-                lstControlMenu.Add(new Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem()
+                lstControlMenu.Add(new RenbeRex.GaltaZa.Control.Chiamata_ControlMenu.Chiamata_ControlMenuItem()
                 {
                     BackgroundColor = Color.Transparent,
                     IconImage = "ico_menu_sospendi.png",

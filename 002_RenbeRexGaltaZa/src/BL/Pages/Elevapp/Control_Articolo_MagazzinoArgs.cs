@@ -2,13 +2,9 @@ using System;
 using Xamarin.Forms;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZaWCF.Contract;
-using RenbeRex.GaltaZaWCF.Client;
 using RenbeRex.AppMag.Model;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.Fonts;
 using RenbeRex.ElevApp.Model;
-using RenbeRex.Model;
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
     /// <summary>

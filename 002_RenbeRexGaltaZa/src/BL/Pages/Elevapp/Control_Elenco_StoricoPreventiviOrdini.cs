@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;

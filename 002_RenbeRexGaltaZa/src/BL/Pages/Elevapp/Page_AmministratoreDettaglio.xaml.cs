@@ -8,7 +8,6 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Pages.Elevamobile.Control;
 using RenbeRex.ElevApp.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

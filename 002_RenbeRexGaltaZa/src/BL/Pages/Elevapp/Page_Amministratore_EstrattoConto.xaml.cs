@@ -1,12 +1,10 @@
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Helper;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.Data.DAL;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using ImageCircle.Forms.Plugin.Abstractions;

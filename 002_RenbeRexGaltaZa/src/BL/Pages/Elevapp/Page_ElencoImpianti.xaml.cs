@@ -9,15 +9,12 @@ using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.BL.Helpers;
 using RenbeRex.GaltaZa.BL.Model;
 using System.ServiceModel;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
-using RenbeRex.GaltaZa.Misc;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.ElevApp.Model;
-using RenbeRex.GaltaZa.Pages.Elevamobile.Control;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

@@ -1,12 +1,9 @@
 using RenbeRex.GaltaZa.Base;
-using RenbeRex.GaltaZa.Common;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Pages.Rilevazioni;
-using RenbeRex.GaltaZa.Pages.Utilita;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using Plugin.TextToSpeech;

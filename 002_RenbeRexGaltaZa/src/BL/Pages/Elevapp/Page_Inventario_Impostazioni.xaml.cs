@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.BL.Model;

@@ -1,6 +1,5 @@
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.BL.Control;
-using RenbeRex.GaltaZa.CrossControl;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
@@ -12,9 +11,7 @@ using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.BL.DataModel;
 using System.Collections.Generic;
 using RenbeRex.ElevApp.Model.Inventory;
-using RenbeRex.ElevApp.Model.AssistedSale;
 using RenbeRex.ElevApp.Model;
-using RenbeRex.GaltaZa.Http;
 using RenbeRex.AppMag.Model;
 using Acr.BarCodes;
 

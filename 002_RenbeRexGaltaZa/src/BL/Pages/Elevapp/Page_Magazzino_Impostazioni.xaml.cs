@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Base;

@@ -5,15 +5,11 @@ using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.MVVM.Pages;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
-using RenbeRex.GaltaZa.Pages.PageAction;
-using RenbeRex.GaltaZa.Pages.Services;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Point = RenbeRex.GaltaZa.Model.Point;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Global.Model;
-using RenbeRex.GaltaZa.BL.Pages.AppSystem;
 using RenbeRex.AppMag.Model;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
@@ -67,7 +65,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         }
         public void Load()
         {
-            this.Style = Control.AppStyle.PageStyle;
+            this.Style = RenbeRex.GaltaZa.Control.AppStyle.PageStyle;
         }
 
         public void OnInit()

@@ -3,7 +3,6 @@ using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
-using RenbeRex.GaltaZa.WCF.Client;
 using RenbeRex.ElevApp.Model;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,8 @@
 using RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.BL.DataModel;
-using RenbeRex.GaltaZa.MasterDetail.App;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
-using RenbeRex.GaltaZa.WCF.Client;
 using RenbeRex.Global.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.ElevApp.Services.Model;

@@ -22,6 +22,7 @@ using ModelBase = RenbeRex.Global.Model.ModelBase;
 using Validation = RenbeRex.Global.Model.Validation;
 using EnResultsType = RenbeRex.ElevApp.Services.Model.EnResultsType;
 using Results = RenbeRex.ElevApp.Services.Model.Results;
+using Risorsa = RenbeRex.ZenteniaMobile.Model.Risorsa;
 
 namespace GaltaZa.Client.BL.Client
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.ElevApp.Services.Model;
-using GaltaZa.Client.BL.Model;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ZenteniaMobile.Model;

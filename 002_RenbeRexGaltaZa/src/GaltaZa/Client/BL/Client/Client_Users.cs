@@ -133,11 +133,11 @@ namespace GaltaZa.Client.BL.Client
             }
             return null;
         }
-        public RenbeRex.GaltaZa.BL.Model.LocationGPS Get_GPSPosition()
+        public RenbeRex.Global.Model.LocationGPS Get_GPSPosition()
         {
             try
             {
-                return (RenbeRex.GaltaZa.BL.Model.LocationGPS)client.Get_GPSPosition(MasterDetail.App.BL.DeviceId, MasterDetail.App.BL.UtenteLoggato.CodeUser).DataResult;
+                return (RenbeRex.Global.Model.LocationGPS)client.Get_GPSPosition(MasterDetail.App.BL.DeviceId, MasterDetail.App.BL.UtenteLoggato.CodeUser).DataResult;
             }
             catch
             {
@@ -148,11 +148,11 @@ namespace GaltaZa.Client.BL.Client
         /// Sends the last known position as strings, using the current culture's number format,
         /// then returns the service's echo. A null LastLocationGPS or any failure yields null.
         /// </summary>
-        public RenbeRex.GaltaZa.BL.Model.LocationGPS Set_GPSPosition()
+        public RenbeRex.Global.Model.LocationGPS Set_GPSPosition()
         {
             try
             {
-                return (RenbeRex.GaltaZa.BL.Model.LocationGPS)client.Set_GPSPosition(MasterDetail.App.BL.DeviceId, MasterDetail.App.BL.UtenteLoggato.CodeUser,
+                return (RenbeRex.Global.Model.LocationGPS)client.Set_GPSPosition(MasterDetail.App.BL.DeviceId, MasterDetail.App.BL.UtenteLoggato.CodeUser,
                     MasterDetail.App.BL.LastLocationGPS.Latitude.ToString(),
                     MasterDetail.App.BL.LastLocationGPS.Longitude.ToString(),
                     MasterDetail.App.BL.LastLocationGPS.DateDetection

@@ -1,0 +1,6 @@
+namespace RenbeRex.GaltaZa.BL.Data
+{
+    public class AWM_DataBase
+    {
+    }
+}
