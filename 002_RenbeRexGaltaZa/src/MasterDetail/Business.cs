@@ -19,6 +19,9 @@ using DictionaryLabel = RenbeRex.GaltaZa.BL.DataModel.DictionaryLabel;
 using Ditta = RenbeRex.GaltaZa.Data.DataModel.Ditta;
 using MobileSettings = RenbeRex.GaltaZa.Data.DataModel.MobileSettings;
 using UserLogin = RenbeRex.GaltaZa.Data.DataModel.UserLogin;
+using Lista_Chiamate_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Chiamate_Item;
+using Lista_VisitaManutenzione_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_VisitaManutenzione_Item;
+using Modulo = RenbeRex.GaltaZa.Data.DataModel.Modulo;
 
 namespace RenbeRex.GaltaZa.MasterDetail
 {

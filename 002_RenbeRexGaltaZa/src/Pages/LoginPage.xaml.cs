@@ -13,6 +13,7 @@ using System.Net;
 using System.IO;
 using System.Net.Http;
 using UserLogin = RenbeRex.ElevApp.Model.UserLogin;
+using EnStatoUtente = RenbeRex.GaltaZa.Data.DataModel.EnStatoUtente;
 
 namespace RenbeRex.GaltaZa.Pages
 {

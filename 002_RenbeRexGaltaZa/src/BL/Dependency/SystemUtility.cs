@@ -9,7 +9,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Xamarin.Forms;
-using AndroidBarcodes;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Telephony;

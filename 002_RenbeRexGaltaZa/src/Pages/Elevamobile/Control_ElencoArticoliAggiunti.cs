@@ -7,6 +7,7 @@ using RenbeRex.GaltaZa.MasterDetail;
 using Plugin.TextToSpeech;
 using System;
 using Xamarin.Forms;
+using MenuItem = Xamarin.Forms.MenuItem;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

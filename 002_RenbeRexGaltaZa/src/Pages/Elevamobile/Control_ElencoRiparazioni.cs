@@ -6,6 +6,7 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.ZenteniaMobile.Model;
+using Lavoro = RenbeRex.GaltaZa.BL.DataModel.Lavoro;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -5,6 +5,7 @@ using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.ElevApp.Model;
 
 using RenbeRex.AppMag.Model;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile

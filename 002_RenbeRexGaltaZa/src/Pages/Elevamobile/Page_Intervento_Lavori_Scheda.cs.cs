@@ -11,6 +11,7 @@ using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 using Lavoro = RenbeRex.GaltaZa.BL.DataModel.Lavoro;
 using Lavoro_Componenti = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Componenti;
 using Lavoro_Prescritto = RenbeRex.GaltaZa.BL.DataModel.Lavoro_Prescritto;
+using FamigliaLavoro = RenbeRex.GaltaZa.BL.DataModel.FamigliaLavoro;
 
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile

@@ -14,6 +14,7 @@ using Plugin.TextToSpeech;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using EnStatoVisitaManutenzione = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaManutenzione;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

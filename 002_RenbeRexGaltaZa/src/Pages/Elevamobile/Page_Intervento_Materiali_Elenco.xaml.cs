@@ -11,6 +11,7 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using EnStatoVisitaManutenzione = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaManutenzione;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

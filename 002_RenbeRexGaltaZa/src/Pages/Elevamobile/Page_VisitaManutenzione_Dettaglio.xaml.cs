@@ -15,6 +15,8 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lista_VisitaManutenzione_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_VisitaManutenzione_Item;
+using EnStatoVisitaManutenzione = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaManutenzione;
+using EnStatoVisitaManutenzioneRisorsa = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaManutenzioneRisorsa;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

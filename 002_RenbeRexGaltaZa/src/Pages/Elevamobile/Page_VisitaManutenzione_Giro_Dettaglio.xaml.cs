@@ -16,6 +16,7 @@ using RenbeRex.ElevApp.Services.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Impianto = RenbeRex.GaltaZa.BL.DataModel.Impianto;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

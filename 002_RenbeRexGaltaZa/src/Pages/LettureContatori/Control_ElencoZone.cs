@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Control;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 namespace RenbeRex.GaltaZa.Pages.LettureContatori
 {

@@ -15,6 +15,7 @@ using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.BL;
 using RenbeRex.Global.Model;
 using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

@@ -12,6 +12,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.ZenteniaMobile.Model;
+using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using EnStatoVisitaManutenzione = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaManutenzione;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

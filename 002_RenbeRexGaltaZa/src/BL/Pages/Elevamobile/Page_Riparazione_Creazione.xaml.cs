@@ -10,6 +10,7 @@ using RenbeRex.ZenteniaMobile.Model;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using RenbeRex.GaltaZa.BL.DataModel;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

@@ -9,6 +9,7 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Model;
+using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {

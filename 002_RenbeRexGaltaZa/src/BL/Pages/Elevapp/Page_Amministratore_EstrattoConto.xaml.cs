@@ -14,6 +14,7 @@ using Plugin.Media;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using Color = Xamarin.Forms.Color;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

@@ -13,6 +13,7 @@ using Plugin.DeviceInfo;
 using Plugin.Media;
 using System;
 using Xamarin.Forms;
+using Color = Xamarin.Forms.Color;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

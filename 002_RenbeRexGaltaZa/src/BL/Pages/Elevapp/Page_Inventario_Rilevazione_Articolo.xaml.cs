@@ -14,6 +14,7 @@ using RenbeRex.ElevApp.Model.Inventory;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.AppMag.Model;
 using Acr.BarCodes;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

@@ -15,6 +15,7 @@ using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.GaltaZa.Data;
 using RenbeRex.GaltaZa.Base;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {

@@ -12,6 +12,7 @@ using Xamarin.Forms.Xaml;
 
 using App = RenbeRex.GaltaZa.MasterDetail.App;
 using RenbeRex.GaltaZa.Base;
+using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
