@@ -143,7 +143,7 @@ namespace RenbeRex.GaltaZa.Pages
                             }
                             catch (Exception ex)
                             {
-                                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString());
+                                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString(), null);
                             }
                         }
                         return false; //non admetere timer
@@ -152,7 +152,7 @@ namespace RenbeRex.GaltaZa.Pages
             }
             catch (Exception ex)
             {
-                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString());
+                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString(), null);
             }
             base.OnAppearing();
         }
