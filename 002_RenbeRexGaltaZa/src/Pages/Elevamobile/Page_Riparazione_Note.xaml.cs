@@ -143,7 +143,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 				Children =
 				{
 					new LabelValue_Detail("Note riparazione", this.Riparazione.Note,"Riparazione_Nota",this),
-                    TxtNote = new TextBox(App.BL.Get_LabelText(this, "TxtNote", "Nota da aggiungere"),"","",Color.Gray)
+                    (TxtNote = new TextBox(App.BL.Get_LabelText(this, "TxtNote", "Nota da aggiungere"),"","",Color.Gray))
 				},
 			
 					

@@ -133,7 +133,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 Children =
 				{
 					new LabelValue_Detail("Suggerimenti:", "","Suggerimento_Nota",this),
-                     TxtSuggerimento = new TextBox(App.BL.Get_LabelText(this, "TxtNote", "Suggerimenti"),this.VisitaManutenzioneDetail.Suggerimenti,"",Color.Gray)
+                     (TxtSuggerimento = new TextBox(App.BL.Get_LabelText(this, "TxtNote", "Suggerimenti"),this.VisitaManutenzioneDetail.Suggerimenti,"",Color.Gray))
 				},
 
                 
