@@ -16,6 +16,7 @@ namespace RenbeRex.GaltaZa.Control
         /// </summary>
         public ImageLabelDetail(Object ImageFile, string Value, int imageHeightRequest, int ValueFontSize, FontAttributes valueFontAttribute, LayoutOptions layoutOptions) : this(ImageFile, Value, imageHeightRequest, ValueFontSize, valueFontAttribute, AppStyle.ImageLabelDetail_color, Color.Transparent, layoutOptions) { }
         public ImageLabelDetail(Object ImageFile, string Value, int imageHeightRequest, int ValueFontSize, FontAttributes valueFontAttribute, Color fontColor, LayoutOptions layoutOptions) : this(ImageFile, Value, imageHeightRequest, ValueFontSize, valueFontAttribute, fontColor, Color.Transparent, layoutOptions) { }
+        public ImageLabelDetail(Object ImageFile, string Value, int IconSize = 26, int fontSize = 18, FontAttributes style = FontAttributes.None, LayoutOptions? hAlign = null, Color? backgroundColor = null) : this(ImageFile, Value, IconSize, fontSize, style, AppStyle.ImageLabelDetail_color, backgroundColor ?? Color.Transparent, hAlign ?? LayoutOptions.Start) { }
 
         public ImageLabelDetail(Object ImageFile, string Value, int imageHeightRequest, int ValueFontSize, FontAttributes valueFontAttribute, Color fontColor, Color bgColor, LayoutOptions layoutOptions)
         {

@@ -41,6 +41,8 @@ namespace RenbeRex.GaltaZa.Control
             this.Content = (View)stackLayout;
         }
 
+        public LabelDetail(string Text, int ValueFontSize = 14, FontAttributes valueFontAttribute = FontAttributes.None) : this(Text, ValueFontSize, valueFontAttribute, LayoutOptions.Start) { }
+
         public LabelDetail(string Text, int ValueFontSize, FontAttributes valueFontAttribute, Color fontColor, LayoutOptions layoutOptions)
         {
             StackLayout stackLayout = new StackLayout()

@@ -57,7 +57,7 @@ namespace RenbeRex.GaltaZa.Control
 
         }
 
-        public LabelValue_Detail(string Title, string Value, string Name, ContentPage page) : this(Title, Value, Name, page, Color.Transparent, false,"")
+        public LabelValue_Detail(string Title, string Value, string Name = null, ContentPage page = null) : this(Title, Value, Name, page, Color.Transparent, false,"")
         {
 
         }

@@ -30,6 +30,11 @@ namespace RenbeRex.GaltaZa.Control
         {
         }
 
+        public LabelValue_List(string label, string value, LineBreakMode lineBreakMode = LineBreakMode.TailTruncation)
+            : this(null, label, value, false, lineBreakMode, Color.Transparent)
+        {
+        }
+
         public LabelValue_List(string NameNameProperty, string Title, string Value, bool Evidenziato, LineBreakMode lineBreakMode, Color ColorEvidenziato)
         {
             Label label1 = new Label() { Text = Title };

@@ -232,7 +232,7 @@ namespace RenbeRex.GaltaZa.Control
         public TextBoxSearch(bool loading, string Title, string Text, string Value, string idPopup, string titlePage, bool showSearch) : this(loading, Title, Text, Value, idPopup, titlePage, showSearch, false, null)
         {
         }
-        public TextBoxSearch(bool loading, string Title, string Value, string idPopup, string titlePage, bool showSearch) : this(loading, Title, Value, null, idPopup, titlePage, showSearch, false, null)
+        public TextBoxSearch(bool loading, string Title, string Value, string idPopup, string titlePage, bool showSearch = true) : this(loading, Title, Value, null, idPopup, titlePage, showSearch, false, null)
         {
         }
 
@@ -401,7 +401,7 @@ namespace RenbeRex.GaltaZa.Control
         {
             // Needs a filter with Id "RicercaPer" holding a selection; otherwise FirstOrDefault
             // returns null and the chain throws.
-            var typeValue = pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue.Value;
+            var typeValue = ((PageSearch_ListItem)pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
 
             inizioRicercaEvent(pageSearchFilter.Text, typeValue);
         }
@@ -432,7 +432,7 @@ namespace RenbeRex.GaltaZa.Control
 
                 if (pageSearchFilter.DataSourceFiltri != null)
                 {
-                    SearchFilter_Selected = pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue.Value;
+                    SearchFilter_Selected = ((PageSearch_ListItem)pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
 
                     // Maps the selected value back to its display text through
                     // SearchFilter_DataSourceControl, which must contain the same "RicercaPer"
@@ -457,7 +457,7 @@ namespace RenbeRex.GaltaZa.Control
         /// </summary>
         private void PageSearchFilter_ClosedPage(System.Collections.Generic.List<ControlMenu_Filtri> source)
         {
-            var typeValue = pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue.Value;
+            var typeValue = ((PageSearch_ListItem)pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
             Load(true);
 
             inizioRicercaEvent(pageSearchFilter.Text, typeValue);

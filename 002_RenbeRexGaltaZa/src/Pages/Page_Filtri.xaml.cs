@@ -156,7 +156,7 @@ namespace RenbeRex.GaltaZa.Pages
                         }
                         // This switch is built without a page origin but with the filter Id.
                         // SwitchInfo_changedvalue uses that Id to find which filter changed.
-                        switchInfo = new Switch_Info(pageOrigin: null, informazioneTitolo: item.Descrizione, informazioneText: item.Text, stato: isOn, controllId: item.Id);
+                        switchInfo = new Switch_Info(null, item.Descrizione, item.Text, isOn, item.Id);
                         switchInfo.changedvalue += new Switch_Info.changedvalue_delegated(this.SwitchInfo_changedvalue);
                         this.detail.Children.Add(switchInfo);
 
@@ -222,7 +222,7 @@ namespace RenbeRex.GaltaZa.Pages
             bool ricercaPerDigitazione = Convert.ToBoolean(App.BL.Get_DeviceParameter(EnDeviceParameter.Scanner, EnDeviceParameterFuncion.Scanner_RicercaPerDigitazione) == "1");
             // This scanner switch has no filter Id and is not backed by a ControlMenutFiltri
             // entry. Its changes go to the device parameter instead of the returned filters.
-            Switch_Info switchRicerca = new Switch_Info(pageOrigin: this, informazioneTitolo: "Ricerca per digitazione", informazioneText: "Info", stato: ricercaPerDigitazione);
+            Switch_Info switchRicerca = new Switch_Info(this, "Ricerca per digitazione", "Info", ricercaPerDigitazione);
             switchRicerca.changedvalue += new Switch_Info.changedvalue_delegated(this.RicercaPerDigitazione_changedvalue);
 
             StackLayout ctrSeggestionRicDigit = new StackLayout()
