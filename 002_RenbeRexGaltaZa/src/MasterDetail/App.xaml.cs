@@ -110,7 +110,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
             return FileViewDocumentImagesSource[id];
         }
 
-        public static void InsertLog(string Source, string Message, Exception Ex)
+        public static void InsertLog(string Source, string Message, Exception Ex = null)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
             else
             {
                 // BL may not exist yet, so a standalone SystemUtility supplies the network info.
-                var Utility = new RenbeRex.GaltaZa.BL.Data.SystemUtility();
+                var Utility = new RenbeRex.GaltaZa.BL.Dependency.SystemUtility();
                 NetInfo = Utility.GetConnectivityInfo();
             }
 

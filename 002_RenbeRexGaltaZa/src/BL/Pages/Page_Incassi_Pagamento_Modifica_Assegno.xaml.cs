@@ -277,10 +277,10 @@ namespace RenbeRex.GaltaZa.BL.Pages
         {
             return new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>()
             {
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "Ico_Annulla.png", Operazione = Model.EnMenuIncassi_Note.Annulla,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Annulla.ToString(), "Annulla") },
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_salva.png", Operazione = Model.EnMenuIncassi_Note.Salva,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Salva.ToString(), "Salva") },
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_fotocamera.png", Operazione = Model.EnMenuIncassi_Note.Fotocamera,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Fotocamera.ToString(), "Foto Assegno") },
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_elimina.png", Operazione = Model.EnMenuIncassi_Note.Elimina,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Elimina.ToString(), "Elimina Assegno") }
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "Ico_Annulla.png", Operazione = GaltaZa.Model.EnMenuIncassi_Note.Annulla,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Annulla.ToString(), "Annulla") },
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_salva.png", Operazione = GaltaZa.Model.EnMenuIncassi_Note.Salva,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Salva.ToString(), "Salva") },
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_fotocamera.png", Operazione = GaltaZa.Model.EnMenuIncassi_Note.Fotocamera,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Fotocamera.ToString(), "Foto Assegno") },
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem { BackgroundColor=Color.Transparent, IconImage= "ico_menu_elimina.png", Operazione = GaltaZa.Model.EnMenuIncassi_Note.Elimina,Text= App.BL.Get_LabelText(this, EnMenuIncassi_Note.Elimina.ToString(), "Elimina Assegno") }
             };
         }
 

@@ -434,7 +434,7 @@ namespace RenbeRex.GaltaZa.BL.Pages
 		{
 			pageModalBase.Close();
 			// Incassi selects the encashment variant; the three nulls are left unset for it.
-			var page = new Page_EstrattoConto_Dettaglio(Model.EnTipo_EstrattoConto.Incassi, null, null, null, AccountingEncash, Accounting, Partita);
+			var page = new Page_EstrattoConto_Dettaglio(GaltaZa.Model.EnTipo_EstrattoConto.Incassi, null, null, null, AccountingEncash, Accounting, Partita);
 			page.pageModalBase = RootPage.NavigateToPopup(page);
 		}
 		void  ColorButton() {

@@ -78,13 +78,13 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         BackgroundColor = AppStyle.List_Item_BG_Color;
                         // Each label prefix is localized, with the Italian text as fallback. Code
                         // and description are joined by " - ".
-                        centralStack.Children.Add(new ImageLabelDetail("", BL.Get_LabelText(this, "lblCliente", "Cliente: ") + Item.Customer.Code+" - "+ Item.Customer.Description, 0, 15, FontAttributes.Bold, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", App.BL.Get_LabelText(this, "lblCliente", "Cliente: ") + Item.Customer.Code+" - "+ Item.Customer.Description, 0, 15, FontAttributes.Bold, LayoutOptions.Start));
                         // The province is wrapped as " (RM) " with a trailing space. Unlike the
                         // administrator cell, no postal code is shown.
-                        centralStack.Children.Add(new ImageLabelDetail("", BL.Get_LabelText(this, "lblIndirizzo", "Indirizzo: ") + Item.Customer.Address +" "+ Item.Customer.Locality +" ("+ Item.Customer.Prov +") ", 20, 14, FontAttributes.None, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", App.BL.Get_LabelText(this, "lblIndirizzo", "Indirizzo: ") + Item.Customer.Address +" "+ Item.Customer.Locality +" ("+ Item.Customer.Prov +") ", 20, 14, FontAttributes.None, LayoutOptions.Start));
                         // The balance is shown exactly as TotalBalanceString provides it; no
                         // formatting is done here.
-                        centralStack.Children.Add(new ImageLabelDetail("", BL.Get_LabelText(this, "lblSaldoLordo", "Saldo lordo: ") + Item.TotalBalanceString, 20, 14, FontAttributes.None, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", App.BL.Get_LabelText(this, "lblSaldoLordo", "Saldo lordo: ") + Item.TotalBalanceString, 20, 14, FontAttributes.None, LayoutOptions.Start));
                     }
                 };
 

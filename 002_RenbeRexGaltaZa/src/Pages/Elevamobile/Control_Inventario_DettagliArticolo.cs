@@ -4,6 +4,7 @@ using Xamarin.Forms;
 using RenbeRex.ElevApp.Model.Inventory;
 using RenbeRex.Global.Model;
 using RenbeRex.GaltaZa.Control;
+using RenbeRex.GaltaZa.MasterDetail;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -1,6 +1,7 @@
 using RenbeRex.GaltaZa.BL;
 using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
+using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Data.DataModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -101,7 +101,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         // The logged-in user's company list must hold an entry with the plant's
                         // CompanyCode. Otherwise FirstOrDefault gives null, and the company line
                         // reads from it.
-                        var azi = BL.UtenteLoggato.ListCompany.ToList().Where(M => M.Codice == ImpiantiItems.CompanyCode).FirstOrDefault();
+                        var azi = App.BL.UtenteLoggato.ListCompany.ToList().Where(M => M.Codice == ImpiantiItems.CompanyCode).FirstOrDefault();
 
                         // Stato is still empty here, so the status label shows no text.
                         statusBoxView.Children.Add(new ImageLabelDetail(Stato, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand));
@@ -110,9 +110,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         // With the label "Impianto: " and code A12, address Via Roma 1, postcode
                         // 20100, town Milano and province MI, the text is "Impianto: A12 Via Roma
                         // 1-20100 Milano (MI)".
-                        centralStack.Children.Add(new ImageLabelDetail("", BL.Get_LabelText(this, "lbImpianto", "Impianto: ") + ImpiantiItems.Codice + " " + ImpiantiItems.Indirizzo + "-" + ImpiantiItems.Cap + " " + ImpiantiItems.Localita + " (" + ImpiantiItems.Prov + ")", 26, 18, FontAttributes.Bold, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", App.BL.Get_LabelText(this, "lbImpianto", "Impianto: ") + ImpiantiItems.Codice + " " + ImpiantiItems.Indirizzo + "-" + ImpiantiItems.Cap + " " + ImpiantiItems.Localita + " (" + ImpiantiItems.Prov + ")", 26, 18, FontAttributes.Bold, LayoutOptions.Start));
 
-                        centralStack.Children.Add(new ImageLabelDetail("", BL.Get_LabelText(this, "lblCliente", " Ditta: ") + azi.RagioneSociale + " (" + azi.Codice + ")", 20, 14, FontAttributes.None, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", App.BL.Get_LabelText(this, "lblCliente", " Ditta: ") + azi.RagioneSociale + " (" + azi.Codice + ")", 20, 14, FontAttributes.None, LayoutOptions.Start));
 
                     }
 

@@ -26,7 +26,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
         public void OnInit()
         {
-            pageModalBase.Title = BL.Get_LabelText(this.ToString(), "Title", "Sostituzione lavoro");
+            pageModalBase.Title = MasterDetail.App.BL.Get_LabelText(this.ToString(), "Title", "Sostituzione lavoro");
             pageModalBase.subTitlePage = FamigliaLavoro.CodeFamiglia + " " + FamigliaLavoro.Code + " " + FamigliaLavoro.Descrizione;
             LoadControlMenu();
         }
@@ -163,15 +163,15 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 bool abort = false;
                 if (lavoro.Contains("*"))
                 {
-                    MasterDetail.App.displayAlert(BL.Get_LabelText(this, "Msg_SostituzioneAsterisco_Title", "Immessi dati non validi."),
-                        BL.Get_LabelText(this, "Msg_SostituzioneAsterisco", "Immessi dati non validi. Sostituzioni asterischi"), "Cancel");
+                    MasterDetail.App.displayAlert(MasterDetail.App.BL.Get_LabelText(this, "Msg_SostituzioneAsterisco_Title", "Immessi dati non validi."),
+                        MasterDetail.App.BL.Get_LabelText(this, "Msg_SostituzioneAsterisco", "Immessi dati non validi. Sostituzioni asterischi"), "Cancel");
                     abort = true;
                 }
 
                 if (lavoro.Contains("?") && !abort)
                 {
-                    MasterDetail.App.displayAlert(BL.Get_LabelText(this, "Msg_SostituzionePuntiInterrogativi_Title", "Immessi dati non validi."), 
-                        BL.Get_LabelText(this, "Msg_SostituzionePuntiInterrogativi", "Immessi dati non validi. Sostituzioni punti interrogativi"), "Cancel");
+                    MasterDetail.App.displayAlert(MasterDetail.App.BL.Get_LabelText(this, "Msg_SostituzionePuntiInterrogativi_Title", "Immessi dati non validi."), 
+                        MasterDetail.App.BL.Get_LabelText(this, "Msg_SostituzionePuntiInterrogativi", "Immessi dati non validi. Sostituzioni punti interrogativi"), "Cancel");
                     abort = true;
                 }
 
@@ -189,7 +189,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 BackgroundColor = Color.Transparent,
                 IconImage = "ico_sostituzione.png",
                 Operazione = EnOperazioneLavoriSostituzione.Sostituisci,
-                Text = BL.Get_LabelText(this, EnOperazioneLavoriSostituzione.Sostituisci.ToString(), "Sostituzione"),
+                Text = MasterDetail.App.BL.Get_LabelText(this, EnOperazioneLavoriSostituzione.Sostituisci.ToString(), "Sostituzione"),
             });
 
             return listaOperazioni;

@@ -12,7 +12,7 @@ using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
-using Calendar = RenbeRex.GaltaZa.Control.Calendar;
+using Calendar = System.Globalization.Calendar;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {

@@ -36,16 +36,16 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
 		public void OnInit()
 		{
-			this.Title = BL.Get_LabelText(this, "Title_Visita_NoteSospensione", "Note sospensione");
+			this.Title = App.BL.Get_LabelText(this, "Title_Visita_NoteSospensione", "Note sospensione");
 			if (VisitaIspettiva != null)
 			{
 				// The text box is built only when a visit was passed, and it starts with the
 				// visit's current suspension notes.
-				TxtDescrizione = new TextBox(BL.Get_LabelText(this, "TxtDescrizione_NoteSospensione", "Note sospensione:"), VisitaIspettiva.NoteSospensione, "", Color.Gray);
+				TxtDescrizione = new TextBox(App.BL.Get_LabelText(this, "TxtDescrizione_NoteSospensione", "Note sospensione:"), VisitaIspettiva.NoteSospensione, "", Color.Gray);
 				// The localized subtitle is a template. Its
 				// "{chiamata.Impianto.IndirizzoCompleto}" placeholder is replaced with the plant's
 				// full address.
-				pageModalBase.subTitlePage = BL.Get_LabelText(this, "SubTitle", "{chiamata.Impianto.IndirizzoCompleto}").Replace("{chiamata.Impianto.IndirizzoCompleto}", VisitaIspettiva.Impianto.IndirizzoCompleto);
+				pageModalBase.subTitlePage = App.BL.Get_LabelText(this, "SubTitle", "{chiamata.Impianto.IndirizzoCompleto}").Replace("{chiamata.Impianto.IndirizzoCompleto}", VisitaIspettiva.Impianto.IndirizzoCompleto);
 			}
 
 			LoadControlMenu();
@@ -67,7 +67,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 					case EnOperazioneVisitaSospensione.Salva:
 						// The visit returned by the server replaces the local one. The modal then
 						// closes with that returned object.
-						VisitaIspettiva = BL.Client.client_Interventi.Set_VisitaIspettiva_Sospendi(VisitaIspettiva.CompanyCode, VisitaIspettiva.Impianto.Codice, VisitaIspettiva.DataVisita, VisitaIspettiva.TipoVisita, TxtDescrizione.Text);
+						VisitaIspettiva = App.BL.Client.client_Interventi.Set_VisitaIspettiva_Sospendi(VisitaIspettiva.CompanyCode, VisitaIspettiva.Impianto.Codice, VisitaIspettiva.DataVisita, VisitaIspettiva.TipoVisita, TxtDescrizione.Text);
 						pageModalBase.Close(VisitaIspettiva, true);
 						break;
 				}
@@ -77,7 +77,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 		public List<Chiamata_ControlMenu.Chiamata_ControlMenuItem> GetControlMenuItems()
 		{
 			return new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>{
-				new Chiamata_ControlMenu.Chiamata_ControlMenuItem () { BackgroundColor = Color.Transparent, Text = BL.Get_LabelText(this, EnOperazioneVisitaSospensione.Salva.ToString(),"Salva"), IconImage = "ico_menu_salva.png",Operazione=EnOperazioneVisitaSospensione.Salva},
+				new Chiamata_ControlMenu.Chiamata_ControlMenuItem () { BackgroundColor = Color.Transparent, Text = App.BL.Get_LabelText(this, EnOperazioneVisitaSospensione.Salva.ToString(),"Salva"), IconImage = "ico_menu_salva.png",Operazione=EnOperazioneVisitaSospensione.Salva},
 			};
 		}
 

@@ -31,7 +31,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public Page_Impianti_Vicini(Impianto impianto, EnOperazioniImpiantiVicini tipoRicerca)
         {
             InitializeComponent();
-            SystemUtility.LoadingDialog(SystemUtility.Get_LabelText(this, "caricamentoInCorso", @"Caricamento in corso"), false, null, null);
+            App.BL.SystemUtility.LoadingDialog(App.BL.Get_LabelText(this, "caricamentoInCorso", @"Caricamento in corso"), false, null, null);
 
             try
             {
@@ -50,7 +50,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void OnInit()
         {
             this.Style = AppStyle.PageStyle;
-            this.Title = SystemUtility.Get_LabelText(this, "Title", @"Impianti più vicini");
+            this.Title = App.BL.Get_LabelText(this, "Title", @"Impianti più vicini");
             // pageModalBase and Impianto must be set before OnInit. The subtitle always uses the
             // chosen installation's address, whichever search mode is active.
             pageModalBase.subTitlePage = "20 impianti più vicini " + Impianto.IndirizzoCompleto;
@@ -146,14 +146,14 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             // The search mode becomes the service code: "2" for the technician's position, "3" for
             // the installation's position. Impianto.Codice is sent in both modes, so Impianto must
             // be set.
-            ElencoGiro = Client.client_Interventi.Get_Elenco_Impianti_Vicini_Giro((TipoRicerca == EnOperazioniImpiantiVicini.DaPosizioneTecnico) ? "2" : "3", Impianto.Codice);
+            ElencoGiro = App.BL.Client.client_Interventi.Get_Elenco_Impianti_Vicini_Giro((TipoRicerca == EnOperazioniImpiantiVicini.DaPosizioneTecnico) ? "2" : "3", Impianto.Codice);
             viewList.ItemsSource = ElencoGiro;
 
             viewList.SeparatorColor = Color.FromHex("#ddd");
             LoadControlMenu();
             // Same label as the constructor's call, but with true as the second argument, once the
             // list has been filled.
-            SystemUtility.LoadingDialog(SystemUtility.Get_LabelText(this, "caricamentoInCorso", @"Caricamento in corso"), true, null, null);
+            App.BL.SystemUtility.LoadingDialog(App.BL.Get_LabelText(this, "caricamentoInCorso", @"Caricamento in corso"), true, null, null);
 
         }
 
@@ -166,7 +166,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     BackgroundColor = Color.Transparent,
                     IconImage = "ico_impiantivicini_tecnico.png",
                     Operazione = EnOperazioniImpiantiVicini.DaPosizioneTecnico,
-                    Text = SystemUtility.Get_LabelText(this,""+nameof(EnOperazioniImpiantiVicini)+"_"+((int)EnOperazioniImpiantiVicini.DaPosizioneTecnico),"Da Posizione Tecnico"),
+                    Text = App.BL.Get_LabelText(this,""+nameof(EnOperazioniImpiantiVicini)+"_"+((int)EnOperazioniImpiantiVicini.DaPosizioneTecnico),"Da Posizione Tecnico"),
                     Enabled = (TipoRicerca!=EnOperazioniImpiantiVicini.DaPosizioneTecnico)
                 },
                 new Chiamata_ControlMenu.Chiamata_ControlMenuItem
@@ -175,7 +175,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     IconImage = "ico_impiantivicini_impianto.png",
                         Enabled = (TipoRicerca!=EnOperazioniImpiantiVicini.DaPosizioneImpianto),
                     Operazione = EnOperazioniImpiantiVicini.DaPosizioneImpianto,
-                    Text = SystemUtility.Get_LabelText(this,""+nameof(EnOperazioniImpiantiVicini.DaPosizioneImpianto)+"_"+((int)EnOperazioniImpiantiVicini.DaPosizioneImpianto),"Da Posizione Impianto")
+                    Text = App.BL.Get_LabelText(this,""+nameof(EnOperazioniImpiantiVicini.DaPosizioneImpianto)+"_"+((int)EnOperazioniImpiantiVicini.DaPosizioneImpianto),"Da Posizione Impianto")
                 }
 
             };

@@ -63,8 +63,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         {
             return new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>
             {
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem() { BackgroundColor = Color.Transparent, IconImage = "ico_menu_salva.png" , Operazione = Model.EnOperazioniTempi.Salva ,Text = App.BL.Get_LabelText(this, Model.EnOperazioniTempi.Salva.ToString(),"SALVA")},
-                new Chiamata_ControlMenu.Chiamata_ControlMenuItem() { BackgroundColor = Color.Transparent, IconImage = "ico_menu_elimina.png" , Operazione = Model.EnOperazioniTempi.Elimina ,Text = App.BL.Get_LabelText(this, Model.EnOperazioniTempi.Elimina.ToString(), "ELIMINA")},
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem() { BackgroundColor = Color.Transparent, IconImage = "ico_menu_salva.png" , Operazione = GaltaZa.Model.EnOperazioniTempi.Salva ,Text = App.BL.Get_LabelText(this, GaltaZa.Model.EnOperazioniTempi.Salva.ToString(),"SALVA")},
+                new Chiamata_ControlMenu.Chiamata_ControlMenuItem() { BackgroundColor = Color.Transparent, IconImage = "ico_menu_elimina.png" , Operazione = GaltaZa.Model.EnOperazioniTempi.Elimina ,Text = App.BL.Get_LabelText(this, GaltaZa.Model.EnOperazioniTempi.Elimina.ToString(), "ELIMINA")},
         };
         }
 
@@ -73,12 +73,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             Chiamata_ControlMenu menu = new Chiamata_ControlMenu(GetControlMenuItems());
             menu.Tapped += delegate (object sender, Chiamata_ControlMenuEventArgs e)
             {
-                switch ((Model.EnOperazioniTempi)e.Item.Operazione)
+                switch ((GaltaZa.Model.EnOperazioniTempi)e.Item.Operazione)
                 {
-                    case Model.EnOperazioniTempi.Salva:
+                    case GaltaZa.Model.EnOperazioniTempi.Salva:
                         Salva();
                         break;
-                    case Model.EnOperazioniTempi.Elimina:
+                    case GaltaZa.Model.EnOperazioniTempi.Elimina:
                         Elimina();
                         break;
 

@@ -96,12 +96,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
             if (App.BL.UtenteLoggato.Enable_ElevApp)
             {
-                ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#14a5c2"), IconImage = "ico_statement.gif", Column = 0, Row = 0, Operazione = EnMenuAmminiDettaglio.EstrattoConto, TipoAbilitazione = Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.EstrattoConto.ToString(), "Estratto conto"),
+                ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#14a5c2"), IconImage = "ico_statement.gif", Column = 0, Row = 0, Operazione = EnMenuAmminiDettaglio.EstrattoConto, TipoAbilitazione = GaltaZa.Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.EstrattoConto.ToString(), "Estratto conto"),
                     NavigateType = typeof(Page_Amministratore_EstrattoConto) });
-                ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#e03760"), IconImage = "Ico_Cliente_Incassi.png", Column = 1, Row = 0, Operazione = EnMenuAmminiDettaglio.Incassi, TipoAbilitazione = Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.Incassi.ToString(), "Incassi") });
+                ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#e03760"), IconImage = "Ico_Cliente_Incassi.png", Column = 1, Row = 0, Operazione = EnMenuAmminiDettaglio.Incassi, TipoAbilitazione = GaltaZa.Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.Incassi.ToString(), "Incassi") });
 
             }
-            ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#9c9595"), IconImage = "ico_preventivi_ordini.png", Column = 2, Row = 0, Operazione = EnMenuAmminiDettaglio.PreventiviOrdini, TipoAbilitazione = Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.PreventiviOrdini.ToString(), "Preventivi / Ordini") });
+            ListMenuItem.Add(new Chiamata_Menu.ChiamataMenuItem() { BackgroundColor = Color.FromHex("#9c9595"), IconImage = "ico_preventivi_ordini.png", Column = 2, Row = 0, Operazione = EnMenuAmminiDettaglio.PreventiviOrdini, TipoAbilitazione = GaltaZa.Data.DataModel.EnModulo.Amministratori_EstrattoConto, Text = App.BL.Get_LabelText(this, RenbeRex.GaltaZa.Model.EnMenuAmminiDettaglio.PreventiviOrdini.ToString(), "Preventivi / Ordini") });
 
             // Builds a client list that is never placed on the page; running this has no visible
             // effect.

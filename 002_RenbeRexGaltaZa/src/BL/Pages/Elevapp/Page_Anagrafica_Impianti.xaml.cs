@@ -232,7 +232,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
             // The quotes and orders link is offered only when that module is enabled, and it opens
             // with ElevatorDetail rather than the loaded registry.
-            if (App.BL.GetModule_Enable(Data.DataModel.EnModulo.PreventiviOrdini))
+            if (App.BL.GetModule_Enable(GaltaZa.Data.DataModel.EnModulo.PreventiviOrdini))
             {
 
                 Elevator_List.Children.Add(new LabelDetail_Title("Preventivi/Ordini", "lblPreventiviOrdini", this, 25));
@@ -265,7 +265,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         {
             // The new page's pageModalBase comes from NavigateToPopup, giving it the modal context
             // it needs for its own title handling.
-            Page_Preventivi_Ordini Page_Preventivi_Ordini = new Page_Preventivi_Ordini(Model.EnTipo_PreventiviOrdini.Impianto, ElevatorDetail);
+            Page_Preventivi_Ordini Page_Preventivi_Ordini = new Page_Preventivi_Ordini(GaltaZa.Model.EnTipo_PreventiviOrdini.Impianto, ElevatorDetail);
             Page_Preventivi_Ordini.pageModalBase = RootPage.NavigateToPopup(Page_Preventivi_Ordini);
         }
 

@@ -12,6 +12,7 @@ using RenbeRex.ElevApp.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using EnModulo = RenbeRex.GaltaZa.Data.DataModel.EnModulo;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
@@ -64,7 +65,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         { 
             this.Style = AppStyle.PageStyle;
 
-            this.Title = BL.Get_LabelText(this,"Title","Cliente");
+            this.Title = App.BL.Get_LabelText(this,"Title","Cliente");
             
             // Exactly one of Cliente or CustOfAdmin is set by the constructor; if both were null
             // this line throws on CustOfAdmin.Customer. pageModalBase must be assigned before
@@ -103,7 +104,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // The statement and collections tiles appear only when ElevApp is enabled for the
             // logged-in user; the quotes/orders tile is always added and keeps column 2 either
             // way.
-            if (BL.UtenteLoggato.Enable_ElevApp)
+            if (App.BL.UtenteLoggato.Enable_ElevApp)
             {
                 lst.Add(new Chiamata_Menu.ChiamataMenuItem
                 {                    
@@ -113,7 +114,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                     Row = 0,
                     TipoAbilitazione = EnModulo.Funzioni,
                     Operazione = EnMenuClienteDettaglio.EstrattoConto,
-                    Text = BL.Get_LabelText(this, EnMenuClienteDettaglio.EstrattoConto.ToString(), "Estratto conto")
+                    Text = App.BL.Get_LabelText(this, EnMenuClienteDettaglio.EstrattoConto.ToString(), "Estratto conto")
                 });
 
 
@@ -125,7 +126,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                     Row = 0,
                     Operazione = EnMenuClienteDettaglio.Incassi,
                     TipoAbilitazione = EnModulo.Funzioni,
-                    Text = BL.Get_LabelText(this, EnMenuClienteDettaglio.Incassi.ToString(), "Incassi")
+                    Text = App.BL.Get_LabelText(this, EnMenuClienteDettaglio.Incassi.ToString(), "Incassi")
                 });              
 
 
@@ -139,7 +140,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 Row = 0,
                 Operazione = EnMenuClienteDettaglio.PreventiviOrdini,
                 TipoAbilitazione = EnModulo.Funzioni,
-                Text = BL.Get_LabelText(this, EnMenuClienteDettaglio.PreventiviOrdini.ToString(), "Preventivi / Ordini")
+                Text = App.BL.Get_LabelText(this, EnMenuClienteDettaglio.PreventiviOrdini.ToString(), "Preventivi / Ordini")
             });
 
 

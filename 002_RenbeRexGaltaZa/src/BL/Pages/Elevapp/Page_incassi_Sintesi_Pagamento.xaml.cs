@@ -266,10 +266,10 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
         private void _ControlMenu_Tapped_(object sender, Chiamata_ControlMenuEventArgs e)
         {
-            Model.EnMenuIncassi operazione = (Model.EnMenuIncassi)e.Item.Operazione;
+            GaltaZa.Model.EnMenuIncassi operazione = (GaltaZa.Model.EnMenuIncassi)e.Item.Operazione;
             switch (operazione)
             {
-                case Model.EnMenuIncassi.Note:
+                case GaltaZa.Model.EnMenuIncassi.Note:
                     // The notes page receives an empty string rather than null when no notes were
                     // loaded.
                     if (this.Note == null)
@@ -294,7 +294,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                     this.pageModalBase = MasterDetail.RootPage.NavigateToPopup(pib, false);
                     this.pageModalBase.OnClose += this.PageModalBase_OnClose1;
                     break;
-                case Model.EnMenuIncassi.inviaAdQuanelix:
+                case GaltaZa.Model.EnMenuIncassi.inviaAdQuanelix:
 
                     // Only users enabled for accounting may send collections. Others get an alert,
                     // and nothing is sent.
@@ -325,12 +325,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                             // The collections page is opened on a copy, so changes made there do
                             // not reach this page's AccountingPayTemp object.
                             var am = ReflectionCopy.Copy<Amministrator_Details, Amministrator_ListItem>(this.AccountingPayTemp.Administrator);
-                            pi = new Page_Incassi(Model.EnIncassi.Amministratore, am, null);
+                            pi = new Page_Incassi(GaltaZa.Model.EnIncassi.Amministratore, am, null);
                         }
                         else
                         {
                             var cust = ReflectionCopy.Copy<Customer_Details, Customer_Details>(this.AccountingPayTemp.Customer);
-                            pi = new Page_Incassi(Model.EnIncassi.Cliente, null, cust);
+                            pi = new Page_Incassi(GaltaZa.Model.EnIncassi.Cliente, null, cust);
                         }
                         // After a successful send, the user goes back to the collections page for
                         // the same administrator or customer. Its close event reloads this page.
@@ -389,16 +389,16 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             {
                 BackgroundColor = Color.Transparent,
                 IconImage = img,
-                Operazione = Model.EnMenuIncassi.Note,
-                Text = MasterDetail.App.BL.Get_LabelText(this, Model.EnMenuIncassi.Note.ToString(), "Note")
+                Operazione = GaltaZa.Model.EnMenuIncassi.Note,
+                Text = MasterDetail.App.BL.Get_LabelText(this, GaltaZa.Model.EnMenuIncassi.Note.ToString(), "Note")
             });
 
             items.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem
             {
                 BackgroundColor = Color.Transparent,
                 IconImage = "Ico_Incassi_inviadati.png",
-                Operazione = Model.EnMenuIncassi.inviaAdQuanelix,
-                Text = MasterDetail.App.BL.Get_LabelText(this, Model.EnMenuIncassi.inviaAdQuanelix.ToString(), "Invia dati")
+                Operazione = GaltaZa.Model.EnMenuIncassi.inviaAdQuanelix,
+                Text = MasterDetail.App.BL.Get_LabelText(this, GaltaZa.Model.EnMenuIncassi.inviaAdQuanelix.ToString(), "Invia dati")
             });
 
             return items;
