@@ -1029,5 +1029,18 @@ namespace RenbeRex.GaltaZa.MasterDetail
                 return Save.GetImage();
             }
         }
+
+        /// <summary>
+        /// Reads one barcode with the device scanner and passes it to onResult; a failed read
+        /// calls nothing.
+        /// </summary>
+        public static async System.Threading.Tasks.Task ScanBarcode(string title, string message, bool flag, Action<IList<ScanResult>> onResult)
+        {
+            var result = await Acr.BarCodes.BarCodes.Instance.Read();
+            if (result.Success)
+                onResult(new List<ScanResult> { new ScanResult { OriginalValue = result.Code } });
+        }
+
+        public class ScanResult { public string OriginalValue { get; set; } }
     }
 }

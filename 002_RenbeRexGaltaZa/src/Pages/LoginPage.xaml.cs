@@ -196,7 +196,7 @@ namespace RenbeRex.GaltaZa.Pages
                                         }
 
                                     }
-                                    MasterDetail.App.BL.UtenteLoggato.StatoUtente = ((UserLogin)results.DataResult).StatoUtente;
+                                    MasterDetail.App.BL.UtenteLoggato.StatoUtente = (EnStatoUtente)((UserLogin)results.DataResult).StatoUtente;
                                     if (this.chkSalvaPassword.IsToggled)
                                     {
                                         Data.DataModel.UserLogin loginUtente = new Data.DataModel.UserLogin();

@@ -47,4 +47,10 @@ namespace RenbeRex.GaltaZa.BL.Model
     {
         Impianto = 0
     }
+
+    //Sezione dei parametri dispositivo, sommata al parametro
+    public enum EnDeviceParameterSection
+    {
+        Misc = 0
+    }
 }

@@ -5,6 +5,7 @@ using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.ElevApp.Model;
 
 using RenbeRex.AppMag.Model;
+using RenbeRex.GaltaZa.BL.Model;
 using ImageButton = RenbeRex.GaltaZa.BL.Control.ImageButton;
 
 

@@ -938,7 +938,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     RootPage.NavigateToPopup(new Page_Impianto_Dettaglio(chiamataDetail.Impianto.Codice, chiamataDetail.Impianto.Indirizzo, chiamataDetail.CompanyCode, false));
                     break;
                 case EnMenuChiamata.Tempi:
-                    RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(chiamataDetail), false);
+                    RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(chiamataDetail, null), false);
                     break;
                 case EnMenuChiamata.Firma:
                     BL.Model.Firma FirmaDetail = new BL.Model.Firma()

@@ -29,7 +29,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
 		public Lista_VisitaManutenzione_Giro_Item Visita { get; set; }
 
-		public Page_Impianto_Dettaglio(string codeImpianto, string IndirizzoCompleto, string ditta, bool fromNfc) : this(codeImpianto, IndirizzoCompleto, ditta, fromNfc, null)
+		public Page_Impianto_Dettaglio(string codeImpianto, string IndirizzoCompleto, string ditta, bool fromNfc = false) : this(codeImpianto, IndirizzoCompleto, ditta, fromNfc, null)
 		{
 
 		}

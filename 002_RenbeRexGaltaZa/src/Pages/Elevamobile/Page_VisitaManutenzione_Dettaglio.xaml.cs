@@ -673,7 +673,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         /// </summary>
         private void DescrizioneImpianto_Tapped()
         {
-            Page_Cambio_Impianto page_cambio = new Page_Cambio_Impianto(visitaDetail: visitaDetail);
+            Page_Cambio_Impianto page_cambio = new Page_Cambio_Impianto(null, visitaDetail);
             pageModalBase = RootPage.NavigateToPopup(page_cambio);
         }
 
@@ -696,7 +696,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     // se è in corso o iniziata devo aprire la pagina dei partecipanti
                     if (visitaDetail.StatoVisita != EnStatoVisitaManutenzione.Registrata && visitaDetail.StatoVisita != EnStatoVisitaManutenzione.Associata)
                     {
-                        Page_Partecipanti page_partecipanti = new Page_Partecipanti(null, visitaDetail);
+                        Page_Partecipanti page_partecipanti = new Page_Partecipanti(null, visitaDetail, null);
                         pageModalBase = RootPage.NavigateToPopup(page_partecipanti);
                         //eventi specifici
                         pageModalBase.OnClose -= PageModalBase_OnClose;
@@ -749,7 +749,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 case EnMenuVisitaManutenzione.UltimaVisitaIspettia:
 
                     Page_Ultima_Visita_Ispettiva page_Ultima_Visita_Ispettiva = new Page_Ultima_Visita_Ispettiva(visitaDetail);
-                    pageModalBase = RootPage.NavigateToPopup(page_Ultima_Visita_Ispettiva,isChiamata:false);
+                    pageModalBase = RootPage.NavigateToPopup(page_Ultima_Visita_Ispettiva);
 
                     pageModalBase.OnClose -= PageModalBase_OnClose;
                     pageModalBase.OnClose += PageModalBase_OnClose;//riapre la pagina
@@ -769,7 +769,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     RootPage.NavigateToPopup(new Page_Impianto_Dettaglio(visitaDetail.Impianto.Codice, visitaDetail.Impianto.IndirizzoCompleto, companyCode,false));
                     break;
                 case EnMenuVisitaManutenzione.Tempi:
-                    RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(visitaDetail: visitaDetail), false);
+                    RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(null, visitaDetail), false);
                     break;
                 case EnMenuVisitaManutenzione.Firma:
                     // The signature can be edited only while the resource is InEsecuzione, or when
@@ -780,7 +780,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     firma = MasterDetail.App.BL.SystemUtility.TakeSignature(InsertSignature, firma);
                     break;
                 case EnMenuVisitaManutenzione.Allegati:
-                    Page_Allegati _Allegati = new Page_Allegati(visitaDetail: visitaDetail);
+                    Page_Allegati _Allegati = new Page_Allegati(null, visitaDetail);
                     pageModalBase = RootPage.NavigateToPopup(_Allegati);
 
                     pageModalBase.OnClose -= PageModalBase_OnClose;
@@ -789,14 +789,14 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     break;
                 case EnMenuVisitaManutenzione.MaterialiUtilizzati:
 
-                    Page_Intervento_Materiali_Elenco pageMaterialiElencoVM = new Page_Intervento_Materiali_Elenco(visitaDetail: visitaDetail);
+                    Page_Intervento_Materiali_Elenco pageMaterialiElencoVM = new Page_Intervento_Materiali_Elenco(null, null, visitaDetail);
                     this.pageModalBase = RootPage.NavigateToPopup(pageMaterialiElencoVM);
                     pageModalBase.OnClose -= PageModalBase_OnClose;
                     pageModalBase.OnClose += PageModalBase_OnClose;//riapre la pagina
                     break;
                 case EnMenuVisitaManutenzione.PostIt:
                     // Quando clicco sul postit la porta alla pagina di elenco
-                    Page_PostIt_Elenco pagePostitVM = new Page_PostIt_Elenco(visitaDetail: visitaDetail, enPostIt: EnTipo_PostIt.Impianti);
+                    Page_PostIt_Elenco pagePostitVM = new Page_PostIt_Elenco(EnTipo_PostIt.Impianti, visitaDetail);
                     pageModalBase = RootPage.NavigateToPopup(pagePostitVM);
 
                     pageModalBase.OnClose -= PageModalBase_OnClose;
@@ -804,7 +804,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                     break;
                 case EnMenuVisitaManutenzione.Supervisore_Assegna:
-                    Page_Supervisione_Tecnici pageSupervisioneTecnici = new Page_Supervisione_Tecnici(null, visitaDetail: visitaDetail, chiamataDetail: null);
+                    Page_Supervisione_Tecnici pageSupervisioneTecnici = new Page_Supervisione_Tecnici(null, visitaDetail, null);
                     pageModalBase = RootPage.NavigateToPopup(pageSupervisioneTecnici);
                     pageModalBase.OnClose -= PageModalBase_OnClose;
                     pageModalBase.OnClose += PageModalBase_OnClose;//riapre la pagina

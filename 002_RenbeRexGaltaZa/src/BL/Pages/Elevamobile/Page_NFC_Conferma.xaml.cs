@@ -116,7 +116,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         {
             // Skipping passes a null code and leaves dataUltimaLettura untouched, so no new
             // validity window starts.
-            if (this.SaltaConfermaNFC != null) this.SaltaConfermaNFC(null, reload: false, onPageClose: Close);
+            if (this.SaltaConfermaNFC != null) this.SaltaConfermaNFC(null, false, Close);
         }
         public void OnLoad()
         {
@@ -162,7 +162,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     // The page is closed before the handler is raised, so the handler can open a
                     // new page without this one still open.
                     this.Close();
-                    this.ConfermatoNFC(code_NFC, reload: false, onPageClose: Close);
+                    this.ConfermatoNFC(code_NFC, false, Close);
                 }
 
             }
@@ -173,7 +173,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 Page_NFC_Conferma.dataUltimaLettura = null;
                 if (this.NonConfermatoNFC != null)
                 {
-                    this.Close(); this.NonConfermatoNFC(code_NFC, reload: false, onPageClose: Close);
+                    this.Close(); this.NonConfermatoNFC(code_NFC, false, Close);
 
                 }
             }

@@ -304,14 +304,14 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             //trasformare la stringa in Int
 
-            bool IsNull = Search.DataSourceFiltri.Where(M => M.Id == "OrdinaPer").FirstOrDefault().SelectValue.Value == null;
+            bool IsNull = ((PageSearch_ListItem)Search.DataSourceFiltri.Where(M => M.Id == "OrdinaPer").FirstOrDefault().SelectValue).Value == null;
             
 
             if (!IsNull)
             {
                 // The sort value is one of the strings "0" to "3" from ListValue and is converted
                 // to the int used for both the query and the saved parameter.
-                OrdinaPer = Convert.ToInt32(Search.DataSourceFiltri.Where(M => M.Id == "OrdinaPer").FirstOrDefault().SelectValue.Value);
+                OrdinaPer = Convert.ToInt32(((PageSearch_ListItem)Search.DataSourceFiltri.Where(M => M.Id == "OrdinaPer").FirstOrDefault().SelectValue).Value);
             }
             else
             {
@@ -422,12 +422,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 // After a save, all popups are closed and the visit list is opened with the saved
                 // visit's detail on top. The new list page handles the detail's close.
                 Page_VisitaManutenzione_Elenco page = new Page_VisitaManutenzione_Elenco();
-                ModalPage newpage = new Page_VisitaManutenzione_Dettaglio((VisitaManutenzioneDetail)param);
+                Page newpage = new Page_VisitaManutenzione_Dettaglio((VisitaManutenzioneDetail)param);
 
 
                 RootPage.NavigateCloseAllPopup(page, newpage).OnClose += page.Popup_OnClose;
 
-                App.BL.SystemUtility.LoadingDialog();
+                App.BL.SystemUtility.LoadingDialog("", true, null, null);
 
                 OnRefresh();
             }
@@ -487,7 +487,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 case "3":
                     // Only this mode needs a selected installation. Its Value is the installation
                     // Codice taken from the IdImpianto filter.
-                    string code = Search.DataSourceFiltri.Where(M => M.Id == "IdImpianto").FirstOrDefault().SelectValue.Value.ToString();
+                    string code = ((PageSearch_ListItem)Search.DataSourceFiltri.Where(M => M.Id == "IdImpianto").FirstOrDefault().SelectValue).Value.ToString();
                     query = App.BL.Client.client_Interventi.Get_VisiteManutenzione_Giro_Elenco(typeSearch, null, code);
                     break;
 

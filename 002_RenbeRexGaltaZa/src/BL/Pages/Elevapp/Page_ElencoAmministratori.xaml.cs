@@ -127,7 +127,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // saved search type is what the menu shows afterwards.
             Search_Filtri();
 
-            TypeSearch = Search.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue.Value;
+            TypeSearch = ((PageSearch_ListItem)Search.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
             // A null search text is sent as an empty filter.
             if(Search.Text != null)
                 listaAmministratori.ItemsSource = Get_ElencoAdmi(TypeSearch,Search.Text);
