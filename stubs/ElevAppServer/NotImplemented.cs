@@ -1,0 +1,293 @@
+// The operations of the hosted contracts that the replacement server does not do (yet): nothing
+// on the paths built so far calls them. Each throws NotImplementedException, which reaches the
+// caller as a SOAP fault naming the operation. Doing one means moving it to Services.cs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using RenbeRex.AppMag.Model;
+using RenbeRex.ElevApp.Model;
+using RenbeRex.ElevApp.Services;
+using RenbeRex.ElevApp.Services.Model;
+using RenbeRex.Global.Model;
+using RenbeRex.ZenteniaMobile.Model;
+
+namespace ElevAppServer
+{
+    public partial class AccountingService : IAccountingServices
+    {
+        public Results Get_Statement_Details(string deviceId, string CustomerCode, string AdministratorCode, string NumRif, string DateRif, string companyCode) => throw new NotImplementedException();
+        public Results Get_Accounting_Encashment_List(string deviceId, string customerCode, string administratorCode, string numDoc, string dateDoc, bool onlyPayment, bool loadExpandAll, string companyCode) => throw new NotImplementedException();
+        public Results Save_Accounting_Encashment_Item(string deviceId, string customerCode, string customerCodeFilter, string administratorCode, string numRif, string dateRif, string pay_Type_Net_Gross, string pay_Type_Down_Balance, string pay_Down, string residualCrossAmount, string residualNetAmount, string residualWithholdingTax, string assessable, string companyCode) => throw new NotImplementedException();
+        public Results Save_Accounting_Encashment_Items_PayAll(string deviceId, string customerCode, string customerCodeFilter, string administratorCode, List<Accounting_Encashment_Customer_Statement_Details> statements, string companyCode) => throw new NotImplementedException();
+        public Results Get_Accounting_Payments_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+        public Results Save_Accounting_Payment_Temp(string deviceId, string customerCode, string administratorCode, int id, string amount, string note, string bankCheck_Number, string bankCheck_Date, string photoData, int paymentType, string companyCode) => throw new NotImplementedException();
+        public Results Delete_Accounting_Payment_Temp(string deviceId, string customerCode, string administratorCode, int id, string companyCode) => throw new NotImplementedException();
+        public Results Save_Accounting_Payments_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+        public Results Delete_Accounting_Encashment_Item(string deviceId, string customerCode, string administratorCode, string numDoc, string dateDoc, string numRif, string dateRif, string companyCode) => throw new NotImplementedException();
+        public Results Verify_Payment_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+        public Results Save_Accounting_Notes(string deviceId, string customerCode, string administratorCode, string notes, string companyCode) => throw new NotImplementedException();
+        public Results Get_Accounting_Notes(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+        public Results Delete_Accounting_Encashment_Customer(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+    }
+    public partial class AdministratorsService : IAdministratorsServices
+    {
+        public Results List_AdministratorSearch(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
+        public Results List_Administrator(string deviceId, string typeSearch, string search, int index, int top, string companyCode) => throw new NotImplementedException();
+        public Results Get_AdministratorDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
+        public Results List_Customer(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
+        public Results List_Elevators_Administrator(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
+        public Results List_Elevators_Customer(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
+        public Results Get_Administrator_StatementDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
+    }
+    public partial class CustomersService : ICustomersServices
+    {
+        public Results List_CustomerSearch(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
+        public Results List_Customer(string deviceId, string typeSearch, string search, int index, int top, string companyCode) => throw new NotImplementedException();
+        public Results Get_CustomerDetail(string deviceId, int code, string companyCode) => throw new NotImplementedException();
+        public Results Get_Customer_StatementDetail(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
+    }
+    public partial class DocumentService : IDocumentServices
+    {
+        public Results GetDocumentPageCount(string deviceId, string DocumentId) => throw new NotImplementedException();
+        public Stream GetDocumentPageImage(string deviceId, string DocumentId, int pageIndex) => throw new NotImplementedException();
+        public Stream GetDocumentPDF(string deviceId, string DocumentId, string Filename) => throw new NotImplementedException();
+        public Results InsertFileDocumentAsyn(string deviceId, string documentId, byte[] data, int position, int lenght, string filename) => throw new NotImplementedException();
+    }
+    public partial class ElevatorsService : IElevatorsServices
+    {
+        public Results Get_ElevatorDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
+        public Results Get_ElevatorRegistry(string deviceId, string code, string companyCode) => throw new NotImplementedException();
+        public Results List_Elevator(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, string IdRisorsa) => throw new NotImplementedException();
+        public Results List_ElevatorSearch(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, string IdRisorsa) => throw new NotImplementedException();
+    }
+    public partial class EstimateService : IEstimateServices
+    {
+        public Results Get_Elenco_PreventiviOrdini(string deviceId, string ImpiantoCodice, DateTime InizioRicerca, int Filtro) => throw new NotImplementedException();
+        public Results Get_EstimateAdministrator_List(string deviceId, string customerCode, string administratorCode, string filterViewOrderClosed, string filterEstimateOrderClosed, string elevatorCode, string numDoc, string dateDoc) => throw new NotImplementedException();
+        public Results Get_Estimate_Count(string deviceId, string ImpiantoCodice) => throw new NotImplementedException();
+    }
+    public partial class ImpiantiService : IImpiantiServices
+    {
+        public Results Get_CausaleFermoImpianto(string deviceId, string ditta) => throw new NotImplementedException();
+        public Results Get_CertificatiConformita(string deviceId, string ditta, string CodiceImpianto) => throw new NotImplementedException();
+        public Results Get_ImpiantoDetail(string deviceId, string idRisorsaCollegata, string progImpianto, string ditta) => throw new NotImplementedException();
+        public Results Get_Impianto_DatiTecnici(string deviceId, string Code) => throw new NotImplementedException();
+        public Results Get_ListaImpianti(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Get_ListaImpiantiVicini(string deviceId, string idRisorsaCollegata, double latitude, double longitude, int tipoRicerca, int tipoIntervento, string ditta, string CodiceImpianto) => throw new NotImplementedException();
+        public Results Get_Tag(string deviceId, string idTag) => throw new NotImplementedException();
+        public Results Set_Tag_Impianto(string deviceId, TagNfc tag) => throw new NotImplementedException();
+        public void Set_FermaImpianto(string deviceId, string Ditta, string Note, DateTime DataOraInizio, string CausaleKey, string idRisorsaCollegata, string CodiceImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
+        public void Set_FineFermoImpianto(string deviceId, string Ditta, string idRisorsaCollegata, string CodiceImpianto, DateTime? DataAttivazioneImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
+    }
+    public partial class InterventiService : IInterventiServices
+    {
+        public Results Chiamata_NuovaChiamata_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codiceImpianto, string richiedente, string richiedenteTelefono, string richiedenteNote, string IdRuolo, string idVoceApertura, string voceApertura, string descrizioneApertura, bool? impiantoFermo, string prioritaId, int? solleciti, string assegnazioneRisorsaId, string assegnazioneStatoAssegnazione, DateTime? assegnazioneData, DateTime? assegnazioneInizioInterventoStimato, string assegnazioneVisibilitaMobile, DateTime? assegnazioneVisibilitaMobileData, bool? chiamataSospesa, string noteSospensione, string emailNotifica, DateTime? chiusuraData, string chiusuraDescrizione, bool? chiamataInReperibilita, bool? chiamataAnnullataCliente, string chiusuraCodice, bool CreataDaPalmare, bool notificaMobile) => throw new NotImplementedException();
+        public Results Get_ElencoChiamate(string deviceId, string user, bool supervisore, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Get_Chiamata(string deviceId, string ditta, int anno, int num) => throw new NotImplementedException();
+        public Results Get_ChiamataDetail(string deviceId, string idRisorsaCollegata, string ditta, int anno, int num) => throw new NotImplementedException();
+        public Results VisiteManutenzioneInLoading(string deviceId) => throw new NotImplementedException();
+        public Results Get_Elenco_Lavori(string deviceId, string ditta, string filter, string filterType, int tipoLavori, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Chiamata_Inizia(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
+        public Results Chiamata_Termina(string deviceId, string idRisorsaCollegata, string SiglaDitta, int anno, int numero, string descrizioneChiusura, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
+        public Results Chiamata_Termina_Partecipazione(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string descrizioneChiusura) => throw new NotImplementedException();
+        public Results Chiamata_Sospendi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string note) => throw new NotImplementedException();
+        public Results Chiamata_Accetta(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
+        public Results Chiamata_Restituisci(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string noteRifiuto) => throw new NotImplementedException();
+        public Results Chiamata_StampaRapportino(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
+        public Results Chiamata_Riprendi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
+        public Results Supervisore_Assegna_Tecnico(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, string dataVisita, string codTipoVisita, string IdCommessa, string codTecnico) => throw new NotImplementedException();
+        public Results Get_List_CondizioneImpianto(string deviceId, string idRisorsaCollegata, string ditta, bool arrivo) => throw new NotImplementedException();
+        public Results Get_List_MotivazioneCondizioneImpianto(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
+        public Results Chiamata_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, string documentId) => throw new NotImplementedException();
+        public Results Get_UltimaVisitaIspettiva(string deviceId, string ditta, string codiceImpianto) => throw new NotImplementedException();
+        public Results Get_List_VociApertura(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, Lavoro lavoro, string note, bool suggeriti) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Lavori_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro, string famiglia, string descrSint, string descrCompleta, string note) => throw new NotImplementedException();
+        public Results Chiamata_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string famiglia, string descrSint, string descrCompleta, string note, bool suggeriti) => throw new NotImplementedException();
+        public Results Chiamata_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, int datalavoro, int numRigaLavoro, string CodImpianto) => throw new NotImplementedException();
+        public Results Chiamata_Lavori_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, int datalavoro, int numRigaLavoro, string famiglia, string descrSint, string descrCompleta, string note) => throw new NotImplementedException();
+        public Results Chiamata_DescrizioneApertura_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, string descrizioneApertura, string condizioneImpiantoCode, string motivazione, string condizioneImpiantoDescrizione) => throw new NotImplementedException();
+        public Results Chiamata_DescrizioneChiusura_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, string descrizioneChiusura, string condizioneImpiantoCode, string condizioneImpiantoNote) => throw new NotImplementedException();
+        public Results Chiamata_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, byte[] firma) => throw new NotImplementedException();
+        public Results Chiamata_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string note, string fileName, string documentId) => throw new NotImplementedException();
+        public Results Chiamata_Allegati_Lista(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
+        public Results Chiamata_Allegati_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string id, int anno, int numero) => throw new NotImplementedException();
+        public Results Chiamata_Allegati_Modifica(string deviceId, string idRisorsaCollegata, string ditta, string id, int anno, int numero, string note, string fileName, byte[] data) => throw new NotImplementedException();
+        public Results Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Get_List_TipoVisitaManutenzione(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
+        public Results Get_List_TipoVisitaIspettivacc(string deviceId, string ditta, string idRisorsaCollegata) => throw new NotImplementedException();
+        public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) => throw new NotImplementedException();
+        public Results VisitaManutenzione_NuovaVisita_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codiceImpianto, string idTipoVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results Get_VisitaManutenzioneDetail(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime? dataVisita, string tipo, string idRiga) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Inizia(string deviceId, string idRisorsaCollegata, string ditta, int IdCache, string IdRigaProgrammata, string codImpianto, int tipoVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Termina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Sospendi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string noteSospensione) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Riprendi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, byte[] firma) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, string documentId) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Allegati_Lista(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Allegati_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Allegati_Modifica(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, byte[] data) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Termina_Partecipazione(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results Get_VisitaIspettiva_Elenco(string deviceId, string ditta, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Get_VisitaIspettivaDetail(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results VisitaIspettivaLavori_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, FamigliaLavoro lavoro, string note) => throw new NotImplementedException();
+        public Results VisitaIspettiva_Lavori_Salva(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro, FamigliaLavoro lavoro, string note) => throw new NotImplementedException();
+        public Results VisitaIspettiva_Lavori_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Inizia(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, DateTime dataVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Termina(string deviceId, string Ditta, string IdRisorsa, string CodiceImpianto, DateTime dataVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results Set_Cambio_Ingegnere(string deviceId, string ditta, string IdRisorsaCollegata, string user, string codImpianto, DateTime? datavisita, string tipovisita, string CodiceIngegnere, string NomeIngegnere) => throw new NotImplementedException();
+        public Results Set_Cambio_Ente(string deviceId, string ditta, string idRisorsaCollegata, string User, string codImpianto, DateTime? dataVisita, string tipoVisita, string Ente) => throw new NotImplementedException();
+        public Results VisitaIspettiva_Allegati_Lista(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Prescrizioni_Salva(string deviceId, string ditta, string idRisorsaCollegata, string User, string CodImpianto, DateTime? dataVisita, string TipoVisita, string Testo) => throw new NotImplementedException();
+        public Results VisitaIspettiva_NuovaVisita_Salva(string deviceId, string ditta, string idRisorsaCollegata, string codiceImpianto, string idTipoVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Sospendi(string deviceId, string ditta, string IdRisora, string CodiceImpianto, DateTime datavisita, string TipoVisita, string NoteSospensione) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Riprendi(string deviceId, string ditta, string IdRisora, string CodiceImpianto, DateTime datavisita, string TipoVisita) => throw new NotImplementedException();
+        public Results Get_Elenco_Ingegnere(string deviceId, string ditta) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Allegati_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime datavisita, string codTipoVisita, string filename, string note, string documentId) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Allegati_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita) => throw new NotImplementedException();
+        public Results Set_VisitaIspettiva_Allegati_Modifica(string DeviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita, string fileName, string note, byte[] data) => throw new NotImplementedException();
+        public Results Get_Ente_Elenco(string deviceId, string ditta) => throw new NotImplementedException();
+        public Results Set_Cambio_Esito(string deviceId, string ditta, string idRisorsaCollegata, string User, string codImpianto, DateTime? dataVisita, string tipoVisita, byte Esito) => throw new NotImplementedException();
+        public Results Partecipanti_Lista(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) => throw new NotImplementedException();
+        public Results Partecipanti_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) => throw new NotImplementedException();
+        public Results Partecipanti_Rimuovi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) => throw new NotImplementedException();
+        public Results Partecipanti_Ricerca(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) => throw new NotImplementedException();
+        public Results Supervisore_Tecnici_Elenco(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa, bool visualizzaTutti) => throw new NotImplementedException();
+        public Results Set_Riparazione_Lavoro_Salva(string deviceId, string IdRisorsa, string ditta, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note) => throw new NotImplementedException();
+        public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) => throw new NotImplementedException();
+        public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string IdRisorsa, string ditta, string NumeroRiga, string IdCommessa, string Note) => throw new NotImplementedException();
+        public Results Set_Riparazione_Lavoro_Aggiungi(string deviceId, string ditta, string IdRisorsa, Lavoro lavoro, string IdCommessa, string Note, bool IsTerminata, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
+        public Results Set_Riparazione_Creazione(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, string TipoDocumento) => throw new NotImplementedException();
+        public Results Set_Riparazioni_Note_Aggiungi(string deviceId, string ditta, string IdCommessa, string idRisorsa, string Note) => throw new NotImplementedException();
+        public Results Get_ElencoTipologiaDocumenti_Riparazioni(string deviceId, EnTipologiaDocumenti tipologiaDocumenti) => throw new NotImplementedException();
+        public Results StoricoInterventi_Lista(string deviceId, string idRisorsaCollegata, string typeSearch, string search, string codImpianto, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Cache_Get_ElencoVisiteGiroAutomatico(string deviceId, string userId, DateTime? dataLastUpdate) => throw new NotImplementedException();
+        public Results Get_ElencoRiparazioni(string deviceId, string idRisorsaCollegata, string ditta, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, bool supervisionate) => throw new NotImplementedException();
+        public Results Get_RiparazioneDetail(string deviceId, string Ditta, string idCommessa, string IdRisorsaCollegata) => throw new NotImplementedException();
+        public Results Get_TotaleArticoliSalvati(string deviceId, string ditta, int? Anno, int? NumeroChiamata, string IdCommessa, string CodiceImpianto, int? DataVisita, string TipoVisita) => throw new NotImplementedException();
+        public Results Get_ElencoArticoli_Lavori(string deviceId, string ditta, string IdRisorsa, int? numeroChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
+        public Results Set_Interventi_MaterialiUtilizzati(string deviceId, string idRisorsaCollegata, string ditta, int? numeroChiamata, int? annoChiamata, int? DataVisita, string tipovisita, string CodiceImpianto, string IdCommessa, string codiceMagazzinoPerScaricoIntervento, List<ArticoloLetto_ListItem> Articoli) => throw new NotImplementedException();
+        public Results Attivita_Inizia(string deviceId, string idRisorsaCollegata, string ditta, string codeAttivita) => throw new NotImplementedException();
+        public Results Attivita_Fine(string deviceId, string idRisorsaCollegata, string ditta, string codeAttivita) => throw new NotImplementedException();
+        public Results Attivita_Modifica(string deviceId, string idRisorsaCollegata, string ditta, AttivitaDetail attivita) => throw new NotImplementedException();
+        public Results Attivita_LastDetail(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
+        public Results Attivita_Elenco(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
+        public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
+        public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) => throw new NotImplementedException();
+        public Results Cache_Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, string codiceImpianto) => throw new NotImplementedException();
+        public Results Cache_Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
+        public Results Set_Riparazione_Termina(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata, string codiceMagazzinoPerScaricoIntervento, string CodiceImpianto) => throw new NotImplementedException();
+        public Results Set_Riparazione_Riprendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
+        public Results Set_Riparazione_Sospendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
+        public Results Set_Riparazioni_Termina_Partecipazione(string deviceId, string ditta, string idRisorsaCollegata, string IdCommessa) => throw new NotImplementedException();
+    }
+    public partial class InventoryService : IInventoryServices
+    {
+        public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi) => throw new NotImplementedException();
+        public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, int magazzino, string codArticolo, string barcode, string descrizione, string NFC, int index, int top) => throw new NotImplementedException();
+        public Results Get_Articolo(string deviceId, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
+        public Results Insert_ArticoloInventario(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
+        public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
+        public Results Get_Magazzino(string deviceId, int magazzino) => throw new NotImplementedException();
+        public Results Get_Rilevazione(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
+        public Results Get_Rilevazioni(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
+    }
+    public partial class LettureIdricheService : ILettureIdricheServices
+    {
+        public Results List_Zone(string deviceId, string typeSearch, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
+        public Results List_Condomini(string deviceId, string typeSearch, string codiceZona, List<LettureIdriche_PeriodoElaborazione> periodiElaborazione, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
+        public Results List_Contatori(string deviceId, string typeSearch, int codiceCondominio, List<LettureIdriche_PeriodoElaborazione> periodiElaborazione, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
+        public Results SalvaLetture(string deviceId, List<LettureIdriche_Contatore> letture) => throw new NotImplementedException();
+        public Results Get_ParametriCalcolo(string deviceId, DateTime? dateLastUpdate) => throw new NotImplementedException();
+    }
+    public partial class MountingOrderService : IMountingOrderServices
+    {
+        public Results List_MountingOrder(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
+        public Results Get_MountingOrderDetail(string deviceId, string code) => throw new NotImplementedException();
+        public Results Start_Work(string deviceId, string code, string activitycode) => throw new NotImplementedException();
+        public Results End_Work(string deviceId, string code, string activitycode, bool endActivity) => throw new NotImplementedException();
+    }
+    public partial class NotificationService : INotificationServices
+    {
+        public Results Get_Sms() => throw new NotImplementedException();
+        public Results Get_RegistrationId(string customerCode, string userId) => throw new NotImplementedException();
+        public Results Get_Notify(int id) => throw new NotImplementedException();
+        public Results Insert_Notify(string Tipo, string NotificationAction, string NotificationParams, string idUtenteFrom, string idUtenteTo) => throw new NotImplementedException();
+    }
+    public partial class PostItService : IPostItServices
+    {
+        public Results Get_PostIt_Administrator_List(string deviceId, string AdministratorCode) => throw new NotImplementedException();
+        public Results Get_PostIt_Elevator_List(string deviceId, string ElevatorCode) => throw new NotImplementedException();
+        public Results PostIt_Modifica(string deviceId, string id, string testo) => throw new NotImplementedException();
+        public Results PostIt_Elimina(string deviceId, string id) => throw new NotImplementedException();
+        public Results PostIt_Aggiungi(string deviceId, string codImpianto, string testo, int? progChiamata, int? annoChiamata, DateTime? dataVisita, string tipo) => throw new NotImplementedException();
+        public Results PostIt_Evadi(string deviceId, string id) => throw new NotImplementedException();
+        public Results Get_Total_PostIt_Impianti(string deviceID, string CodiceImpianto) => throw new NotImplementedException();
+    }
+    public partial class ProductsService : IProductsServices
+    {
+        public Results List_ArticoliLetti(string deviceId) => throw new NotImplementedException();
+        public Results List_Articoli(string deviceId) => throw new NotImplementedException();
+        public Results List_Get_ArticoliLetti(string deviceId) => throw new NotImplementedException();
+        public Results LeggiArticoloLetto(string deviceId, string idRiga) => throw new NotImplementedException();
+        public Results AggiungiArticoloLetto(string deviceId, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string Idkey) => throw new NotImplementedException();
+        public Results ModificaArticoloLetto(string deviceId, string idRiga, double quantita) => throw new NotImplementedException();
+        public Results Get_ArticoloLetto(string DeviceId, int? ProgChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa, string FamigliaArticolo, string CodiceArticolo) => throw new NotImplementedException();
+        public Results Get_Intervento_TotaleArticoliLetti(string deviceId, string Ditta, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
+        public Results EliminaArticoloLetto(string deviceId, string idRiga) => throw new NotImplementedException();
+        public Results ConteggioArticoliLetti(string deviceId) => throw new NotImplementedException();
+        public Results CancellaTuttiIDati(string deviceId) => throw new NotImplementedException();
+        public Results DecodificaArticoloDaBarcode(string deviceId, string barcode) => throw new NotImplementedException();
+        public Results List_Get_CausaliMagazzino(string deviceId) => throw new NotImplementedException();
+        public Results Get_ListTipoDocumento(string deviceId) => throw new NotImplementedException();
+        public Results Get_CausaleMagazzino(string deviceId, byte causale) => throw new NotImplementedException();
+        public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi) => throw new NotImplementedException();
+        public Results ScriviMovimentiCaricoScarico(string deviceId, List<ArticoloLetto_ListItem> listaArticoli) => throw new NotImplementedException();
+        public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, string codArticolo, string barcode, string descrizione, bool? attivi, bool? eliminabili, bool? fuoriListino, bool? NonUtilizzabili, string RicercaPer) => throw new NotImplementedException();
+        public Results Get_Intervento_ElencoArticoli(string deviceId, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
+        public Results Intervento_AggiungiArticoloLetto(string deviceId, string UserDescription, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string IDkey) => throw new NotImplementedException();
+        public Results Controllo_Magazzino(string deviceId, Magazzini magazzini, bool? NonUtilizzabile, bool? NonConsentireMovimentiConCommessa, bool? MaNonConsentireMovimentiSenzaCommessa) => throw new NotImplementedException();
+        public Results Set_SalvaArticoloLetto_Intervento(string deviceId, string UserDescription, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string IDkey) => throw new NotImplementedException();
+    }
+    public partial class RisorseService : IRisorseServices
+    {
+        public Results Get_List_RisorseSupervisore(string deviceId, string CustomerCode, string user, string filter) => throw new NotImplementedException();
+    }
+    public partial class SystemService : ISystemServices
+    {
+        public string Get_Version(string deviceId, string package, string platform) => throw new NotImplementedException();
+    }
+    public partial class TempiRisorseService : ITempiRisorseServices
+    {
+        public Results Get_TempiRisorseElenco(string deviceId, string idRisorsa, DateTime? dataInizio, DateTime? DataFine) => throw new NotImplementedException();
+        public Results Get_TotTempiSingoloGiorno(string deviceId, string idRisorsa, DateTime? data) => throw new NotImplementedException();
+        public Results Get_TotTempiMese(string deviceId, string idRisorsa, DateTime date) => throw new NotImplementedException();
+        public Results Get_TempiRisorse_Interventi(string deviceId, string idRisorsa, int? ChiamataAnno, int? ChiamataProg, int? DataVisita, string TipoVisita, string ImpiantoVisita, string IdCommessa) => throw new NotImplementedException();
+        public Results Set_Edit_TempiRisorse_Interventi(string deviceId, string idRisorsa, string IdTempoRisorsa, DateTime? DataInizio, DateTime? DataFine, string Note) => throw new NotImplementedException();
+        public Results Delete_TempiRisorsa_Intevento(string deviceID, string idRisorsa, string IdTempoRisorsa) => throw new NotImplementedException();
+        public Results IsTempiSovrapposti(string deviceID, string idRisorsa, DateTime? DataDa, DateTime? DataA) => throw new NotImplementedException();
+        public Results Timbratura_InizioTurno(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
+        public Results Timbratura_FineTurno(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
+        public Results Timbratura_InizioPausaPranzo(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
+        public Results Timbratura_FinePausaPranzo(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
+        public Results Timbratura_SegnaTrasferta(string deviceId, string idRisorsa, string username, int TipoTrasferta) => throw new NotImplementedException();
+        public Results Timbratura_EliminaTrasferta(string deviceId, string idRisorsa, string username, int TipoTrasferta) => throw new NotImplementedException();
+        public Results Timbratura_EsisteTurno(string deviceId, string idRisorsa, string username, bool? pausaPranzo, bool? inizio, int? TipoTrasferta) => throw new NotImplementedException();
+        public Results Get_EsisteParametriAttivita(string deviceId, int? TipoTrasferimento, bool? InizioPausa, bool? InizioTurno) => throw new NotImplementedException();
+        public Results Get_TurnoIniziato(string IdRisorsa, string deviceId, DateTime? dateStart, DateTime? dateEnd) => throw new NotImplementedException();
+        public Results Get_UltimoLavoro(string deviceID, string IdRisorsa) => throw new NotImplementedException();
+    }
+    public partial class UsersService : IUsersServices
+    {
+        public Results Login(string deviceId, string companyCode, string username, string password, bool savePassword, string infoDevice, string version, int idLanguage) => throw new NotImplementedException();
+        public Results Set_InfoDevice(string deviceId, string infoDevice) => throw new NotImplementedException();
+        public Results GetDeviceParameter(string deviceId, string parameter, string funcion) => throw new NotImplementedException();
+        public Results SetDeviceParameter(string deviceId, string parameter, string value, string funcion) => throw new NotImplementedException();
+        public Results Set_GPSPosition(string deviceId, string user, string latitude, string longitude, DateTime dataRilevazione) => throw new NotImplementedException();
+        public Results Set_GPSPositionZenteniaMobile(string userName, string idUser, string latitude, string longitude, DateTime dataRilevazione) => throw new NotImplementedException();
+        public Results Get_GPSPosition(string deviceId, string userName) => throw new NotImplementedException();
+    }
+}
