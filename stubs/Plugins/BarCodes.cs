@@ -29,5 +29,3 @@ namespace Acr.BarCodes
         }
     }
 }
-
-// The app imports this namespace of an Android barcode binding and uses nothing from it.

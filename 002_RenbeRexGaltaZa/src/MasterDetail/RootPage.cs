@@ -21,6 +21,7 @@ using RenbeRex.ZenteniaMobile.Model;
 using RenbeRex.AppMag.Model;
 using RenbeRex.GaltaZa.Pages.Elevamobile;
 using Color = Xamarin.Forms.Color;
+using Rect = NGraphics.Rect;
 
 namespace RenbeRex.GaltaZa.MasterDetail
 {
