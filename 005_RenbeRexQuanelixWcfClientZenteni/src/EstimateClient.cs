@@ -41,7 +41,8 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
 
         public Results Get_Estimate_Count(string deviceId, string ImpiantoCodice)
         {
-            return null;
+            this.Open();
+            return client.Get_Estimate_Count(deviceId, ImpiantoCodice);
         }
 
         /// <summary>

@@ -581,7 +581,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         public Results Set_Riparazione_Lavoro_Salva(string deviceId, string ditta, string IdRisorsa, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note)
         {
             Open();
-            return client.Set_Riparazione_Lavoro_Salva(deviceId, ditta, IdRisorsa, numRigaLavoro, lavoro, IdCommessa, Note);
+            return client.Set_Riparazione_Lavoro_Salva(deviceId, IdRisorsa, ditta, numRigaLavoro, lavoro, IdCommessa, Note);
         }
 
         public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string ditta, string IdRisorsa, string NumeroRiga, string IdCommessa, string Note)
@@ -734,7 +734,8 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
 
         public Results Get_List_TipoVisitaIspettiva(string deviceId, string ditta, string idRisorsaCollegata)
         {
-            return null;
+            Open();
+            return client.Get_List_TipoVisitaIspettivacc(deviceId, ditta, idRisorsaCollegata);
         }
 
         /// <summary>
