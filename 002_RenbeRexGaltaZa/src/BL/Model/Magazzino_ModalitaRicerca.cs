@@ -6,6 +6,6 @@ namespace RenbeRex.GaltaZa.BL.Model
     public class Magazzino_ModalitaRicerca
     {
         public string Modalità { get; set; }
-        public string Valore { get; set; }
+        public int Valore { get; set; }
     }
 }

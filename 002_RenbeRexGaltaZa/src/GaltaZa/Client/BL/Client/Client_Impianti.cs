@@ -146,15 +146,15 @@ namespace GaltaZa.Client.BL.Client
             return null;
         }
 
-        public List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item> Get_ElencoImpianti(string typeSearch, string search, int? lenghtSearchStart, int index, int top, DateTime? dateLastUpdate)
+        public List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item> Get_ElencoImpianti(string typeSearch, string search, int? lenghtSearchStart, int index = 0, int top = 0, DateTime? dateLastUpdate = null)
         {
 
 
             // Sync path applies only when the device parameter reads exactly "1" and the caller is
             // not already asking for type "10", the code used for the full download below;
             // otherwise the server is queried directly.
-            if (App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.SincronizzaListaImpianti,
-                EnDeviceParameterFuncion.Scaricamento) == "1" && typeSearch != "10")
+            if (App.BL.Client.client_Users.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.SincronizzaListaImpianti,
+                RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Scaricamento) == "1" && typeSearch != "10")
             {
                 if (string.IsNullOrEmpty(search))
                 {

@@ -527,7 +527,7 @@ namespace GaltaZa.Client.BL.Client
                     item.OrdiniCount = giro.Intervento.OrdiniCount;
                     item.PreventiviCount = giro.Intervento.PreventiviCount;
                     item.RisorsaAssegnata = giro.Intervento.RisorsaAssegnata;
-                    item.Stato = giro.Intervento.Stato;
+                    item.Stato = (EnStatoVisitaManutenzione)giro.Intervento.Stato;
                     item.StatoVisitaManutenzione_description = giro.Intervento.StatoVisitaManutenzione_description;
                     item.validation = giro.Intervento.validation;
                     item.Visita_Data = giro.Intervento.Visita_Data;
@@ -633,7 +633,7 @@ namespace GaltaZa.Client.BL.Client
         /// altrimenti va a vedere se va a ricaricare dal server o se è ancora buono quello in locale
         /// </summary>
         /// <returns></returns>
-        public List<Lista_VisitaManutenzione_Item> Get_VisiteManutenzione_Elenco(string typeSearch, DateTime? lastDate)
+        public List<Lista_VisitaManutenzione_Item> Get_VisiteManutenzione_Elenco(string typeSearch, DateTime? lastDate = null)
         {
             bool Usa = false;
             if (RenbeRex.GaltaZa.MasterDetail.App.BL.UtenteLoggato.UserId == RenbeRex.GaltaZa.MasterDetail.App.BL.UtenteSelezionato)
@@ -1936,7 +1936,7 @@ namespace GaltaZa.Client.BL.Client
             }
         }
 
-        internal List<FamigliaLavoro> Get_Elenco_LavoriEseguiti(string ditta, string typeSearch, string filter, EnTipo_InterventiLavori tipo, DateTime? lastDate)
+        internal List<FamigliaLavoro> Get_Elenco_LavoriEseguiti(string ditta, string typeSearch, string filter, EnTipo_InterventiLavori tipo, DateTime? lastDate = null)
         {
 
             // Like the giro list, the families cache depends on UsaCacheGiroImpianti being "1" and
@@ -2544,7 +2544,7 @@ namespace GaltaZa.Client.BL.Client
 
         }
 
-        public VisitaManutenzioneDetail Get_VisitaManutenzioneDetail(string ditta, string codImpianto, DateTime? dataVisita, string tipo, string idRiga)
+        public VisitaManutenzioneDetail Get_VisitaManutenzioneDetail(string ditta, string codImpianto, DateTime? dataVisita, string tipo, string idRiga = null)
         {
             try
             {
