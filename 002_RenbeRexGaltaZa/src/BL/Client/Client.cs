@@ -52,7 +52,8 @@ namespace RenbeRex.GaltaZa.BL.Client
             // all instances.
             isHttps = IsHttps;
             // The password is appended as the last path segment of the service base URL.
-            UrlBase = "https://www.mobileservice.example/RenbeRex.GaltaZa.WCF/" + password;
+            // GALTAZA_URL, when set, points the app at another server instead.
+            UrlBase = Environment.GetEnvironmentVariable("GALTAZA_URL") ?? "https://www.mobileservice.example/RenbeRex.GaltaZa.WCF/" + password;
             NewBinding();
 
         }
