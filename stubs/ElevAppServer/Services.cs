@@ -1,7 +1,7 @@
 // The operations the app calls, done over the Store. Each answers with the ResultCode its caller
 // in the app checks (see notes/server-operations.md section 2): LoginPage and GetDataLogin check
-// Success, Client_System and Client_TempiRisorse check InfoMessage. Operations whose caller checks
-// no code answer Success. The rest of each contract is in NotImplemented.cs.
+// Success, Client_System and Client_TempiRisorse check InfoMessage, Client_Notifiche checks OK.
+// Operations whose caller checks no code answer Success. The rest of each contract is in NotImplemented.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -222,7 +222,7 @@ namespace ElevAppServer
             {
                 var u = S.FindUser(Utente);
                 if (u == null) return R(EnResultsType.Error, 0, "Utente sconosciuto");
-                return R(EnResultsType.Success, S.Notifications.Count(n => n.idUtenteTo == u.Code && n.Letto != true));
+                return R(EnResultsType.OK, S.Notifications.Count(n => n.idUtenteTo == u.Code && n.Letto != true));
             }
         }
 
@@ -233,7 +233,7 @@ namespace ElevAppServer
             {
                 string to = string.IsNullOrEmpty(idRisorsaCollegata) ? S.UserOfDevice(deviceId)?.Code : idRisorsaCollegata;
                 if (to == null) return NotLoggedIn();
-                return R(EnResultsType.Success, S.Notifications.Where(n => n.idUtenteTo == to).OrderByDescending(n => n.DataNotifica).ToList());
+                return R(EnResultsType.OK, S.Notifications.Where(n => n.idUtenteTo == to).OrderByDescending(n => n.DataNotifica).ToList());
             }
         }
 
@@ -250,7 +250,7 @@ namespace ElevAppServer
                     n.Letto = true;
                     n.DateLastView = Date;
                 }
-                return R(EnResultsType.Success, true);
+                return R(EnResultsType.OK, true);
             }
         }
     }
