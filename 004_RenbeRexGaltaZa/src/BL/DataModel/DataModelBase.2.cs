@@ -47,10 +47,12 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         /// Optional full detail of the plant; the flattened Impianto_ fields above stay filled even
         /// when this is null.
         /// </summary>
+        [SQLite.Ignore]
         public RenbeRex.ZenteniaMobile.Model.Impianto_Detail Impianto { get; set; }
         /// <summary>
         /// May be null when no work lines were loaded; callers should check before iterating.
         /// </summary>
+        [SQLite.Ignore]
         public List<Lavoro> Lavoro { get; set; }
 
     }
@@ -819,6 +821,7 @@ namespace RenbeRex.GaltaZa.BL.DataModel
 
         public string RisorsaAssegnata { get; set; }
 
+        [SQLite.Ignore]
         public List<RenbeRex.ZenteniaMobile.Model.PostIt_Detail> PostIt { get; set; }
 
         public RenbeRex.ZenteniaMobile.Model.EnTipoVisita Visita_Tipo { get; set; }

@@ -1,5 +1,7 @@
 using RenbeRex.Global.Model;
 using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace RenbeRex.GaltaZa.BL.DataModel
 {
@@ -22,5 +24,13 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         public int ID { get; set; }
         public DateTime? DateLastUpdate { get; set; }
 
+        /// <summary>
+        /// ModelBase's Data and validation, kept out of the table (sqlite-net cannot store them)
+        /// and out of serialization (ModelBase already carries them).
+        /// </summary>
+        [SQLite.Ignore, IgnoreDataMember]
+        public new object Data { get { return base.Data; } set { base.Data = value; } }
+        [SQLite.Ignore, IgnoreDataMember]
+        public new List<Validation> validation { get { return base.validation; } set { base.validation = value; } }
     }
 }

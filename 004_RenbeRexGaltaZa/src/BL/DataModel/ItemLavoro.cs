@@ -12,9 +12,9 @@ namespace RenbeRex.GaltaZa.BL.DataModel
 
         public string DescrizioneSinteticaConSostituzioni { get; set; }
         /// <summary>
-        /// A class-typed property. It is not a storable column type for sqlite-net unless ignored
-        /// or handled elsewhere.
+        /// In memory only; not stored.
         /// </summary>
+        [SQLite.Ignore]
         public FamigliaLavoro Famiglia { get; set; }
         public double LvAst { get; set; }
         public int LvDatL { get; set; }
@@ -60,6 +60,7 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         }
 
         public string DescrizioneSinteticaConSostituzioni { get; set; }
+        [SQLite.Ignore]
         public FamigliaLavoro Famiglia { get; set; }
         public double LvAst { get; set; }
         public int LvDatL { get; set; }

@@ -51,9 +51,9 @@ namespace RenbeRex.GaltaZa.BL.DataModel
         public DateTime? DataProxVisitaIspettiva { get; set; }
         public string DataProxVisitaIspettiva_Descrizione { get; set; }
         /// <summary>
-        /// A list property with no Ignore attribute. Its contents are not stored as a column by
-        /// sqlite-net.
+        /// In memory only; not stored.
         /// </summary>
+        [SQLite.Ignore]
         public List<PostIt_Detail> PostIt { get; set; }
         public bool Impianto_PresenzaDisabile { get; set; }
 

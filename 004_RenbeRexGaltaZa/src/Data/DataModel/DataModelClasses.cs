@@ -309,8 +309,10 @@ namespace RenbeRex.GaltaZa.Data.DataModel
 
         public string CompanyGroup { get; set; }
         /// <summary>
-        /// Holds the company list in memory for the session.
+        /// Holds the company list in memory for the session; the local store keeps it in its own
+        /// table.
         /// </summary>
+        [SQLite.Ignore]
         public List<Ditta> ListCompany { get; set; }
         public string CompanyCode { get; set; }
         public string TokenDevice { get; set; }
@@ -340,6 +342,7 @@ namespace RenbeRex.GaltaZa.Data.DataModel
         /// </summary>
         public int? Https { get; set; }
         public bool Logged { get; set; }
+        [SQLite.Ignore]
         public List<Modulo> ModuliAbilitati { get; set; }
 
         public bool Enable_ElevApp { get; set; }
@@ -351,6 +354,7 @@ namespace RenbeRex.GaltaZa.Data.DataModel
         /// Raw image bytes, stored as a blob column.
         /// </summary>
         public byte[] Image { get; set; }
+        [SQLite.Ignore]
         public List<Data.DataModel.Config> ParametriDitta { get; set; }
         public bool Enable_Supervisione { get; set; }
         public EnStatoUtente StatoUtente { get; set; }
