@@ -147,11 +147,11 @@ namespace RenbeRex.GaltaZa.BL.Data
             }
         }
 
-        internal DateTime? LastDate()
+        internal DateTime? LastDate(int codCondominio)
         {
             lock (locker)
             {
-                return database.Table<LettureIdriche_Contatore>().Select(i => i).Max(M => M.DateLastUpdate);
+                return database.Table<LettureIdriche_Contatore>().Select(i => i).Where(M => M.CodiceCondominio == codCondominio).Max(M => M.DateLastUpdate);
             }
         }
 

@@ -25,9 +25,8 @@ namespace RenbeRex.GaltaZa.BL.Data
         {
             lock (locker)
             {
-                // There is no ordering, so if the table holds several rows any one may come back.
-                // Returns null when the table is empty.
-                return database.Table<LettureIdriche_ParametriCalcolo>().FirstOrDefault();
+                // Returns the newest row, or null when the table is empty.
+                return database.Table<LettureIdriche_ParametriCalcolo>().OrderByDescending(M => M.DateLastUpdate).FirstOrDefault();
             }
         }
 
@@ -60,8 +59,8 @@ namespace RenbeRex.GaltaZa.BL.Data
         }
 
         /// <summary>
-        /// ID 0 adds a further row instead of replacing the existing one. The insert path returns
-        /// the SQLite-net row count, not the new ID.
+        /// ID 0 replaces the stored row, if there is one, so the table keeps a single row. The
+        /// insert path returns the SQLite-net row count, not the new ID.
         /// </summary>
         public int SaveItem(LettureIdriche_ParametriCalcolo item)
         {
@@ -70,6 +69,8 @@ namespace RenbeRex.GaltaZa.BL.Data
             {
                 // Saving updates this row's DateLastUpdate, which LastDate reads.
                 item.DateLastUpdate = d;
+                if (item.ID == 0)
+                    item.ID = database.Table<LettureIdriche_ParametriCalcolo>().Select(i => i.ID).FirstOrDefault();
 
                 if (item.ID != 0)
                 {

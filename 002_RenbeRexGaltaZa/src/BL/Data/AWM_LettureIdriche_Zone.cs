@@ -119,9 +119,9 @@ namespace RenbeRex.GaltaZa.BL.Data
         {
             lock (locker)
             {
-                // Case-insensitive substring match on Descrizione, returned unsorted. The filter
-                // must not be null.
-                return database.Table<LettureIdriche_Zona>().Select(i => i).Where(M => M.Descrizione.ToLower().Contains(filter.ToLower())).ToList();
+                // Case-insensitive substring match on Descrizione, returned unsorted. A null filter
+                // matches every zone.
+                return database.Table<LettureIdriche_Zona>().Select(i => i).Where(M => M.Descrizione.ToLower().Contains((filter ?? "").ToLower())).ToList();
             }
         }
         internal List<LettureIdriche_Zona> Get_Elenco_Zone_Da_Inviare_QuaneLix()

@@ -31,7 +31,7 @@ namespace GaltaZa.Client.BL.Client
         /// <param name="lastDate"></param>
         /// <returns></returns>
 
-        public List<RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Zona> List_Zone(String typeSearch, String filter, DateTime? lastDate)
+        public List<RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Zona> List_Zone(String typeSearch, String filter, DateTime? lastDate = null)
 
         {
             if(RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(false))
@@ -146,7 +146,7 @@ namespace GaltaZa.Client.BL.Client
             }
         }
 
-        public List<RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Condominio> List_Condomini(String typeSearch, String codiceZona, String filter, DateTime? lastDate)
+        public List<RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Condominio> List_Condomini(String typeSearch, String codiceZona, String filter, DateTime? lastDate = null)
         {
             // The service is refreshed only when online and typeSearch is "10". In every other
             // case the stored buildings are returned as they are.
@@ -390,11 +390,10 @@ namespace GaltaZa.Client.BL.Client
 
         public List<RenbeRex.GaltaZa.BL.DataModel.LettureIdriche_Contatore> List_Contatori(String typeSearch, int codiceCondominio, String filter, DateTime? lastDate, bool? EscludiContatoriLetti, bool? EscludiContatoriNonLetti)
         {
-            // The watermark is the newest date across all stored meters and is not limited to this
-            // building.
+            // The watermark is per building, so each building downloads its own delta.
             if(RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(false) && typeSearch == "10")
             {
-                lastDate = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Contatori.LastDate();
+                lastDate = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Contatori.LastDate(codiceCondominio);
 
                 var contatori = List_Contatori_wcf("10", codiceCondominio, "", 0, 0, lastDate);
 
