@@ -101,7 +101,13 @@ namespace RenbeRex.GaltaZa.BL.Dependency
         Main,
         Nfc,
         Notification,
-        NotificationSplah
+        NotificationSplah,
+        // The Android head's names for the same activities.
+        Tutti = All,
+        NessunaNotifca = Main,
+        NotificaApp = Notification,
+        DaNotificaMessaggio = NotificationSplah,
+        NFC = Nfc
     }
 
 
