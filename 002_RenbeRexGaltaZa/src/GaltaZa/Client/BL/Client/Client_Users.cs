@@ -24,11 +24,18 @@ namespace GaltaZa.Client.BL.Client
         }
 
         /// <summary>
-        /// Exceptions from the login call are not caught here.
+        /// A failed call (server unreachable) yields null, as no answer.
         /// </summary>
         public Results Login(string deviceId, string companyCode, string username, string password, bool savePassword, string infoDevice, string version, int IdLanguage)
         {
-            return client.LoginHttps(deviceId, companyCode, username, password, savePassword, infoDevice, version, IdLanguage, isHttps);
+            try
+            {
+                return client.LoginHttps(deviceId, companyCode, username, password, savePassword, infoDevice, version, IdLanguage, isHttps);
+            }
+            catch
+            {
+            }
+            return null;
         }
         /// <summary>
         /// Any failure, including a null reply, yields false, the same as a rejected change.
@@ -81,7 +88,14 @@ namespace GaltaZa.Client.BL.Client
         }
         public Results GetDataLogin(string deviceId)
         {
-            return client.GetDataLogin(deviceId);
+            try
+            {
+                return client.GetDataLogin(deviceId);
+            }
+            catch
+            {
+            }
+            return null;
         }
         /// <summary>
         /// Same online-refresh pattern as Get_Ditta. When online, it returns the copied object
