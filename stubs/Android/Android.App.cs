@@ -69,7 +69,8 @@ namespace Android.App
         }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
+    // As in Mono.Android, an activity's manifest attributes are its own: a subclass does not inherit them.
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
@@ -80,7 +81,7 @@ namespace Android.App
         public LaunchMode LaunchMode { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = false)]
     public sealed class IntentFilterAttribute : Attribute
     {
         public IntentFilterAttribute(string[] actions) { Actions = actions; }
@@ -167,12 +168,13 @@ namespace Android.App
         internal virtual string[] Buttons => new string[0];
         internal virtual bool Choose(string answer) => false;
 
-        // A button's text clicks it (a picker takes its value); anything else is the back key.
+        // A button's text clicks it (a picker takes its value); anything else is the back key. Taken off the
+        // screen without an answer, the dialog is no longer showing.
         void Answered(DeviceScreen.Prompt shown, string answer)
         {
-            if (shown != prompt || answer == null) return;
+            if (shown != prompt) return;
             prompt = null;
-            if (Choose(answer)) return;
+            if (answer == null || Choose(answer)) return;
             var key = new DialogKeyEventArgs(Keycode.Back);
             KeyPress?.Invoke(this, key);
             if (!key.Handled && !Cancelable && prompt == null) Present();

@@ -243,7 +243,11 @@ namespace Android.Media
 
 namespace Android.Locations
 {
-    public class Location : Java.Lang.Object { }
+    public class Location : Java.Lang.Object
+    {
+        public double Latitude { get; set; }
+        public double Longitude { get; set; }
+    }
 }
 
 namespace Android.Support.V4.View

@@ -82,6 +82,20 @@ namespace StandIn
             });
         }
 
+        // Android ends the app's process: its activities go without callbacks, its services are destroyed,
+        // the screen is cleared and Xamarin.Forms forgets the process' state, so that the next Launch
+        // starts the app as in a new process (the app's own static fields keep what they hold).
+        public static void KillProcess() => MainThread.Run(() =>
+        {
+            lock (stack) stack.Clear();
+            Service[] running;
+            lock (services) { running = services.Values.ToArray(); services.Clear(); }
+            foreach (var service in running) service.OnDestroy();
+            Android.Nfc.NfcAdapter.ForegroundActivity = null;
+            DeviceScreen.Clear();
+            Xamarin.Forms.FormsScreen.Reset();
+        });
+
         internal static void FinishAll()
         {
             foreach (var activity in Stack) activity.Finish();

@@ -61,6 +61,13 @@ namespace StandIn
             return true;
         }
 
+        // Everything off the screen (prompts dismissed, log emptied).
+        internal static void Clear()
+        {
+            foreach (var prompt in Prompts) Dismiss(prompt);
+            lock (gate) log.Clear();
+        }
+
         public static void Write(string line)
         {
             lock (gate)

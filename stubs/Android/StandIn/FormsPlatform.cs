@@ -23,19 +23,19 @@ namespace Xamarin.Forms
         static bool ready;
 
         // The activity given to Init.
-        public static global::Android.Content.Context Context { get; private set; }
+        public static global::Android.Content.Context Context { get; internal set; }
 
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             MainThread.Start();
             Phone.Prepare();
             Context = activity;
+            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             if (ready) return;
             ready = true;
             Device.PlatformServices = new PhonePlatformServices();
             Device.Info = new PhoneInfo();
             Device.SetIdiom(TargetIdiom.Phone);
-            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Forms), Page.AlertSignalName, (page, args) =>
                 Ask("alert", args.Title, args.Message, args.Cancel, new[] { args.Accept, args.Cancel })
                     .ContinueWith(t => args.SetResult(args.Accept != null && t.Result == args.Accept)));
@@ -177,6 +177,24 @@ namespace Xamarin.Forms
         static Application app;
         static List<Page> shown = new List<Page>();
 
+        // A new process: no application, nothing shown, and Xamarin.Forms' DependencyService as before its
+        // first use (it scans the loaded assemblies for [assembly: Dependency] again on the next Get).
+        internal static void Reset()
+        {
+            app = null;
+            shown = new List<Page>();
+            DeviceScreen.Pages = shown.AsReadOnly();
+            Application.SetCurrentApplication(null);
+            Forms.Context = null;
+            var service = typeof(DependencyService);
+            lock (service.GetField("s_dependencyLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+            {
+                ((System.Collections.IList)service.GetField("DependencyTypes", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+                ((System.Collections.IDictionary)service.GetField("DependencyImplementations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+                service.GetField("s_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            }
+        }
+
         internal static void Attach(Application application)
         {
             app = application;
@@ -223,10 +241,16 @@ namespace Xamarin.Forms.Platform.Android
 
         protected FormsApplicationActivity() { }
 
-        // The application's pages become the screen (see FormsScreen); Application.Current is set.
+        // The application's pages become the screen (see FormsScreen); Application.Current is set. As
+        // Android's platform does, a new main page starts with no modal page over it.
         protected void LoadApplication(Application application)
         {
             this.application = application ?? throw new ArgumentNullException(nameof(application));
+            application.PropertyChanged += (sender, e) =>
+            {
+                var navigation = e.PropertyName == nameof(Application.MainPage) ? application.MainPage?.Navigation : null;
+                while (navigation?.ModalStack.Count > 0) navigation.PopModalAsync(false);
+            };
             FormsScreen.Attach(application);
         }
 
@@ -242,6 +266,13 @@ namespace Xamarin.Forms.Platform.Android
         {
             base.OnStop();
             application?.SendSleep();
+        }
+
+        // The activity on top shows its own application (another FormsApplicationActivity may have shown its own).
+        protected internal override void OnResume()
+        {
+            base.OnResume();
+            if (application != null) FormsScreen.Attach(application);
         }
 
         // Back goes to the Forms page on top first (its OnBackButtonPressed, a navigation page's pop); an
