@@ -18,6 +18,9 @@ using RenbeRex.GaltaZa.Pages;
 using RenbeRex.GaltaZa.Droid.viewerImage;
 using System.Linq;
 using Xamarin.Forms.Platform.Android;
+using LocationGPS = RenbeRex.Global.Model.LocationGPS;
+
+[assembly: Xamarin.Forms.Dependency(typeof(RenbeRex.GaltaZa.Droid.SystemUtility))]
 
 namespace RenbeRex.GaltaZa.Droid
 {
