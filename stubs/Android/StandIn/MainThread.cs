@@ -69,18 +69,24 @@ namespace StandIn
             return result;
         }
 
-        // True once the UI queue is empty and nothing has run on the UI thread, nor completed on the thread
-        // pool (where background calls and their replies run), for `quiet`; false if `timeout` passes first.
+        // True once the UI queue is empty and nothing has run on the UI thread, nor on the thread pool (where
+        // background calls and their replies run), for `quiet`; false if `timeout` passes first. The pool is
+        // looked at every 10 ms: threads that stay busy all along (the caller's, a host's listener) do not
+        // count, nor do a host's brief timer ticks that fall between two looks.
         public static bool WaitIdle(TimeSpan quiet, TimeSpan timeout)
         {
             if (IsCurrent) throw new InvalidOperationException("WaitIdle would wait for itself on the UI thread.");
             var deadline = DateTime.UtcNow + timeout;
-            long poolDone = ThreadPool.CompletedWorkItemCount;
+            int floor = int.MaxValue;
             long poolChanged = clock.ElapsedTicks;
             while (true)
             {
-                long now = clock.ElapsedTicks, done = ThreadPool.CompletedWorkItemCount;
-                if (done != poolDone) { poolDone = done; poolChanged = now; }
+                long now = clock.ElapsedTicks;
+                ThreadPool.GetAvailableThreads(out int free, out _);
+                ThreadPool.GetMaxThreads(out int max, out _);
+                int busy = max - free;
+                if (busy != floor || ThreadPool.PendingWorkItemCount > 0) poolChanged = now;
+                floor = Math.Min(floor, busy);
                 long since = now - Math.Max(Interlocked.Read(ref lastBusy), poolChanged);
                 if (Volatile.Read(ref pending) == 0 && since >= quiet.TotalSeconds * Stopwatch.Frequency) return true;
                 if (DateTime.UtcNow > deadline) return false;
