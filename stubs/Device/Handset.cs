@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using Android.Nfc;
@@ -28,7 +27,6 @@ namespace GaltaZa.Device
             public Action<string> Type;
         }
 
-        static readonly MethodInfo sendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance);
         static readonly List<Exception> errors = new List<Exception>();
         static Handset() { MainThread.Error += e => { lock (errors) errors.Add(e); }; }
 
@@ -270,7 +268,7 @@ namespace GaltaZa.Device
             {
                 var texts = Texts(element).ToList();
                 if (texts.Count == 0 && element is Image image) texts.Add("image " + (image.Source as FileImageSource)?.File);
-                Add(text, indent + "[" + string.Join(" | ", texts) + "]", texts, () => sendTapped.Invoke(tap, new object[] { element }));
+                Add(text, indent + "[" + string.Join(" | ", texts) + "]", texts, () => tap.SendTapped((View)element));
                 return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren) Walk(child, text, indent);

@@ -71,9 +71,9 @@ Quote text with spaces: type Utente ""mario rossi"".";
                         default: Console.WriteLine("unknown command: " + command + " (help lists them)"); continue;
                     }
                 }
-                catch (Exception e) when (e is ArgumentException || e is InvalidOperationException || e is ArgumentOutOfRangeException || e is FormatException)
+                catch (Exception e)
                 {
-                    Console.WriteLine(e.Message);
+                    Console.WriteLine(e is ArgumentException || e is InvalidOperationException || e is FormatException ? e.Message : e.ToString());
                     continue;
                 }
                 Console.Write(phone.Screen());
