@@ -489,7 +489,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
         public bool Execute_DPI_Call()
         {
             var DPI_lastCall = Get_DeviceParameter(EnDeviceParameter.UltimoPopUpDPI, EnDeviceParameterFuncion.GetImpianto);
-            var DPI_lastConfirm = Get_DeviceParameter(EnDeviceParameter.UltimaConfermaDPI, EnDeviceParameterFuncion.GetImpianto);
+            var DPI_lastConfirm = Get_DeviceParameter(EnDeviceParameter.DataConferma, EnDeviceParameterFuncion.Update);
             DateTime? lastCall = default(DateTime?);
             DateTime? lastConfirm = default(DateTime?);
             if (!string.IsNullOrEmpty(DPI_lastCall))
