@@ -5,6 +5,7 @@
 // gallery ask the screen for a file; other outside intents (browser, dialer, maps, store, installer) are
 // written to the screen's log. Also the phone's settings and folders (Phone). Host side (namespace StandIn).
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -31,9 +32,11 @@ namespace StandIn
         // False: the phone has no active network (ConnectivityManager.ActiveNetworkInfo is null).
         public static bool Online { get; set; } = true;
 
-        // Makes the folders and points Environment.SpecialFolder.Personal (Documents on .NET) at Personal.
+        // Makes the folders, points Environment.SpecialFolder.Personal (Documents on .NET) at Personal, and
+        // gives the app the phone's language as its culture, as Android does.
         public static void Prepare()
         {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(Language);
             Directory.CreateDirectory(Personal);
             Directory.CreateDirectory(External);
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Path.GetFullPath(Personal));

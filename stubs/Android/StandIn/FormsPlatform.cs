@@ -234,6 +234,28 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Platform.Android
 {
+    // Android's platform as the application's own navigation: it keeps the modal pages; the rest is for
+    // a NavigationPage only, and refused here as Android refuses it.
+    sealed class GlobalNavigation : INavigation
+    {
+        readonly List<Page> modals = new List<Page>();
+        static InvalidOperationException Refused(string what) => new InvalidOperationException(what + " is not supported globally on Android, please use a NavigationPage.");
+        public IReadOnlyList<Page> ModalStack => modals.ToList();
+        public IReadOnlyList<Page> NavigationStack => new List<Page>();
+        public Task PushModalAsync(Page page) => PushModalAsync(page, true);
+        public Task PushModalAsync(Page page, bool animated) { modals.Add(page); return Task.CompletedTask; }
+        public Task<Page> PopModalAsync() => PopModalAsync(true);
+        public Task<Page> PopModalAsync(bool animated) { var page = modals[modals.Count - 1]; modals.RemoveAt(modals.Count - 1); return Task.FromResult(page); }
+        public void RemovePage(Page page) => throw Refused("RemovePage");
+        public void InsertPageBefore(Page page, Page before) => throw Refused("InsertPageBefore");
+        public Task PushAsync(Page page) => throw Refused("PushAsync");
+        public Task PushAsync(Page page, bool animated) => throw Refused("PushAsync");
+        public Task<Page> PopAsync() => throw Refused("PopAsync");
+        public Task<Page> PopAsync(bool animated) => throw Refused("PopAsync");
+        public Task PopToRootAsync() => throw Refused("PopToRootAsync");
+        public Task PopToRootAsync(bool animated) => throw Refused("PopToRootAsync");
+    }
+
     public class FormsApplicationActivity : global::Android.App.Activity
     {
         Application application;
@@ -246,6 +268,8 @@ namespace Xamarin.Forms.Platform.Android
         protected void LoadApplication(Application application)
         {
             this.application = application ?? throw new ArgumentNullException(nameof(application));
+            var navigation = (NavigationProxy)typeof(Application).GetProperty("NavigationProxy", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(application);
+            navigation.Inner = new GlobalNavigation();
             application.PropertyChanged += (sender, e) =>
             {
                 var navigation = e.PropertyName == nameof(Application.MainPage) ? application.MainPage?.Navigation : null;
