@@ -203,12 +203,13 @@ namespace GaltaZa.Device
             items.Clear();
             lastLabel = "";
             var pages = DeviceScreen.Pages;
+            if (Activities.Stack.Count == 0) { text.AppendLine("(the app is closed: the phone's home screen)"); return; }
             if (pages.Count == 0) { text.AppendLine("(nothing on the screen)"); return; }
             var top = pages[pages.Count - 1];
             bool modal = Application.Current?.MainPage?.Navigation.ModalStack.Count > 0;
             text.AppendLine("== " + top.GetType().Name + (string.IsNullOrEmpty(top.Title) ? "" : ": " + top.Title) + (modal ? " (modal)" : "") + " ==");
             foreach (var tool in pages.SelectMany(p => p.ToolbarItems).Distinct())
-                Add(text, "toolbar: " + tool.Text, new[] { tool.Text }, () => ((IMenuItemController)tool).Activate());
+                Add(text, "toolbar: " + tool.Text + (tool.IconImageSource is FileImageSource icon ? " [" + icon.File + "]" : ""), new[] { tool.Text }, () => ((IMenuItemController)tool).Activate());
             Walk(top, text, "");
             var menu = pages.OfType<FlyoutPage>().LastOrDefault();
             if (menu == null) return;
@@ -225,6 +226,8 @@ namespace GaltaZa.Device
                 case Label label:
                     var words = LabelText(label);
                     if (string.IsNullOrWhiteSpace(words)) return;
+                    var link = label.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                    if (link != null) { Add(text, indent + "[" + words + "]", new[] { words }, () => link.SendTapped(label)); return; }
                     text.AppendLine(indent + words);
                     lastLabel = words;
                     return;
@@ -264,11 +267,14 @@ namespace GaltaZa.Device
                     return;
             }
             var tap = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-            if (tap != null)
+            // A tappable layout that holds controls of its own (a popup's backdrop) shows its controls.
+            if (tap != null && !((IElementController)element).LogicalChildren.Any(Interactive))
             {
                 var texts = Texts(element).ToList();
                 if (texts.Count == 0 && element is Image image) texts.Add("image " + (image.Source as FileImageSource)?.File);
-                Add(text, indent + "[" + string.Join(" | ", texts) + "]", texts, () => tap.SendTapped((View)element));
+                // An icon without words is named by the label before it too (a search field's magnifier).
+                var icon = Add(text, indent + "[" + string.Join(" | ", texts) + "]", texts, () => tap.SendTapped((View)element));
+                if (element is Image) icon.Label = lastLabel;
                 return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren) Walk(child, text, indent);
@@ -318,6 +324,11 @@ namespace GaltaZa.Device
             text.AppendLine(line.Substring(0, line.Length - shown.Length) + "[" + item.Number + "] " + shown);
             return item;
         }
+
+        static bool Interactive(Element element) =>
+            element is Button || element is InputView || element is ListView || element is Switch || element is CheckBox || element is Picker
+            || element is DatePicker || element is TimePicker || (element as View)?.GestureRecognizers.Count > 0
+            || ((IElementController)element).LogicalChildren.Any(Interactive);
 
         static string LabelText(Label label) => label.FormattedText != null ? label.FormattedText.ToString() : label.Text;
 
