@@ -244,7 +244,6 @@ namespace ElevAppServer
         public Results List_Get_CausaliMagazzino(string deviceId) => throw new NotImplementedException();
         public Results Get_ListTipoDocumento(string deviceId) => throw new NotImplementedException();
         public Results Get_CausaleMagazzino(string deviceId, byte causale) => throw new NotImplementedException();
-        public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi) => throw new NotImplementedException();
         public Results ScriviMovimentiCaricoScarico(string deviceId, List<ArticoloLetto_ListItem> listaArticoli) => throw new NotImplementedException();
         public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, string codArticolo, string barcode, string descrizione, bool? attivi, bool? eliminabili, bool? fuoriListino, bool? NonUtilizzabili, string RicercaPer) => throw new NotImplementedException();
         public Results Get_Intervento_ElencoArticoli(string deviceId, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();

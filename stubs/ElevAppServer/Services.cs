@@ -255,6 +255,17 @@ namespace ElevAppServer
         }
     }
 
+    public partial class ProductsService : ServiceBase
+    {
+        public ProductsService(Store store) : base(store) { }
+
+        /// <summary>The company's warehouses (Page_Utente picks the unload one among them).</summary>
+        public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi)
+        {
+            lock (S) return S.UserOfDevice(deviceId) == null ? NotLoggedIn() : R(EnResultsType.Success, S.Warehouses.ToList());
+        }
+    }
+
     public partial class TempiRisorseService : ServiceBase
     {
         public TempiRisorseService(Store store) : base(store) { }

@@ -28,6 +28,7 @@ namespace ElevAppServer
         public List<DeviceParameter> DeviceParameters { get; set; } = new List<DeviceParameter>();
         public List<Notify> Notifications { get; set; } = new List<Notify>();
         public List<Timbratura> ClockIns { get; set; } = new List<Timbratura>();
+        public List<RenbeRex.AppMag.Model.Magazzini> Warehouses { get; set; } = new List<RenbeRex.AppMag.Model.Magazzini>();
 
         // What the app sent.
         public Dictionary<string, Device> Devices { get; set; } = new Dictionary<string, Device>();
