@@ -71,16 +71,20 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
             return client.Insert_ArticoloInventario(deviceId, magazzino, famigliaArticolo, codArticolo, quantità, numRilevazione);
         }
 
+        /// <summary>
+        /// This overload forwards the same six arguments as the one below, so username never
+        /// reaches the service.
+        /// </summary>
         public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione, string username)
         {
             Open();
-            return client.Insert_ArticoloInventario_mobile(deviceId, magazzino, famigliaArticolo, codArticolo, quantità, numRilevazione, username);
+            return client.Insert_ArticoloInventario_mobile(deviceId, magazzino, famigliaArticolo, codArticolo, quantità, numRilevazione);
         }
 
         public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione)
         {
             Open();
-            return client.Insert_ArticoloInventario_mobile(deviceId, magazzino, famigliaArticolo, codArticolo, quantità, numRilevazione, null);
+            return client.Insert_ArticoloInventario_mobile(deviceId, magazzino, famigliaArticolo, codArticolo, quantità, numRilevazione);
         }
 
         public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi)

@@ -79,9 +79,8 @@ namespace RenbeRex.ElevApp.Services
         /// <param name="codArticolo">Codice</param>
         /// <param name="quantità">Quantità inventariata</param>
         /// <param name="numRilevazione">Numero di riga dell'inventario, -1 per crearne una nuova.</param>
-        /// <param name="username">Utente che esegue la rilevazione</param>
         [OperationContract]
-        Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione, string username);
+        Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione);
 
         /// <summary>
         /// Restituisce i riferimenti del magazzino.

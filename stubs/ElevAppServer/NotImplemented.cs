@@ -190,7 +190,7 @@ namespace ElevAppServer
         public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, int magazzino, string codArticolo, string barcode, string descrizione, string NFC, int index, int top) => throw new NotImplementedException();
         public Results Get_Articolo(string deviceId, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
         public Results Insert_ArticoloInventario(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
-        public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione, string username) => throw new NotImplementedException();
+        public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
         public Results Get_Magazzino(string deviceId, int magazzino) => throw new NotImplementedException();
         public Results Get_Rilevazione(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
         public Results Get_Rilevazioni(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
