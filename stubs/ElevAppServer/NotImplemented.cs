@@ -70,9 +70,7 @@ namespace ElevAppServer
     {
         public Results Get_CausaleFermoImpianto(string deviceId, string ditta) => throw new NotImplementedException();
         public Results Get_CertificatiConformita(string deviceId, string ditta, string CodiceImpianto) => throw new NotImplementedException();
-        public Results Get_ImpiantoDetail(string deviceId, string idRisorsaCollegata, string progImpianto, string ditta) => throw new NotImplementedException();
         public Results Get_Impianto_DatiTecnici(string deviceId, string Code) => throw new NotImplementedException();
-        public Results Get_ListaImpianti(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Get_ListaImpiantiVicini(string deviceId, string idRisorsaCollegata, double latitude, double longitude, int tipoRicerca, int tipoIntervento, string ditta, string CodiceImpianto) => throw new NotImplementedException();
         public Results Get_Tag(string deviceId, string idTag) => throw new NotImplementedException();
         public Results Set_Tag_Impianto(string deviceId, TagNfc tag) => throw new NotImplementedException();

@@ -13,7 +13,7 @@ using RenbeRex.ZenteniaMobile.Model;
 
 namespace ElevAppServer
 {
-    public class Store
+    public partial class Store
     {
         // From the seed.
         public Ditta Company { get; set; }
