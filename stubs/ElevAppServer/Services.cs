@@ -282,4 +282,18 @@ namespace ElevAppServer
             }
         }
     }
+
+    // The services whose operations each job keeps in a file of its own: their store is handed in here.
+    public partial class AccountingService : ServiceBase { public AccountingService(Store store) : base(store) { } }
+    public partial class AdministratorsService : ServiceBase { public AdministratorsService(Store store) : base(store) { } }
+    public partial class CustomersService : ServiceBase { public CustomersService(Store store) : base(store) { } }
+    public partial class DocumentService : ServiceBase { public DocumentService(Store store) : base(store) { } }
+    public partial class ElevatorsService : ServiceBase { public ElevatorsService(Store store) : base(store) { } }
+    public partial class EstimateService : ServiceBase { public EstimateService(Store store) : base(store) { } }
+    public partial class InterventiService : ServiceBase { public InterventiService(Store store) : base(store) { } }
+    public partial class InventoryService : ServiceBase { public InventoryService(Store store) : base(store) { } }
+    public partial class LettureIdricheService : ServiceBase { public LettureIdricheService(Store store) : base(store) { } }
+    public partial class MountingOrderService : ServiceBase { public MountingOrderService(Store store) : base(store) { } }
+    public partial class PostItService : ServiceBase { public PostItService(Store store) : base(store) { } }
+    public partial class RisorseService : ServiceBase { public RisorseService(Store store) : base(store) { } }
 }
