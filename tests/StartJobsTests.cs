@@ -6,50 +6,9 @@ using Xunit;
 
 namespace GaltaZa.Tests
 {
-    /// <summary>
-    /// The jobs of the start (J1-J3, J34-J38), done from MainActivity on the device stand-in against
-    /// the replacement server, which each test starts on a free port with the seed's data.
-    /// </summary>
-    public class StartJobsTests : IDisposable
+    /// <summary>The jobs of the start (J1-J3, J34-J38).</summary>
+    public class StartJobsTests : JobTests
     {
-        static readonly TimeSpan Long = TimeSpan.FromSeconds(30);
-        readonly string folder = Path.Combine(Path.GetTempPath(), "galtaza-device-" + Guid.NewGuid().ToString("N"));
-        readonly ElevAppServer.Server server = ElevAppServer.Server.Start(0, null);
-        readonly ElevAppServer.Store store;
-
-        public StartJobsTests() { store = server.Store; }
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(folder, true); } catch { }
-        }
-
-        Handset Started(string expected = "== LoginPage")
-        {
-            var phone = new Handset(server.BaseUrl, folder);
-            phone.Start();
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-            return phone;
-        }
-
-        // Company, user and password are the login page's first three fields, whatever the language.
-        static void LogIn(Handset phone, string user, string password)
-        {
-            phone.Type("1", "DEMO");
-            phone.Type("2", user);
-            phone.Type("3", password);
-            phone.Tap("Conn");
-        }
-
-        Handset LoggedIn(string user, string password)
-        {
-            var phone = Started();
-            LogIn(phone, user, password);
-            Assert.True(phone.WaitFor("[Chiamate]", Long), phone.Screen());
-            return phone;
-        }
-
         [Fact]
         public void J1_VersionCheck_OptionalUpdateMayContinue_ForcedOneMayNot()
         {

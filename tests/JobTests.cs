@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using GaltaZa.Device;
+using Xunit;
+
+namespace GaltaZa.Tests
+{
+    /// <summary>
+    /// What every job test starts with: the replacement server on a free port with the seed's data,
+    /// and the app from MainActivity on the device stand-in pointed at it, with its own files folder.
+    /// </summary>
+    public abstract class JobTests : IDisposable
+    {
+        protected static readonly TimeSpan Long = TimeSpan.FromSeconds(30);
+        protected readonly string folder = Path.Combine(Path.GetTempPath(), "galtaza-device-" + Guid.NewGuid().ToString("N"));
+        protected readonly ElevAppServer.Server server = ElevAppServer.Server.Start(0, null);
+        protected readonly ElevAppServer.Store store;
+
+        protected JobTests() { store = server.Store; }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            try { Directory.Delete(folder, true); } catch { }
+        }
+
+        protected Handset Started(string expected = "== LoginPage")
+        {
+            var phone = new Handset(server.BaseUrl, folder);
+            phone.Start();
+            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
+            return phone;
+        }
+
+        // Company, user and password are the login page's first three fields, whatever the language.
+        protected static void LogIn(Handset phone, string user, string password)
+        {
+            phone.Type("1", "DEMO");
+            phone.Type("2", user);
+            phone.Type("3", password);
+            phone.Tap("Conn");
+        }
+
+        protected Handset LoggedIn(string user, string password)
+        {
+            var phone = Started();
+            LogIn(phone, user, password);
+            Assert.True(phone.WaitFor("[Chiamate]", Long), phone.Screen());
+            return phone;
+        }
+    }
+}
