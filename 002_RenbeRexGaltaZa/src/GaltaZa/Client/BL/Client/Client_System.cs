@@ -30,8 +30,7 @@ namespace GaltaZa.Client.BL.Client
         /// <summary>
         /// Returns the labels for a language. With a local dictionary store, the store is refreshed
         /// first when online, then read back, so offline callers still get the last saved labels.
-        /// A failed refresh (server unreachable) leaves the saved labels. Without a store, it goes
-        /// straight to the service with no date, asking for the full list.
+        /// Without a store, it goes straight to the service with no date, asking for the full list.
         /// </summary>
         public List<RenbeRex.GaltaZa.BL.DataModel.DictionaryLabel> Get_ListLabelText(int idLanguage)
         {
@@ -44,13 +43,7 @@ namespace GaltaZa.Client.BL.Client
                     DateTime? LastUpdate = MasterDetail.App.BL.DataContext.Dictionary.LastDate(idLanguage);
                     List<RenbeRex.GaltaZa.BL.DataModel.DictionaryLabel> ListLabel = new List<RenbeRex.GaltaZa.BL.DataModel.DictionaryLabel>();
 
-                    try
-                    {
-                        ListLabel = Get_ListLabelText_wcf(idLanguage, LastUpdate);
-                    }
-                    catch
-                    {
-                    }
+                    ListLabel = Get_ListLabelText_wcf(idLanguage, LastUpdate);
                     // Null or empty replies are not saved, so a failed or empty fetch leaves the
                     // stored labels untouched.
                     if (ListLabel != null && ListLabel.Count > 0)
@@ -81,18 +74,9 @@ namespace GaltaZa.Client.BL.Client
 
             return null;
         }
-        /// <summary>
-        /// Tells the server of a label it lacks; an unreachable server is not an error here.
-        /// </summary>
         public void InsertLabelText(int idLanguage, string pageName, string controlName, string text)
         {
-            try
-            {
-                client.InsertLabelText(idLanguage, pageName, controlName, text);
-            }
-            catch
-            {
-            }
+            client.InsertLabelText(idLanguage, pageName, controlName, text);
         }
         #endregion
 

@@ -24,18 +24,11 @@ namespace GaltaZa.Client.BL.Client
         }
 
         /// <summary>
-        /// A failed call (server unreachable) yields null, as no answer.
+        /// Exceptions from the login call are not caught here.
         /// </summary>
         public Results Login(string deviceId, string companyCode, string username, string password, bool savePassword, string infoDevice, string version, int IdLanguage)
         {
-            try
-            {
-                return client.LoginHttps(deviceId, companyCode, username, password, savePassword, infoDevice, version, IdLanguage, isHttps);
-            }
-            catch
-            {
-            }
-            return null;
+            return client.LoginHttps(deviceId, companyCode, username, password, savePassword, infoDevice, version, IdLanguage, isHttps);
         }
         /// <summary>
         /// Any failure, including a null reply, yields false, the same as a rejected change.
@@ -88,14 +81,7 @@ namespace GaltaZa.Client.BL.Client
         }
         public Results GetDataLogin(string deviceId)
         {
-            try
-            {
-                return client.GetDataLogin(deviceId);
-            }
-            catch
-            {
-            }
-            return null;
+            return client.GetDataLogin(deviceId);
         }
         /// <summary>
         /// Same online-refresh pattern as Get_Ditta. When online, it returns the copied object
