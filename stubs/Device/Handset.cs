@@ -37,8 +37,10 @@ namespace GaltaZa.Device
         int messageId;
 
         // serverUrl: the app's server (GALTAZA_URL); dataDir: the app's files folder (StandIn.Phone.Personal).
+        // A new phone has its network on.
         public Handset(string serverUrl = null, string dataDir = null)
         {
+            Phone.Online = true;
             if (serverUrl != null) Environment.SetEnvironmentVariable("GALTAZA_URL", serverUrl);
             if (dataDir != null) Phone.Personal = dataDir;
         }
@@ -128,6 +130,13 @@ namespace GaltaZa.Device
         public void Back()
         {
             Activities.Back();
+            Settle();
+        }
+
+        // The phone's network switch: off, the app finds no active network (StandIn.Phone.Online).
+        public void Network(bool on)
+        {
+            Phone.Online = on;
             Settle();
         }
 

@@ -25,6 +25,7 @@ namespace GaltaZa.Device
   photo <file>                   the photo the camera takes (or the picture picked)
   signature <file>               the signature drawn (an image file)
   push <title> <message> [ACTION/parameters]  a push message from the server
+  network off|on                 the phone's network switch (off: the app finds no network)
   wait [seconds]                 lets time pass (1 s), then shows the screen
   help, quit
 Quote text with spaces: type Utente ""mario rossi"".";
@@ -67,6 +68,7 @@ Quote text with spaces: type Utente ""mario rossi"".";
                         case "photo": phone.Photo(rest); break;
                         case "signature": phone.Signature(rest); break;
                         case "push": phone.Push(words[1], words[2], words.Count > 3 ? words[3] : ""); break;
+                        case "network": if (rest != "on" && rest != "off") throw new ArgumentException("network on or network off"); phone.Network(rest == "on"); break;
                         case "wait": phone.Wait(TimeSpan.FromSeconds(words.Count > 1 ? double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1)); break;
                         default: Console.WriteLine("unknown command: " + command + " (help lists them)"); continue;
                     }
