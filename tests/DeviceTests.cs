@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Android.Nfc;
 using GaltaZa.Device;
@@ -23,34 +21,29 @@ namespace GaltaZa.Tests
     {
         const string UrlTag = "http://www.nfctag.example/interventi/x.aspx?i=";
         readonly string folder = Path.Combine(Path.GetTempPath(), "galtaza-device-" + Guid.NewGuid().ToString("N"));
+        readonly ElevAppServer.Server server = ElevAppServer.Server.Start(0, null);
 
         public void Dispose()
         {
+            server.Dispose();
             try { Directory.Delete(folder, true); } catch { }
         }
 
-        // A loopback address where nothing listens.
-        static string ClosedUrl()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return "http://127.0.0.1:" + port + "/RenbeRex.GaltaZa.WCF/ElevAppServer";
-        }
-
+        // The app started with the phone's network off.
         Handset Offline()
         {
-            var phone = new Handset(ClosedUrl(), folder);
+            var phone = new Handset(server.BaseUrl, folder);
+            phone.Network(false);
             phone.Start();
             Assert.True(phone.WaitFor("== LoginPage", TimeSpan.FromSeconds(30)), phone.Screen());
             return phone;
         }
 
         [Fact]
-        public void StartsFromMainActivity_SplashThenLogin_WithNoServer()
+        public void StartsFromMainActivity_SplashThenLogin_WithNoNetwork()
         {
-            var phone = new Handset(ClosedUrl(), folder);
+            var phone = new Handset(server.BaseUrl, folder);
+            phone.Network(false);
             phone.Start();
             Assert.Contains("== Page_Splash", phone.Screen());
             Assert.True(phone.WaitFor("== LoginPage", TimeSpan.FromSeconds(30)), phone.Screen());
@@ -66,7 +59,6 @@ namespace GaltaZa.Tests
         [Fact]
         public void LogsIn_AgainstTheReplacementServer()
         {
-            using var server = ElevAppServer.Server.Start(0, null);
             var phone = new Handset(server.BaseUrl, folder);
             phone.Start();
             Assert.True(phone.WaitFor("== LoginPage", TimeSpan.FromSeconds(30)), phone.Screen());
