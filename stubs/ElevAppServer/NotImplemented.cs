@@ -195,11 +195,6 @@ namespace ElevAppServer
     }
     public partial class LettureIdricheService : ILettureIdricheServices
     {
-        public Results List_Zone(string deviceId, string typeSearch, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
-        public Results List_Condomini(string deviceId, string typeSearch, string codiceZona, List<LettureIdriche_PeriodoElaborazione> periodiElaborazione, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
-        public Results List_Contatori(string deviceId, string typeSearch, int codiceCondominio, List<LettureIdriche_PeriodoElaborazione> periodiElaborazione, string search, int index, int top, DateTime? lastDate) => throw new NotImplementedException();
-        public Results SalvaLetture(string deviceId, List<LettureIdriche_Contatore> letture) => throw new NotImplementedException();
-        public Results Get_ParametriCalcolo(string deviceId, DateTime? dateLastUpdate) => throw new NotImplementedException();
     }
     public partial class MountingOrderService : IMountingOrderServices
     {
