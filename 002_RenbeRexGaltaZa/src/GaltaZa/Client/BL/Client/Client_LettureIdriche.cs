@@ -513,10 +513,10 @@ namespace GaltaZa.Client.BL.Client
             var listaParametri = new List<LettureIdriche_PeriodoElaborazione>();
 
             //recupero le stringe dei parametri (mensile-bim pari-bim dispari-trimestrale)
-           var periodoMensile = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.PeriodoMensile, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Mobile);
-           var periodoBimestralePari = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.PeriodoBimestralePari, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Mobile);
-           var periodoBimestraleDispari = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.PeriodoBimestraleDispari, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Mobile);
-           var periodoTrimestrale = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.PeriodoTrimestrale, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Mobile);
+           var periodoMensile = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.USER_NAME, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+           var periodoBimestralePari = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.USER_MAIL, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+           var periodoBimestraleDispari = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.USER_SOCIETA, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+           var periodoTrimestrale = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.USER_USERNAME, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
 
             if (!string.IsNullOrEmpty(periodoMensile))
             {
