@@ -37,12 +37,12 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 this.Contatore = contatore;
-                // An existing reading date is kept. Otherwise the date comes from a device
-                // parameter converted with the current culture.
+                // An existing reading date is kept. Otherwise the date is the reading date chosen
+                // on the buildings page, converted with the current culture.
                 if (Contatore.DataLetturaAttuale != null)
                     _dataLettura = Contatore.DataLetturaAttuale.Value;
                 else
-                    _dataLettura = Convert.ToDateTime(App.BL.Get_DeviceParameter(EnDeviceParameter.Elevamobile_Lettura02Nov, EnDeviceParameterFuncion.Default));
+                    _dataLettura = Convert.ToDateTime(App.BL.Get_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi, EnDeviceParameterFuncion.LetturaIdrici));
                 _nextContatoreIndex = nextContatoreIndex;
             }
             catch (Exception er)
