@@ -314,10 +314,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     _desTpElab = "Trimestrale";
                     break;
                 case LettureIdriche_EnTipoElaborazione.BimestraleDispari:
-                    _desTpElab = "Bimestrale Pari";
+                    _desTpElab = "Bimestrale Dispari";
                     break;
                 case LettureIdriche_EnTipoElaborazione.BimestralePari:
-                    _desTpElab = "Bimestrale Dispari";
+                    _desTpElab = "Bimestrale Pari";
                     break;
                 case LettureIdriche_EnTipoElaborazione.Semestrale:
 
