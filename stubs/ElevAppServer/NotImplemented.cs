@@ -15,36 +15,16 @@ namespace ElevAppServer
 {
     public partial class AccountingService : IAccountingServices
     {
-        public Results Get_Statement_Details(string deviceId, string CustomerCode, string AdministratorCode, string NumRif, string DateRif, string companyCode) => throw new NotImplementedException();
-        public Results Get_Accounting_Encashment_List(string deviceId, string customerCode, string administratorCode, string numDoc, string dateDoc, bool onlyPayment, bool loadExpandAll, string companyCode) => throw new NotImplementedException();
-        public Results Save_Accounting_Encashment_Item(string deviceId, string customerCode, string customerCodeFilter, string administratorCode, string numRif, string dateRif, string pay_Type_Net_Gross, string pay_Type_Down_Balance, string pay_Down, string residualCrossAmount, string residualNetAmount, string residualWithholdingTax, string assessable, string companyCode) => throw new NotImplementedException();
-        public Results Save_Accounting_Encashment_Items_PayAll(string deviceId, string customerCode, string customerCodeFilter, string administratorCode, List<Accounting_Encashment_Customer_Statement_Details> statements, string companyCode) => throw new NotImplementedException();
-        public Results Get_Accounting_Payments_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
-        public Results Save_Accounting_Payment_Temp(string deviceId, string customerCode, string administratorCode, int id, string amount, string note, string bankCheck_Number, string bankCheck_Date, string photoData, int paymentType, string companyCode) => throw new NotImplementedException();
-        public Results Delete_Accounting_Payment_Temp(string deviceId, string customerCode, string administratorCode, int id, string companyCode) => throw new NotImplementedException();
-        public Results Save_Accounting_Payments_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
-        public Results Delete_Accounting_Encashment_Item(string deviceId, string customerCode, string administratorCode, string numDoc, string dateDoc, string numRif, string dateRif, string companyCode) => throw new NotImplementedException();
         public Results Verify_Payment_Temp(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
-        public Results Save_Accounting_Notes(string deviceId, string customerCode, string administratorCode, string notes, string companyCode) => throw new NotImplementedException();
-        public Results Get_Accounting_Notes(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
-        public Results Delete_Accounting_Encashment_Customer(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
     }
     public partial class AdministratorsService : IAdministratorsServices
     {
-        public Results List_AdministratorSearch(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
         public Results List_Administrator(string deviceId, string typeSearch, string search, int index, int top, string companyCode) => throw new NotImplementedException();
-        public Results Get_AdministratorDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
         public Results List_Customer(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
-        public Results List_Elevators_Administrator(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
-        public Results List_Elevators_Customer(string deviceId, string code, string search, string companyCode) => throw new NotImplementedException();
-        public Results Get_Administrator_StatementDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
     }
     public partial class CustomersService : ICustomersServices
     {
-        public Results List_CustomerSearch(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
         public Results List_Customer(string deviceId, string typeSearch, string search, int index, int top, string companyCode) => throw new NotImplementedException();
-        public Results Get_CustomerDetail(string deviceId, int code, string companyCode) => throw new NotImplementedException();
-        public Results Get_Customer_StatementDetail(string deviceId, string customerCode, string administratorCode, string companyCode) => throw new NotImplementedException();
     }
     public partial class DocumentService : IDocumentServices
     {
