@@ -18,7 +18,7 @@ using Color = Xamarin.Forms.Color;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
-    public partial class Page_Amministratore_EstrattoConto : ContentPage, RenbeRex.GaltaZa.Base.IPageModal
+    public partial class Page_Amministratore_EstrattoConto : ContentPage, RenbeRex.GaltaZa.Base.IPageModal, RenbeRex.GaltaZa.Base.IPage
     {
         ListView listaAdmi;
 

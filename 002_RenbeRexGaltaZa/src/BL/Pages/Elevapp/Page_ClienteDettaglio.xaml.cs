@@ -17,7 +17,7 @@ using EnModulo = RenbeRex.GaltaZa.Data.DataModel.EnModulo;
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Page_ClienteDettaglio : ContentPage, IPageModal
+    public partial class Page_ClienteDettaglio : ContentPage, IPageModal, IPage
     {
         #region Fields
 
