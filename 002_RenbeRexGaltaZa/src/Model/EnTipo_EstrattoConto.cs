@@ -6,6 +6,6 @@ namespace RenbeRex.GaltaZa.Model
     public enum EnTipo_EstrattoConto
     {
         Incassi,EstrattoConto,Cliente,IncassiCliente,
-        Accounting
+        Accounting = Incassi
     }
 }
