@@ -682,10 +682,7 @@ namespace RenbeRex.GaltaZa.Control
         /// <param name="e"></param>
         private async void BtnIncassaTutto_Tapped(object sender, ImageButtonEventArgs e)
         {
-            // This page is built only to host the confirmation dialog.
-            Page_Incassi TopIncassi = new Page_Incassi(EnIncassi.Amministratore, null, null);
-
-            bool risp = await TopIncassi.DisplayAlert(App.BL.Get_LabelText(this, "lblTitle_inc", "Attenzione"), App.BL.Get_LabelText(this, "lblIncTut", "Incassare tutte le partite del Cliente?"), App.BL.Get_LabelText(this, "lblIncSI", "Si"), App.BL.Get_LabelText(this, "lblIncNo", "No"));
+            bool risp = await App.displayConfirm(App.BL.Get_LabelText(this, "lblTitle_inc", "Attenzione"), App.BL.Get_LabelText(this, "lblIncTut", "Incassare tutte le partite del Cliente?"), App.BL.Get_LabelText(this, "lblIncSI", "Si"), App.BL.Get_LabelText(this, "lblIncNo", "No"));
 
             List<Accounting_Encashment_Customer_Statement_Details> docsel = new List<Accounting_Encashment_Customer_Statement_Details>();
 
@@ -908,10 +905,8 @@ namespace RenbeRex.GaltaZa.Control
         /// <param name="e"></param>
         private async void BtnAnnullaTutto_OnTapped(object sender, ImageButtonEventArgs e)
         {
-            Page_Incassi TopIncassi = new Page_Incassi(EnIncassi.Cliente, null, null);
-
             // The wording of both answers comes from the label table, with Italian defaults.
-            if (await TopIncassi.DisplayAlert(App.BL.Get_LabelText(this, "lblTitle", "Attenzione"), App.BL.Get_LabelText(this, "lblAnnTutt", "Annullare l'incasso di  tutte le partite del Cliente?"), App.BL.Get_LabelText(this, "lblSI", "Si"), App.BL.Get_LabelText(this, "lblNo", "No")))
+            if (await App.displayConfirm(App.BL.Get_LabelText(this, "lblTitle", "Attenzione"), App.BL.Get_LabelText(this, "lblAnnTutt", "Annullare l'incasso di  tutte le partite del Cliente?"), App.BL.Get_LabelText(this, "lblSI", "Si"), App.BL.Get_LabelText(this, "lblNo", "No")))
             {
                 Accounting_Encashment_List result;
 
