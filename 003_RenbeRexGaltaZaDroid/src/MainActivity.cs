@@ -125,6 +125,9 @@ namespace RenbeRex.GaltaZa.Droid
 
                     App._importSignature += App__importSignature;
                     SignatureActivity._importSignature += SignatureActivity__importSignature;
+                    App._importPhoto -= App__importPhoto;
+                    App._importPhoto += App__importPhoto;
+                    TakePhotoActivity.callbackActivity = SignatureActivity__importPhoto;
 
                     try
                     {
@@ -262,6 +265,12 @@ namespace RenbeRex.GaltaZa.Droid
         private void SignatureActivity__importSignature(object data)
         {
             SignatureActivity.callback(data);
+        }
+
+        private static void App__importPhoto(callbackDelegate callback, object data)
+        {
+            TakePhotoActivity.callback = callback;
+            Xamarin.Forms.Forms.Context.StartActivity(typeof(TakePhotoActivity));
         }
 
         private void SignatureActivity__importPhoto(object data)
