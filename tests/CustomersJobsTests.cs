@@ -22,6 +22,15 @@ namespace GaltaZa.Tests
 
         static void See(Handset phone, string text) => Assert.True(phone.WaitFor(text, Long), phone.Screen());
 
+        // Opens the card of a row of the list the home tile opens.
+        static void Card(Handset phone, string tile, string row)
+        {
+            phone.Tap(tile);
+            See(phone, "row: " + row);
+            phone.Tap(row);
+            See(phone, "[Preventivi / Ordini]");
+        }
+
         // The number the screen gives the first element shown exactly as shown (an icon button shows "[]"), after the text given.
         static string NumberOf(Handset phone, string shown, string after)
         {
@@ -62,10 +71,8 @@ namespace GaltaZa.Tests
         public void J24_AdministratorCard_CustomersElevatorsAndStatement()
         {
             var phone = Supervisor();
-            phone.Tap("Amministratori");
-            See(phone, "row: 201 Studio Bianchi");
-            phone.Tap("Studio Bianchi");
-            See(phone, "studio@bianchi.example");
+            Card(phone, "Amministratori", "201 Studio Bianchi");
+            Assert.Contains("studio@bianchi.example", phone.Screen());
             phone.Tap("Cliente");
             See(phone, "[102 - Hotel Verdi S.p.A.");
             Assert.DoesNotContain("Garibaldi", phone.Screen());
@@ -95,10 +102,7 @@ namespace GaltaZa.Tests
             string png = Path.Combine(Directory.CreateDirectory(folder).FullName, "cheque.png");
             File.WriteAllBytes(png, photo);
             var phone = Supervisor();
-            phone.Tap("Clienti");
-            See(phone, "row: 101 Condominio Roma Uno");
-            phone.Tap("Condominio Roma Uno");
-            See(phone, "[Incassi]");
+            Card(phone, "Clienti", "101 Condominio Roma Uno");
             phone.Tap("Incassi");
             See(phone, "Totale dovuto: 1.530,00 Totale partite");
             phone.Tap(NumberOf(phone, "[]", "101- Condominio Roma Uno"));
@@ -170,10 +174,7 @@ namespace GaltaZa.Tests
         public void Collection_ByAdministrator_PayAllCancelAllAndAmountOnAccount()
         {
             var phone = Supervisor();
-            phone.Tap("Amministratori");
-            See(phone, "row: 201 Studio Bianchi");
-            phone.Tap("Studio Bianchi");
-            See(phone, "[Incassi]");
+            Card(phone, "Amministratori", "201 Studio Bianchi");
             phone.Tap("Incassi");
             See(phone, "Totale dovuto: 2.506,00 Totale partite");
             phone.Tap(NumberOf(phone, "[]", "101- Condominio Roma Uno"));

@@ -14,17 +14,14 @@ namespace ElevAppServer
 {
     public partial class CustomersService
     {
-        /// <summary>The company's customers whose name (typeSearch "1"), address ("2"), town ("3") or any of those and the code ("0") hold the text.</summary>
+        /// <summary>The company's customers whose name (typeSearch "1"), address ("2"), town ("3"), or any of those or the code ("0") holds the text.</summary>
         public Results List_CustomerSearch(string deviceId, string typeSearch, string search, int index, int top)
         {
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                var rows = S.Customers.Where(c => Store.Same(c.CompanyCode, S.Company.Codice) && (typeSearch == "1" ? Store.Matches(search, c.Description)
-                        : typeSearch == "2" ? Store.Matches(search, c.Address) : typeSearch == "3" ? Store.Matches(search, c.Locality)
-                        : Store.Matches(search, c.Code, c.Description, c.Address, c.Locality)))
-                    .OrderBy(c => c.Description).Skip(Math.Max(index, 0));
-                if (top > 0) rows = rows.Take(top);
+                var rows = Accounts.Search(S.Customers.Where(c => Store.Same(c.CompanyCode, S.Company.Codice)).OrderBy(c => c.Description), typeSearch, search, index, top,
+                    c => c.Code, c => c.Description, c => c.Address, c => c.Locality);
                 return R(EnResultsType.OperationOK, rows.Select(c => new Customer_ListItem
                 {
                     Code = c.Code, Description = c.Description, Address = c.Address, Cap = c.Cap, Locality = c.Locality, Prov = c.Prov, CompanyCode = c.CompanyCode
@@ -57,17 +54,14 @@ namespace ElevAppServer
 
     public partial class AdministratorsService
     {
-        /// <summary>The company's administrators whose code (typeSearch "1"), address ("2"), town ("3") or any of those and the name ("0") hold the text.</summary>
+        /// <summary>The company's administrators whose code (typeSearch "1"), address ("2"), town ("3"), or any of those or the name ("0") holds the text.</summary>
         public Results List_AdministratorSearch(string deviceId, string typeSearch, string search, int index, int top)
         {
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                var rows = S.Administrators.Where(a => Store.Same(a.CompanyCode, S.Company.Codice) && (typeSearch == "1" ? Store.Matches(search, a.Code)
-                        : typeSearch == "2" ? Store.Matches(search, a.Address) : typeSearch == "3" ? Store.Matches(search, a.Locality)
-                        : Store.Matches(search, a.Code, a.Description, a.Address, a.Locality)))
-                    .OrderBy(a => a.Description).Skip(Math.Max(index, 0));
-                if (top > 0) rows = rows.Take(top);
+                var rows = Accounts.Search(S.Administrators.Where(a => Store.Same(a.CompanyCode, S.Company.Codice)).OrderBy(a => a.Description), typeSearch, search, index, top,
+                    a => a.Description, a => a.Code, a => a.Address, a => a.Locality);
                 return R(EnResultsType.OperationOK, rows.Select(a => new Amministrator_ListItem
                 {
                     Code = a.Code, Description = a.Description, Address = a.Address, Cap = a.Cap, Locality = a.Locality, Prov = a.Prov, CompanyCode = a.CompanyCode
@@ -343,6 +337,14 @@ namespace ElevAppServer
     /// <summary>The store's rows as the wire models the pages read.</summary>
     static class Accounts
     {
+        /// <summary>The rows whose field number typeSearch holds the text, any field for "0"; a page of top rows (all for 0) from index.</summary>
+        public static IEnumerable<T> Search<T>(IEnumerable<T> rows, string typeSearch, string search, int index, int top, params Func<T, string>[] fields)
+        {
+            int n = int.TryParse(typeSearch, out var t) && t > 0 && t < fields.Length ? t : 0;
+            rows = rows.Where(r => n > 0 ? Store.Matches(search, fields[n](r)) : Store.Matches(search, fields.Select(f => f(r)).ToArray())).Skip(Math.Max(index, 0));
+            return top > 0 ? rows.Take(top) : rows;
+        }
+
         public static Customer_Details Details(Customer c) => c == null ? null : new Customer_Details
         {
             Code = int.TryParse(c.Code, out var code) ? code : 0, Description = c.Description, Address = c.Address, Cap = c.Cap, Locality = c.Locality,
