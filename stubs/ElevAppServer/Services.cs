@@ -138,7 +138,7 @@ namespace ElevAppServer
                 login.CodeUser = login.UserId = u.Code;
                 login.UserDescription = u.Description;
                 login.CompanyDescription = S.Company.RagioneSociale;
-                login.ListCompany = new List<Ditta> { S.Company };
+                login.ListCompany = S.CompaniesOf(u);
                 login.TokenDevice = d.Token;
                 login.NotificationId = d.PushToken;
                 login.Password = d.Password;
