@@ -55,25 +55,17 @@ namespace ElevAppServer
     }
     public partial class ElevatorsService : IElevatorsServices
     {
-        public Results Get_ElevatorDetail(string deviceId, string code, string companyCode) => throw new NotImplementedException();
-        public Results Get_ElevatorRegistry(string deviceId, string code, string companyCode) => throw new NotImplementedException();
         public Results List_Elevator(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, string IdRisorsa) => throw new NotImplementedException();
-        public Results List_ElevatorSearch(string deviceId, string typeSearch, string search, bool? visualizzaCessati, int index, int top, string IdRisorsa) => throw new NotImplementedException();
     }
     public partial class EstimateService : IEstimateServices
     {
-        public Results Get_Elenco_PreventiviOrdini(string deviceId, string ImpiantoCodice, DateTime InizioRicerca, int Filtro) => throw new NotImplementedException();
-        public Results Get_EstimateAdministrator_List(string deviceId, string customerCode, string administratorCode, string filterViewOrderClosed, string filterEstimateOrderClosed, string elevatorCode, string numDoc, string dateDoc) => throw new NotImplementedException();
         public Results Get_Estimate_Count(string deviceId, string ImpiantoCodice) => throw new NotImplementedException();
     }
     public partial class ImpiantiService : IImpiantiServices
     {
         public Results Get_CausaleFermoImpianto(string deviceId, string ditta) => throw new NotImplementedException();
         public Results Get_CertificatiConformita(string deviceId, string ditta, string CodiceImpianto) => throw new NotImplementedException();
-        public Results Get_Impianto_DatiTecnici(string deviceId, string Code) => throw new NotImplementedException();
         public Results Get_ListaImpiantiVicini(string deviceId, string idRisorsaCollegata, double latitude, double longitude, int tipoRicerca, int tipoIntervento, string ditta, string CodiceImpianto) => throw new NotImplementedException();
-        public Results Get_Tag(string deviceId, string idTag) => throw new NotImplementedException();
-        public Results Set_Tag_Impianto(string deviceId, TagNfc tag) => throw new NotImplementedException();
         public void Set_FermaImpianto(string deviceId, string Ditta, string Note, DateTime DataOraInizio, string CausaleKey, string idRisorsaCollegata, string CodiceImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
         public void Set_FineFermoImpianto(string deviceId, string Ditta, string idRisorsaCollegata, string CodiceImpianto, DateTime? DataAttivazioneImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
     }
