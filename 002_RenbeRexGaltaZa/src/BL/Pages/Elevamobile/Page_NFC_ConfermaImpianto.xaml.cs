@@ -19,7 +19,7 @@ using RenbeRex.Global.Model;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_NFC_ConfermaImpianto : ContentPage, IPageModal
+    public partial class Page_NFC_ConfermaImpianto : ContentPage, IPageModal, IPage
     {
         ListView listimpianti;
         public TagNfc TagNfg;

@@ -14,7 +14,7 @@ using RenbeRex.ElevApp.Model;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_NFC_Scrittura : ContentPage, IPageModal
+    public partial class Page_NFC_Scrittura : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Exposed for the hosting modal; nothing on this page raises these events.
