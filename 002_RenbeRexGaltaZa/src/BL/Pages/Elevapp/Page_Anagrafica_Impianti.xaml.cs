@@ -119,7 +119,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             Elevator_List.Children.Add(new LabelValue_Detail("Codice Fabbricazione:", ElevatorRegistry.Fabbr, "lblFabbr", this));
             Elevator_List.Children.Add(new LabelValue_Detail("Indirizzo Impianto: ", ElevatorRegistry.Address + " + " + ElevatorRegistry.Cap + " " + ElevatorRegistry.Locality + " (" + ElevatorRegistry.Prov + ") ", "lblAdress", this));
             Elevator_List.Children.Add(new LabelValue_Detail("Tipo contratto: ", ElevatorRegistry.Contract_Description, "lblTipocontratto", this));
-            Elevator_List.Children.Add(new LabelValue_Detail("Firma contratto: : ", ElevatorRegistry.Matr, "lblFirma", this));
+            Elevator_List.Children.Add(new LabelValue_Detail("Firma contratto: : ", ElevatorRegistry.Contract_SignDate, "lblFirma", this));
             Elevator_List.Children.Add(new LabelValue_Detail("Numero contratto: ", ElevatorRegistry.Contract_Number, "lblMatricola", this));
             Elevator_List.Children.Add(new LabelValue_Detail("Decorrenza: ", ElevatorRegistry.Contract_Effect, "lblDecorrenza", this));
             Elevator_List.Children.Add(new LabelValue_Detail("Mesi rinnovo: ", Convert.ToString(ElevatorRegistry.Contract_Month_Renewal), "lblMesiRinnovo", this));
