@@ -79,7 +79,10 @@ namespace RenbeRex.GaltaZa.Pages
                                     ((IPage)Page).OnLoad();
                                 }
                                 Onload = true;
-                                ((StackLayout)this.Content).Children.RemoveAt(0);
+                                // A popup opened by OnLoad (an NFC tag, a notification) takes the
+                                // shared loading view with it, leaving only the page's content.
+                                if (((StackLayout)this.Content).Children.Count > 1)
+                                    ((StackLayout)this.Content).Children.RemoveAt(0);
                                 if (AutoCloseLoading)
                                 {
                                     MasterDetail.RootPage.EndLoading();
