@@ -552,6 +552,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
                 if (Nfc != null)
                 {
                     var impianto = App.BL.Client.client_Impianti.Get_ImpiantoDetail(UtenteLoggato.Username, TagNFCLetto.Code, Nfc.Ditta);
+                    TagNFCLetto = null;
                     LoadImpianto(impianto, true);
                 }
                 else
