@@ -168,11 +168,7 @@ namespace ElevAppServer
         public Results Get_TotaleArticoliSalvati(string deviceId, string ditta, int? Anno, int? NumeroChiamata, string IdCommessa, string CodiceImpianto, int? DataVisita, string TipoVisita) => throw new NotImplementedException();
         public Results Get_ElencoArticoli_Lavori(string deviceId, string ditta, string IdRisorsa, int? numeroChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
         public Results Set_Interventi_MaterialiUtilizzati(string deviceId, string idRisorsaCollegata, string ditta, int? numeroChiamata, int? annoChiamata, int? DataVisita, string tipovisita, string CodiceImpianto, string IdCommessa, string codiceMagazzinoPerScaricoIntervento, List<ArticoloLetto_ListItem> Articoli) => throw new NotImplementedException();
-        public Results Attivita_Inizia(string deviceId, string idRisorsaCollegata, string ditta, string codeAttivita) => throw new NotImplementedException();
-        public Results Attivita_Fine(string deviceId, string idRisorsaCollegata, string ditta, string codeAttivita) => throw new NotImplementedException();
         public Results Attivita_Modifica(string deviceId, string idRisorsaCollegata, string ditta, AttivitaDetail attivita) => throw new NotImplementedException();
-        public Results Attivita_LastDetail(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
-        public Results Attivita_Elenco(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
         public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
         public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) => throw new NotImplementedException();
         public Results Cache_Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, string codiceImpianto) => throw new NotImplementedException();
@@ -203,10 +199,6 @@ namespace ElevAppServer
     }
     public partial class MountingOrderService : IMountingOrderServices
     {
-        public Results List_MountingOrder(string deviceId, string typeSearch, string search, int index, int top) => throw new NotImplementedException();
-        public Results Get_MountingOrderDetail(string deviceId, string code) => throw new NotImplementedException();
-        public Results Start_Work(string deviceId, string code, string activitycode) => throw new NotImplementedException();
-        public Results End_Work(string deviceId, string code, string activitycode, bool endActivity) => throw new NotImplementedException();
     }
     public partial class NotificationService : INotificationServices
     {
@@ -251,7 +243,6 @@ namespace ElevAppServer
     }
     public partial class RisorseService : IRisorseServices
     {
-        public Results Get_List_RisorseSupervisore(string deviceId, string CustomerCode, string user, string filter) => throw new NotImplementedException();
     }
     public partial class SystemService : ISystemServices
     {
@@ -259,21 +250,10 @@ namespace ElevAppServer
     }
     public partial class TempiRisorseService : ITempiRisorseServices
     {
-        public Results Get_TempiRisorseElenco(string deviceId, string idRisorsa, DateTime? dataInizio, DateTime? DataFine) => throw new NotImplementedException();
-        public Results Get_TotTempiSingoloGiorno(string deviceId, string idRisorsa, DateTime? data) => throw new NotImplementedException();
-        public Results Get_TotTempiMese(string deviceId, string idRisorsa, DateTime date) => throw new NotImplementedException();
         public Results Get_TempiRisorse_Interventi(string deviceId, string idRisorsa, int? ChiamataAnno, int? ChiamataProg, int? DataVisita, string TipoVisita, string ImpiantoVisita, string IdCommessa) => throw new NotImplementedException();
         public Results Set_Edit_TempiRisorse_Interventi(string deviceId, string idRisorsa, string IdTempoRisorsa, DateTime? DataInizio, DateTime? DataFine, string Note) => throw new NotImplementedException();
         public Results Delete_TempiRisorsa_Intevento(string deviceID, string idRisorsa, string IdTempoRisorsa) => throw new NotImplementedException();
         public Results IsTempiSovrapposti(string deviceID, string idRisorsa, DateTime? DataDa, DateTime? DataA) => throw new NotImplementedException();
-        public Results Timbratura_InizioTurno(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
-        public Results Timbratura_FineTurno(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
-        public Results Timbratura_InizioPausaPranzo(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
-        public Results Timbratura_FinePausaPranzo(string deviceId, string idRisorsa, string username) => throw new NotImplementedException();
-        public Results Timbratura_SegnaTrasferta(string deviceId, string idRisorsa, string username, int TipoTrasferta) => throw new NotImplementedException();
-        public Results Timbratura_EliminaTrasferta(string deviceId, string idRisorsa, string username, int TipoTrasferta) => throw new NotImplementedException();
-        public Results Timbratura_EsisteTurno(string deviceId, string idRisorsa, string username, bool? pausaPranzo, bool? inizio, int? TipoTrasferta) => throw new NotImplementedException();
-        public Results Get_EsisteParametriAttivita(string deviceId, int? TipoTrasferimento, bool? InizioPausa, bool? InizioTurno) => throw new NotImplementedException();
         public Results Get_TurnoIniziato(string IdRisorsa, string deviceId, DateTime? dateStart, DateTime? dateEnd) => throw new NotImplementedException();
         public Results Get_UltimoLavoro(string deviceID, string IdRisorsa) => throw new NotImplementedException();
     }
