@@ -74,6 +74,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             stack.Children.Add(viewList);
 
+            var btnAdd = new Button();
+            App.BL.Get_LabelText(this, btnAdd, "btnAdd", "+");
+            btnAdd.Clicked += BtnAdd_Clicked;
+            stack.Children.Add(btnAdd);
+
             Content = stack;
 
             viewList.IsPullToRefreshEnabled = true;
