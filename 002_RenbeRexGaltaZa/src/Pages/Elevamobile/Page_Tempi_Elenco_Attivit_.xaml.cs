@@ -17,7 +17,7 @@ using Calendar = System.Globalization.Calendar;
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Page_Tempi_Elenco_Attività : ContentPage, IPageModal
+    public partial class Page_Tempi_Elenco_Attività : ContentPage, IPageModal, IPage
     {
         ChiamataDetail Chiamata { get; set; }
         VisitaManutenzioneDetail VisitaManutenzione { get; set; }

@@ -18,7 +18,7 @@ using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_Chiamata_Creazione : ContentPage, IPageModal
+    public partial class Page_Chiamata_Creazione : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Created in OnInit, so the save handler depends on OnInit having run first.
