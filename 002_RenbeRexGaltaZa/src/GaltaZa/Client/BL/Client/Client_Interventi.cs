@@ -176,6 +176,7 @@ namespace GaltaZa.Client.BL.Client
                     {
                         Text = Result.MessageResult
                     });
+                    return (RenbeRex.ZenteniaMobile.Model.AttivitaDetail)obj;
                 }
             }
 
