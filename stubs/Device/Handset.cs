@@ -232,7 +232,9 @@ namespace GaltaZa.Device
                     lastLabel = words;
                     return;
                 case Button button:
-                    Add(text, indent + "(" + button.Text + ")", new[] { button.Text }, () => ((IButtonController)button).SendClicked());
+                    // A button with only an icon is named by the icon's file.
+                    var name = string.IsNullOrEmpty(button.Text) && button.ImageSource is FileImageSource face ? face.File : button.Text;
+                    Add(text, indent + "(" + name + ")", new[] { name }, () => ((IButtonController)button).SendClicked());
                     return;
                 case Entry entry:
                     Field(text, indent, entry.Placeholder, entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text, s => { entry.Text = s; entry.SendCompleted(); });
