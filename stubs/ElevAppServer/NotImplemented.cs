@@ -184,14 +184,8 @@ namespace ElevAppServer
     }
     public partial class InventoryService : IInventoryServices
     {
-        public Results List_Get_Magazzini(string deviceId, bool sedi, bool DaInterventi) => throw new NotImplementedException();
-        public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, int magazzino, string codArticolo, string barcode, string descrizione, string NFC, int index, int top) => throw new NotImplementedException();
-        public Results Get_Articolo(string deviceId, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
         public Results Insert_ArticoloInventario(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
-        public Results Insert_ArticoloInventario_mobile(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, double quantità, int numRilevazione) => throw new NotImplementedException();
         public Results Get_Magazzino(string deviceId, int magazzino) => throw new NotImplementedException();
-        public Results Get_Rilevazione(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
-        public Results Get_Rilevazioni(string deviceId, int magazzino, string famigliaArticolo, string codArticolo, string barcode) => throw new NotImplementedException();
     }
     public partial class LettureIdricheService : ILettureIdricheServices
     {
@@ -228,22 +222,11 @@ namespace ElevAppServer
     public partial class ProductsService : IProductsServices
     {
         public Results List_ArticoliLetti(string deviceId) => throw new NotImplementedException();
-        public Results List_Articoli(string deviceId) => throw new NotImplementedException();
-        public Results List_Get_ArticoliLetti(string deviceId) => throw new NotImplementedException();
         public Results LeggiArticoloLetto(string deviceId, string idRiga) => throw new NotImplementedException();
-        public Results AggiungiArticoloLetto(string deviceId, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string Idkey) => throw new NotImplementedException();
-        public Results ModificaArticoloLetto(string deviceId, string idRiga, double quantita) => throw new NotImplementedException();
         public Results Get_ArticoloLetto(string DeviceId, int? ProgChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa, string FamigliaArticolo, string CodiceArticolo) => throw new NotImplementedException();
         public Results Get_Intervento_TotaleArticoliLetti(string deviceId, string Ditta, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
-        public Results EliminaArticoloLetto(string deviceId, string idRiga) => throw new NotImplementedException();
         public Results ConteggioArticoliLetti(string deviceId) => throw new NotImplementedException();
         public Results CancellaTuttiIDati(string deviceId) => throw new NotImplementedException();
-        public Results DecodificaArticoloDaBarcode(string deviceId, string barcode) => throw new NotImplementedException();
-        public Results List_Get_CausaliMagazzino(string deviceId) => throw new NotImplementedException();
-        public Results Get_ListTipoDocumento(string deviceId) => throw new NotImplementedException();
-        public Results Get_CausaleMagazzino(string deviceId, byte causale) => throw new NotImplementedException();
-        public Results ScriviMovimentiCaricoScarico(string deviceId, List<ArticoloLetto_ListItem> listaArticoli) => throw new NotImplementedException();
-        public Results Get_ListaArticoli(string deviceId, string famigliaArticolo, string codArticolo, string barcode, string descrizione, bool? attivi, bool? eliminabili, bool? fuoriListino, bool? NonUtilizzabili, string RicercaPer) => throw new NotImplementedException();
         public Results Get_Intervento_ElencoArticoli(string deviceId, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
         public Results Intervento_AggiungiArticoloLetto(string deviceId, string UserDescription, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string IDkey) => throw new NotImplementedException();
         public Results Controllo_Magazzino(string deviceId, Magazzini magazzini, bool? NonUtilizzabile, bool? NonConsentireMovimentiConCommessa, bool? MaNonConsentireMovimentiSenzaCommessa) => throw new NotImplementedException();
