@@ -103,7 +103,7 @@ namespace GaltaZa.Device
             Settle();
         }
 
-        // Types into the entry (editor, search bar, picker) with this number, label or placeholder, as the
+        // Types into the entry (editor, search bar, picker, stepper) with this number, label or placeholder, as the
         // keyboard does: the text replaces what was there, then Done (Completed, search).
         public void Type(string target, string text)
         {
@@ -252,6 +252,9 @@ namespace GaltaZa.Device
                     return;
                 case TimePicker time:
                     Field(text, indent, "time", time.Time.ToString(@"hh\:mm"), s => time.Time = TimeSpan.Parse(s, CultureInfo.InvariantCulture));
+                    return;
+                case Stepper stepper:
+                    Field(text, indent, "stepper", stepper.Value.ToString(CultureInfo.InvariantCulture), s => stepper.Value = double.Parse(s, CultureInfo.InvariantCulture));
                     return;
                 case Switch toggle:
                     Add(text, indent + lastLabel + " <" + (toggle.IsToggled ? "on" : "off") + ">", new[] { lastLabel }, () => toggle.IsToggled = !toggle.IsToggled);

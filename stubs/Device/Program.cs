@@ -16,7 +16,7 @@ namespace GaltaZa.Device
     {
         const string Help = @"commands:
   tap <text or number>           a button, toolbar or menu item, list row, switch, tappable text
-  type <field> <text>            into the entry with that number, label or placeholder
+  type <field> <text>            into the entry (or stepper) with that number, label or placeholder
   answer <option>                the oldest prompt (alert, action sheet, dialog, picker, scan...)
   back                           the back key
   menu                           opens or closes the side menu
