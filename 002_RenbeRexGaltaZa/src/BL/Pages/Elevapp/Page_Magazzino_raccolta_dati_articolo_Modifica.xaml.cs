@@ -88,7 +88,9 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
             // Value is set before the range, so it is clamped first to the default maximum of 100
             // and then to 50. For example, a stored quantity of 120 shows as 50, and the
-            // ValueChanged handler is not yet attached to record that.
+            // ValueChanged handler is not yet attached to record that. It takes the place of the
+            // page's own stepper, so the one shown is the one that records the quantity.
+            int shown = Content.Children.IndexOf(stepper);
             stepper = new Stepper
             {
                 Value = ArticoloLetto.Quantita,
@@ -96,6 +98,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 Maximum = 50,
                 Increment = 1
             };
+            Content.Children[shown] = stepper;
 
             stepper.ValueChanged += Stepper_ValueChanged;
 
