@@ -12,7 +12,7 @@ using RenbeRex.ElevApp.Model;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
-    public partial class Page_Inventario_Impostazioni : ContentPage, IPageModal
+    public partial class Page_Inventario_Impostazioni : ContentPage, IPageModal, IPage
     {
         private bool isNew;
         private TextBoxSearch ddlModalitàInserimento;

@@ -12,7 +12,7 @@ using RenbeRex.GaltaZa.BL.Model;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 {
-    public partial class Page_Magazzino_Impostazioni : ContentPage, IPageModal
+    public partial class Page_Magazzino_Impostazioni : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Used by PageModalBase_OnClose and has to be assigned before the page is closed.
