@@ -57,7 +57,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
       this.GetDeviceParameters();
       // A missing parameter converts to 0, which shows the automatic-survey label. Text that is
       // not a number throws here.
-      int val = Convert.ToInt32(App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.Inventario_Rilevazione, EnDeviceParameterFuncion.CaricoInventario));
+      int val = Convert.ToInt32(App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.RilevazioniInventario, EnDeviceParameterFuncion.Inventario));
       // With no warehouse list the page keeps only what was added so far: the title and the
       // control bar.
       if (this.listaMagazzini == null)
@@ -66,7 +66,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
       this.magazzinoSelezionato = ((IEnumerable<Magazzini>) this.listaMagazzini).Where<Magazzini>((Func<Magazzini, bool>) (M => M.Code.ToString() == valSel)).FirstOrDefault<Magazzini>();
       if (this.magazzinoSelezionato != null)
         this.txtMagazzino.Text = this.magazzinoSelezionato.Description;
-      this.txtRilevazione = new TextBox("N.Rilevazione", val.ToString(), "", slc_COLORE_POPUP, new int?(), new int?());
+      this.txtRilevazione = new TextBox("N.Rilevazione", val > 0 ? val.ToString() : "", "", slc_COLORE_POPUP, new int?(), new int?());
       this.txtRilevazione.TextChange += new OnChange(this.TxtRilevazione_TextChange);
       this.ContentInput.Children.Add((View) this.txtMagazzino);
       // A positive saved survey number makes it editable. Zero or a negative number shows the
@@ -130,7 +130,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
           this.txtRilevazione.Text = "";
           return;
         }
-        App.BL.Set_DeviceParameter(EnDeviceParameter.Inventario_Rilevazione, int32.ToString(), EnDeviceParameterFuncion.CaricoInventario);
+        App.BL.Set_DeviceParameter(EnDeviceParameter.RilevazioniInventario, int32.ToString(), EnDeviceParameterFuncion.Inventario);
       }
       catch
       {
