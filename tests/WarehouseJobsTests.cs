@@ -139,7 +139,7 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
-        public void J29_Count_ManualNumberFromTheSettings_ScannedTwiceAddsUp_UnknownBarcodeNotCoded()
+        public void J29_Count_ManualNumberFromTheSettings_OneToFive_ScannedTwiceAddsUp_UnknownBarcodeNotCoded()
         {
             var phone = LoggedIn("tecnico", "tec123");
             phone.Tap("Inventario");
@@ -151,6 +151,9 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor("RILEVAZIONE \"MANUALE\"", Long), phone.Screen());
             phone.Tap("image ico_chiudi.png");
             Assert.True(phone.WaitFor("N.Rilevazione", Long), phone.Screen());
+            phone.Type("N.Rilevazione", "7");
+            Assert.True(phone.WaitFor("Sono ammessi valori da 1 a 5", Long), phone.Screen());
+            phone.Answer("OK");
             phone.Type("N.Rilevazione", "2");
             Pick(phone, "Magazzino:", "2-Furgone");
             phone.Tap("Avanti");
@@ -178,7 +181,7 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
-        public void J29_Count_NumberOutOfRange_UnusableArticle_AndZeroOnlyWhenForced()
+        public void J29_Count_AutomaticNumber_UnusableArticle_AndZeroOnlyWhenForced()
         {
             var phone = LoggedIn("tecnico", "tec123");
             phone.Tap("Inventario");
