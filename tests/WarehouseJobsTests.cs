@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GaltaZa.Device;
 using Xunit;
@@ -26,8 +27,10 @@ namespace GaltaZa.Tests
             if (load != null) Pick(phone, "se trasferimento", load);
         }
 
+        // The page's menu ignores a tap on an item within a second of the last one.
         static void Scan(Handset phone, string barcode)
         {
+            phone.Wait(TimeSpan.FromSeconds(1));
             phone.Tap("Leggi");
             phone.Barcode(barcode);
         }
@@ -97,12 +100,14 @@ namespace GaltaZa.Tests
             phone.Answer("Cancel");
 
             Pick(phone, "se trasferimento", "2-Furgone");
+            phone.Wait(TimeSpan.FromSeconds(1));
             phone.Tap("Inizia");
             Assert.True(phone.WaitFor("non è possibile indicare il magazzino da scaricare", Long), phone.Screen());
             phone.Answer("Cancel");
 
             Pick(phone, "Causale da utilizzare", "3-Trasferimento");
             Pick(phone, "Magazzino da scaricare", "2-Furgone");
+            phone.Wait(TimeSpan.FromSeconds(1));
             phone.Tap("Inizia");
             Assert.True(phone.WaitFor("deve essere diverso dal magazzino da caricare", Long), phone.Screen());
             phone.Answer("Cancel");
