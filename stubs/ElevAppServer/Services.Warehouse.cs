@@ -154,7 +154,7 @@ namespace ElevAppServer
                 var numbers = new List<int>();
                 foreach (var (l, a) in lines)
                 {
-                    var m = new Movement
+                    var m = new StockMovement
                     {
                         Number = S.Movements.Select(x => x.Number).DefaultIfEmpty(0).Max() + 1, When = DateTime.Now, User = user.Code, DocumentType = l.tipoDocumento,
                         Cause = l.codiceCausale, UnloadWarehouse = Used(l.codiceMagazzinoScarico), LoadWarehouse = Used(l.codiceMagazzinoCarico), Family = a.Family, Code = a.Code, Quantity = l.Quantita

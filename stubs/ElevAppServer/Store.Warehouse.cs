@@ -17,7 +17,7 @@ namespace ElevAppServer
 
         // What the app sent.
         public List<ArticleRead> ArticlesRead { get; set; } = new List<ArticleRead>();
-        public List<Movement> Movements { get; set; } = new List<Movement>();
+        public List<StockMovement> Movements { get; set; } = new List<StockMovement>();
         public List<InventoryCount> InventoryCounts { get; set; } = new List<InventoryCount>();
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace ElevAppServer
     }
 
     /// <summary>A stock movement: the quantity leaves the unload warehouse and enters the load one (either may be none).</summary>
-    public class Movement
+    public class StockMovement
     {
         public int Number { get; set; }
         public DateTime When { get; set; }
