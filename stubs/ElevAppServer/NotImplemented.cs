@@ -48,10 +48,7 @@ namespace ElevAppServer
     }
     public partial class DocumentService : IDocumentServices
     {
-        public Results GetDocumentPageCount(string deviceId, string DocumentId) => throw new NotImplementedException();
-        public Stream GetDocumentPageImage(string deviceId, string DocumentId, int pageIndex) => throw new NotImplementedException();
         public Stream GetDocumentPDF(string deviceId, string DocumentId, string Filename) => throw new NotImplementedException();
-        public Results InsertFileDocumentAsyn(string deviceId, string documentId, byte[] data, int position, int lenght, string filename) => throw new NotImplementedException();
     }
     public partial class ElevatorsService : IElevatorsServices
     {
@@ -79,39 +76,14 @@ namespace ElevAppServer
     }
     public partial class InterventiService : IInterventiServices
     {
-        public Results Chiamata_NuovaChiamata_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codiceImpianto, string richiedente, string richiedenteTelefono, string richiedenteNote, string IdRuolo, string idVoceApertura, string voceApertura, string descrizioneApertura, bool? impiantoFermo, string prioritaId, int? solleciti, string assegnazioneRisorsaId, string assegnazioneStatoAssegnazione, DateTime? assegnazioneData, DateTime? assegnazioneInizioInterventoStimato, string assegnazioneVisibilitaMobile, DateTime? assegnazioneVisibilitaMobileData, bool? chiamataSospesa, string noteSospensione, string emailNotifica, DateTime? chiusuraData, string chiusuraDescrizione, bool? chiamataInReperibilita, bool? chiamataAnnullataCliente, string chiusuraCodice, bool CreataDaPalmare, bool notificaMobile) => throw new NotImplementedException();
-        public Results Get_ElencoChiamate(string deviceId, string user, bool supervisore, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Get_Chiamata(string deviceId, string ditta, int anno, int num) => throw new NotImplementedException();
-        public Results Get_ChiamataDetail(string deviceId, string idRisorsaCollegata, string ditta, int anno, int num) => throw new NotImplementedException();
         public Results VisiteManutenzioneInLoading(string deviceId) => throw new NotImplementedException();
-        public Results Get_Elenco_Lavori(string deviceId, string ditta, string filter, string filterType, int tipoLavori, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Chiamata_Inizia(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
-        public Results Chiamata_Termina(string deviceId, string idRisorsaCollegata, string SiglaDitta, int anno, int numero, string descrizioneChiusura, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
-        public Results Chiamata_Termina_Partecipazione(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string descrizioneChiusura) => throw new NotImplementedException();
-        public Results Chiamata_Sospendi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string note) => throw new NotImplementedException();
-        public Results Chiamata_Accetta(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
-        public Results Chiamata_Restituisci(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string noteRifiuto) => throw new NotImplementedException();
-        public Results Chiamata_StampaRapportino(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
-        public Results Chiamata_Riprendi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
         public Results Supervisore_Assegna_Tecnico(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, string dataVisita, string codTipoVisita, string IdCommessa, string codTecnico) => throw new NotImplementedException();
-        public Results Get_List_CondizioneImpianto(string deviceId, string idRisorsaCollegata, string ditta, bool arrivo) => throw new NotImplementedException();
-        public Results Get_List_MotivazioneCondizioneImpianto(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
-        public Results Chiamata_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, string documentId) => throw new NotImplementedException();
         public Results Get_UltimaVisitaIspettiva(string deviceId, string ditta, string codiceImpianto) => throw new NotImplementedException();
-        public Results Get_List_VociApertura(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
         public Results VisitaManutenzione_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, Lavoro lavoro, string note, bool suggeriti) => throw new NotImplementedException();
         public Results VisitaManutenzione_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
         public Results VisitaManutenzione_Lavori_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro, string famiglia, string descrSint, string descrCompleta, string note) => throw new NotImplementedException();
-        public Results Chiamata_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string famiglia, string descrSint, string descrCompleta, string note, bool suggeriti) => throw new NotImplementedException();
-        public Results Chiamata_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, int datalavoro, int numRigaLavoro, string CodImpianto) => throw new NotImplementedException();
-        public Results Chiamata_Lavori_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, int datalavoro, int numRigaLavoro, string famiglia, string descrSint, string descrCompleta, string note) => throw new NotImplementedException();
-        public Results Chiamata_DescrizioneApertura_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, string descrizioneApertura, string condizioneImpiantoCode, string motivazione, string condizioneImpiantoDescrizione) => throw new NotImplementedException();
-        public Results Chiamata_DescrizioneChiusura_Salva(string deviceId, string idRisorsaCollegata, string ditta, int chiamataAnno, int chiamataNumero, string descrizioneChiusura, string condizioneImpiantoCode, string condizioneImpiantoNote) => throw new NotImplementedException();
         public Results Chiamata_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, byte[] firma) => throw new NotImplementedException();
-        public Results Chiamata_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string note, string fileName, string documentId) => throw new NotImplementedException();
-        public Results Chiamata_Allegati_Lista(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero) => throw new NotImplementedException();
-        public Results Chiamata_Allegati_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string id, int anno, int numero) => throw new NotImplementedException();
-        public Results Chiamata_Allegati_Modifica(string deviceId, string idRisorsaCollegata, string ditta, string id, int anno, int numero, string note, string fileName, byte[] data) => throw new NotImplementedException();
         public Results Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Get_List_TipoVisitaManutenzione(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
