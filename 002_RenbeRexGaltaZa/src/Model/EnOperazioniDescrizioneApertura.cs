@@ -6,6 +6,6 @@ namespace RenbeRex.GaltaZa.Model
     public enum EnOperazioniDescrizioneApertura
     {
         SalvaAperturaChiamata,IniziaChiamata,
-        ApriChiamata
+        ApriChiamata = SalvaAperturaChiamata
     }
 }
