@@ -295,7 +295,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
             if (App.BL.GetModule_Enable(EnModulo.MagazziniChiamateInterventi))
             {
-                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.MagazzinoDiScarico, EnDeviceParameterFuncion.Mantenimento);
+                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.MagazzinoPerScarico, EnDeviceParameterFuncion.Utente);
                 if (!string.IsNullOrEmpty(Magazzino_PerScaricoInterventoSelezionato))
                 {
                     var MagazzinoPerScarico = App.BL.Client.client_Products.Get_Magazzino(true, true).Where(M => M.Code.ToString() == Magazzino_PerScaricoInterventoSelezionato).FirstOrDefault();
