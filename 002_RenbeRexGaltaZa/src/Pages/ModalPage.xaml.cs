@@ -203,7 +203,8 @@ namespace RenbeRex.GaltaZa.Pages
         }
 
         /// <summary>
-        /// Shows a waiting dialog and then calls Closing, and only when Loading is true.
+        /// Shows a waiting dialog and then calls Closing when Loading is true; otherwise closes at
+        /// once, as the back key and the backdrop do.
         /// </summary>
         public void Close()
         {
@@ -211,6 +212,8 @@ namespace RenbeRex.GaltaZa.Pages
             {
                 RenbeRex.GaltaZa.MasterDetail.App.BL.SystemUtility.LoadingDialog(RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "AttendereChiusuraPopup", "Attendere"), new BL.Dependency.threadCallbackDelegate(Closing), null);
             }
+            else
+                this.CloseNoLoading();
         }
         /// <summary>
         /// Closes with saved false, then ends the root page's loading state.
