@@ -18,7 +18,7 @@ using RenbeRex.Global.Model;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_NFC_Conferma : ContentPage, IPageModal
+    public partial class Page_NFC_Conferma : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Static, so the confirmed plant outlives this page and NFCValido can check it from
@@ -115,7 +115,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         private void btnNotConfirmClicked(object sender, EventArgs args)
         {
             // Skipping passes a null code and leaves dataUltimaLettura untouched, so no new
-            // validity window starts.
+            // validity window starts. As on a reading, the page is closed before the handler runs.
+            this.Close();
             if (this.SaltaConfermaNFC != null) this.SaltaConfermaNFC(null, false, Close);
         }
         public void OnLoad()
@@ -183,9 +184,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void Close()
         {
             // Clearing the app-wide reference comes first, so App no longer forwards NFC readings
-            // to a page being closed.
+            // to a page being closed. It closes at once, before the handler opens the next popup,
+            // and only once: closing again would close the popup opened after it.
+            if (App.Page_Confirm_NFC != this) return;
             App.Page_Confirm_NFC = null;
-            pageModalBase.Close();
+            pageModalBase.CloseNoLoading();
         }
 
     }
