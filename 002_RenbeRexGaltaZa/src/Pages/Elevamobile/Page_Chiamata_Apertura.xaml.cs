@@ -10,7 +10,7 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {
-    public partial class Page_Chiamata_Apertura : ContentPage, IPageModal
+    public partial class Page_Chiamata_Apertura : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Set once by the constructor; OnInit reads its CompanyCode, Motivazione,

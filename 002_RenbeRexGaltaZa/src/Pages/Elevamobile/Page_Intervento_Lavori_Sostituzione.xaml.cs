@@ -10,7 +10,7 @@ using static RenbeRex.GaltaZa.MasterDetail.App;
 
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {
-    public partial class Page_Intervento_Lavori_Sostituzione : ContentPage, Base.IPageModal
+    public partial class Page_Intervento_Lavori_Sostituzione : ContentPage, Base.IPageModal, Base.IPage
     {
         public ModalPage pageModalBase { get ; set ; }
         FamigliaLavoro FamigliaLavoro { get; set; }

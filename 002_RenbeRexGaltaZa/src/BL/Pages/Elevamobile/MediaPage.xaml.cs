@@ -12,7 +12,7 @@ using Xamarin.Forms.Xaml;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class MediaPage : ContentPage, IPageModal
+    public partial class MediaPage : ContentPage, IPageModal, IPage
     {
         private bool Fotocamera { get; set; } = false;
         public RenbeRex.ZenteniaMobile.Model.DocumentoAllegato documentoAllegato { get; set; }

@@ -17,7 +17,7 @@ using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_Allegati_Dettaglio : ContentPage, IPageModal
+    public partial class Page_Allegati_Dettaglio : ContentPage, IPageModal, IPage
     {
         RenbeRex.GaltaZa.Control.TextBox TxtNote;
         Image imgAllegato;
