@@ -11,8 +11,9 @@ namespace RenbeRex.GaltaZa.Droid
     /// <summary>
     /// Takes the customer's signature for firma (its signer and, when ModifyEnable is set, a new
     /// drawing) and hands it back through _importSignature, to which MainActivity hands callback.
-    /// On this device the drawing is an image file chosen on the screen; none cancels, and the
-    /// activity closes without calling back. A signature that may not be changed is only shown.
+    /// On this device the drawing is an image file chosen on the screen, then the signer's name is
+    /// typed (none keeps the one there was); no file cancels, and the activity closes without
+    /// calling back. A signature that may not be changed is only shown.
     /// </summary>
     [Activity]
     public class SignatureActivity : Activity
@@ -39,6 +40,9 @@ namespace RenbeRex.GaltaZa.Droid
                 App.InsertLog(this.ToString(), "signature file", ex);
                 return;
             }
+            string signer = await StandIn.DeviceScreen.Ask("signer", "Firmatario", signature.Firmatario);
+            if (!String.IsNullOrWhiteSpace(signer))
+                signature.Firmatario = signer.Trim();
             if (_importSignature != null)
                 _importSignature(signature);
         }

@@ -23,7 +23,7 @@ namespace GaltaZa.Device
   nfc <id-hex> [url|mime <payload>]  touches an NFC tag (a blank or known one, or a new url/mime tag)
   barcode <code>                 what the scanner reads
   photo <file>                   the photo the camera takes (or the picture picked)
-  signature <file>               the signature drawn (an image file)
+  signature <file>               the signature drawn (an image file); then answer the signer's name
   push <title> <message> [ACTION/parameters]  a push message from the server
   wait [seconds]                 lets time pass (1 s), then shows the screen
   help, quit
