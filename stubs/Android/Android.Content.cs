@@ -84,7 +84,7 @@ namespace Android.Content
         public const string ExtraIntent = "android.intent.extra.INTENT";
         public const string ExtraTitle = "android.intent.extra.TITLE";
 
-        readonly Dictionary<string, object> extras = new Dictionary<string, object>();
+        Dictionary<string, object> extras = new Dictionary<string, object>();
         internal System.Type Component;
 
         public Intent() { }
@@ -126,8 +126,7 @@ namespace Android.Content
         internal Intent Copy()
         {
             var copy = (Intent)MemberwiseClone();
-            copy.extras.Clear();
-            foreach (var pair in extras) copy.extras[pair.Key] = pair.Value;
+            copy.extras = new Dictionary<string, object>(extras);
             return copy;
         }
 
