@@ -195,12 +195,13 @@ namespace Xamarin.Forms
             }
         }
 
+        // The pages are checked once the UI work under way is done, as Android lays out (and Forms sends
+        // Appearing) only after the activity's OnCreate and OnResume: a main page replaced there never appears.
         internal static void Attach(Application application)
         {
             app = application;
             Application.SetCurrentApplication(application);
             MainThread.AfterEach = Refresh;
-            Refresh();
         }
 
         static void Refresh()
