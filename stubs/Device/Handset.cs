@@ -305,7 +305,14 @@ namespace GaltaZa.Device
                 if (inGroup < 0) list.NotifyRowTapped(index, cell);
                 else list.NotifyRowTapped(index, inGroup, cell);
             });
+            // An icon of the row with a tap of its own (a row's edit icon) is tappable too.
+            foreach (var icon in Descendants((cell as ViewCell)?.View).OfType<Image>().Where(i => i.IsVisible && i.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
+                Add(text, indent + "  [image " + (icon.Source as FileImageSource)?.File + "]", new[] { "image " + (icon.Source as FileImageSource)?.File },
+                    () => icon.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(icon));
         }
+
+        static IEnumerable<Element> Descendants(Element element) => element == null ? new Element[0]
+            : new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         void Field(StringBuilder text, string indent, string placeholder, string value, Action<string> type)
         {
