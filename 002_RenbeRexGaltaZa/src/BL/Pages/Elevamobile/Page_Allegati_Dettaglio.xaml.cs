@@ -187,8 +187,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                             //Chiamata
                             if (chiamataDetail != null)
                             {
-                                App.BL.Client.client_Interventi.Chiamata_Allegati_Elimina(chiamataDetail.CompanyCode,
-                                    documento.Id, chiamataDetail.Anno, chiamataDetail.Progressivo);
+                                App.BL.Client.client_Interventi.Chiamata_Allegati_Elimina(documento.Id,
+                                    chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo);
                             }
 
                             if( VisitaIspettivaDetail != null )
@@ -218,8 +218,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                             //Chiamata
                             if (chiamataDetail != null)
                             {
-                                App.BL.Client.client_Interventi.Chiamata_Allegati_Modifica(chiamataDetail.CompanyCode,
-                                    documento.Id, chiamataDetail.Anno, chiamataDetail.Progressivo, documento.Note, documento.FileName, documento.Data);
+                                App.BL.Client.client_Interventi.Chiamata_Allegati_Modifica(documento.Id,
+                                    chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo, documento.Note, documento.FileName, documento.Data);
                             }
 
                             if( VisitaIspettivaDetail != null )
