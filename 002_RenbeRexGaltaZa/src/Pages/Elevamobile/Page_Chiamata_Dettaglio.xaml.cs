@@ -1016,7 +1016,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         private void InsertSignature(object data)
         {
             var model = (BL.Model.Firma)data;
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             App.BL.Client.client_Interventi.Chiamata_Firma_Aggiungi(chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo, model.Firmatario, model.FirmaImage);
             this.OnLoad(true);
         }

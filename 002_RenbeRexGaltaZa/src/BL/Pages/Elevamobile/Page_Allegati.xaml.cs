@@ -276,7 +276,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             }
             else
             {
-                RootPage.StartLoading();
+                RootPage.StartLoading(RootPage.CloseLoadingPage);
             }
 
             OnLoad(true);
