@@ -68,7 +68,7 @@ namespace Android.Gms.Location
 
         sealed class Fused : IFusedLocationProviderApi
         {
-            public Android.Locations.Location GetLastLocation(Android.Gms.Common.Apis.GoogleApiClient client) => null;
+            public Android.Locations.Location GetLastLocation(Android.Gms.Common.Apis.GoogleApiClient client) => StandIn.Phone.Location;
         }
     }
 }

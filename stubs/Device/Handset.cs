@@ -37,10 +37,11 @@ namespace GaltaZa.Device
         int messageId;
 
         // serverUrl: the app's server (GALTAZA_URL); dataDir: the app's files folder (StandIn.Phone.Personal).
-        // A new phone has its network on.
+        // A new phone has its network on and knows no location yet.
         public Handset(string serverUrl = null, string dataDir = null)
         {
             Phone.Online = true;
+            Phone.Location = null;
             if (serverUrl != null) Environment.SetEnvironmentVariable("GALTAZA_URL", serverUrl);
             if (dataDir != null) Phone.Personal = dataDir;
         }
@@ -137,6 +138,13 @@ namespace GaltaZa.Device
         public void Network(bool on)
         {
             Phone.Online = on;
+            Settle();
+        }
+
+        // Where the phone is: the last location Google Play services give the app.
+        public void Location(double latitude, double longitude)
+        {
+            Phone.Location = new Android.Locations.Location { Latitude = latitude, Longitude = longitude };
             Settle();
         }
 

@@ -26,6 +26,7 @@ namespace GaltaZa.Device
   signature <file>               the signature drawn (an image file); then answer the signer's name
   push <title> <message> [ACTION/parameters]  a push message from the server
   network off|on                 the phone's network switch (off: the app finds no network)
+  location <latitude> <longitude>  where the phone is (its last known location)
   wait [seconds]                 lets time pass (1 s), then shows the screen
   help, quit
 Quote text with spaces: type Utente ""mario rossi"".";
@@ -68,6 +69,7 @@ Quote text with spaces: type Utente ""mario rossi"".";
                         case "photo": phone.Photo(rest); break;
                         case "signature": phone.Signature(rest); break;
                         case "push": phone.Push(words[1], words[2], words.Count > 3 ? words[3] : ""); break;
+                        case "location": phone.Location(double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), double.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
                         case "network": if (rest != "on" && rest != "off") throw new ArgumentException("network on or network off"); phone.Network(rest == "on"); break;
                         case "wait": phone.Wait(TimeSpan.FromSeconds(words.Count > 1 ? double.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) : 1)); break;
                         default: Console.WriteLine("unknown command: " + command + " (help lists them)"); continue;

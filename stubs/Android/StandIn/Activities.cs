@@ -31,6 +31,8 @@ namespace StandIn
         public static string DeviceId { get; set; } = Environment.GetEnvironmentVariable("GALTAZA_DEVICE_ID") ?? "device-standin-1";
         // False: the phone has no active network (ConnectivityManager.ActiveNetworkInfo is null).
         public static bool Online { get; set; } = true;
+        // Where the phone is (the last fix Google Play services give); null until the device sets it.
+        public static Android.Locations.Location Location { get; set; }
 
         // Makes the folders, points Environment.SpecialFolder.Personal (Documents on .NET) at Personal, and
         // gives the app the phone's language as its culture, as Android does.
