@@ -15,7 +15,7 @@ using EnStatoVisitaManutenzione = RenbeRex.ZenteniaMobile.Model.EnStatoVisitaMan
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_Partecipanti : ContentPage, RenbeRex.GaltaZa.Base.IPageModal
+    public partial class Page_Partecipanti : ContentPage, RenbeRex.GaltaZa.Base.IPageModal, RenbeRex.GaltaZa.Base.IPage
     {
         private ModalPage PopupRisorse;
         public RenbeRex.GaltaZa.Pages.Elevamobile.callbackDelegate callbackPhoto;
