@@ -603,6 +603,13 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 // the last search result.
                 CercaArticoli(true);
                 var articolo = App.BL.Client.client_Products.DecodificaArticoloDaBarcode(txtArticolo.Text);
+                // A code no article has comes back "** Non codificato **", with no family or code to
+                // split below: it is a failed read.
+                if (articolo == null || articolo.Description == "** Non codificato **")
+                {
+                    await App.displayConfirm("Lettura barcode fallita!", "Impossibile leggere il barcode", "OK");
+                    return;
+                }
                 // Value is built in the same Famiglia + Code layout as the search results, so
                 // TxtArticolo_selectedItem can split it the same way.
                 PageSearch_ListItem FiltroArticolo = new PageSearch_ListItem { Text = articolo.Description, Value = articolo.Famiglia + articolo.Code };
