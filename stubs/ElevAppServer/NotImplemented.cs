@@ -40,17 +40,13 @@ namespace ElevAppServer
     }
     public partial class ImpiantiService : IImpiantiServices
     {
-        public Results Get_CausaleFermoImpianto(string deviceId, string ditta) => throw new NotImplementedException();
         public Results Get_CertificatiConformita(string deviceId, string ditta, string CodiceImpianto) => throw new NotImplementedException();
         public Results Get_ListaImpiantiVicini(string deviceId, string idRisorsaCollegata, double latitude, double longitude, int tipoRicerca, int tipoIntervento, string ditta, string CodiceImpianto) => throw new NotImplementedException();
-        public void Set_FermaImpianto(string deviceId, string Ditta, string Note, DateTime DataOraInizio, string CausaleKey, string idRisorsaCollegata, string CodiceImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
-        public void Set_FineFermoImpianto(string deviceId, string Ditta, string idRisorsaCollegata, string CodiceImpianto, DateTime? DataAttivazioneImpianto, string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita) => throw new NotImplementedException();
     }
     public partial class InterventiService : IInterventiServices
     {
         public Results Get_Chiamata(string deviceId, string ditta, int anno, int num) => throw new NotImplementedException();
         public Results VisiteManutenzioneInLoading(string deviceId) => throw new NotImplementedException();
-        public Results Supervisore_Assegna_Tecnico(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, string dataVisita, string codTipoVisita, string IdCommessa, string codTecnico) => throw new NotImplementedException();
         public Results Get_UltimaVisitaIspettiva(string deviceId, string ditta, string codiceImpianto) => throw new NotImplementedException();
         public Results VisitaManutenzione_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, Lavoro lavoro, string note, bool suggeriti) => throw new NotImplementedException();
         public Results VisitaManutenzione_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
@@ -93,11 +89,6 @@ namespace ElevAppServer
         public Results Set_VisitaIspettiva_Allegati_Modifica(string DeviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita, string fileName, string note, byte[] data) => throw new NotImplementedException();
         public Results Get_Ente_Elenco(string deviceId, string ditta) => throw new NotImplementedException();
         public Results Set_Cambio_Esito(string deviceId, string ditta, string idRisorsaCollegata, string User, string codImpianto, DateTime? dataVisita, string tipoVisita, byte Esito) => throw new NotImplementedException();
-        public Results Partecipanti_Lista(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) => throw new NotImplementedException();
-        public Results Partecipanti_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) => throw new NotImplementedException();
-        public Results Partecipanti_Rimuovi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) => throw new NotImplementedException();
-        public Results Partecipanti_Ricerca(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) => throw new NotImplementedException();
-        public Results Supervisore_Tecnici_Elenco(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa, bool visualizzaTutti) => throw new NotImplementedException();
         public Results Set_Riparazione_Lavoro_Salva(string deviceId, string IdRisorsa, string ditta, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note) => throw new NotImplementedException();
         public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) => throw new NotImplementedException();
         public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string IdRisorsa, string ditta, string NumeroRiga, string IdCommessa, string Note) => throw new NotImplementedException();
@@ -105,13 +96,9 @@ namespace ElevAppServer
         public Results Set_Riparazione_Creazione(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, string TipoDocumento) => throw new NotImplementedException();
         public Results Set_Riparazioni_Note_Aggiungi(string deviceId, string ditta, string IdCommessa, string idRisorsa, string Note) => throw new NotImplementedException();
         public Results Get_ElencoTipologiaDocumenti_Riparazioni(string deviceId, EnTipologiaDocumenti tipologiaDocumenti) => throw new NotImplementedException();
-        public Results StoricoInterventi_Lista(string deviceId, string idRisorsaCollegata, string typeSearch, string search, string codImpianto, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Cache_Get_ElencoVisiteGiroAutomatico(string deviceId, string userId, DateTime? dataLastUpdate) => throw new NotImplementedException();
         public Results Get_ElencoRiparazioni(string deviceId, string idRisorsaCollegata, string ditta, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, bool supervisionate) => throw new NotImplementedException();
         public Results Get_RiparazioneDetail(string deviceId, string Ditta, string idCommessa, string IdRisorsaCollegata) => throw new NotImplementedException();
-        public Results Get_TotaleArticoliSalvati(string deviceId, string ditta, int? Anno, int? NumeroChiamata, string IdCommessa, string CodiceImpianto, int? DataVisita, string TipoVisita) => throw new NotImplementedException();
-        public Results Get_ElencoArticoli_Lavori(string deviceId, string ditta, string IdRisorsa, int? numeroChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
-        public Results Set_Interventi_MaterialiUtilizzati(string deviceId, string idRisorsaCollegata, string ditta, int? numeroChiamata, int? annoChiamata, int? DataVisita, string tipovisita, string CodiceImpianto, string IdCommessa, string codiceMagazzinoPerScaricoIntervento, List<ArticoloLetto_ListItem> Articoli) => throw new NotImplementedException();
         public Results Attivita_Modifica(string deviceId, string idRisorsaCollegata, string ditta, AttivitaDetail attivita) => throw new NotImplementedException();
         public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
         public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) => throw new NotImplementedException();
@@ -142,24 +129,13 @@ namespace ElevAppServer
     }
     public partial class PostItService : IPostItServices
     {
-        public Results Get_PostIt_Administrator_List(string deviceId, string AdministratorCode) => throw new NotImplementedException();
-        public Results Get_PostIt_Elevator_List(string deviceId, string ElevatorCode) => throw new NotImplementedException();
-        public Results PostIt_Modifica(string deviceId, string id, string testo) => throw new NotImplementedException();
-        public Results PostIt_Elimina(string deviceId, string id) => throw new NotImplementedException();
-        public Results PostIt_Aggiungi(string deviceId, string codImpianto, string testo, int? progChiamata, int? annoChiamata, DateTime? dataVisita, string tipo) => throw new NotImplementedException();
-        public Results PostIt_Evadi(string deviceId, string id) => throw new NotImplementedException();
-        public Results Get_Total_PostIt_Impianti(string deviceID, string CodiceImpianto) => throw new NotImplementedException();
     }
     public partial class ProductsService : IProductsServices
     {
         public Results List_ArticoliLetti(string deviceId) => throw new NotImplementedException();
         public Results LeggiArticoloLetto(string deviceId, string idRiga) => throw new NotImplementedException();
-        public Results Get_ArticoloLetto(string DeviceId, int? ProgChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa, string FamigliaArticolo, string CodiceArticolo) => throw new NotImplementedException();
-        public Results Get_Intervento_TotaleArticoliLetti(string deviceId, string Ditta, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
         public Results ConteggioArticoliLetti(string deviceId) => throw new NotImplementedException();
         public Results CancellaTuttiIDati(string deviceId) => throw new NotImplementedException();
-        public Results Get_Intervento_ElencoArticoli(string deviceId, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
-        public Results Intervento_AggiungiArticoloLetto(string deviceId, string UserDescription, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string IDkey) => throw new NotImplementedException();
         public Results Controllo_Magazzino(string deviceId, Magazzini magazzini, bool? NonUtilizzabile, bool? NonConsentireMovimentiConCommessa, bool? MaNonConsentireMovimentiSenzaCommessa) => throw new NotImplementedException();
         public Results Set_SalvaArticoloLetto_Intervento(string deviceId, string UserDescription, int? ProgChiamata, int? anno, int? datavisita, string tipovisita, string CodiceImpianto, string IdCommessa, byte? tipoDocumento, byte? tipoOperazione, byte? codiceCausale, byte? codiceCausaleDuplicazione, int? codiceMagazzinoScarico, int? codiceMagazzinoCarico, int sequenza, string barcodeArticolo, string codiceArticolo, string descrizioneArticolo, double quantita, string IDkey) => throw new NotImplementedException();
     }
@@ -172,10 +148,6 @@ namespace ElevAppServer
     }
     public partial class TempiRisorseService : ITempiRisorseServices
     {
-        public Results Get_TempiRisorse_Interventi(string deviceId, string idRisorsa, int? ChiamataAnno, int? ChiamataProg, int? DataVisita, string TipoVisita, string ImpiantoVisita, string IdCommessa) => throw new NotImplementedException();
-        public Results Set_Edit_TempiRisorse_Interventi(string deviceId, string idRisorsa, string IdTempoRisorsa, DateTime? DataInizio, DateTime? DataFine, string Note) => throw new NotImplementedException();
-        public Results Delete_TempiRisorsa_Intevento(string deviceID, string idRisorsa, string IdTempoRisorsa) => throw new NotImplementedException();
-        public Results IsTempiSovrapposti(string deviceID, string idRisorsa, DateTime? DataDa, DateTime? DataA) => throw new NotImplementedException();
         public Results Get_TurnoIniziato(string IdRisorsa, string deviceId, DateTime? dateStart, DateTime? dateEnd) => throw new NotImplementedException();
         public Results Get_UltimoLavoro(string deviceID, string IdRisorsa) => throw new NotImplementedException();
     }
@@ -185,7 +157,6 @@ namespace ElevAppServer
         public Results Set_InfoDevice(string deviceId, string infoDevice) => throw new NotImplementedException();
         public Results GetDeviceParameter(string deviceId, string parameter, string funcion) => throw new NotImplementedException();
         public Results SetDeviceParameter(string deviceId, string parameter, string value, string funcion) => throw new NotImplementedException();
-        public Results Set_GPSPosition(string deviceId, string user, string latitude, string longitude, DateTime dataRilevazione) => throw new NotImplementedException();
         public Results Set_GPSPositionZenteniaMobile(string userName, string idUser, string latitude, string longitude, DateTime dataRilevazione) => throw new NotImplementedException();
         public Results Get_GPSPosition(string deviceId, string userName) => throw new NotImplementedException();
     }

@@ -399,7 +399,7 @@ namespace ElevAppServer
                 Impianto = new Impianto
                 {
                     Codice = e.Code, CodiceDescrittivo = e.Description, Indirizzo = e.Address, IndirizzoCompleto = e.FullAddress, Cap = e.Cap, Localita = e.Locality,
-                    Prov = e.Prov, Latitude = e.Latitude, Longitude = e.Longitude, TipoContratto = e.ContractType, Matricola = e.Matr, ImpiantoFermo = false,
+                    Prov = e.Prov, Latitude = e.Latitude, Longitude = e.Longitude, TipoContratto = e.ContractType, Matricola = e.Matr, ImpiantoFermo = S.StopOf(e) != null,
                     PresenzaDisabile = e.DisabledPerson, CompanyCode = e.CompanyCode
                 },
                 IDRisorsaAssegnata = c.Assigned, Risorsa = assigned == null ? null : new Risorsa { Id = assigned.Code, Descrizione = assigned.Description },
@@ -413,7 +413,10 @@ namespace ElevAppServer
                 Motivazione_Note = c.ArrivalConditionNotes, CondizioneImpianto_Uscita_Code = c.ExitCondition, CondizioneImpianto_Uscita = Condition(c.ExitCondition),
                 CondizioneImpianto_Uscita_Note = c.ExitConditionNotes, Firmatario = c.Signer, Firma = signature?.Data, AllegatiCount = c.Attachments.Count,
                 LavoriEseguiti = c.Works.Where(w => !w.Suggested).Select(w => Work(c, w)).ToList(), LavoriSuggeriti = c.Works.Where(w => w.Suggested).Select(w => Work(c, w)).ToList(),
-                UtenteCreazione = c.CreatedBy, DataeOraCreazione = c.Opened, DataLastUpdate = c.LastUpdate
+                UtenteCreazione = c.CreatedBy, DataeOraCreazione = c.Opened, DataLastUpdate = c.LastUpdate,
+                Amministratore = new Amministratore { Code = int.TryParse(e.AdministratorCode, out var admin) ? admin : 0, Descrizione = S.AdministratorOf(e.AdministratorCode, e.CompanyCode)?.Description },
+                PostIt = S.PostItsOf(e).Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList(),
+                PostIt_Amministratore = S.AdministratorPostIts(e.AdministratorCode, e.CompanyCode).Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList()
             };
         }
 

@@ -123,7 +123,8 @@ namespace ElevAppServer
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                return S.ArticlesRead.RemoveAll(l => l.DeviceId == deviceId && l.Id == idRiga) == 0 ? R(EnResultsType.NoData, null, "Riga non trovata: " + idRiga) : R(EnResultsType.Success);
+                return S.ArticlesRead.RemoveAll(l => l.DeviceId == deviceId && l.Id == idRiga) == 0 && S.InterventionArticles.RemoveAll(l => l.Id == idRiga) == 0
+                    ? R(EnResultsType.NoData, null, "Riga non trovata: " + idRiga) : R(EnResultsType.Success);
             }
         }
 
