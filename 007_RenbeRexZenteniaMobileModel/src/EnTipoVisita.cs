@@ -8,6 +8,10 @@ namespace RenbeRex.ZenteniaMobile.Model
     public enum EnTipoVisita
     {
         [EnumMember]
-        NonSpecificata = 0
+        NonSpecificata = 0,
+        [EnumMember]
+        Ordinaria = 1,
+        [EnumMember]
+        Semestrale = 2
     }
 }
