@@ -45,9 +45,11 @@ namespace RenbeRex.ElevApp.Services.Model
         Incomplete = 13,
         [EnumMember]
         ErroreGenerico = 14,
-        [EnumMember]
-        ErrorGenericoMsg = 15,
-        [EnumMember]
-        DataFound = 16
+        /// <summary>
+        /// The new-visit page reads these two where the wrapper it calls passes on only OK and
+        /// Warning, as the round's page reads them.
+        /// </summary>
+        ErrorGenericoMsg = Warning,
+        DataFound = OK
     }
 }
