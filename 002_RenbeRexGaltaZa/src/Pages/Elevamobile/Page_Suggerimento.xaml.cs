@@ -12,7 +12,7 @@ using Xamarin.Forms;
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {
 
-    public partial class Page_Suggerimento : ContentPage, IPageModal
+    public partial class Page_Suggerimento : ContentPage, IPageModal, IPage
 	{
 		public VisitaManutenzioneDetail VisitaManutenzioneDetail { get; set; }
 
