@@ -85,7 +85,9 @@ namespace ElevAppServer
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
                 var v = S.VisitOf(ditta, codImpianto, dataVisita, tipo, idRiga);
-                return v == null ? R(EnResultsType.NoData, null, "Visita non trovata: " + codImpianto) : R(EnResultsType.OK, Detail(v));
+                if (v == null) return R(EnResultsType.NoData, null, "Visita non trovata: " + codImpianto);
+                S.VisitOpened[deviceId] = v.Id;
+                return R(EnResultsType.OK, Detail(v));
             }
         }
 
@@ -250,7 +252,7 @@ namespace ElevAppServer
                 return R(EnResultsType.Success);
             });
 
-        /// <summary>Moves the user's maintenance visit of that day and type to the elevator CodiceImpianto.</summary>
+        /// <summary>Moves the user's maintenance visit of that day and type (the one the device opened last, when there are more) to the elevator CodiceImpianto.</summary>
         public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita)
         {
             lock (S)
@@ -261,7 +263,7 @@ namespace ElevAppServer
                 var e = S.ElevatorOf(CodiceImpianto, ditta);
                 if (e == null || e.Ceased) return R(EnResultsType.Error, null, "Impianto non valido: " + CodiceImpianto);
                 var v = S.MaintenanceVisits.Where(x => x.Technician == (idRisorsaCollegata ?? u.Code) && Store.Same(x.CompanyCode, ditta) && x.Date.Date == dataVisita?.Date && Store.Same(x.Type, tipoVisita))
-                    .OrderBy(x => x.Running ? 0 : 1).FirstOrDefault();
+                    .OrderBy(x => S.VisitOpened.TryGetValue(deviceId, out var id) && id == x.Id ? 0 : 1).FirstOrDefault();
                 if (v == null) return R(EnResultsType.NoData, null, "Visita non trovata");
                 v.ElevatorCode = e.Code;
                 v.LastUpdate = DateTime.Now;

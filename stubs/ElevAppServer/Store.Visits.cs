@@ -18,6 +18,8 @@ namespace ElevAppServer
         public List<LastInspection> LastInspections { get; set; } = new List<LastInspection>();
         /// <summary>User codes whose visit list the company is still preparing (VisiteManutenzioneInLoading).</summary>
         public List<string> VisitsInPreparation { get; set; } = new List<string>();
+        /// <summary>The visit (Id) each device last opened: the one a change of elevator, which names only day and type, is about.</summary>
+        public Dictionary<string, int> VisitOpened { get; set; } = new Dictionary<string, int>();
 
         public TipoVisitaManutenzione VisitTypeOf(string code) => MaintenanceVisitTypes.FirstOrDefault(t => Same(t.Code, code));
 
