@@ -15,7 +15,7 @@ namespace ElevAppServer
 {
     public partial class InterventiService
     {
-        /// <summary>True while the company is still preparing the device's user's visit list.</summary>
+        /// <summary>True while the company is still preparing the device's user's visit list (which is empty till then).</summary>
         public Results VisiteManutenzioneInLoading(string deviceId)
         {
             lock (S)
@@ -291,8 +291,9 @@ namespace ElevAppServer
 
         // Helpers
 
+        /// <summary>The user's visits (none while the company still prepares them) whose elevator, address, town or customer holds search.</summary>
         IEnumerable<MaintenanceVisit> VisitsOf(string user, string search, DateTime? changedAfter) =>
-            S.MaintenanceVisits.Where(v => v.Technician == user && Store.Same(v.CompanyCode, S.Company.Codice) && (changedAfter == null || v.LastUpdate > changedAfter)
+            S.MaintenanceVisits.Where(v => v.Technician == user && !S.VisitsInPreparation.Contains(user) && Store.Same(v.CompanyCode, S.Company.Codice) && (changedAfter == null || v.LastUpdate > changedAfter)
                 && (S.ElevatorOf(v.ElevatorCode, v.CompanyCode) is Elevator e) && Store.Matches(search, e.Code, e.Description, e.Address, e.Locality, S.CustomerOf(e.CustomerCode, e.CompanyCode)?.Description));
 
         IEnumerable<MaintenanceVisit> RoundOf(string user, string search, DateTime? changedAfter) =>

@@ -69,7 +69,7 @@ namespace ElevAppServer
         {
             if (DaysAgo == null) return;
             Date = DateTime.Today.AddDays(-DaysAgo.Value).AddHours(8);
-            LastUpdate = Date;
+            LastUpdate = Date < DateTime.Now ? Date : DateTime.Today;
             DaysAgo = null;
         }
     }
