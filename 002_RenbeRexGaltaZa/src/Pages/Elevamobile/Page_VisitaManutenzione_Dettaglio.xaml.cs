@@ -837,7 +837,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             Firma firma = (Firma)data;
             // The loading indicator is started before the save, and OnLoad(true) then fetches the
             // detail again so the signature tile shows its OK marker.
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             MasterDetail.App.BL.Client.client_Interventi.Visita_Firma_Aggiungi(companyCode,visitaDetail.Impianto.Codice, visitaDetail.DataVisita, visitaDetail.TipoVisita, firma.Firmatario, firma.FirmaImage);
             OnLoad(true);
         }
