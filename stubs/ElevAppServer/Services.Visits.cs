@@ -216,7 +216,9 @@ namespace ElevAppServer
         public Results VisitaManutenzione_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, string documentId) =>
             OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v =>
             {
-                var a = new VisitAttachment { Id = Guid.NewGuid().ToString("N"), FileName = fileName, Note = note, DocumentId = documentId };
+                var doc = S.DocumentOf(documentId);
+                if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Documento non caricato: " + documentId);
+                var a = new VisitAttachment { Id = Guid.NewGuid().ToString("N"), FileName = fileName ?? doc.FileName, Note = note, DocumentId = doc.Id };
                 v.Attachments.Add(a);
                 return R(EnResultsType.OK, Attachment(a));
             });
@@ -228,7 +230,8 @@ namespace ElevAppServer
                 if (a == null) return R(EnResultsType.NoData, null, "Allegato non trovato: " + id);
                 a.Note = note;
                 if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
-                if (data != null && data.Length > 0) a.Data = data;
+                var doc = S.DocumentOf(a.DocumentId);
+                if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
                 return R(EnResultsType.OK, Attachment(a));
             });
 
@@ -236,10 +239,12 @@ namespace ElevAppServer
             OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v =>
                 v.Attachments.RemoveAll(x => x.Id == id) == 0 ? R(EnResultsType.NoData, null, "Allegato non trovato: " + id) : R(EnResultsType.OK));
 
-        /// <summary>Records who signed and the signature's uploaded document.</summary>
+        /// <summary>Records who signed and the signature's uploaded image.</summary>
         public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) =>
             OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v =>
             {
+                var doc = S.DocumentOf(idDocument);
+                if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Firma non caricata: " + idDocument);
                 v.Signer = firmatario;
                 v.SignatureDocumentId = idDocument;
                 return R(EnResultsType.OK);
@@ -252,16 +257,22 @@ namespace ElevAppServer
                 return R(EnResultsType.Success);
             });
 
-        /// <summary>Moves the user's maintenance visit of that day and type (the one the device opened last, when there are more) to the elevator CodiceImpianto.</summary>
+        /// <summary>Moves the call anno/numero, or the user's maintenance visit of that day and type (the one the device opened last, when there are more), to the elevator CodiceImpianto.</summary>
         public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita)
         {
             lock (S)
             {
                 var u = S.UserOfDevice(deviceId);
                 if (u == null) return NotLoggedIn();
-                if (Intervento != EnTipologiaInterventi.visitamanutenzione) return R(EnResultsType.Error, null, "Cambio impianto non previsto per " + Intervento);
                 var e = S.ElevatorOf(CodiceImpianto, ditta);
                 if (e == null || e.Ceased) return R(EnResultsType.Error, null, "Impianto non valido: " + CodiceImpianto);
+                if (Intervento == EnTipologiaInterventi.chiamata && S.CallOf(ditta, anno ?? 0, numero ?? 0) is Call c)
+                {
+                    c.ElevatorCode = e.Code;
+                    c.LastUpdate = DateTime.Now;
+                    return R(EnResultsType.Success);
+                }
+                if (Intervento != EnTipologiaInterventi.visitamanutenzione) return R(EnResultsType.Error, null, "Cambio impianto non previsto per " + Intervento);
                 var v = S.MaintenanceVisits.Where(x => x.Technician == (idRisorsaCollegata ?? u.Code) && Store.Same(x.CompanyCode, ditta) && x.Date.Date == dataVisita?.Date && Store.Same(x.Type, tipoVisita))
                     .OrderBy(x => S.VisitOpened.TryGetValue(deviceId, out var id) && id == x.Id ? 0 : 1).FirstOrDefault();
                 if (v == null) return R(EnResultsType.NoData, null, "Visita non trovata");
@@ -391,7 +402,7 @@ namespace ElevAppServer
                 DataVisita = v.Date, DataVisita_int = DateInt(v.Date), StatoVisita = v.State, StatoVisitaManutenzione_description = StateText(v.State), StatoVisita_description = StateText(v.State),
                 StatoVisitaRisorsa = v.ResourceState, StatoVisitaManutenzioneRisorsa_description = StateText(v.ResourceState), RisorsaAssegnata = S.FindUser(v.Technician)?.Description,
                 Sospesa = v.State == EnStatoVisitaManutenzione.Sospesa, NoteSospensione = v.SuspensionNote, DescrizioneSospensione = v.SuspensionNote, Suggerimenti = v.Suggestion,
-                Firmatario = v.Signer, LavoriEseguiti = v.Works.ToList(), LavoriSuggeriti = v.SuggestedWorks.ToList(), AllegatiCount = v.Attachments.Count,
+                Firmatario = v.Signer, Firma = S.DocumentOf(v.SignatureDocumentId)?.Data, LavoriEseguiti = v.Works.ToList(), LavoriSuggeriti = v.SuggestedWorks.ToList(), AllegatiCount = v.Attachments.Count,
                 PostIt = new List<PostIt_Detail>(), NoteImpiantoGiroManutenzione = v.Round,
                 DataUltimaVisitaManutenzione = last?.Date.ToString("dd/MM/yyyy"), GiorniTraVisite = last == null ? null : ((int)(v.Date.Date - last.Date.Date).TotalDays).ToString(),
                 DataProxVisitaManutenzione = next?.Date.Date, DataProxVisitaManutenzioneDescrizione = next?.Date.ToString("dd/MM/yyyy"),
@@ -407,7 +418,7 @@ namespace ElevAppServer
             return d;
         }
 
-        static DocumentoAllegato Attachment(VisitAttachment a) => new DocumentoAllegato { Id = a.Id, IdSource = a.DocumentId, FileName = a.FileName, Name = a.FileName, Note = a.Note, Data = a.Data };
+        DocumentoAllegato Attachment(VisitAttachment a) => new DocumentoAllegato { Id = a.Id, IdSource = a.DocumentId, FileName = a.FileName, Name = a.FileName, Note = a.Note, Data = S.DocumentOf(a.DocumentId)?.Data };
 
         internal static DocumentoAllegato Certificate(ElevatorCertificate c) => new DocumentoAllegato { Id = c.Id, IdSource = c.ElevatorCode, FileName = c.FileName, Name = c.Name, Note = c.Note };
 

@@ -79,8 +79,8 @@ namespace ElevAppServer
         public string Id { get; set; }
         public string FileName { get; set; }
         public string Note { get; set; }
+        /// <summary>The uploaded document (Store.Documents) it shows.</summary>
         public string DocumentId { get; set; }
-        public byte[] Data { get; set; }
     }
 
     public class ElevatorCertificate
