@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using GaltaZa.Device;
 using RenbeRex.ZenteniaMobile.Model;
+using RenbeRex.ElevApp.Model;
 using Xunit;
 
 namespace GaltaZa.Tests
@@ -9,6 +10,31 @@ namespace GaltaZa.Tests
     /// <summary>The maintenance visits (J12), the maintenance round (J13) and the push that opens a visit.</summary>
     public class VisitJobsTests : JobTests
     {
+        // An image the phone's camera or signature pad gives: a PNG header, then 40000 bytes (two upload chunks).
+        readonly string image;
+
+        public VisitJobsTests()
+        {
+            // A new process on a phone starts with no NFC confirmation; here one test's tag would last into the next.
+            RenbeRex.GaltaZa.BL.Pages.Elevamobile.Page_NFC_Conferma.dataUltimaLettura = null;
+            System.IO.Directory.CreateDirectory(folder);
+            image = System.IO.Path.Combine(folder, "image.png");
+            var bytes = new byte[40000];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
+            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 }.CopyTo(bytes, 0);
+            System.IO.File.WriteAllBytes(image, bytes);
+        }
+
+        // Taps an action of the visit; the NFC confirmation comes first, and the elevator's tag confirms it.
+        void WithTag(Handset phone, string action, string elevator, string expected)
+        {
+            Open(phone, action, "AVVICINARE LO SMARTPHONE AL TAG NFC");
+            TagNfc tag;
+            lock (store) tag = store.NfcTags.First(t => t.Ditta == "DEMO" && t.ExternalCode == elevator);
+            phone.Nfc(tag.Code, "mime", tag.ExternalCode);
+            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
+        }
+
         Handset Opened(string entry, string expected)
         {
             var phone = LoggedIn("tecnico", "tec123");
@@ -55,13 +81,13 @@ namespace GaltaZa.Tests
             screen = phone.Screen();
             Assert.Contains("Data Ultima Visita Man:", screen);
             Assert.Contains(DateTime.Today.AddDays(-35).ToString("dd/MM/yyyy"), screen);
-            Open(phone, "Sospendi", "Descrizione sospensione");
+            WithTag(phone, "Sospendi", "IMP001", "Descrizione sospensione");
             phone.Tap("Sospendi Visita");
             Assert.True(phone.WaitFor("Inserire il motivo della sospensione", Long), phone.Screen());
             phone.Answer("Chiudi");
             Assert.Equal(EnStatoVisitaManutenzione.EsecuzioneSospesa, Visit(2).State);
 
-            Open(phone, "Sospendi", "Descrizione sospensione");
+            WithTag(phone, "Sospendi", "IMP001", "Descrizione sospensione");
             phone.Type("Descrizione sospensione", "Attesa ricambio porte");
             phone.Tap("Sospendi Visita");
             Assert.True(phone.WaitFor("Visita sospesa", Long), phone.Screen());
@@ -70,9 +96,9 @@ namespace GaltaZa.Tests
             Assert.Equal(EnStatoVisitaManutenzione.Sospesa, Visit(2).State);
             Assert.Equal("Attesa ricambio porte", Visit(2).SuspensionNote);
 
-            Open(phone, "Riprendi", "[Termina partecipazione]");
+            WithTag(phone, "Riprendi", "IMP001", "[Termina partecipazione]");
             Assert.Equal(EnStatoVisitaManutenzione.EsecuzioneSospesa, Visit(2).State);
-            Open(phone, "Termina partecipazione", "Partecipazione terminata");
+            WithTag(phone, "Termina partecipazione", "IMP001", "Partecipazione terminata");
             phone.Answer("Chiudi");
             Assert.Equal(EnStatoVisitaManutenzioneRisorsa.Chiusa, Visit(2).ResourceState);
             Assert.DoesNotContain("[Termina partecipazione]", phone.Screen());
@@ -158,7 +184,8 @@ namespace GaltaZa.Tests
 
             Open(phone, "Tipo visita da eseguire", "row: Semestrale");
             Open(phone, "Semestrale", "[Semestrale]");
-            Open(phone, "Inizia", "[Termina partecipazione]");
+            Open(phone, "Inizia", "AVVICINARE LO SMARTPHONE AL TAG NFC");
+            Open(phone, "Salta conferma", "[Termina partecipazione]");
             Assert.Contains("Via Manzoni 20", phone.Screen());
             var v = Visit(5);
             Assert.Equal((EnStatoVisitaManutenzione.EsecuzioneSospesa, "SEM", DateTime.Today, null), (v.State, v.Type, v.Date.Date, v.IdRiga));
@@ -204,6 +231,62 @@ namespace GaltaZa.Tests
             Assert.Contains("MI-VERDI-12 - Corso Verdi 12 - 20122 Milano (MI) | Semestrale", screen);
             Assert.DoesNotContain("Giro Navigli", screen);
             Assert.Equal(2, screen.Split('\n').Count(l => l.Contains("Giro Milano centro")));
+        }
+
+        [Fact]
+        public void J12_WorksAttachmentAndSignature_ThenTheVisitEnds()
+        {
+            var phone = Opened("Manutenzioni", "row: In esecuzione | MI-ROMA-1");
+            Open(phone, "MI-ROMA-1", "[Termina partecipazione]");
+            Open(phone, "Termina", "Firmatario obbligatorio");
+            phone.Answer("Chiudi");
+
+            Open(phone, "Lavori eseguiti", "[Aggiungi]");
+            Open(phone, "Aggiungi", "AGGIUNTA LAVORO ESEGUITO");
+            Open(phone, "Lavoro", "row: Regolazione freno (ASC-02)");
+            Open(phone, "Regolazione freno (ASC-02)", "[Regolazione freno (ASC-02) ]");
+            phone.Type("Note", "Freno registrato");
+            Open(phone, "Aggiungi", "[Regolazione freno (ASC-02) | Freno registrato]");
+            lock (store) Assert.Equal(("ASC", "02", "Freno registrato"), (Visit(2).Works.Single().Famiglia.CodeFamiglia, Visit(2).Works.Single().Famiglia.Code, Visit(2).Works.Single().Note));
+            phone.Back();
+
+            Open(phone, "Allegati", "[Galleria]");
+            Open(phone, "Galleria", "(Pick Photo)");
+            phone.Tap("Pick Photo");
+            phone.Photo(image);
+            Assert.True(phone.WaitFor("Note", Long), phone.Screen());
+            phone.Type("Note", "Quadro di manovra");
+            Open(phone, "Aggiungi", "row: Quadro di manovra");
+            lock (store) Assert.Equal(System.IO.File.ReadAllBytes(image), store.DocumentOf(Visit(2).Attachments.Single().DocumentId).Data.Take(40000));
+            phone.Back();
+
+            Open(phone, "Firma", "signature");
+            phone.Signature(image);
+            phone.Answer("Giulia Verdi");
+            Assert.True(phone.WaitFor("[OK | Firma]", Long), phone.Screen());
+            Assert.Contains("[1 | Allegati]", phone.Screen());
+            WithTag(phone, "Termina", "IMP001", "Visita terminata");
+            phone.Answer("Chiudi");
+            var v = Visit(2);
+            Assert.Equal((EnStatoVisitaManutenzione.Eseguita, "Giulia Verdi"), (v.State, v.Signer));
+            lock (store) Assert.Equal(System.IO.File.ReadAllBytes(image), store.DocumentOf(v.SignatureDocumentId).Data);
+            Assert.DoesNotContain("[Sospendi]", phone.Screen());
+        }
+
+        [Fact]
+        public void Push_ForAVisit_ShowsItsSplash_ThenOpeningItShowsTheVisitsDetail()
+        {
+            var phone = Started();
+            phone.Tap("Salva Password");
+            LogIn(phone, "tecnico", "tec123");
+            Assert.True(phone.WaitFor("[Chiamate]", Long), phone.Screen());
+            phone.Tap("Esci");
+            phone.Push("Visita di manutenzione", "Visita ordinaria in Via Roma 1", "MAINTENANCE_DETAIL/TIPO:ORD|IMPIANTO:IMP001|DATA:" + DateTime.Today.ToString("yyyyMMdd") + "|COMPANY:DEMO");
+            Assert.True(phone.WaitFor("[Apri:]", Long), phone.Screen());
+            phone.Answer("open");
+            Assert.True(phone.WaitFor("[Termina partecipazione]", Long), phone.Screen());
+            Assert.Contains("Via Roma 1", phone.Screen());
+            Assert.Contains("Stato visita:\nIn esecuzione", phone.Screen().Replace("\r", ""));
         }
     }
 }
