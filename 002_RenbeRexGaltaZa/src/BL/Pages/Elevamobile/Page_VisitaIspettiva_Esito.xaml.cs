@@ -83,7 +83,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 new Chiamata_ControlMenu.Chiamata_ControlMenuItem(){
                 BackgroundColor = Xamarin.Forms.Color.Transparent,
                 IconImage = "ico_menu_salva.png",
-                Operazione= EnCambioEnte.Salva,
+                Operazione= EnOperazioneCambioEsito.salva,
                 Text =App.BL.Get_LabelText(this, EnCambioImpianto.Salva.ToString(), "Salva"),
                 }
             };
