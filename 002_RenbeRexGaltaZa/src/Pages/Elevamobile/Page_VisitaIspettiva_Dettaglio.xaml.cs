@@ -72,9 +72,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         }
 
         /// <summary>
-        /// The buttons depend on the visit state. InEsecuzione gives Sospendi and Termina, Sospesa
-        /// gives Riprendi, and Chiusa or any other state gives an empty bar. Inizia is built in the
-        /// full list but never offered here.
+        /// The buttons depend on the visit state. NonDefinito (not started yet) gives Inizia,
+        /// InEsecuzione gives Sospendi and Termina, Sospesa gives Riprendi, and Chiusa or any other
+        /// state gives an empty bar.
         /// </summary>
         public void LoadControlMenu()
         {
@@ -82,6 +82,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             List<Chiamata_ControlMenu.Chiamata_ControlMenuItem> visitaControlMenuItemList = new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
             switch (visitaDetail.StatoVisita)
             {
+                case EnStatoVisitaIspettiva.NonDefinito:
+                    visitaControlMenuItemList.Add(controlItems.Where(M => (EnOperazioniVisita)M.Operazione == EnOperazioniVisita.Inizia).FirstOrDefault());
+                    break;
                 case EnStatoVisitaIspettiva.InEsecuzione   :
                     // Items are picked by casting Operazione, so the enum values in
                     // GetControlMenuItems must match EnOperazioniVisita.
