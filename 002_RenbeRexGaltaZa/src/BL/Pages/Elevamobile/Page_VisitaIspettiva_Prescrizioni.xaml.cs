@@ -10,7 +10,7 @@ using Xamarin.Forms;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_VisitaIspettiva_Prescrizioni : ContentPage , IPageModal 
+    public partial class Page_VisitaIspettiva_Prescrizioni : ContentPage , IPageModal, IPage 
     {
         public ModalPage pageModalBase { get; set; } 
         internal VisitaIspettivaDetail VisitaIspettivaDetail { get; set; }
