@@ -19,7 +19,7 @@ using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_Cambio_Impianto : ContentPage, IPageModal
+    public partial class Page_Cambio_Impianto : ContentPage, IPageModal, IPage
     {
         /// <summary>
         /// Search box for the target installation; it is created in OnLoad, so Salva must not run
