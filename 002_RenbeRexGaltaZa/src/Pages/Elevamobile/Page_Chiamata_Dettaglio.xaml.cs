@@ -295,7 +295,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
             if (App.BL.GetModule_Enable(EnModulo.MagazziniChiamateInterventi))
             {
-                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.MagazzinoDiScarico, EnDeviceParameterFuncion.Mantenimento);
+                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.MagazzinoPerScarico, EnDeviceParameterFuncion.Utente);
                 if (!string.IsNullOrEmpty(Magazzino_PerScaricoInterventoSelezionato))
                 {
                     var MagazzinoPerScarico = App.BL.Client.client_Products.Get_Magazzino(true, true).Where(M => M.Code.ToString() == Magazzino_PerScaricoInterventoSelezionato).FirstOrDefault();
@@ -1016,7 +1016,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         private void InsertSignature(object data)
         {
             var model = (BL.Model.Firma)data;
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             App.BL.Client.client_Interventi.Chiamata_Firma_Aggiungi(chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo, model.Firmatario, model.FirmaImage);
             this.OnLoad(true);
         }
