@@ -1,9 +1,10 @@
 // The periodic inspection operations (J14): the list, the detail, creation, the state changes of
-// the detail's action bar, the outcome, body, engineer and prescriptions, and the lists the pages
-// pick from. The lists answer OK, which Client_Interventi checks; creation answers OK or Warning
-// with the reason, which Page_VisitaIspettiva_Creazione shows; the detail and the state changes
-// are read whatever their code, so a refused state change answers the inspection as it is, with
-// the reason in its validation.
+// the detail's action bar, the outcome, body, engineer and prescriptions, the prescribed works, the
+// reports (verbali), and the lists the pages pick from. The lists and the works answer OK, which
+// Client_Interventi checks; creation answers OK or Warning with the reason, which
+// Page_VisitaIspettiva_Creazione shows; the detail, the state changes and the reports are read
+// whatever their code, so a refused state change answers the inspection as it is, with the reason in
+// its validation.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -165,6 +166,94 @@ namespace ElevAppServer
                 return null;
             });
 
+        /// <summary>A prescribed work of the family lavoro.CodeFamiglia, lavoro.Code, described as lavoro.Descrizione.</summary>
+        public Results VisitaIspettivaLavori_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, FamigliaLavoro lavoro, string note)
+        {
+            CallWork work = null;
+            var r = ChangeInspection(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, i =>
+            {
+                if (lavoro == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.CodeFamiglia) && Store.Same(w.Code, lavoro.Code))) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
+                int day = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+                work = new CallWork { Day = day, Row = i.Works.Where(w => w.Day == day).Select(w => w.Row).DefaultIfEmpty().Max() + 1, Family = lavoro.CodeFamiglia, Code = lavoro.Code, Description = lavoro.Descrizione, Note = note };
+                i.Works.Add(work);
+                return null;
+            });
+            if (work == null) return Edited(r);
+            lock (S)
+            {
+                var p = PrescribedWork(work);
+                return R(EnResultsType.OK, new Lavoro { LvDatL = p.LvDatL, LvNRig = p.LvNRig, Famiglia = p.Famiglia, DescrizioneSinteticaConSostituzioni = p.DescrizioneSinteticaConSostituzioni, Note = p.Note, CodiceImpianto = codImpianto });
+            }
+        }
+
+        public Results VisitaIspettiva_Lavori_Salva(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro, FamigliaLavoro lavoro, string note) =>
+            Edited(ChangeInspection(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, i =>
+            {
+                var work = i.Works.FirstOrDefault(w => w.Day == datalavoro && w.Row == numRigaLavoro);
+                if (work == null) return $"Lavoro {datalavoro}/{numRigaLavoro} non trovato";
+                if (lavoro == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.CodeFamiglia) && Store.Same(w.Code, lavoro.Code))) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
+                work.Family = lavoro.CodeFamiglia;
+                work.Code = lavoro.Code;
+                work.Description = lavoro.Descrizione;
+                work.Note = note;
+                return null;
+            }));
+
+        public Results VisitaIspettiva_Lavori_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro) =>
+            Edited(ChangeInspection(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, i =>
+                i.Works.RemoveAll(w => w.Day == datalavoro && w.Row == numRigaLavoro) == 0 ? $"Lavoro {datalavoro}/{numRigaLavoro} non trovato" : null));
+
+        public Results VisitaIspettiva_Allegati_Lista(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita)
+        {
+            lock (S)
+            {
+                if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
+                var i = S.InspectionOf(ditta, codImpianto, dataVisita, codTipoVisita);
+                return i == null ? R(EnResultsType.NoData, null, $"Visita ispettiva {codImpianto} {dataVisita:dd/MM/yyyy} {codTipoVisita} non trovata") : R(EnResultsType.OK, i.Attachments.Select(Attached).ToList());
+            }
+        }
+
+        /// <summary>Attaches an uploaded document to the inspection as a report.</summary>
+        public Results Set_VisitaIspettiva_Allegati_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime datavisita, string codTipoVisita, string filename, string note, string documentId) =>
+            OnAttachment(ChangeInspection(deviceId, ditta, codImpianto, datavisita, codTipoVisita, i =>
+            {
+                var doc = S.DocumentOf(documentId);
+                if (doc == null || !doc.Complete) return "Documento non caricato: " + documentId;
+                i.Attachments.Add(new Attachment { Id = Guid.NewGuid().ToString("N"), DocumentId = doc.Id, FileName = filename ?? doc.FileName ?? $"verbale{i.Attachments.Count + 1}.jpg", Note = note });
+                return null;
+            }), i => i.Attachments.LastOrDefault());
+
+        public Results Set_VisitaIspettiva_Allegati_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita) =>
+            Edited(ChangeInspection(deviceId, ditta, codImpianto, datavisita, codTipoVisita, i => i.Attachments.RemoveAll(a => a.Id == id) == 0 ? "Allegato non trovato: " + id : null));
+
+        /// <summary>Changes a report's note and name, and its content when data is given.</summary>
+        public Results Set_VisitaIspettiva_Allegati_Modifica(string DeviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita, string fileName, string note, byte[] data) =>
+            OnAttachment(ChangeInspection(DeviceId, ditta, codImpianto, datavisita, codTipoVisita, i =>
+            {
+                var a = i.Attachments.FirstOrDefault(x => x.Id == id);
+                if (a == null) return "Allegato non trovato: " + id;
+                a.Note = note;
+                if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
+                var doc = S.DocumentOf(a.DocumentId);
+                if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
+                return null;
+            }), i => i.Attachments.FirstOrDefault(x => x.Id == id));
+
+        // The works' and reports' callers read OK, or the refusal without the inspection.
+        static Results Edited(Results r) => r.ResultCode == EnResultsType.Success ? R(EnResultsType.OK) : r.ResultCode == EnResultsType.Error ? R(EnResultsType.Error, null, r.MessageResult) : r;
+
+        // A report change answers the report (the caller reads it whatever the code).
+        Results OnAttachment(Results r, Func<Inspection, Attachment> which)
+        {
+            lock (S)
+            {
+                if (r.ResultCode != EnResultsType.Success) return r.ResultCode == EnResultsType.Error ? R(EnResultsType.Error, null, r.MessageResult) : r;
+                var d = (VisitaIspettivaDetail)r.DataResult;
+                var a = which(S.InspectionOf(d.CompanyCode, d.Impianto.Codice, d.DataVisita, d.TipoVisita));
+                return R(EnResultsType.OK, a == null ? null : Attached(a));
+            }
+        }
+
         // A change of the inspection: change answers null when done, else why not; either way the
         // inspection's detail goes back (Error with the reason in its validation when refused).
         Results ChangeInspection(string deviceId, string ditta, string elevator, DateTime? day, string type, Func<Inspection, string> change)
@@ -235,8 +324,15 @@ namespace ElevAppServer
                 IdRisorsaAsseganta = i.Technician, RisorsaAssegnata = S.FindUser(i.Technician ?? "")?.Description, RisorsaPerManutenzione = S.FindUser(e.Technician ?? "")?.Description,
                 EsitoVisitaIspettiva = i.Outcome, Ente_Codice = body?.Code, Ente_Descrizione = body?.Descrizione, Prescrizioni = i.Prescriptions ?? "",
                 ingegnere = S.Engineers.FirstOrDefault(g => Store.Same(g.Codice, i.EngineerCode)), NomeIngegnere = i.EngineerName,
-                PostIt = new List<PostIt_Detail>(), DataLastUpdate = i.LastUpdate
+                LavoriPrescritti = i.Works.Select(PrescribedWork).ToList(), Verbali = i.Attachments.Select(Attached).ToList(), VerbaliCount = i.Attachments.Count,
+                Firmatario = i.Signer, Firma = S.DocumentOf(i.SignatureDocumentId)?.Data, PostIt = new List<PostIt_Detail>(), DataLastUpdate = i.LastUpdate
             };
         }
+
+        Lavoro_Prescritto PrescribedWork(CallWork w) => new Lavoro_Prescritto
+        {
+            LvDatL = w.Day, LvNRig = w.Row, DescrizioneSinteticaConSostituzioni = w.Description, Note = w.Note,
+            Famiglia = new FamigliaLavoro { CodeFamiglia = w.Family, Code = w.Code, Descrizione = S.WorkItems.FirstOrDefault(x => Store.Same(x.Family, w.Family) && Store.Same(x.Code, w.Code))?.Descrizione }
+        };
     }
 }

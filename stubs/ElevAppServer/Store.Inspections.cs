@@ -1,6 +1,8 @@
 // The periodic inspections (J14): each inspection of an elevator by an inspecting body (ente), on
-// a day, of one inspection type, with its state, outcome, engineer, prescriptions and prescribed
-// works; and the lists the inspection pages pick from (types, bodies, engineers).
+// a day, of one inspection type, with its state, outcome, engineer, prescriptions, prescribed
+// works, reports (verbali: attachments of the uploaded documents) and signature; and the lists the
+// inspection pages pick from (types, bodies, engineers). Works, attachments and documents are the
+// calls' rows (Store.Calls.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +42,12 @@ namespace ElevAppServer
         public string SuspensionNotes { get; set; }
         public DateTime? Started { get; set; }
         public DateTime? Ended { get; set; }
+        /// <summary>The prescribed works, of the calls' work families.</summary>
+        public List<CallWork> Works { get; set; } = new List<CallWork>();
+        /// <summary>The reports (verbali).</summary>
+        public List<Attachment> Attachments { get; set; } = new List<Attachment>();
+        public string Signer { get; set; }
+        public string SignatureDocumentId { get; set; }
         public DateTime LastUpdate { get; set; }
     }
 }
