@@ -154,7 +154,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             if (tipo == EnTipo_InterventiLavori.LavoriEseguiti_Chiamate ||
                 tipo == EnTipo_InterventiLavori.LavoriEseguiti_VisiteManutenzione ||
                 tipo == EnTipo_InterventiLavori.LavoriSuggeriti_Chiamate ||
-                tipo == EnTipo_InterventiLavori.LavoriSuggeriti_VisiteManutenzione)
+                tipo == EnTipo_InterventiLavori.LavoriSuggeriti_VisiteManutenzione ||
+                tipo == EnTipo_InterventiLavori.LavoriPrescritti_VisiteIspettive)
             {
                 scheda = new Page_Intervento_Lavori_Scheda(tipo, Get_Entity,
                     lavori.Where(M => M.LvDatL + "_" + M.LvNRig == e.Menu.Id).FirstOrDefault(), null);                    
