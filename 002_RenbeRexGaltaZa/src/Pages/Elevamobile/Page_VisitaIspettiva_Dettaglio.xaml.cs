@@ -521,7 +521,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(visitaDetail), false);
                     break;
                 case EnMenuVisitaIspettiva.Firma:
-                    Firma mpFirma = new Firma() { FirmaImage = visitaDetail.Firma, Firmatario = visitaDetail.Firmatario };
+                    Firma mpFirma = new Firma() { FirmaImage = visitaDetail.Firma, Firmatario = visitaDetail.Firmatario, ModifyEnable = true };
                     // TakeSignature calls InsertSignature with the captured signature.
                     mpFirma = App.BL.SystemUtility.TakeSignature(InsertSignature, mpFirma);
                     break;
@@ -550,8 +550,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         private void InsertSignature(object data)
         {
             Firma pSignature = (Firma)data;
-            // The loading indicator stays until OnLoad replaces the scroll content.
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             App.BL.Client.client_Interventi.Visita_Firma_Aggiungi(visitaDetail.CompanyCode, visitaDetail.Impianto.Codice, visitaDetail.DataVisita, visitaDetail.TipoVisita, pSignature.Firmatario, pSignature.FirmaImage);
             OnLoad(true);
 
