@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GaltaZa.Device;
@@ -34,6 +35,14 @@ namespace GaltaZa.Tests
             var m = Regex.Match(screen.Substring(line), @"\[(\d+)\] " + Regex.Escape(shown));
             Assert.True(m.Success, screen);
             return m.Groups[1].Value;
+        }
+
+        // True once the screen no longer shows the text.
+        static bool Gone(Handset phone, string text)
+        {
+            for (var end = DateTime.UtcNow + Long; DateTime.UtcNow < end; phone.Wait(TimeSpan.FromMilliseconds(200)))
+                if (!phone.Screen().Contains(text)) return true;
+            return false;
         }
 
         static void Pick(Handset phone, string after, string row)
@@ -134,6 +143,81 @@ namespace GaltaZa.Tests
             phone.Tap(NumberAfter(phone, "[image ico_edit.png]", "Impianto"));
             Assert.True(phone.WaitFor("Impianto:", Long), phone.Screen());
             Assert.Contains("Visita ispettiva: Cambio impianto", phone.Screen());
+        }
+
+        [Fact]
+        public void J14_PrescribedWorks_AddedChangedAndDeletedThroughTheWorkPages()
+        {
+            var phone = List();
+            Open(phone, "MI-ROMA-1", "[0 | Lavori prescritti]");
+            Open(phone, "Lavori prescritti", "[Aggiungi]");
+            Open(phone, "Aggiungi", "Note:");
+            Pick(phone, "Lavoro:", "Registrazione porte di piano (POR-01)");
+            phone.Type("Note", "Entro 60 giorni");
+            phone.Tap("Aggiungi");
+            Assert.True(phone.WaitFor("[Registrazione porte di piano (POR-01) | Entro 60 giorni]", Long), phone.Screen());
+            var i = store.InspectionOf("DEMO", "IMP001", new DateTime(2025, 5, 12), "VP");
+            lock (store) Assert.Equal(("POR", "01", "Entro 60 giorni"), (i.Works.Single().Family, i.Works.Single().Code, i.Works.Single().Note));
+
+            Open(phone, "Registrazione porte di piano", "[Elimina]");
+            Pick(phone, "Lavoro:", "Ripristino quadro di manovra (ELE-01)");
+            phone.Type("Note", "Entro 30 giorni");
+            phone.Tap("Salva");
+            Assert.True(phone.WaitFor("[Ripristino quadro di manovra (ELE-01) | Entro 30 giorni]", Long), phone.Screen());
+            lock (store) Assert.Equal(("ELE", "Entro 30 giorni"), (i.Works.Single().Family, i.Works.Single().Note));
+            phone.Back();
+            Assert.True(phone.WaitFor("[1 | Lavori prescritti]", Long), phone.Screen());
+
+            Open(phone, "Lavori prescritti", "Ripristino quadro di manovra");
+            Open(phone, "Ripristino quadro di manovra", "[Elimina]");
+            phone.Tap("Elimina");
+            Assert.True(phone.WaitFor("[Aggiungi]", Long) && Gone(phone, "Ripristino quadro"), phone.Screen());
+            phone.Back();
+            Assert.True(phone.WaitFor("[0 | Lavori prescritti]", Long), phone.Screen());
+            lock (store) Assert.Empty(i.Works);
+        }
+
+        [Fact]
+        public void J14_Reports_APhotoIsAttachedRenotedAndDeleted_TheSignaturePadDrawsAndAsksTheSigner()
+        {
+            var image = Path.Combine(folder, "verbale.png");
+            Directory.CreateDirectory(folder);
+            var png = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 };
+            File.WriteAllBytes(image, png.Concat(Enumerable.Range(0, 40000).Select(n => (byte)(n % 251 + 1))).ToArray());
+            var phone = List();
+            Open(phone, "MI-ROMA-1", "[0 | Verbali]");
+            Open(phone, "Verbali", "[Galleria]");
+            Open(phone, "Galleria", "Pick Photo");
+            phone.Tap("Pick Photo");
+            phone.Photo(image);
+            Assert.True(phone.WaitFor("[Aggiungi]", Long), phone.Screen());
+            phone.Type("Note", "Verbale di verifica");
+            phone.Tap("Aggiungi");
+            Assert.True(phone.WaitFor("row: Verbale di verifica", Long), phone.Screen());
+            var i = store.InspectionOf("DEMO", "IMP001", new DateTime(2025, 5, 12), "VP");
+            lock (store) Assert.Equal(File.ReadAllBytes(image), store.DocumentOf(i.Attachments.Single().DocumentId).Data);
+
+            Open(phone, "ico_edit", "[Elimina]");
+            phone.Type("Note", "Verbale firmato");
+            phone.Tap("Salva");
+            Assert.True(phone.WaitFor("row: Verbale firmato", Long), phone.Screen());
+            lock (store) Assert.Equal("Verbale firmato", i.Attachments.Single().Note);
+            phone.Back();
+            Assert.True(phone.WaitFor("[1 | Verbali]", Long), phone.Screen());
+            Open(phone, "Verbali", "ico_edit");
+            Open(phone, "ico_edit", "[Elimina]");
+            phone.Tap("Elimina");
+            Assert.True(phone.WaitFor("[Galleria]", Long) && Gone(phone, "row: Verbale"), phone.Screen());
+            phone.Back();
+            Assert.True(phone.WaitFor("[0 | Verbali]", Long), phone.Screen());
+            lock (store) Assert.Empty(i.Attachments);
+
+            phone.Tap("Firma");
+            Assert.True(phone.WaitFor("signature: Firma | image file of the signature drawn", Long), phone.Screen());
+            phone.Signature(image);
+            Assert.True(phone.WaitFor("signer: Firmatario", Long), phone.Screen());
+            phone.Answer("Giulia Ferri");
+            Assert.True(phone.WaitFor("[Firma]", Long) && !phone.Screen().Contains("LoadingPage"), phone.Screen());
         }
 
         [Fact]
