@@ -72,9 +72,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         }
 
         /// <summary>
-        /// The buttons depend on the visit state. InEsecuzione gives Sospendi and Termina, Sospesa
-        /// gives Riprendi, and Chiusa or any other state gives an empty bar. Inizia is built in the
-        /// full list but never offered here.
+        /// The buttons depend on the visit state. NonDefinito (not started yet) gives Inizia,
+        /// InEsecuzione gives Sospendi and Termina, Sospesa gives Riprendi, and Chiusa or any other
+        /// state gives an empty bar.
         /// </summary>
         public void LoadControlMenu()
         {
@@ -82,6 +82,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             List<Chiamata_ControlMenu.Chiamata_ControlMenuItem> visitaControlMenuItemList = new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
             switch (visitaDetail.StatoVisita)
             {
+                case EnStatoVisitaIspettiva.NonDefinito:
+                    visitaControlMenuItemList.Add(controlItems.Where(M => (EnOperazioniVisita)M.Operazione == EnOperazioniVisita.Inizia).FirstOrDefault());
+                    break;
                 case EnStatoVisitaIspettiva.InEsecuzione   :
                     // Items are picked by casting Operazione, so the enum values in
                     // GetControlMenuItems must match EnOperazioniVisita.
@@ -518,7 +521,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     RootPage.NavigateToPopup(new Page_Tempi_Elenco_Attività(visitaDetail), false);
                     break;
                 case EnMenuVisitaIspettiva.Firma:
-                    Firma mpFirma = new Firma() { FirmaImage = visitaDetail.Firma, Firmatario = visitaDetail.Firmatario };
+                    Firma mpFirma = new Firma() { FirmaImage = visitaDetail.Firma, Firmatario = visitaDetail.Firmatario, ModifyEnable = true };
                     // TakeSignature calls InsertSignature with the captured signature.
                     mpFirma = App.BL.SystemUtility.TakeSignature(InsertSignature, mpFirma);
                     break;
@@ -547,8 +550,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         private void InsertSignature(object data)
         {
             Firma pSignature = (Firma)data;
-            // The loading indicator stays until OnLoad replaces the scroll content.
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             App.BL.Client.client_Interventi.Visita_Firma_Aggiungi(visitaDetail.CompanyCode, visitaDetail.Impianto.Codice, visitaDetail.DataVisita, visitaDetail.TipoVisita, pSignature.Firmatario, pSignature.FirmaImage);
             OnLoad(true);
 
