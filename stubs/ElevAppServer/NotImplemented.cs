@@ -40,70 +40,24 @@ namespace ElevAppServer
     }
     public partial class ImpiantiService : IImpiantiServices
     {
-        public Results Get_CertificatiConformita(string deviceId, string ditta, string CodiceImpianto) => throw new NotImplementedException();
         public Results Get_ListaImpiantiVicini(string deviceId, string idRisorsaCollegata, double latitude, double longitude, int tipoRicerca, int tipoIntervento, string ditta, string CodiceImpianto) => throw new NotImplementedException();
     }
     public partial class InterventiService : IInterventiServices
     {
         public Results Get_Chiamata(string deviceId, string ditta, int anno, int num) => throw new NotImplementedException();
-        public Results VisiteManutenzioneInLoading(string deviceId) => throw new NotImplementedException();
-        public Results Get_UltimaVisitaIspettiva(string deviceId, string ditta, string codiceImpianto) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Lavori_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, Lavoro lavoro, string note, bool suggeriti) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Lavori_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Lavori_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string tipo, int datalavoro, int numRigaLavoro, string famiglia, string descrSint, string descrCompleta, string note) => throw new NotImplementedException();
         public Results Chiamata_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, byte[] firma) => throw new NotImplementedException();
         public Results Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Get_List_TipoVisitaManutenzione(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
-        public Results Get_List_TipoVisitaIspettivacc(string deviceId, string ditta, string idRisorsaCollegata) => throw new NotImplementedException();
         public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) => throw new NotImplementedException();
-        public Results VisitaManutenzione_NuovaVisita_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codiceImpianto, string idTipoVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results Get_VisitaManutenzioneDetail(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime? dataVisita, string tipo, string idRiga) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Inizia(string deviceId, string idRisorsaCollegata, string ditta, int IdCache, string IdRigaProgrammata, string codImpianto, int tipoVisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Termina(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Sospendi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string noteSospensione) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Riprendi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
         public Results VisitaManutenzione_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, byte[] firma) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, string documentId) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Allegati_Lista(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Allegati_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Allegati_Modifica(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, byte[] data) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Termina_Partecipazione(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results Get_VisitaIspettiva_Elenco(string deviceId, string ditta, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Get_VisitaIspettivaDetail(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results VisitaIspettivaLavori_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, FamigliaLavoro lavoro, string note) => throw new NotImplementedException();
-        public Results VisitaIspettiva_Lavori_Salva(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro, FamigliaLavoro lavoro, string note) => throw new NotImplementedException();
-        public Results VisitaIspettiva_Lavori_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita, int datalavoro, int numRigaLavoro) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Inizia(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, DateTime dataVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Termina(string deviceId, string Ditta, string IdRisorsa, string CodiceImpianto, DateTime dataVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results Set_Cambio_Ingegnere(string deviceId, string ditta, string IdRisorsaCollegata, string user, string codImpianto, DateTime? datavisita, string tipovisita, string CodiceIngegnere, string NomeIngegnere) => throw new NotImplementedException();
-        public Results Set_Cambio_Ente(string deviceId, string ditta, string idRisorsaCollegata, string User, string codImpianto, DateTime? dataVisita, string tipoVisita, string Ente) => throw new NotImplementedException();
-        public Results VisitaIspettiva_Allegati_Lista(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime dataVisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Prescrizioni_Salva(string deviceId, string ditta, string idRisorsaCollegata, string User, string CodImpianto, DateTime? dataVisita, string TipoVisita, string Testo) => throw new NotImplementedException();
-        public Results VisitaIspettiva_NuovaVisita_Salva(string deviceId, string ditta, string idRisorsaCollegata, string codiceImpianto, string idTipoVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Sospendi(string deviceId, string ditta, string IdRisora, string CodiceImpianto, DateTime datavisita, string TipoVisita, string NoteSospensione) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Riprendi(string deviceId, string ditta, string IdRisora, string CodiceImpianto, DateTime datavisita, string TipoVisita) => throw new NotImplementedException();
-        public Results Get_Elenco_Ingegnere(string deviceId, string ditta) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Allegati_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime datavisita, string codTipoVisita, string filename, string note, string documentId) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Allegati_Elimina(string deviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita) => throw new NotImplementedException();
-        public Results Set_VisitaIspettiva_Allegati_Modifica(string DeviceId, string ditta, string idRisorsaCollegata, string id, string codImpianto, DateTime datavisita, string codTipoVisita, string fileName, string note, byte[] data) => throw new NotImplementedException();
-        public Results Get_Ente_Elenco(string deviceId, string ditta) => throw new NotImplementedException();
-        public Results Set_Cambio_Esito(string deviceId, string ditta, string idRisorsaCollegata, string User, string codImpianto, DateTime? dataVisita, string tipoVisita, byte Esito) => throw new NotImplementedException();
         public Results Set_Riparazione_Lavoro_Salva(string deviceId, string IdRisorsa, string ditta, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note) => throw new NotImplementedException();
-        public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) => throw new NotImplementedException();
         public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string IdRisorsa, string ditta, string NumeroRiga, string IdCommessa, string Note) => throw new NotImplementedException();
         public Results Set_Riparazione_Lavoro_Aggiungi(string deviceId, string ditta, string IdRisorsa, Lavoro lavoro, string IdCommessa, string Note, bool IsTerminata, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
         public Results Set_Riparazione_Creazione(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, string TipoDocumento) => throw new NotImplementedException();
         public Results Set_Riparazioni_Note_Aggiungi(string deviceId, string ditta, string IdCommessa, string idRisorsa, string Note) => throw new NotImplementedException();
         public Results Get_ElencoTipologiaDocumenti_Riparazioni(string deviceId, EnTipologiaDocumenti tipologiaDocumenti) => throw new NotImplementedException();
-        public Results Cache_Get_ElencoVisiteGiroAutomatico(string deviceId, string userId, DateTime? dataLastUpdate) => throw new NotImplementedException();
         public Results Get_ElencoRiparazioni(string deviceId, string idRisorsaCollegata, string ditta, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, bool supervisionate) => throw new NotImplementedException();
         public Results Get_RiparazioneDetail(string deviceId, string Ditta, string idCommessa, string IdRisorsaCollegata) => throw new NotImplementedException();
         public Results Attivita_Modifica(string deviceId, string idRisorsaCollegata, string ditta, AttivitaDetail attivita) => throw new NotImplementedException();
-        public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita) => throw new NotImplementedException();
-        public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) => throw new NotImplementedException();
-        public Results Cache_Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, string codiceImpianto) => throw new NotImplementedException();
-        public Results Cache_Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Set_Riparazione_Termina(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata, string codiceMagazzinoPerScaricoIntervento, string CodiceImpianto) => throw new NotImplementedException();
         public Results Set_Riparazione_Riprendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
         public Results Set_Riparazione_Sospendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
