@@ -44,15 +44,20 @@ namespace ElevAppServer
         /// <summary>
         /// The round of idRisorsaCollegata: its scheduled visits in a round, each with its distance from the
         /// elevator codiceImpianto, or else from the last known position (the elevator of the user's latest
-        /// visit under way or done). OrderField orders them by planned day, then elevator.
+        /// visit under way or done); typeSearch "2" measures from the position the user's phone sent last
+        /// (Set_GPSPosition), when there is one. OrderField orders them by planned day, then elevator; "2"
+        /// and "3" (from the phone, from the elevator: the nearby elevators) send the nearest first.
         /// </summary>
         public Results Cache_Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, string codiceImpianto)
         {
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                var from = FromPoint(idRisorsaCollegata, codiceImpianto);
-                var rows = Page(RoundOf(idRisorsaCollegata, search, dateLastUpdate), index, top).Select(v => Item(v, from)).ToList();
+                var phone = typeSearch == "2" ? S.PositionOf(idRisorsaCollegata) : null;
+                var from = phone != null ? new Elevator { Latitude = phone.Latitude, Longitude = phone.Longitude } : FromPoint(idRisorsaCollegata, codiceImpianto);
+                var round = RoundOf(idRisorsaCollegata, search, dateLastUpdate);
+                if (from != null && (typeSearch == "2" || typeSearch == "3")) round = round.OrderBy(v => Km(from, S.ElevatorOf(v.ElevatorCode, v.CompanyCode)));
+                var rows = Page(round, index, top).Select(v => Item(v, from)).ToList();
                 return R(rows.Count == 0 ? EnResultsType.NoData : EnResultsType.OK, rows);
             }
         }
