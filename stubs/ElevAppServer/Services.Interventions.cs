@@ -77,7 +77,7 @@ namespace ElevAppServer
             });
 
         /// <summary>
-        /// The elevator's closed calls and past interventions, newest first: typeSearch "2" calls only,
+        /// The elevator's closed calls, visits done, closed inspections and past interventions, newest first: typeSearch "2" calls only,
         /// "3" maintenance visits, "4" inspections, anything else all of them; a page of top from index.
         /// </summary>
         public Results StoricoInterventi_Lista(string deviceId, string idRisorsaCollegata, string typeSearch, string search, string codImpianto, int index, int top, DateTime? dateLastUpdate)
@@ -93,7 +93,18 @@ namespace ElevAppServer
                     Description = $"Chiamata {c.Year}/{c.Number} - {Describe(c)}", ClosingDescription = c.ClosingDescription,
                     Resources = c.Resources.Select(r => r.User).DefaultIfEmpty(c.Assigned).ToList(), Works = c.Works.Where(w => !w.Suggested).Select(w => w.Description).ToList()
                 });
-                var rows = calls.Concat(S.PastInterventions.Where(p => Store.Same(p.ElevatorCode, codImpianto)))
+                var visits = S.MaintenanceVisits.Where(v => Store.Same(v.ElevatorCode, codImpianto) && v.State == EnStatoVisitaManutenzione.Eseguita).Select(v => new PastIntervention
+                {
+                    CompanyCode = v.CompanyCode, ElevatorCode = v.ElevatorCode, Type = EnTipologiaInterventi.Manutenzione, Opened = v.Date, Closed = v.End ?? v.Date,
+                    Description = S.VisitTypeOf(v.Type)?.Name ?? v.Type, Resources = new List<string> { v.Technician }, Works = v.Works.Select(w => w.DescrizioneSinteticaConSostituzioni).ToList()
+                });
+                var inspections = S.Inspections.Where(i => Store.Same(i.ElevatorCode, codImpianto) && i.State == EnStatoVisitaIspettiva.Chiusa).Select(i => new PastIntervention
+                {
+                    CompanyCode = i.CompanyCode, ElevatorCode = i.ElevatorCode, Type = EnTipologiaInterventi.VisitaIspettivva, Opened = i.Started ?? i.Date, Closed = i.Ended,
+                    Description = S.InspectionTypes.FirstOrDefault(t => t.Code == i.TypeCode)?.Descrizione ?? i.TypeCode, Resources = new List<string> { i.Technician },
+                    Works = i.Works.Select(w => w.Description).ToList(), Note = "Esito: " + i.Outcome
+                });
+                var rows = calls.Concat(visits).Concat(inspections).Concat(S.PastInterventions.Where(p => Store.Same(p.ElevatorCode, codImpianto)))
                     .Where(p => !kinds.TryGetValue(typeSearch ?? "", out var kind) || p.Type == kind)
                     .Where(p => (dateLastUpdate == null || (p.Closed ?? p.Opened) > dateLastUpdate) && Store.Matches(search, p.Description, p.ClosingDescription, p.Note))
                     .OrderByDescending(p => p.Closed ?? p.Opened).Skip(Math.Max(index, 0));

@@ -125,7 +125,7 @@ namespace ElevAppServer
         public string EndedBy { get; set; }
     }
 
-    /// <summary>An intervention done on an elevator before the calls of Store.Calls.</summary>
+    /// <summary>An intervention done on an elevator before those of Store.Calls, Store.MaintenanceVisits and Store.Inspections.</summary>
     public class PastIntervention
     {
         public string CompanyCode { get; set; }
