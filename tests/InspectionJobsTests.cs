@@ -143,6 +143,11 @@ namespace GaltaZa.Tests
             phone.Tap(NumberAfter(phone, "[image ico_edit.png]", "Impianto"));
             Assert.True(phone.WaitFor("Impianto:", Long), phone.Screen());
             Assert.Contains("Visita ispettiva: Cambio impianto", phone.Screen());
+            Open(phone, "Impianto", "row: Via Dante 3");
+            Open(phone, "Via Dante 3", "[Via Dante 3 - 20900 Monza (MB) (MB-DANTE-3)]");
+            phone.Tap("Salva");
+            phone.Answer("SI");
+            lock (store) Assert.Equal("IMP004", i.ElevatorCode);
         }
 
         [Fact]
@@ -217,7 +222,8 @@ namespace GaltaZa.Tests
             phone.Signature(image);
             Assert.True(phone.WaitFor("signer: Firmatario", Long), phone.Screen());
             phone.Answer("Giulia Ferri");
-            Assert.True(phone.WaitFor("[Firma]", Long) && !phone.Screen().Contains("LoadingPage"), phone.Screen());
+            Assert.True(phone.WaitFor("[OK | Firma]", Long) && !phone.Screen().Contains("LoadingPage"), phone.Screen());
+            lock (store) Assert.Equal(("Giulia Ferri", true), (i.Signer, store.DocumentOf(i.SignatureDocumentId)?.Complete == true));
         }
 
         [Fact]

@@ -240,15 +240,27 @@ namespace ElevAppServer
                 v.Attachments.RemoveAll(x => x.Id == id) == 0 ? R(EnResultsType.NoData, null, "Allegato non trovato: " + id) : R(EnResultsType.OK));
 
         /// <summary>Records who signed and the signature's uploaded image.</summary>
-        public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) =>
-            OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v =>
+        /// <summary>The signature of a maintenance visit, or of the inspection of that elevator, day and type (its detail signs through here too).</summary>
+        public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument)
+        {
+            lock (S)
             {
-                var doc = S.DocumentOf(idDocument);
-                if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Firma non caricata: " + idDocument);
-                v.Signer = firmatario;
-                v.SignatureDocumentId = idDocument;
-                return R(EnResultsType.OK);
-            });
+                var inspection = S.VisitOf(ditta, codImpianto, dataVisita, codTipoVisita) == null ? S.InspectionOf(ditta, codImpianto, dataVisita, codTipoVisita) : null;
+                if (inspection == null)
+                    return OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v => Sign(idDocument, () => { v.Signer = firmatario; v.SignatureDocumentId = idDocument; }));
+                if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
+                inspection.LastUpdate = DateTime.Now;
+                return Sign(idDocument, () => { inspection.Signer = firmatario; inspection.SignatureDocumentId = idDocument; });
+            }
+        }
+
+        Results Sign(string idDocument, Action sign)
+        {
+            var doc = S.DocumentOf(idDocument);
+            if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Firma non caricata: " + idDocument);
+            sign();
+            return R(EnResultsType.OK);
+        }
 
         public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) =>
             OnVisit(deviceID, ditta, codiceImpianto, Datavisita, TipoVisita, v =>
@@ -257,7 +269,7 @@ namespace ElevAppServer
                 return R(EnResultsType.Success);
             });
 
-        /// <summary>Moves the call anno/numero, or the user's maintenance visit of that day and type (the one the device opened last, when there are more), to the elevator CodiceImpianto.</summary>
+        /// <summary>Moves the call anno/numero, the user's inspection of that day and type (the last changed), or the user's maintenance visit of that day and type (the one the device opened last, when there are more), to the elevator CodiceImpianto.</summary>
         public Results Set_Cambio_Impianto(string deviceId, string ditta, string idRisorsaCollegata, string user, EnTipologiaInterventi Intervento, short? anno, int? numero, string CodiceImpianto, DateTime? dataVisita, string tipoVisita)
         {
             lock (S)
@@ -270,6 +282,15 @@ namespace ElevAppServer
                 {
                     c.ElevatorCode = e.Code;
                     c.LastUpdate = DateTime.Now;
+                    return R(EnResultsType.Success);
+                }
+                if (Intervento == EnTipologiaInterventi.visitaispettiva)
+                {
+                    var i = S.Inspections.Where(x => x.Technician == (idRisorsaCollegata ?? u.Code) && Store.Same(x.CompanyCode, ditta) && x.Date.Date == dataVisita?.Date && Store.Same(x.TypeCode, tipoVisita))
+                        .OrderByDescending(x => x.LastUpdate).FirstOrDefault();
+                    if (i == null) return R(EnResultsType.NoData, null, "Visita ispettiva non trovata");
+                    i.ElevatorCode = e.Code;
+                    i.LastUpdate = DateTime.Now;
                     return R(EnResultsType.Success);
                 }
                 if (Intervento != EnTipologiaInterventi.visitamanutenzione) return R(EnResultsType.Error, null, "Cambio impianto non previsto per " + Intervento);
