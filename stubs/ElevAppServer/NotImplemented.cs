@@ -88,7 +88,6 @@ namespace ElevAppServer
         public Results Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Get_List_TipoVisitaManutenzione(string deviceId, string idRisorsaCollegata, string ditta) => throw new NotImplementedException();
         public Results Get_List_TipoVisitaIspettivacc(string deviceId, string ditta, string idRisorsaCollegata) => throw new NotImplementedException();
-        public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) => throw new NotImplementedException();
         public Results VisitaManutenzione_NuovaVisita_Salva(string deviceId, string idRisorsaCollegata, string ditta, string codiceImpianto, string idTipoVisita, string tipoVisita) => throw new NotImplementedException();
         public Results Get_VisitaManutenzioneDetail(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime? dataVisita, string tipo, string idRiga) => throw new NotImplementedException();
         public Results VisitaManutenzione_Inizia(string deviceId, string idRisorsaCollegata, string ditta, int IdCache, string IdRigaProgrammata, string codImpianto, int tipoVisita, string codTipoVisita) => throw new NotImplementedException();
@@ -126,17 +125,9 @@ namespace ElevAppServer
         public Results Partecipanti_Rimuovi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) => throw new NotImplementedException();
         public Results Partecipanti_Ricerca(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) => throw new NotImplementedException();
         public Results Supervisore_Tecnici_Elenco(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa, bool visualizzaTutti) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Salva(string deviceId, string IdRisorsa, string ditta, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note) => throw new NotImplementedException();
         public Results VisitaManutenzione_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, string idDocument) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string IdRisorsa, string ditta, string NumeroRiga, string IdCommessa, string Note) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Aggiungi(string deviceId, string ditta, string IdRisorsa, Lavoro lavoro, string IdCommessa, string Note, bool IsTerminata, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
-        public Results Set_Riparazione_Creazione(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, string TipoDocumento) => throw new NotImplementedException();
-        public Results Set_Riparazioni_Note_Aggiungi(string deviceId, string ditta, string IdCommessa, string idRisorsa, string Note) => throw new NotImplementedException();
-        public Results Get_ElencoTipologiaDocumenti_Riparazioni(string deviceId, EnTipologiaDocumenti tipologiaDocumenti) => throw new NotImplementedException();
         public Results StoricoInterventi_Lista(string deviceId, string idRisorsaCollegata, string typeSearch, string search, string codImpianto, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
         public Results Cache_Get_ElencoVisiteGiroAutomatico(string deviceId, string userId, DateTime? dataLastUpdate) => throw new NotImplementedException();
-        public Results Get_ElencoRiparazioni(string deviceId, string idRisorsaCollegata, string ditta, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, bool supervisionate) => throw new NotImplementedException();
-        public Results Get_RiparazioneDetail(string deviceId, string Ditta, string idCommessa, string IdRisorsaCollegata) => throw new NotImplementedException();
         public Results Get_TotaleArticoliSalvati(string deviceId, string ditta, int? Anno, int? NumeroChiamata, string IdCommessa, string CodiceImpianto, int? DataVisita, string TipoVisita) => throw new NotImplementedException();
         public Results Get_ElencoArticoli_Lavori(string deviceId, string ditta, string IdRisorsa, int? numeroChiamata, int? AnnoChiamata, int? DataVisita, string TipoVisita, string CodiceImpianto, string IdCommessa) => throw new NotImplementedException();
         public Results Set_Interventi_MaterialiUtilizzati(string deviceId, string idRisorsaCollegata, string ditta, int? numeroChiamata, int? annoChiamata, int? DataVisita, string tipovisita, string CodiceImpianto, string IdCommessa, string codiceMagazzinoPerScaricoIntervento, List<ArticoloLetto_ListItem> Articoli) => throw new NotImplementedException();
@@ -145,10 +136,6 @@ namespace ElevAppServer
         public Results Set_VisitaManutenzione_Suggerimento_Salva(string deviceID, string ditta, string codiceImpianto, DateTime Datavisita, string TipoVisita, string IdRisorsa, string User, string Suggerimento) => throw new NotImplementedException();
         public Results Cache_Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, string codiceImpianto) => throw new NotImplementedException();
         public Results Cache_Get_VisiteManutenzione_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Set_Riparazione_Termina(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata, string codiceMagazzinoPerScaricoIntervento, string CodiceImpianto) => throw new NotImplementedException();
-        public Results Set_Riparazione_Riprendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
-        public Results Set_Riparazione_Sospendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
-        public Results Set_Riparazioni_Termina_Partecipazione(string deviceId, string ditta, string idRisorsaCollegata, string IdCommessa) => throw new NotImplementedException();
     }
     public partial class InventoryService : IInventoryServices
     {
