@@ -12,7 +12,7 @@ using Xamarin.Forms;
 namespace RenbeRex.GaltaZa.Pages.Elevamobile
 {
 
-	public partial class Page_Riparazione_Note : ContentPage, IPageModal
+	public partial class Page_Riparazione_Note : ContentPage, IPageModal, IPage
 	{
 		public RiparazioneDetail Riparazione { get; set; }
 		public Chiamata_Menu menu { get; set; }
