@@ -14,7 +14,7 @@ using Lista_Impianto_Item = RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item;
 
 namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 {
-    public partial class Page_Riparazione_Creazione : ContentPage, IPageModal
+    public partial class Page_Riparazione_Creazione : ContentPage, IPageModal, IPage
     {
         private string companyCode;
         TextBoxSearch TxtImpianto;
