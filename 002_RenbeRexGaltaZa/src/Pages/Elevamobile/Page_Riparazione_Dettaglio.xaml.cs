@@ -185,7 +185,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             if (App.BL.GetModule_Enable(EnModulo.MagazzinoGestioneMultisocietaria2))
             {
 
-                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.ZenteniaApp_MAGAZZINO_PERSCARICOINTERVENTO, EnDeviceParameterFuncion.EsportaParametriAndroid);
+                string Magazzino_PerScaricoInterventoSelezionato = App.BL.Get_DeviceParameter(EnDeviceParameter.MagazzinoPerScarico, EnDeviceParameterFuncion.Utente);
                 // The configured code is compared as a string with each warehouse Code from
                 // Get_Magazzino(true, true). If a code is set but matches no warehouse, the method
                 // stops before anything is sent.
