@@ -22,6 +22,7 @@ namespace RenbeRex.ElevApp.Services.Model
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.DocumentoAllegato))]
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.RiparazioneDetail))]
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.Lavoro))]
+    [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.Lavoro_Componenti))]
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.AttivitaDetail))]
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.Timbratura))]
     [KnownType(typeof(RenbeRex.ZenteniaMobile.Model.MobileSettings))]
