@@ -152,7 +152,8 @@ namespace ElevAppServer
                 Lavoro_Componenti added = null;
                 var res = Change(deviceId, IdCommessa, IdRisorsa, (r, user) =>
                 {
-                    if (lavoro?.Famiglia == null) return "Lavoro non indicato";
+                    if (lavoro?.Famiglia == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.Famiglia.CodeFamiglia) && Store.Same(w.Code, lavoro.Famiglia.Code)))
+                        return "Lavoro sconosciuto: " + lavoro?.Famiglia?.CodeFamiglia + "-" + lavoro?.Famiglia?.Code;
                     r.Works.Add(added = new Lavoro_Componenti
                     {
                         IDCommessa = r.IdCommessa, Sequenza = r.Works.Select(w => w.Sequenza).DefaultIfEmpty(0).Max() + 1, FamigliaComponente = lavoro.Famiglia.CodeFamiglia,
@@ -181,12 +182,13 @@ namespace ElevAppServer
             Change(deviceId, IdCommessa, ditta, (r, user) =>
                 r.Works.RemoveAll(x => x.Sequenza.ToString() == NumeroRiga) == 0 ? "Lavoro non trovato: " + NumeroRiga : null);
 
-        /// <summary>The customer's signature: the document the app uploaded (idDocument) and the signer's name.</summary>
+        /// <summary>The customer's signature: the document the app uploaded whole (idDocument, Store.Documents) and the signer's name.</summary>
         public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) =>
             Change(deviceId, IdCommessa, idRisorsaCollegata, (r, user) =>
             {
-                if (string.IsNullOrEmpty(idDocument)) return "Firma non ricevuta";
-                r.SignatureDocument = idDocument;
+                var doc = S.DocumentOf(idDocument);
+                if (doc == null || !doc.Complete) return "Firma non caricata: " + idDocument;
+                r.SignatureDocument = doc.Id;
                 r.Signer = firmatario;
                 return null;
             });
@@ -234,7 +236,7 @@ namespace ElevAppServer
                 Impianto = ElevatorDetail(deviceId, r), Impianto_Matricola = e?.Matr, Note = r.Note, DataEsecuzioneLavori = r.Ended,
                 Lavori = r.Works.ToList(), PostIt_Impianti = new List<PostIt_Detail>(), PostIt_Amministratore = new List<PostIt_Detail>(),
                 Partecipanti = r.Participants.Where(p => !p.Ended).Select(p => new Risorsa { Id = p.User, Descrizione = S.FindUser(p.User)?.Description }).ToList(),
-                Firmatario = r.Signer, DataLastUpdate = r.LastUpdate
+                Firmatario = r.Signer, Firma = S.DocumentOf(r.SignatureDocument)?.Data, DataLastUpdate = r.LastUpdate
             };
         }
     }
