@@ -558,7 +558,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         void InsertSignature(object data)
         {
             Firma firma = (Firma)data;
-            RootPage.StartLoading();
+            RootPage.StartLoading(RootPage.CloseLoadingPage);
             App.BL.Client.client_Interventi.Set_Riparazione_Firma_Aggiungi_Asynk(Riparazione.CompanyCode, Riparazione.IdCommessa, firma.Firmatario, firma.FirmaImage);
             this.OnLoad(true);
 
