@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using ElevAppServer;
 using GaltaZa.Device;
@@ -34,7 +35,7 @@ namespace GaltaZa.Tests
             var screen = phone.Screen();
             Assert.Contains("row: Sospesa | URG- Riparazione urgente N. 1 del 08/05/2024 | IMP004 Via Dante 3", screen);
             Assert.Contains("row: Terminata | SOS- Sostituzione componenti N. 1", screen);
-            Assert.Contains("Lavori | - Regolazione porte di piano", screen);
+            Assert.Contains("Lavori | - Registrazione porte di piano", screen);
 
             Open(phone, "N. 1 del 06/05/2024", "[Inizia]");
             Assert.Contains("RIP - Riparazione ordinaria N. 1 del 06/05/2024", phone.Screen());
@@ -95,6 +96,58 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void J11_Repair_WorksAreAddedEditedAndDeleted()
+        {
+            var phone = Repairs();
+            Open(phone, "N. 2 del 07/05/2024", "[Sospendi]");
+            Open(phone, "Lavori eseguiti", "Registrazione porte di piano | Piano terra");
+            Open(phone, "Aggiungi", "AGGIUNTA LAVORO ESEGUITO");
+            phone.Tap("image ico_search.png");
+            Assert.True(phone.WaitFor("row: Regolazione freno (ASC-02)", Long), phone.Screen());
+            phone.Tap("Regolazione freno");
+            phone.Type("Note", "Freno registrato");
+            phone.Tap("Aggiungi");
+            Assert.True(phone.WaitFor("[Regolazione freno (ASC-02) | Freno registrato]", Long), phone.Screen());
+            var works = Repair("RIP-2024-002").Works;
+            lock (store) Assert.Contains(works, w => w.Sequenza == 2 && w.FamigliaComponente == "ASC" && w.CodiceComponente == "02" && w.Note == "Freno registrato");
+
+            Open(phone, "Registrazione porte di piano", "[Elimina]");
+            phone.Type("Note", "Piani terra e primo");
+            phone.Tap("Salva");
+            Assert.True(phone.WaitFor("Registrazione porte di piano | Piani terra e primo", Long), phone.Screen());
+            lock (store) Assert.Contains(works, w => w.Sequenza == 1 && w.FamigliaComponente == "POR" && w.CodiceComponente == "01" && w.Note == "Piani terra e primo");
+
+            Open(phone, "Regolazione freno", "[Elimina]");
+            phone.Tap("Elimina");
+            Assert.True(phone.WaitFor("[Aggiungi]", Long), phone.Screen());
+            Assert.DoesNotContain("Regolazione freno", phone.Screen());
+            lock (store) Assert.Equal(1, Assert.Single(works).Sequenza);
+        }
+
+        [Fact]
+        public void J11_Repair_CustomersSignatureIsStoredWithTheSigner()
+        {
+            Directory.CreateDirectory(folder);
+            var image = Path.Combine(folder, "firma.png");
+            var bytes = new byte[40000];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
+            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }.CopyTo(bytes, 0);
+            File.WriteAllBytes(image, bytes);
+
+            var phone = Repairs();
+            Open(phone, "N. 2 del 07/05/2024", "[Firma]");
+            phone.Tap("Firma");
+            phone.Signature(image);
+            phone.Answer("Giulia Verdi");
+            Assert.True(phone.WaitFor("[Sospendi]", Long), phone.Screen());
+            Assert.DoesNotContain("LoadingPage", phone.Screen());
+            var r = Repair("RIP-2024-002");
+            lock (store) Assert.True(r.Signer == "Giulia Verdi" && store.DocumentOf(r.SignatureDocument).Data.SequenceEqual(bytes));
+            phone.Back();
+            Open(phone, "N. 2 del 07/05/2024", "[OK | Firma]");
+        }
+
+        [Fact]
         public void J11_Repair_CreatedFromTheListAndFromTheElevatorCard_TheListShowsIt()
         {
             var phone = Repairs();
@@ -136,7 +189,7 @@ namespace GaltaZa.Tests
             Open(phone, "N. 2 del 07/05/2024", "[Sospendi]");
             foreach (var (item, page) in new[] { ("Dettagli Impianto", "Anagrafica Impianto"), ("Preventivi", "Preventivi/Ordini Impianto"), ("Post-IT", "Post It-Impianto"),
                 ("Tempi", "ModalPage: Tempi"), ("Storico Interventi", "Storico interventi"), ("Partecipanti", "ModalPage: Partecipanti"),
-                ("Materiali Utilizzati", "ModalPage: Materiali utilizzati"), ("Fermo Impianto", "Fermo impianto"), ("Lavori eseguiti", "Regolazione porte di piano | Piano terra") })
+                ("Materiali Utilizzati", "ModalPage: Materiali utilizzati"), ("Fermo Impianto", "Fermo impianto"), ("Lavori eseguiti", "Registrazione porte di piano | Piano terra") })
             {
                 Open(phone, item, page);
                 phone.Back();
