@@ -47,21 +47,8 @@ namespace ElevAppServer
         public Results Get_Chiamata(string deviceId, string ditta, int anno, int num) => throw new NotImplementedException();
         public Results Chiamata_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, byte[] firma) => throw new NotImplementedException();
         public Results Get_VisiteManutenzione_Giro_Elenco(string deviceId, string idRisorsaCollegata, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate) => throw new NotImplementedException();
-        public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) => throw new NotImplementedException();
         public Results VisitaManutenzione_Firma_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string firmatario, byte[] firma) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Salva(string deviceId, string IdRisorsa, string ditta, string numRigaLavoro, FamigliaLavoro lavoro, string IdCommessa, string Note) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Elimina(string deviceId, string IdRisorsa, string ditta, string NumeroRiga, string IdCommessa, string Note) => throw new NotImplementedException();
-        public Results Set_Riparazione_Lavoro_Aggiungi(string deviceId, string ditta, string IdRisorsa, Lavoro lavoro, string IdCommessa, string Note, bool IsTerminata, string codiceMagazzinoPerScaricoIntervento) => throw new NotImplementedException();
-        public Results Set_Riparazione_Creazione(string deviceId, string ditta, string IdRisorsa, string CodiceImpianto, string TipoDocumento) => throw new NotImplementedException();
-        public Results Set_Riparazioni_Note_Aggiungi(string deviceId, string ditta, string IdCommessa, string idRisorsa, string Note) => throw new NotImplementedException();
-        public Results Get_ElencoTipologiaDocumenti_Riparazioni(string deviceId, EnTipologiaDocumenti tipologiaDocumenti) => throw new NotImplementedException();
-        public Results Get_ElencoRiparazioni(string deviceId, string idRisorsaCollegata, string ditta, string typeSearch, string search, int index, int top, DateTime? dateLastUpdate, bool supervisionate) => throw new NotImplementedException();
-        public Results Get_RiparazioneDetail(string deviceId, string Ditta, string idCommessa, string IdRisorsaCollegata) => throw new NotImplementedException();
         public Results Attivita_Modifica(string deviceId, string idRisorsaCollegata, string ditta, AttivitaDetail attivita) => throw new NotImplementedException();
-        public Results Set_Riparazione_Termina(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata, string codiceMagazzinoPerScaricoIntervento, string CodiceImpianto) => throw new NotImplementedException();
-        public Results Set_Riparazione_Riprendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
-        public Results Set_Riparazione_Sospendi(string deviceId, string Ditta, string IdCommessa, string idRisorsaCollegata) => throw new NotImplementedException();
-        public Results Set_Riparazioni_Termina_Partecipazione(string deviceId, string ditta, string idRisorsaCollegata, string IdCommessa) => throw new NotImplementedException();
     }
     public partial class InventoryService : IInventoryServices
     {
