@@ -1,11 +1,11 @@
 // What every intervention shares, over the rows of Store.Interventions.cs: the articles used on it,
 // its participants and its assignment by a supervisor, the post-its of its elevator and administrator,
 // the stop of its elevator, the time entries spent on it, the elevator's history, and the phone's
-// position. An intervention is named by its keys (InterventionKey): a call is found in Store.Calls;
-// repairs and visits add their own branch to Participation when they come. Codes are those the app's
-// wrappers check: OK (Client_Interventi, Client_PostIt), Success (Client_Products), Corretto
-// (Client_Impianti), InfoMessage (Client_TempiRisorse lists); the time entry's edit answers Ok, or
-// Error with the reason, which Page_Tempi_Modifica shows.
+// position. An intervention is named by its keys (InterventionKey): a call is found in Store.Calls, a
+// repair in Store.Repairs; visits and inspections add their own branch to Participation. Codes are
+// those the app's wrappers check: OK (Client_Interventi, Client_PostIt), Success (Client_Products),
+// Corretto (Client_Impianti), InfoMessage (Client_TempiRisorse lists); the time entry's edit answers
+// Ok, or Error with the reason, which Page_Tempi_Modifica shows.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,34 +21,33 @@ namespace ElevAppServer
     public partial class InterventiService
     {
         public Results Partecipanti_Lista(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) =>
-            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), c => R(EnResultsType.OK, Participants(c)));
+            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), t => R(EnResultsType.OK, Participants(t)));
 
         /// <summary>Who may join: the technicians at work (Ready, not supervisors) not on it yet.</summary>
         public Results Partecipanti_Ricerca(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string IdCommessa) =>
             Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita),
-                c => R(EnResultsType.OK, Technicians().Where(u => c.ResourceOf(u.Code) == null).Select(Wire).ToList()));
+                t => R(EnResultsType.OK, Technicians().Where(u => !Store.Same(u.Code, t.Assigned()) && !t.Members().Any(m => Store.Same(m, u.Code))).Select(Wire).ToList()));
 
-        /// <summary>Adds the technician to a call not closed; the participants after it.</summary>
+        /// <summary>Adds the technician to an intervention not closed; the participants after it.</summary>
         public Results Partecipanti_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) =>
-            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), c =>
+            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), t =>
             {
-                var u = Technicians().FirstOrDefault(t => Store.Same(t.Code, idRisorsaPartecipante));
+                var u = Technicians().FirstOrDefault(x => Store.Same(x.Code, idRisorsaPartecipante));
                 if (u == null) return R(EnResultsType.Error, null, "Tecnico non disponibile: " + idRisorsaPartecipante);
-                if (Closed(c)) return R(EnResultsType.Error, null, $"La chiamata {c.Year}/{c.Number} è chiusa");
-                if (c.ResourceOf(u.Code) == null)
-                    c.Resources.Add(new CallResource { User = u.Code, State = c.State == EnStatoChiamata.Avviata ? EnStatoChiamataRisorsa.Avviata : EnStatoChiamataRisorsa.Accettata });
-                c.LastUpdate = DateTime.Now;
-                return R(EnResultsType.OK, Participants(c));
+                if (t.Closed) return R(EnResultsType.Error, null, t.Name + " è chiusa");
+                if (!t.Members().Any(m => Store.Same(m, u.Code))) t.Join(u.Code);
+                t.Changed();
+                return R(EnResultsType.OK, Participants(t));
             });
 
-        /// <summary>Removes a participant; not the technician the call is assigned to (the reason goes back as the validation the page shows).</summary>
+        /// <summary>Removes a participant; not the technician it is assigned to (the reason goes back as the validation the page shows).</summary>
         public Results Partecipanti_Rimuovi(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, DateTime? dataVisita, string codTipoVisita, string idRisorsaPartecipante, string IdCommessa) =>
-            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), c =>
+            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, InterventionKey.Day(dataVisita), codTipoVisita), t =>
             {
-                string refused = Store.Same(c.Assigned, idRisorsaPartecipante) ? "Il tecnico assegnato non può essere rimosso"
-                    : c.Resources.RemoveAll(r => Store.Same(r.User, idRisorsaPartecipante)) == 0 ? "Non partecipa: " + idRisorsaPartecipante : null;
+                string refused = Store.Same(t.Assigned(), idRisorsaPartecipante) ? "Il tecnico assegnato non può essere rimosso"
+                    : t.Leave(idRisorsaPartecipante) == 0 ? "Non partecipa: " + idRisorsaPartecipante : null;
                 if (refused != null) return R(EnResultsType.Error, new ModelBase("", refused, EnValidateType.Error), refused);
-                c.LastUpdate = DateTime.Now;
+                t.Changed();
                 return R(EnResultsType.OK, new ModelBase());
             });
 
@@ -63,29 +62,31 @@ namespace ElevAppServer
             }
         }
 
-        /// <summary>Gives a call not under way yet to another technician (it is theirs to accept).</summary>
+        /// <summary>Gives a call or repair not under way yet to another technician (it is theirs to accept or start).</summary>
         public Results Supervisore_Assegna_Tecnico(string deviceId, string idRisorsaCollegata, string ditta, int? annoChiamata, int? numChiamata, string codImpianto, string dataVisita, string codTipoVisita, string IdCommessa, string codTecnico) =>
-            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, int.TryParse(dataVisita, out var day) ? day : (int?)null, codTipoVisita), c =>
+            Participation(deviceId, ditta, InterventionKey.Of(annoChiamata, numChiamata, IdCommessa, codImpianto, int.TryParse(dataVisita, out var day) ? day : (int?)null, codTipoVisita), t =>
             {
-                var u = Technicians().FirstOrDefault(t => Store.Same(t.Code, codTecnico));
+                var u = Technicians().FirstOrDefault(x => Store.Same(x.Code, codTecnico));
                 if (u == null) return R(EnResultsType.Error, null, "Tecnico non disponibile: " + codTecnico);
-                if (Closed(c) || c.State == EnStatoChiamata.Avviata || c.State == EnStatoChiamata.Sospesa) return R(EnResultsType.Error, null, $"La chiamata {c.Year}/{c.Number} è già iniziata");
-                c.Assigned = u.Code;
-                c.State = EnStatoChiamata.Assegnata;
-                c.LastUpdate = DateTime.Now;
+                if (t.Closed || t.Started) return R(EnResultsType.Error, null, t.Name + " è già iniziata");
+                t.Assign(u.Code);
+                t.Changed();
                 return R(EnResultsType.OK);
             });
 
         /// <summary>
-        /// The elevator's closed calls, visits done, closed inspections and past interventions, newest first: typeSearch "2" calls only,
-        /// "3" maintenance visits, "4" inspections, anything else all of them; a page of top from index.
+        /// The elevator's closed calls, visits done, closed inspections and repairs, and past interventions,
+        /// newest first: typeSearch "2" calls only, "3" maintenance visits, "4" inspections, "6" repairs,
+        /// anything else all of them; a page of top from index.
         /// </summary>
         public Results StoricoInterventi_Lista(string deviceId, string idRisorsaCollegata, string typeSearch, string search, string codImpianto, int index, int top, DateTime? dateLastUpdate)
         {
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                var kinds = new Dictionary<string, EnTipologiaInterventi> { ["2"] = EnTipologiaInterventi.Chiamata, ["3"] = EnTipologiaInterventi.Manutenzione, ["4"] = EnTipologiaInterventi.VisitaIspettivva };
+                // A repair has no kind of its own (NonDefinito); no extra works ("5") are kept.
+                var kinds = new Dictionary<string, EnTipologiaInterventi?> { ["2"] = EnTipologiaInterventi.Chiamata, ["3"] = EnTipologiaInterventi.Manutenzione,
+                    ["4"] = EnTipologiaInterventi.VisitaIspettivva, ["5"] = null, ["6"] = EnTipologiaInterventi.NonDefinito };
                 string Names(IEnumerable<string> users, out List<string> names) => string.Join(", ", names = users.Select(u => S.FindUser(u)?.Description ?? u).ToList());
                 var calls = S.Calls.Where(c => Store.Same(c.ElevatorCode, codImpianto) && Closed(c)).Select(c => new PastIntervention
                 {
@@ -104,7 +105,13 @@ namespace ElevAppServer
                     Description = S.InspectionTypes.FirstOrDefault(t => t.Code == i.TypeCode)?.Descrizione ?? i.TypeCode, Resources = new List<string> { i.Technician },
                     Works = i.Works.Select(w => w.Description).ToList(), Note = "Esito: " + i.Outcome
                 });
-                var rows = calls.Concat(visits).Concat(inspections).Concat(S.PastInterventions.Where(p => Store.Same(p.ElevatorCode, codImpianto)))
+                var repairs = S.Repairs.Where(r => Store.Same(r.ElevatorCode, codImpianto) && r.State == EnStatoRiparazione.Terminata).Select(r => new PastIntervention
+                {
+                    CompanyCode = r.CompanyCode, ElevatorCode = r.ElevatorCode, Type = EnTipologiaInterventi.NonDefinito, Opened = r.Started ?? r.Date, Closed = r.Ended,
+                    Description = $"Riparazione {r.IdCommessa} - {S.RepairTypes.FirstOrDefault(t => t.Code == r.Type)?.Descrizione}", Note = r.Note,
+                    Resources = r.Participants.Select(p => p.User).Prepend(r.Technician).ToList(), Works = r.Works.Select(w => w.DescrizioneSintetica).ToList()
+                });
+                var rows = calls.Concat(visits).Concat(inspections).Concat(repairs).Concat(S.PastInterventions.Where(p => Store.Same(p.ElevatorCode, codImpianto)))
                     .Where(p => !kinds.TryGetValue(typeSearch ?? "", out var kind) || p.Type == kind)
                     .Where(p => (dateLastUpdate == null || (p.Closed ?? p.Opened) > dateLastUpdate) && Store.Matches(search, p.Description, p.ClosingDescription, p.Note))
                     .OrderByDescending(p => p.Closed ?? p.Opened).Skip(Math.Max(index, 0));
@@ -169,20 +176,49 @@ namespace ElevAppServer
             }
         }
 
-        // The participation of the call the key names: work answers what to send back.
-        Results Participation(string deviceId, string ditta, InterventionKey key, Func<Call, Results> work)
+        // Who works on the intervention the key names: a call's resources, a repair's participants (its
+        // owner apart); a visit or an inspection adds its branch here. work answers what to send back.
+        Results Participation(string deviceId, string ditta, InterventionKey key, Func<Team, Results> work)
         {
             lock (S)
             {
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
-                var c = key?.IsCall == true ? S.CallOf(ditta, key.CallYear.Value, key.CallNumber.Value) : null;
-                return c == null ? R(EnResultsType.NoData, null, "Intervento non trovato") : work(c);
+                Team t = null;
+                if (key?.IsCall == true && S.CallOf(ditta, key.CallYear.Value, key.CallNumber.Value) is Call c)
+                    t = new Team
+                    {
+                        Name = $"La chiamata {c.Year}/{c.Number}", Closed = Closed(c), Started = c.State == EnStatoChiamata.Avviata || c.State == EnStatoChiamata.Sospesa,
+                        Assigned = () => c.Assigned, Members = () => c.Resources.Select(r => r.User), Changed = () => c.LastUpdate = DateTime.Now,
+                        Assign = u => { c.Assigned = u; c.State = EnStatoChiamata.Assegnata; },
+                        Join = u => c.Resources.Add(new CallResource { User = u, State = c.State == EnStatoChiamata.Avviata ? EnStatoChiamataRisorsa.Avviata : EnStatoChiamataRisorsa.Accettata }),
+                        Leave = u => c.Resources.RemoveAll(r => Store.Same(r.User, u))
+                    };
+                else if (key?.OrderId != null && S.RepairOf(key.OrderId) is Repair r)
+                    t = new Team
+                    {
+                        Name = "La riparazione " + r.IdCommessa, Closed = r.State == EnStatoRiparazione.Terminata || r.State == EnStatoRiparazione.Chiusa,
+                        Started = r.State == EnStatoRiparazione.Iniziata || r.State == EnStatoRiparazione.Sospesa, Assigned = () => r.Technician,
+                        Members = () => r.Participants.Where(p => !p.Ended).Select(p => p.User), Changed = () => r.LastUpdate = DateTime.Now, Assign = u => r.Technician = u,
+                        Join = u => r.Participants.Add(new RepairParticipant { User = u }), Leave = u => r.Participants.RemoveAll(p => Store.Same(p.User, u))
+                    };
+                return t == null ? R(EnResultsType.NoData, null, "Intervento non trovato") : work(t);
             }
+        }
+
+        sealed class Team
+        {
+            public string Name;
+            public bool Closed, Started;
+            public Func<string> Assigned;
+            public Func<IEnumerable<string>> Members;
+            public Action<string> Assign, Join;
+            public Func<string, int> Leave;
+            public Action Changed;
         }
 
         static bool Closed(Call c) => c.State == EnStatoChiamata.Terminata || c.State == EnStatoChiamata.Chiusa;
 
-        List<Risorsa> Participants(Call c) => c.Resources.Select(r => S.FindUser(r.User)).Where(u => u != null).Select(Wire).ToList();
+        List<Risorsa> Participants(Team t) => t.Members().Select(u => S.FindUser(u)).Where(u => u != null).Select(Wire).ToList();
 
         IEnumerable<User> Technicians() => S.Users.Where(u => u.State == EnStatoUtente.Ready && !u.Flags.Contains("Supervisione"));
 

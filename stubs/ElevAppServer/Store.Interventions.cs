@@ -125,7 +125,7 @@ namespace ElevAppServer
         public string EndedBy { get; set; }
     }
 
-    /// <summary>An intervention done on an elevator before those of Store.Calls, Store.MaintenanceVisits and Store.Inspections.</summary>
+    /// <summary>An intervention done on an elevator before those of Store.Calls, MaintenanceVisits, Inspections and Repairs.</summary>
     public class PastIntervention
     {
         public string CompanyCode { get; set; }
