@@ -415,8 +415,7 @@ namespace ElevAppServer
                 LavoriEseguiti = c.Works.Where(w => !w.Suggested).Select(w => Work(c, w)).ToList(), LavoriSuggeriti = c.Works.Where(w => w.Suggested).Select(w => Work(c, w)).ToList(),
                 UtenteCreazione = c.CreatedBy, DataeOraCreazione = c.Opened, DataLastUpdate = c.LastUpdate,
                 Amministratore = new Amministratore { Code = int.TryParse(e.AdministratorCode, out var admin) ? admin : 0, Descrizione = S.AdministratorOf(e.AdministratorCode, e.CompanyCode)?.Description },
-                PostIt = S.PostItsOf(e).Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList(),
-                PostIt_Amministratore = S.AdministratorPostIts(e.AdministratorCode, e.CompanyCode).Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList()
+                PostIt = S.PostItDetails(e), PostIt_Amministratore = Store.Details(S.AdministratorPostIts(e.AdministratorCode, e.CompanyCode))
             };
         }
 

@@ -53,7 +53,7 @@ namespace ElevAppServer
                     Localita = e.Locality, Prov = e.Prov, Latitudine = e.Latitude, Longitudine = e.Longitude, TipoContratto = e.ContractType,
                     Agente = e.Agent, PresenzaDisabile = e.DisabledPerson, CompanyCode = e.CompanyCode, RisorsaPerManutenzione = S.FindUser(e.Technician)?.Description,
                     CustomerCode = int.TryParse(e.CustomerCode, out var code) ? code : 0,
-                    PostIt = S.PostItsOf(e).Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList(), FermoImpianto = StopState(e),
+                    PostIt = S.PostItDetails(e), FermoImpianto = StopState(e),
                     Cliente = c == null ? null : new Cliente
                     {
                         Code = int.TryParse(c.Code, out var cc) ? cc : 0, Description = c.Description, Address = c.Address, Cap = c.Cap,

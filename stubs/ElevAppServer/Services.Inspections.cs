@@ -325,7 +325,7 @@ namespace ElevAppServer
                 EsitoVisitaIspettiva = i.Outcome, Ente_Codice = body?.Code, Ente_Descrizione = body?.Descrizione, Prescrizioni = i.Prescriptions ?? "",
                 ingegnere = S.Engineers.FirstOrDefault(g => Store.Same(g.Codice, i.EngineerCode)), NomeIngegnere = i.EngineerName,
                 LavoriPrescritti = i.Works.Select(PrescribedWork).ToList(), Verbali = i.Attachments.Select(Attached).ToList(), VerbaliCount = i.Attachments.Count,
-                Firmatario = i.Signer, Firma = S.DocumentOf(i.SignatureDocumentId)?.Data, PostIt = new List<PostIt_Detail>(), DataLastUpdate = i.LastUpdate
+                Firmatario = i.Signer, Firma = S.DocumentOf(i.SignatureDocumentId)?.Data, PostIt = S.PostItDetails(e), DataLastUpdate = i.LastUpdate
             };
         }
 

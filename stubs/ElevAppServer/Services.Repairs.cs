@@ -234,7 +234,7 @@ namespace ElevAppServer
                 IdCommessa = r.IdCommessa, CompanyCode = r.CompanyCode, Tipo = r.Type, DescrizioneTipoDocumento = TypeOf(r)?.Descrizione, Numero = r.Number,
                 Data_Riparazione = r.Date, StatoRiparazione = r.State, StatoRiparazioneRisorsa = r.StateOf(user), RisorsaAssegnata = r.Technician,
                 Impianto = ElevatorDetail(deviceId, r), Impianto_Matricola = e?.Matr, Note = r.Note, DataEsecuzioneLavori = r.Ended,
-                Lavori = r.Works.ToList(), PostIt_Impianti = new List<PostIt_Detail>(), PostIt_Amministratore = new List<PostIt_Detail>(),
+                Lavori = r.Works.ToList(), PostIt_Impianti = S.PostItDetails(e), PostIt_Amministratore = new List<PostIt_Detail>(),
                 Partecipanti = r.Participants.Where(p => !p.Ended).Select(p => new Risorsa { Id = p.User, Descrizione = S.FindUser(p.User)?.Description }).ToList(),
                 Firmatario = r.Signer, Firma = S.DocumentOf(r.SignatureDocument)?.Data, DataLastUpdate = r.LastUpdate
             };

@@ -407,11 +407,11 @@ namespace ElevAppServer
             };
         }
 
-        static Impianto Elevator(Elevator e) => e == null ? new Impianto() : new Impianto
+        Impianto Elevator(Elevator e) => e == null ? new Impianto() : new Impianto
         {
             Codice = e.Code, CodiceDescrittivo = e.Description, Descrizione = e.Description + " - " + e.FullAddress, Indirizzo = e.Address, IndirizzoCompleto = e.FullAddress,
             Cap = e.Cap, Localita = e.Locality, Prov = e.Prov, Latitude = e.Latitude, Longitude = e.Longitude, TipoContratto = e.ContractType, Matricola = e.Matr,
-            ImpiantoFermo = false, PresenzaDisabile = e.DisabledPerson, CompanyCode = e.CompanyCode
+            ImpiantoFermo = S.StopOf(e) != null, PresenzaDisabile = e.DisabledPerson, CompanyCode = e.CompanyCode
         };
 
         VisitaManutenzioneDetail Detail(MaintenanceVisit v)
@@ -429,7 +429,7 @@ namespace ElevAppServer
                 StatoVisitaRisorsa = v.ResourceState, StatoVisitaManutenzioneRisorsa_description = StateText(v.ResourceState), RisorsaAssegnata = S.FindUser(v.Technician)?.Description,
                 Sospesa = v.State == EnStatoVisitaManutenzione.Sospesa, NoteSospensione = v.SuspensionNote, DescrizioneSospensione = v.SuspensionNote, Suggerimenti = v.Suggestion,
                 Firmatario = v.Signer, Firma = S.DocumentOf(v.SignatureDocumentId)?.Data, LavoriEseguiti = v.Works.ToList(), LavoriSuggeriti = v.SuggestedWorks.ToList(), AllegatiCount = v.Attachments.Count,
-                PostIt = new List<PostIt_Detail>(), NoteImpiantoGiroManutenzione = v.Round,
+                PostIt = S.PostItDetails(e), NoteImpiantoGiroManutenzione = v.Round,
                 DataUltimaVisitaManutenzione = last?.Date.ToString("dd/MM/yyyy"), GiorniTraVisite = last == null ? null : ((int)(v.Date.Date - last.Date.Date).TotalDays).ToString(),
                 DataProxVisitaManutenzione = next?.Date.Date, DataProxVisitaManutenzioneDescrizione = next?.Date.ToString("dd/MM/yyyy"),
                 DataProxVisitaSemestrale = nextSem?.Date.Date, DataProxVisitaSemestraleDescrizione = nextSem?.Date.ToString("dd/MM/yyyy")

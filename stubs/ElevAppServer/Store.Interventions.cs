@@ -30,6 +30,11 @@ namespace ElevAppServer
         public List<PostIt> AdministratorPostIts(string administrator, string company) =>
             PostIts.Where(p => p.Done == null && Same(p.AdministratorCode, administrator) && Same(p.CompanyCode, company)).OrderByDescending(p => p.Created).ToList();
 
+        /// <summary>The notes of the elevator (null: none), as the details of its interventions carry them.</summary>
+        public List<PostIt_Detail> PostItDetails(Elevator e) => Details(e == null ? new List<PostIt>() : PostItsOf(e));
+
+        public static List<PostIt_Detail> Details(IEnumerable<PostIt> notes) => notes.Select(p => new PostIt_Detail { Id = p.Id, Text = p.Text, FullText = p.Text, DateCreated = p.Created }).ToList();
+
         /// <summary>The elevator's stop under way, or null when it runs.</summary>
         public ElevatorStop StopOf(Elevator e) =>
             ElevatorStops.FirstOrDefault(s => s.End == null && Same(s.ElevatorCode, e.Code) && Same(s.CompanyCode, e.CompanyCode));
