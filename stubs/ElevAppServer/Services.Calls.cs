@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using RenbeRex.ElevApp.Model;
 using RenbeRex.ElevApp.Services.Model;
+using RenbeRex.Global.Model;
 using RenbeRex.ZenteniaMobile.Model;
 
 namespace ElevAppServer
@@ -340,7 +341,7 @@ namespace ElevAppServer
                 var detail = Detail(c, user);
                 if (refused != null)
                 {
-                    detail.SetValidate(refused);
+                    detail.SetValidate("", refused, EnValidateType.Error);
                     return R(EnResultsType.Error, detail, refused);
                 }
                 c.LastUpdate = DateTime.Now;

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RenbeRex.ElevApp.Services.Model;
+using RenbeRex.Global.Model;
 using RenbeRex.ZenteniaMobile.Model;
 
 namespace ElevAppServer
@@ -267,7 +268,7 @@ namespace ElevAppServer
                 if (refused != null)
                 {
                     var detail = InspectionDetail(i);
-                    detail.SetValidate(refused);
+                    detail.SetValidate("", refused, EnValidateType.Error);
                     return R(EnResultsType.Error, detail, refused);
                 }
                 i.LastUpdate = DateTime.Now;
