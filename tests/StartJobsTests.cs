@@ -74,7 +74,7 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
-        public void J34_Notifications_ListedForTheUser_OpeningOneMarksItRead()
+        public void J34_Notifications_ListedForTheUser_OpeningOneMarksItReadAndOpensItsCall()
         {
             var phone = LoggedIn("tecnico", "tec123");
             phone.Tap("Notifiche");
@@ -84,6 +84,7 @@ namespace GaltaZa.Tests
             Assert.DoesNotContain("Chiamata restituita", screen);
 
             phone.Tap("Sollecito");
+            Assert.True(phone.WaitFor("Cabina ferma al terzo piano", Long), phone.Screen());
             lock (store) Assert.True(store.Notifications.Single(n => n.Title == "Sollecito").Letto);
             lock (store) Assert.False(store.Notifications.Single(n => n.Title == "Chiamata assegnata").Letto);
         }
