@@ -41,12 +41,6 @@ namespace GaltaZa.Tests
         }
 
         // True once the screen no longer shows the text.
-        static bool Gone(Handset phone, string text)
-        {
-            for (var end = DateTime.UtcNow + Long; DateTime.UtcNow < end; phone.Wait(TimeSpan.FromMilliseconds(200)))
-                if (!phone.Screen().Contains(text)) return true;
-            return false;
-        }
 
         Call CallOf(int number) { lock (store) return store.CallOf("DEMO", 2024, number); }
 

@@ -21,12 +21,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        void Open(Handset phone, string item, string expected)
-        {
-            phone.Tap(item);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-        }
-
         [Fact]
         public void J20_Registry_SearchesWithItsFilters_AndTheCardOpensItsDataAndCreationPages()
         {

@@ -20,12 +20,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        static void Open(Handset phone, string row, string expected)
-        {
-            phone.Tap(row);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-        }
-
         // The number of the first element shown so after the line "after".
         static string NumberAfter(Handset phone, string shown, string after)
         {
@@ -38,12 +32,6 @@ namespace GaltaZa.Tests
         }
 
         // True once the screen no longer shows the text.
-        static bool Gone(Handset phone, string text)
-        {
-            for (var end = DateTime.UtcNow + Long; DateTime.UtcNow < end; phone.Wait(TimeSpan.FromMilliseconds(200)))
-                if (!phone.Screen().Contains(text)) return true;
-            return false;
-        }
 
         static void Pick(Handset phone, string after, string row)
         {

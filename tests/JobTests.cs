@@ -41,6 +41,21 @@ namespace GaltaZa.Tests
             phone.Tap("Conn");
         }
 
+        // Taps the item and waits for what it opens.
+        protected static void Open(Handset phone, string item, string expected)
+        {
+            phone.Tap(item);
+            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
+        }
+
+        // True once the screen no longer shows the text; false if the time runs out first.
+        protected static bool Gone(Handset phone, string text)
+        {
+            for (var end = DateTime.UtcNow + Long; DateTime.UtcNow < end; phone.Wait(TimeSpan.FromMilliseconds(200)))
+                if (!phone.Screen().Contains(text)) return true;
+            return false;
+        }
+
         protected Handset LoggedIn(string user, string password)
         {
             var phone = Started();

@@ -20,12 +20,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        void Open(Handset phone, string row, string expected)
-        {
-            phone.Tap(row);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-        }
-
         Repair Repair(string id) { lock (store) return store.RepairOf(id); }
 
         [Fact]

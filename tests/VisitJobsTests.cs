@@ -44,12 +44,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        static void Open(Handset phone, string item, string expected)
-        {
-            phone.Tap(item);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-        }
-
         ElevAppServer.MaintenanceVisit Visit(int id)
         {
             lock (store) return store.MaintenanceVisits.Single(v => v.Id == id);

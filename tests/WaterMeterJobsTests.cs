@@ -26,12 +26,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        static void Open(Handset phone, string row, string expected)
-        {
-            phone.Tap(row);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
-        }
-
         static void Saved(Handset phone, string button, string expected)
         {
             phone.Tap(button);
