@@ -276,8 +276,8 @@ namespace ElevAppServer
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
                 var c = S.CallOf(ditta, anno, numero);
                 if (c == null) return R(EnResultsType.NoData, null, $"Chiamata {anno}/{numero} non trovata");
-                var doc = S.DocumentOf(documentId);
-                if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Documento non caricato: " + documentId);
+                var doc = S.UploadedOf(documentId);
+                if (doc == null) return R(EnResultsType.Error, null, "Documento non caricato: " + documentId);
                 var a = new Attachment { Id = Guid.NewGuid().ToString("N"), DocumentId = doc.Id, FileName = fileName ?? doc.FileName ?? $"allegato{c.Attachments.Count + 1}.jpg", Note = note };
                 c.Attachments.Add(a);
                 c.LastUpdate = DateTime.Now;
@@ -306,10 +306,7 @@ namespace ElevAppServer
             {
                 a = c.Attachments.FirstOrDefault(x => x.Id == id);
                 if (a == null) return "Allegato non trovato: " + id;
-                a.Note = note;
-                if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
-                var doc = S.DocumentOf(a.DocumentId);
-                if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
+                S.Change(a, note, fileName, data);
                 return null;
             });
             lock (S) return r.ResultCode == EnResultsType.OK ? R(EnResultsType.OK, Attached(a)) : r;
@@ -319,8 +316,8 @@ namespace ElevAppServer
         public Results Chiamata_Firma_Aggiungi_Asynk(string deviceId, string idRisorsaCollegata, string ditta, int anno, int numero, string firmatario, string documentId) =>
             Edit(deviceId, ditta, anno, numero, c =>
             {
-                var doc = S.DocumentOf(documentId);
-                if (doc == null || !doc.Complete) return "Firma non caricata: " + documentId;
+                var doc = S.UploadedOf(documentId);
+                if (doc == null) return "Firma non caricata: " + documentId;
                 c.Signer = firmatario;
                 c.SignatureDocumentId = doc.Id;
                 return null;

@@ -133,7 +133,7 @@ namespace ElevAppServer
                 r.Prov = e.Prov;
                 r.Matr = e.Matr;
                 r.Contract_Description = r.Contract_Description ?? e.ContractType;
-                r.Administrator = AdministratorDetails(Administrator(S, e)) ?? new Amministrator_Details();
+                r.Administrator = Accounts.Details(Administrator(S, e)) ?? new Amministrator_Details();
                 r.Customer_Code = int.TryParse(e.CustomerCode, out var cc) ? cc : 0;
                 r.Customer_Description = c?.Description;
                 r.Fee_Amount_tostring = r.Fee_Amount.ToString("C", it);
@@ -146,17 +146,11 @@ namespace ElevAppServer
         internal static Administrator Administrator(Store s, Elevator e) =>
             s.AdministratorOf(e.AdministratorCode ?? s.CustomerOf(e.CustomerCode, e.CompanyCode)?.AdministratorCode, e.CompanyCode);
 
-        internal static Amministrator_Details AdministratorDetails(Administrator a) => a == null ? null : new Amministrator_Details
-        {
-            Code = a.Code, Description = a.Description, Address = a.Address, Cap = a.Cap, Locality = a.Locality, Prov = a.Prov,
-            Tel = a.Tel ?? "", TelMobile = a.TelMobile ?? "", Email = a.Email, CompanyCode = a.CompanyCode
-        };
-
         internal static Elevator_Details Details(Store s, Elevator e) => new Elevator_Details
         {
             Code = e.Code, Agente = e.Agent, Address = e.Address, Cap = e.Cap, Locality = e.Locality, Prov = e.Prov, Matr = e.Matr,
             IsContrattualizzato = !e.Ceased && !string.IsNullOrEmpty(e.ContractType), PresenzaDisabile = e.DisabledPerson,
-            administrator = AdministratorDetails(Administrator(s, e)), CompanyCode = e.CompanyCode,
+            administrator = Accounts.Details(Administrator(s, e)), CompanyCode = e.CompanyCode,
             CustomerCode = int.TryParse(e.CustomerCode, out var c) ? c : 0, DataLastUpdate = e.LastUpdate
         };
     }
@@ -247,7 +241,7 @@ namespace ElevAppServer
                 }).ToList();
                 return R(EnResultsType.Success, new Estimate_Administrator_Details
                 {
-                    Administrator = Any(administratorCode) ? null : ElevatorsService.AdministratorDetails(S.AdministratorOf(administratorCode)),
+                    Administrator = Any(administratorCode) ? null : Accounts.Details(S.AdministratorOf(administratorCode)),
                     Customers = customers, EstimateNumber = customers.Sum(c => c.EstimateNumber), OrdersNumber = customers.Sum(c => c.OrdersNumber)
                 });
             }

@@ -218,8 +218,8 @@ namespace ElevAppServer
         public Results Set_VisitaIspettiva_Allegati_Aggiungi(string deviceId, string ditta, string idRisorsaCollegata, string codImpianto, DateTime datavisita, string codTipoVisita, string filename, string note, string documentId) =>
             OnAttachment(ChangeInspection(deviceId, ditta, codImpianto, datavisita, codTipoVisita, i =>
             {
-                var doc = S.DocumentOf(documentId);
-                if (doc == null || !doc.Complete) return "Documento non caricato: " + documentId;
+                var doc = S.UploadedOf(documentId);
+                if (doc == null) return "Documento non caricato: " + documentId;
                 i.Attachments.Add(new Attachment { Id = Guid.NewGuid().ToString("N"), DocumentId = doc.Id, FileName = filename ?? doc.FileName ?? $"verbale{i.Attachments.Count + 1}.jpg", Note = note });
                 return null;
             }), i => i.Attachments.LastOrDefault());
@@ -233,10 +233,7 @@ namespace ElevAppServer
             {
                 var a = i.Attachments.FirstOrDefault(x => x.Id == id);
                 if (a == null) return "Allegato non trovato: " + id;
-                a.Note = note;
-                if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
-                var doc = S.DocumentOf(a.DocumentId);
-                if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
+                S.Change(a, note, fileName, data);
                 return null;
             }), i => i.Attachments.FirstOrDefault(x => x.Id == id));
 

@@ -186,8 +186,8 @@ namespace ElevAppServer
         public Results Set_Riparazione_Firma_Aggiungi_Asynk(string deviceId, string Ditta, string idRisorsaCollegata, string IdCommessa, string firmatario, string idDocument) =>
             Change(deviceId, IdCommessa, idRisorsaCollegata, (r, user) =>
             {
-                var doc = S.DocumentOf(idDocument);
-                if (doc == null || !doc.Complete) return "Firma non caricata: " + idDocument;
+                var doc = S.UploadedOf(idDocument);
+                if (doc == null) return "Firma non caricata: " + idDocument;
                 r.SignatureDocument = doc.Id;
                 r.Signer = firmatario;
                 return null;

@@ -215,17 +215,17 @@ namespace ElevAppServer
             });
 
         public Results VisitaManutenzione_Allegati_Lista(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita) =>
-            OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v => R(EnResultsType.OK, v.Attachments.Select(Attachment).ToList()));
+            OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v => R(EnResultsType.OK, v.Attachments.Select(Attached).ToList()));
 
         /// <summary>Attaches the document the app uploaded (documentId) to the visit.</summary>
         public Results VisitaManutenzione_Allegati_Aggiungi(string deviceId, string idRisorsaCollegata, string ditta, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, string documentId) =>
             OnVisit(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, v =>
             {
-                var doc = S.DocumentOf(documentId);
-                if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Documento non caricato: " + documentId);
-                var a = new VisitAttachment { Id = Guid.NewGuid().ToString("N"), FileName = fileName ?? doc.FileName, Note = note, DocumentId = doc.Id };
+                var doc = S.UploadedOf(documentId);
+                if (doc == null) return R(EnResultsType.Error, null, "Documento non caricato: " + documentId);
+                var a = new Attachment { Id = Guid.NewGuid().ToString("N"), FileName = fileName ?? doc.FileName, Note = note, DocumentId = doc.Id };
                 v.Attachments.Add(a);
-                return R(EnResultsType.OK, Attachment(a));
+                return R(EnResultsType.OK, Attached(a));
             });
 
         public Results VisitaManutenzione_Allegati_Modifica(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita, string note, string fileName, byte[] data) =>
@@ -233,11 +233,8 @@ namespace ElevAppServer
             {
                 var a = v.Attachments.FirstOrDefault(x => x.Id == id);
                 if (a == null) return R(EnResultsType.NoData, null, "Allegato non trovato: " + id);
-                a.Note = note;
-                if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
-                var doc = S.DocumentOf(a.DocumentId);
-                if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
-                return R(EnResultsType.OK, Attachment(a));
+                S.Change(a, note, fileName, data);
+                return R(EnResultsType.OK, Attached(a));
             });
 
         public Results VisitaManutenzione_Allegati_Elimina(string deviceId, string idRisorsaCollegata, string ditta, string id, string codImpianto, DateTime dataVisita, string codTipoVisita) =>
@@ -261,8 +258,7 @@ namespace ElevAppServer
 
         Results Sign(string idDocument, Action sign)
         {
-            var doc = S.DocumentOf(idDocument);
-            if (doc == null || !doc.Complete) return R(EnResultsType.Error, null, "Firma non caricata: " + idDocument);
+            if (S.UploadedOf(idDocument) == null) return R(EnResultsType.Error, null, "Firma non caricata: " + idDocument);
             sign();
             return R(EnResultsType.OK);
         }
@@ -443,8 +439,6 @@ namespace ElevAppServer
             d.SetValidate("", reason, EnValidateType.Alert);
             return d;
         }
-
-        DocumentoAllegato Attachment(VisitAttachment a) => new DocumentoAllegato { Id = a.Id, IdSource = a.DocumentId, FileName = a.FileName, Name = a.FileName, Note = a.Note, Data = S.DocumentOf(a.DocumentId)?.Data };
 
         internal static DocumentoAllegato Certificate(ElevatorCertificate c) => new DocumentoAllegato { Id = c.Id, IdSource = c.ElevatorCode, FileName = c.FileName, Name = c.Name, Note = c.Note };
 

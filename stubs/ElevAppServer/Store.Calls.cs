@@ -24,6 +24,18 @@ namespace ElevAppServer
             Calls.FirstOrDefault(c => c.Year == year && c.Number == number && (string.IsNullOrEmpty(company) || Same(c.CompanyCode, company)));
 
         public StoredDocument DocumentOf(string id) => Documents.FirstOrDefault(d => d.Id == id);
+
+        /// <summary>The document once all of it has arrived, else null.</summary>
+        public StoredDocument UploadedOf(string id) => DocumentOf(id) is { Complete: true } d ? d : null;
+
+        /// <summary>Changes an attachment's note and name, and its content when data is given.</summary>
+        public void Change(Attachment a, string note, string fileName, byte[] data)
+        {
+            a.Note = note;
+            if (!string.IsNullOrEmpty(fileName)) a.FileName = fileName;
+            var doc = DocumentOf(a.DocumentId);
+            if (data != null && data.Length > 0 && doc != null) { doc.Data = data; doc.Length = data.Length; }
+        }
     }
 
     public class Call
@@ -88,6 +100,7 @@ namespace ElevAppServer
         public string Note { get; set; }
     }
 
+    /// <summary>A call's, visit's or inspection's attachment: the uploaded document (Store.Documents) it shows.</summary>
     public class Attachment
     {
         public string Id { get; set; }

@@ -59,7 +59,7 @@ namespace ElevAppServer
         public DateTime? End { get; set; }
         public List<Lavoro> Works { get; set; } = new List<Lavoro>();
         public List<Lavoro> SuggestedWorks { get; set; } = new List<Lavoro>();
-        public List<VisitAttachment> Attachments { get; set; } = new List<VisitAttachment>();
+        public List<Attachment> Attachments { get; set; } = new List<Attachment>();
         public DateTime LastUpdate { get; set; }
 
         public bool Scheduled => State == EnStatoVisitaManutenzione.Associata;
@@ -72,15 +72,6 @@ namespace ElevAppServer
             LastUpdate = Date < DateTime.Now ? Date : DateTime.Today;
             DaysAgo = null;
         }
-    }
-
-    public class VisitAttachment
-    {
-        public string Id { get; set; }
-        public string FileName { get; set; }
-        public string Note { get; set; }
-        /// <summary>The uploaded document (Store.Documents) it shows.</summary>
-        public string DocumentId { get; set; }
     }
 
     public class ElevatorCertificate
