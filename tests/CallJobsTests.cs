@@ -27,20 +27,11 @@ namespace GaltaZa.Tests
             File.WriteAllBytes(image, bytes);
         }
 
-        // Taps what the screen shows once it shows it (a popup builds its content a moment after it opens).
-        static void Tap(Handset phone, string target)
-        {
-            Assert.True(phone.WaitFor(target, Long), phone.Screen());
-            phone.Tap(target);
-        }
-
         static void Type(Handset phone, string field, string text)
         {
             Assert.True(phone.WaitFor(field, Long), phone.Screen());
             phone.Type(field, text);
         }
-
-        // True once the screen no longer shows the text.
 
         Call CallOf(int number) { lock (store) return store.CallOf("DEMO", 2024, number); }
 
@@ -56,16 +47,6 @@ namespace GaltaZa.Tests
             Tap(phone, row);
             Assert.True(phone.WaitFor("Stato generale chiamata", Long), phone.Screen());
             return phone;
-        }
-
-        // Taps an action; the NFC confirmation comes first, and the elevator's tag confirms it.
-        void WithTag(Handset phone, string action, string elevator)
-        {
-            Tap(phone, action);
-            Assert.True(phone.WaitFor("AVVICINARE LO SMARTPHONE AL TAG NFC", Long), phone.Screen());
-            TagNfc tag;
-            lock (store) tag = store.NfcTags.Single(t => t.Ditta == "DEMO" && t.ExternalCode == elevator);
-            phone.Nfc(tag.Code, "mime", tag.ExternalCode);
         }
 
         [Fact]

@@ -20,8 +20,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        static void See(Handset phone, string text) => Assert.True(phone.WaitFor(text, Long), phone.Screen());
-
         // Opens the card of a row of the list the home tile opens.
         static void Card(Handset phone, string tile, string row)
         {

@@ -31,8 +31,6 @@ namespace GaltaZa.Tests
             return m.Groups[1].Value;
         }
 
-        // True once the screen no longer shows the text.
-
         static void Pick(Handset phone, string after, string row)
         {
             phone.Tap(NumberAfter(phone, "[image ico_search.png]", after));

@@ -13,15 +13,6 @@ namespace GaltaZa.Tests
     /// </summary>
     public class InterventionJobsTests : JobTests
     {
-        // Taps what the screen shows once it shows it (a popup builds its content a moment after it opens).
-        static void Tap(Handset phone, string target)
-        {
-            Assert.True(phone.WaitFor(target, Long), phone.Screen());
-            phone.Tap(target);
-        }
-
-        static void See(Handset phone, string text) => Assert.True(phone.WaitFor(text, Long), phone.Screen());
-
         // The detail of call 2024/14, opened from the user's list of calls.
         Handset Call(Handset phone)
         {

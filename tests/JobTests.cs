@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using GaltaZa.Device;
+using RenbeRex.ElevApp.Model;
 using Xunit;
 
 namespace GaltaZa.Tests
@@ -46,6 +48,25 @@ namespace GaltaZa.Tests
         {
             phone.Tap(item);
             Assert.True(phone.WaitFor(expected, Long), phone.Screen());
+        }
+
+        // Taps what the screen shows once it shows it (a popup builds its content a moment after it opens).
+        protected static void Tap(Handset phone, string target)
+        {
+            Assert.True(phone.WaitFor(target, Long), phone.Screen());
+            phone.Tap(target);
+        }
+
+        protected static void See(Handset phone, string text) => Assert.True(phone.WaitFor(text, Long), phone.Screen());
+
+        // Taps an action; the NFC confirmation comes first, and the elevator's tag confirms it.
+        protected void WithTag(Handset phone, string action, string elevator)
+        {
+            Tap(phone, action);
+            Assert.True(phone.WaitFor("AVVICINARE LO SMARTPHONE AL TAG NFC", Long), phone.Screen());
+            TagNfc tag;
+            lock (store) tag = store.NfcTags.Single(t => t.Ditta == "DEMO" && t.ExternalCode == elevator);
+            phone.Nfc(tag.Code, "mime", tag.ExternalCode);
         }
 
         // True once the screen no longer shows the text; false if the time runs out first.

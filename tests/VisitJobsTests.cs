@@ -25,14 +25,11 @@ namespace GaltaZa.Tests
             System.IO.File.WriteAllBytes(image, bytes);
         }
 
-        // Taps an action of the visit; the NFC confirmation comes first, and the elevator's tag confirms it.
+        // Taps an action of the visit with the elevator's tag, and waits for what it gives.
         void WithTag(Handset phone, string action, string elevator, string expected)
         {
-            Open(phone, action, "AVVICINARE LO SMARTPHONE AL TAG NFC");
-            TagNfc tag;
-            lock (store) tag = store.NfcTags.First(t => t.Ditta == "DEMO" && t.ExternalCode == elevator);
-            phone.Nfc(tag.Code, "mime", tag.ExternalCode);
-            Assert.True(phone.WaitFor(expected, Long), phone.Screen());
+            WithTag(phone, action, elevator);
+            See(phone, expected);
         }
 
         Handset Opened(string entry, string expected)
