@@ -239,8 +239,8 @@ namespace ElevAppServer
                 if (S.UserOfDevice(deviceId) == null) return NotLoggedIn();
                 var c = S.CallOf(ditta, anno, numero);
                 if (c == null) return R(EnResultsType.NoData, null, $"Chiamata {anno}/{numero} non trovata");
-                if (!S.WorkItems.Any(w => Store.Same(w.Family, famiglia) && Store.Same(w.Code, descrSint))) return R(EnResultsType.Error, null, $"Lavoro sconosciuto: {famiglia}-{descrSint}");
-                int day = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+                if (S.WorkItemOf(famiglia, descrSint) == null) return R(EnResultsType.Error, null, $"Lavoro sconosciuto: {famiglia}-{descrSint}");
+                int day = Store.DateInt(DateTime.Today);
                 var work = new CallWork
                 {
                     Day = day, Row = c.Works.Where(w => w.Day == day).Select(w => w.Row).DefaultIfEmpty().Max() + 1, Suggested = suggeriti,
@@ -257,7 +257,7 @@ namespace ElevAppServer
             {
                 var work = c.Works.FirstOrDefault(w => w.Day == datalavoro && w.Row == numRigaLavoro);
                 if (work == null) return $"Lavoro {datalavoro}/{numRigaLavoro} non trovato";
-                if (!S.WorkItems.Any(w => Store.Same(w.Family, famiglia) && Store.Same(w.Code, descrSint))) return $"Lavoro sconosciuto: {famiglia}-{descrSint}";
+                if (S.WorkItemOf(famiglia, descrSint) == null) return $"Lavoro sconosciuto: {famiglia}-{descrSint}";
                 work.Family = famiglia;
                 work.Code = descrSint;
                 work.Description = descrCompleta;
@@ -420,7 +420,7 @@ namespace ElevAppServer
         Lavoro Work(Call c, CallWork w) => new Lavoro
         {
             LvDatL = w.Day, LvNRig = w.Row, LvProg = c.Number, CodiceImpianto = c.ElevatorCode, DescrizioneSinteticaConSostituzioni = w.Description, Note = w.Note,
-            Famiglia = new FamigliaLavoro { CodeFamiglia = w.Family, Code = w.Code, Descrizione = S.WorkItems.FirstOrDefault(x => Store.Same(x.Family, w.Family) && Store.Same(x.Code, w.Code))?.Descrizione }
+            Famiglia = new FamigliaLavoro { CodeFamiglia = w.Family, Code = w.Code, Descrizione = S.WorkItemOf(w.Family, w.Code)?.Descrizione }
         };
 
         DocumentoAllegato Attached(Attachment a) => new DocumentoAllegato

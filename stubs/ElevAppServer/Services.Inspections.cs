@@ -173,8 +173,8 @@ namespace ElevAppServer
             CallWork work = null;
             var r = ChangeInspection(deviceId, ditta, codImpianto, dataVisita, codTipoVisita, i =>
             {
-                if (lavoro == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.CodeFamiglia) && Store.Same(w.Code, lavoro.Code))) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
-                int day = int.Parse(DateTime.Now.ToString("yyyyMMdd"));
+                if (lavoro == null || S.WorkItemOf(lavoro.CodeFamiglia, lavoro.Code) == null) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
+                int day = Store.DateInt(DateTime.Today);
                 work = new CallWork { Day = day, Row = i.Works.Where(w => w.Day == day).Select(w => w.Row).DefaultIfEmpty().Max() + 1, Family = lavoro.CodeFamiglia, Code = lavoro.Code, Description = lavoro.Descrizione, Note = note };
                 i.Works.Add(work);
                 return null;
@@ -192,7 +192,7 @@ namespace ElevAppServer
             {
                 var work = i.Works.FirstOrDefault(w => w.Day == datalavoro && w.Row == numRigaLavoro);
                 if (work == null) return $"Lavoro {datalavoro}/{numRigaLavoro} non trovato";
-                if (lavoro == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.CodeFamiglia) && Store.Same(w.Code, lavoro.Code))) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
+                if (lavoro == null || S.WorkItemOf(lavoro.CodeFamiglia, lavoro.Code) == null) return $"Lavoro sconosciuto: {lavoro?.CodeFamiglia}-{lavoro?.Code}";
                 work.Family = lavoro.CodeFamiglia;
                 work.Code = lavoro.Code;
                 work.Description = lavoro.Descrizione;
@@ -294,7 +294,7 @@ namespace ElevAppServer
                 Impianto_Matricola = e.Matr, Impianto_TipoContratto = e.ContractType, Impianto_PresenzaDisabile = e.DisabledPerson,
                 Impianto_Latitude = e.Latitude, Impianto_Longitude = e.Longitude, Cliente_NomeCompleto = S.CustomerOf(e.CustomerCode, e.CompanyCode)?.Description,
                 RisorsaPerManutenzione = S.FindUser(e.Technician ?? "")?.Description, RisorsaAssegnata = S.FindUser(i.Technician ?? "")?.Description, IDRisorsaAssegnata = i.Technician,
-                Visita_Data = i.Date, Visita_Data_int = int.Parse(i.Date.ToString("yyyyMMdd")), CodiceTipo = i.TypeCode, Visita_Tipo_ToString = InspectionTypeOf(i)?.Descrizione ?? i.TypeCode,
+                Visita_Data = i.Date, Visita_Data_int = Store.DateInt(i.Date), CodiceTipo = i.TypeCode, Visita_Tipo_ToString = InspectionTypeOf(i)?.Descrizione ?? i.TypeCode,
                 Stato = i.State, Stato_Descrizione = InspectionStateText(i.State), StatoVisitaIspettiva_description = InspectionStateText(i.State), NoteSospensione = i.SuspensionNotes,
                 PostIt = new List<PostIt_Detail>(), DataLastUpdate = i.LastUpdate
             };
@@ -309,7 +309,7 @@ namespace ElevAppServer
             return new VisitaIspettivaDetail
             {
                 CompanyCode = i.CompanyCode, TipoVisita = i.TypeCode, TipoVisita_Descrizione = type?.Descrizione, Ordinaria = type?.VisOrdinaria ?? false, Semestrale = type?.VisSemestrale ?? false,
-                DataVisita = i.Date, DataVisita_int = int.Parse(i.Date.ToString("yyyyMMdd")),
+                DataVisita = i.Date, DataVisita_int = Store.DateInt(i.Date),
                 Impianto = new Impianto
                 {
                     Codice = e.Code, CodiceDescrittivo = e.Description, Descrizione = e.Description + " - " + e.FullAddress, Indirizzo = e.Address, IndirizzoCompleto = e.FullAddress,
@@ -330,7 +330,7 @@ namespace ElevAppServer
         Lavoro_Prescritto PrescribedWork(CallWork w) => new Lavoro_Prescritto
         {
             LvDatL = w.Day, LvNRig = w.Row, DescrizioneSinteticaConSostituzioni = w.Description, Note = w.Note,
-            Famiglia = new FamigliaLavoro { CodeFamiglia = w.Family, Code = w.Code, Descrizione = S.WorkItems.FirstOrDefault(x => Store.Same(x.Family, w.Family) && Store.Same(x.Code, w.Code))?.Descrizione }
+            Famiglia = new FamigliaLavoro { CodeFamiglia = w.Family, Code = w.Code, Descrizione = S.WorkItemOf(w.Family, w.Code)?.Descrizione }
         };
     }
 }

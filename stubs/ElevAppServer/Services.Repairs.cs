@@ -152,7 +152,7 @@ namespace ElevAppServer
                 Lavoro_Componenti added = null;
                 var res = Change(deviceId, IdCommessa, IdRisorsa, (r, user) =>
                 {
-                    if (lavoro?.Famiglia == null || !S.WorkItems.Any(w => Store.Same(w.Family, lavoro.Famiglia.CodeFamiglia) && Store.Same(w.Code, lavoro.Famiglia.Code)))
+                    if (lavoro?.Famiglia == null || S.WorkItemOf(lavoro.Famiglia.CodeFamiglia, lavoro.Famiglia.Code) == null)
                         return "Lavoro sconosciuto: " + lavoro?.Famiglia?.CodeFamiglia + "-" + lavoro?.Famiglia?.Code;
                     r.Works.Add(added = new Lavoro_Componenti
                     {

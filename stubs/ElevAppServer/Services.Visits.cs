@@ -71,7 +71,7 @@ namespace ElevAppServer
                 var from = FromPoint(userId, null);
                 return R(EnResultsType.Success, RoundOf(userId, null, dataLastUpdate).Select(v => new Cache_Intervento_VisitaManutenzione
                 {
-                    id = v.Id, idRiga = v.IdRiga, codImpianto = v.ElevatorCode, tipo = v.Type, data = DateInt(v.Date), codiceditta = v.CompanyCode, deviceId = deviceId,
+                    id = v.Id, idRiga = v.IdRiga, codImpianto = v.ElevatorCode, tipo = v.Type, data = Store.DateInt(v.Date), codiceditta = v.CompanyCode, deviceId = deviceId,
                     codicecliente = int.TryParse(S.ElevatorOf(v.ElevatorCode, v.CompanyCode)?.CustomerCode, out var c) ? c : (int?)null,
                     dateModify = v.LastUpdate, dateCreated = v.LastUpdate, userId = v.Technician, StatoVisita = v.State, Intervento = Item(v, from)
                 }).ToList());
@@ -189,7 +189,7 @@ namespace ElevAppServer
                 var works = suggeriti ? v.SuggestedWorks : v.Works;
                 lavoro.CodiceImpianto = v.ElevatorCode;
                 lavoro.Note = note;
-                lavoro.LvDatL = DateInt(DateTime.Today);
+                lavoro.LvDatL = Store.DateInt(DateTime.Today);
                 lavoro.LvNRig = v.Works.Concat(v.SuggestedWorks).Select(w => w.LvNRig).DefaultIfEmpty().Max() + 1;
                 lavoro.LvProg = works.Count + 1;
                 works.Add(lavoro);
@@ -315,7 +315,7 @@ namespace ElevAppServer
                 var e = S.ElevatorOf(i.ElevatorCode, i.CompanyCode);
                 return R(EnResultsType.OK, new VisitaIspettivaDetail
                 {
-                    CompanyCode = i.CompanyCode, Impianto = Elevator(e), DataVisita = i.Date, DataVisita_int = DateInt(i.Date), EnTipoVisita = i.Type, TipoVisita_Descrizione = i.TypeDescription,
+                    CompanyCode = i.CompanyCode, Impianto = Elevator(e), DataVisita = i.Date, DataVisita_int = Store.DateInt(i.Date), EnTipoVisita = i.Type, TipoVisita_Descrizione = i.TypeDescription,
                     EsitoVisitaIspettiva = i.Outcome, Ente_Codice = i.AgencyCode, Ente_Descrizione = i.Agency, NomeIngegnere = i.Engineer,
                     Verbali = i.Reports.Select(Certificate).ToList(), VerbaliCount = i.Reports.Count
                 });
@@ -350,7 +350,6 @@ namespace ElevAppServer
             return Math.Round(2 * R * Math.Asin(Math.Sqrt(h)), 2);
         }
 
-        static int DateInt(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
 
         static string StateText(EnStatoVisitaManutenzione s) => s switch
         {
@@ -393,7 +392,7 @@ namespace ElevAppServer
                 Impianto_TipoContratto = e.ContractType, Impianto_Latitude = e.Latitude, Impianto_Longitude = e.Longitude, Impianto_PresenzaDisabile = e.DisabledPerson,
                 Cliente_NomeCompleto = S.CustomerOf(e.CustomerCode, e.CompanyCode)?.Description, amministratore_Code = int.TryParse(a?.Code, out var ac) ? ac : (int?)null, amministratore_Descrizione = a?.Description,
                 Stato = v.State, StatoVisitaManutenzione_description = StateText(v.State), StatoVisitaRisorsa = v.ResourceState, StatoVisitaManutenzioneRisorsa_description = StateText(v.ResourceState),
-                CodiceTipo = v.Type, Visita_Tipo = Kind(type), Visita_Tipo_ToString = type?.Desc, Visita_Data = v.Date, Visita_Data_int = DateInt(v.Date), DataPrevista = v.Date,
+                CodiceTipo = v.Type, Visita_Tipo = Kind(type), Visita_Tipo_ToString = type?.Desc, Visita_Data = v.Date, Visita_Data_int = Store.DateInt(v.Date), DataPrevista = v.Date,
                 meseProssimaVisita = v.Date.Month, annoProssimaVisita = v.Date.Year, tipoGiro = v.Round == null ? (int?)null : v.RoundKind, DescrizioneGiroAutomatico = v.Round,
                 NoteSospensione = v.SuspensionNote, RisorsaAssegnata = S.FindUser(v.Technician)?.Description, DataLastUpdate = v.LastUpdate,
                 OrderField = v.Date.ToString("yyyyMMdd") + e.Description, distance = from == null ? (double?)null : Km(from, e),
@@ -421,7 +420,7 @@ namespace ElevAppServer
                 CompanyCode = v.CompanyCode, CustomerCode = int.TryParse(e?.CustomerCode, out var c) ? c : 0, Impianto = Elevator(e),
                 Amministratore = new Amministratore { Code = int.TryParse(a?.Code, out var ac) ? ac : 0, Descrizione = a?.Description, Email = a?.Email },
                 TipoVisita = v.Type, TipoVisita_Descrizione = type?.Desc, EnTipoVisita = Kind(type), Ordinaria = type?.VisManOrdinaria == true, Semestrale = type?.VisManSemestrale == true,
-                DataVisita = v.Date, DataVisita_int = DateInt(v.Date), StatoVisita = v.State, StatoVisitaManutenzione_description = StateText(v.State), StatoVisita_description = StateText(v.State),
+                DataVisita = v.Date, DataVisita_int = Store.DateInt(v.Date), StatoVisita = v.State, StatoVisitaManutenzione_description = StateText(v.State), StatoVisita_description = StateText(v.State),
                 StatoVisitaRisorsa = v.ResourceState, StatoVisitaManutenzioneRisorsa_description = StateText(v.ResourceState), RisorsaAssegnata = S.FindUser(v.Technician)?.Description,
                 Sospesa = v.State == EnStatoVisitaManutenzione.Sospesa, NoteSospensione = v.SuspensionNote, DescrizioneSospensione = v.SuspensionNote, Suggerimenti = v.Suggestion,
                 Firmatario = v.Signer, Firma = S.DocumentOf(v.SignatureDocumentId)?.Data, LavoriEseguiti = v.Works.ToList(), LavoriSuggeriti = v.SuggestedWorks.ToList(), AllegatiCount = v.Attachments.Count,

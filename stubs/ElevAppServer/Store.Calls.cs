@@ -23,6 +23,8 @@ namespace ElevAppServer
         public Call CallOf(string company, int year, int number) =>
             Calls.FirstOrDefault(c => c.Year == year && c.Number == number && (string.IsNullOrEmpty(company) || Same(c.CompanyCode, company)));
 
+        public WorkItem WorkItemOf(string family, string code) => WorkItems.FirstOrDefault(w => Same(w.Family, family) && Same(w.Code, code));
+
         public StoredDocument DocumentOf(string id) => Documents.FirstOrDefault(d => d.Id == id);
 
         /// <summary>The document once all of it has arrived, else null.</summary>

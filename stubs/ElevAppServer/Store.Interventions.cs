@@ -67,7 +67,7 @@ namespace ElevAppServer
             return null;
         }
 
-        public static int? Day(DateTime? d) => d == null ? (int?)null : d.Value.Year * 10000 + d.Value.Month * 100 + d.Value.Day;
+        public static int? Day(DateTime? d) => d == null ? (int?)null : Store.DateInt(d.Value);
 
         public bool Is(InterventionKey k)
         {

@@ -60,6 +60,9 @@ namespace ElevAppServer
 
         public static bool Same(string a, string b) => string.Equals(a?.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 
+        /// <summary>The day as the app's yyyyMMdd number.</summary>
+        public static int DateInt(DateTime d) => d.Year * 10000 + d.Month * 100 + d.Day;
+
         /// <summary>The device's record, made on first contact.</summary>
         public Device DeviceOf(string deviceId)
         {
