@@ -58,7 +58,7 @@ namespace GaltaZa.Tests
             Pick(phone, "Impianto:", "Via Dante 3 - 20900 Monza (MB) (IMP004)");
             Pick(phone, "Tipo visita:", "Visita semestrale");
             phone.Tap("Salva");
-            Assert.True(phone.WaitFor("alert: Creazione visita | Creata visita ispettiva", Long), phone.Screen());
+            Assert.True(phone.WaitFor("alert: Creazione visita | Creata visita ispettiva Semestrale", Long), phone.Screen());
             Assert.Contains("impianto:MB-DANTE-3 di Via Dante 3 - 20900 Monza (MB)", phone.Screen());
             phone.Answer("Chiudi");
             var today = "Data visita: " + DateTime.Today.ToString("dd/MM/yyyy");

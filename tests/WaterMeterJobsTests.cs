@@ -136,6 +136,19 @@ namespace GaltaZa.Tests
             phone.Tap("Invia Dati");
             Assert.True(phone.WaitFor("Invio dei dati ad QuaneLix fallito", Long), phone.Screen());
             lock (store) Assert.Null(store.WaterMeters.Single(m => m.Codice == "103").ReadingOf(DateTime.Now.Year, 1));
+
+            // Pulisci Dati empties the chosen periods, so the quarter can be chosen again.
+            phone.Answer("OK");
+            phone.Tap("Pulisci Dati");
+            Assert.True(phone.WaitFor("Sei sicuro di voler eliminare i dati?", Long), phone.Screen());
+            phone.Answer("SI");
+            Assert.True(phone.WaitFor("Dati eliminati con successo", Long), phone.Screen());
+            phone.Answer("Cancel");
+            phone.Tap("Seleziona Tutti");
+            phone.Tap("Scarica Dati");
+            Assert.True(phone.WaitFor("Periodo da rilevare", Long), phone.Screen());
+            phone.Tap("image ico_search.png");
+            Assert.True(phone.WaitFor("row: Gen-Feb-Mar", Long), phone.Screen());
         }
     }
 }

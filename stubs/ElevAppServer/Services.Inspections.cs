@@ -309,6 +309,7 @@ namespace ElevAppServer
             return new VisitaIspettivaDetail
             {
                 CompanyCode = i.CompanyCode, TipoVisita = i.TypeCode, TipoVisita_Descrizione = type?.Descrizione, Ordinaria = type?.VisOrdinaria ?? false, Semestrale = type?.VisSemestrale ?? false,
+                EnTipoVisita = type?.VisSemestrale == true ? EnTipoVisita.Semestrale : type?.VisOrdinaria == true ? EnTipoVisita.Ordinaria : EnTipoVisita.NonSpecificata,
                 DataVisita = i.Date, DataVisita_int = Store.DateInt(i.Date),
                 Impianto = new Impianto
                 {

@@ -195,11 +195,10 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
         /// </summary>
         private void ResetDefaultParameters()
         {
-            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.LettureContatori_DataDa, "", ElevApp.Model.EnDeviceParameterFuncion.LettureContatori);
-            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.LettureContatori_TipoData, "", ElevApp.Model.EnDeviceParameterFuncion.LettureContatori);
-            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.LettureContatori_DataA, "", ElevApp.Model.EnDeviceParameterFuncion.LettureContatori);
-            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.LettureContatori_PeriodoSelezionato, "", ElevApp.Model.EnDeviceParameterFuncion.LettureContatori);
-            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.LettureContatori_DescrizionePeriodo, "", ElevApp.Model.EnDeviceParameterFuncion.LettureContatori);
+            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.USER_NAME, "", ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.USER_MAIL, "", ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.USER_SOCIETA, "", ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
+            App.BL.Set_DeviceParameter(ElevApp.Model.EnDeviceParameter.USER_USERNAME, "", ElevApp.Model.EnDeviceParameterFuncion.Salva_IMEI_e_nome);
         }
 
         private void InviaDati()
