@@ -41,8 +41,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
 
         public Results Get_Estimate_Count(string deviceId, string ImpiantoCodice)
         {
-            this.Open();
-            return client.Get_Estimate_Count(deviceId, ImpiantoCodice);
+            return null;
         }
 
         /// <summary>

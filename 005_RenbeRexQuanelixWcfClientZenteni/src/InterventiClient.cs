@@ -734,8 +734,7 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
 
         public Results Get_List_TipoVisitaIspettiva(string deviceId, string ditta, string idRisorsaCollegata)
         {
-            Open();
-            return client.Get_List_TipoVisitaIspettivacc(deviceId, ditta, idRisorsaCollegata);
+            return null;
         }
 
         /// <summary>

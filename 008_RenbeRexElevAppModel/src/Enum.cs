@@ -167,8 +167,6 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         Inventario_CodiceMagazzino = 63,
         [EnumMember]
-        Inventario_Rilevazione = 64,
-        [EnumMember]
         LettureContatori_DataA = 65,
         [EnumMember]
         LettureContatori_DataDa = 66,
@@ -186,8 +184,6 @@ namespace RenbeRex.ElevApp.Model
         MagazzinoDaCaricare = 72,
         [EnumMember]
         MagazzinoDaScaricare = 73,
-        [EnumMember]
-        MagazzinoDiScarico = 74,
         [EnumMember]
         MagazzinoPerScarico = 75,
         [EnumMember]
@@ -210,14 +206,6 @@ namespace RenbeRex.ElevApp.Model
         Page_Elenco_Barcode_CheckDigit = 84,
         [EnumMember]
         Page_VisitaManutenzione_Giro_Elenco_OrdinaPer = 85,
-        [EnumMember]
-        PeriodoBimestraleDispari = 86,
-        [EnumMember]
-        PeriodoBimestralePari = 87,
-        [EnumMember]
-        PeriodoMensile = 88,
-        [EnumMember]
-        PeriodoTrimestrale = 89,
         [EnumMember]
         ProponiQuantitaInInventario = 90,
         [EnumMember]
@@ -273,17 +261,13 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         USER_USERNAME = 116,
         [EnumMember]
-        UltimaConfermaDPI = 117,
-        [EnumMember]
         UltimaDataRilevazioneConsumi = 118,
         [EnumMember]
         UltimoPopUpDPI = 119,
         [EnumMember]
         UsaCacheGiroImpianti = 120,
         [EnumMember]
-        UsaDisconesso_Chiamate = 121,
-        [EnumMember]
-        ZenteniaApp_MAGAZZINO_PERSCARICOINTERVENTO = 122
+        UsaDisconesso_Chiamate = 121
     }
 
     /// <summary>
@@ -328,8 +312,6 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         ElencoImpianti = 16,
         [EnumMember]
-        EsportaParametriAndroid = 17,
-        [EnumMember]
         FINE = 18,
         [EnumMember]
         GetImpianto = 19,
@@ -345,10 +327,6 @@ namespace RenbeRex.ElevApp.Model
         MagazzinoCausali = 24,
         [EnumMember]
         MagazzinoImpostazioniRicercaArticolo = 25,
-        [EnumMember]
-        Mantenimento = 26,
-        [EnumMember]
-        Mobile = 27,
         [EnumMember]
         Msol07_MaterialiUtilizzati = 28,
         [EnumMember]

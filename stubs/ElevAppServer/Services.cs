@@ -1,5 +1,5 @@
 // The operations the app calls, done over the Store. Each answers with the ResultCode its caller
-// in the app checks (see notes/server-operations.md section 2): LoginPage and GetDataLogin check
+// in the app checks (see ../shared/notes/server-operations.md section 2): LoginPage and GetDataLogin check
 // Success, Client_System and Client_TempiRisorse check InfoMessage, Client_Notifiche checks OK.
 // Operations whose caller checks no code answer Success. The rest of each contract is in NotImplemented.cs.
 using System;

@@ -30,9 +30,11 @@ namespace RenbeRex.GaltaZa.Control
         {
         }
 
-        public LabelValue_List(string label, string value, LineBreakMode lineBreakMode = LineBreakMode.TailTruncation)
+        public LabelValue_List(string label, string value, Image ctrlImg, LineBreakMode lineBreakMode = LineBreakMode.TailTruncation)
             : this(null, label, value, false, lineBreakMode, Color.Transparent)
         {
+            if (ctrlImg != null)
+                ((StackLayout)this.Content).Children.Insert(0, ctrlImg);
         }
 
         public LabelValue_List(string NameNameProperty, string Title, string Value, bool Evidenziato, LineBreakMode lineBreakMode, Color ColorEvidenziato)

@@ -46,6 +46,10 @@ namespace RenbeRex.GaltaZa.Control
 			: this(Title, Value, Placeholder, BorderColor, null, null, null)
 		{
 		}
+		public TextBox(string Title, string Value, string Placeholder, Color BorderColor, int? height)
+			: this(Title, Value, Placeholder, BorderColor, height, null)
+		{
+		}
 		public TextBox(string Title, string Value, string Placeholder, Color BorderColor, int? height, int? width)
 			: this(Title, Value, Placeholder, BorderColor, height, width, null)
 		{

@@ -143,7 +143,7 @@ namespace RenbeRex.GaltaZa.Pages
                             }
                             catch (Exception ex)
                             {
-                                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString(), null);
+                                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString());
                             }
                         }
                         return false; //non admetere timer
@@ -152,7 +152,7 @@ namespace RenbeRex.GaltaZa.Pages
             }
             catch (Exception ex)
             {
-                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString(), null);
+                RenbeRex.GaltaZa.MasterDetail.App.InsertLog(this.ContentModalPage.ToString(), ex.ToString());
             }
             base.OnAppearing();
         }

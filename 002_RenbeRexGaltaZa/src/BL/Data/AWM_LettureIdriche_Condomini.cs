@@ -149,9 +149,9 @@ namespace RenbeRex.GaltaZa.BL.Data
         {
             lock (locker)
             {
-                // Filtering needs a non-null filter; a building with no RagioneSociale matches only
-                // the empty filter. Sorting by Codice is done after the rows are loaded.
-                return database.Table<LettureIdriche_Condominio>().Select(i => i).Where(M => M.Zona == zona && (M.RagioneSociale ?? "").ToLower().Contains(filter.ToLower())).ToList().OrderBy(M => M.Codice).ToList();
+                // Filtering needs a non-null filter. Sorting by Codice is done after the rows are
+                // loaded.
+                return database.Table<LettureIdriche_Condominio>().Select(i => i).Where(M => M.Zona == zona && M.RagioneSociale.ToLower().Contains(filter.ToLower())).ToList().OrderBy(M => M.Codice).ToList();
             }
         }
 

@@ -25,8 +25,9 @@ namespace RenbeRex.GaltaZa.BL.Data
         {
             lock (locker)
             {
-                // Returns the newest row, or null when the table is empty.
-                return database.Table<LettureIdriche_ParametriCalcolo>().OrderByDescending(M => M.DateLastUpdate).FirstOrDefault();
+                // There is no ordering, so if the table holds several rows any one may come back.
+                // Returns null when the table is empty.
+                return database.Table<LettureIdriche_ParametriCalcolo>().FirstOrDefault();
             }
         }
 

@@ -56,11 +56,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             // The description always starts empty rather than from chiamataDetail, so each save
             // sends only what was typed on this page.
-            TxtDescrizione = new TextBox(RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "TxtDescrizione", "Descrizione"), "", "", Xamarin.Forms.Color.Gray);
+            TxtDescrizione = new TextBox(RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "TxtDescrizione", "Descrizione"), "", "", Xamarin.Forms.Color.Gray, 1000);
 
             // This note box is never added to ContentInput, so it is saved unchanged with the
             // value loaded from chiamataDetail.Motivazione_Note.
-            txtMotivazioneNote = new TextBox(RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "txtMotivazioneNote", "CondizioneArrivoMotivazione"), chiamataDetail.Motivazione_Note, "", Xamarin.Forms.Color.Gray);
+            txtMotivazioneNote = new TextBox(RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "txtMotivazioneNote", "CondizioneArrivoMotivazione"), chiamataDetail.Motivazione_Note, "", Xamarin.Forms.Color.Gray, 1000);
 
             ddlMotivazione = new TextBoxSearch(true, RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "ddlMotivazione", "Motivazione"), chiamataDetail.Motivazione, "SearchPage_Motivazione", "Motivazione", false);
             ddlMotivazione.binding += DdlMotivazione_binding;

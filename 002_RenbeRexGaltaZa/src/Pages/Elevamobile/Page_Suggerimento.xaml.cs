@@ -1,7 +1,6 @@
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.ZenteniaMobile.Model;
 using System;

@@ -344,7 +344,7 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
 
 
             var data = App.BL.Client.client_LettureIdriche
-                .List_Condomini("0", zonaSelezionata.Codice, filter, null);
+                .List_Condomini("0", zonaSelezionata.Codice, filter);
 
             // With the switch on, the result is replaced by the zone's non-completed list, which
             // takes no filter argument.

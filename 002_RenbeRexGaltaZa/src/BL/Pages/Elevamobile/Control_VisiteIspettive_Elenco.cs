@@ -176,47 +176,47 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 						}
 
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblCliente", "Cliente"),
 							value: visitaItem.Cliente_NomeCompleto
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblTipoContratto", "Tipo Contratto"),
 							value: visitaItem.Impianto_TipoContratto
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblRisorsaPerManutenzione", "Risorsa per manutenzione"),
 							value: visitaItem.RisorsaPerManutenzione
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblProssimaVisitaManutenzioneProgrammata", "Prossima visita manutenzione programmata:"),
 							value: visitaItem.DataProxVisitaManutenzioneDescrizione, lineBreakMode: LineBreakMode.WordWrap
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblGiorniTraVisite", "Giorni Tra Visite:"),
 							value: visitaItem.GiorniTraVisite
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblMatricola_", "Matricola:"),
 							value: visitaItem.Impianto_Matricola
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblCodFabbr", "Cod Fabbr:"),
 							value: visitaItem.Impianto_CodFabbr
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblDataProxxVisitaSem", "Data Prossima Visita Sem:"),
 							value: visitaItem.DataProxVisitaSemestraleDescrizione, lineBreakMode: LineBreakMode.WordWrap
 							));
 
-						centralStack.Children.Add(new LabelValue_List(
+						centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblDataUltiVisMan", "Data ultima Visita Manutenzione:"),
 							value: visitaItem.DataUltimaVisitaManutenzione, lineBreakMode: LineBreakMode.WordWrap
 							));
@@ -225,7 +225,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 						// here.
 						foreach (PostIt_Detail obj in visitaItem.PostIt)
 						{
-							centralStack.Children.Add(new LabelValue_List(
+							centralStack.Children.Add(new LabelValue_List(ctrlImg: null,
 							label: App.BL.Get_LabelText(this, "lblPostIt", "Post-IT:"),
 							value: obj.Text, lineBreakMode: LineBreakMode.WordWrap
 							));

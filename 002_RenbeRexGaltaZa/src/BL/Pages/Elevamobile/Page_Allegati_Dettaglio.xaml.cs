@@ -2,7 +2,6 @@ using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ZenteniaMobile.Model;
 using System;

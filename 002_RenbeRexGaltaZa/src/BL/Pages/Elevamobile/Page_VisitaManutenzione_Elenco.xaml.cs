@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
 using System.Collections.Generic;
-using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Base;
 using RenbeRex.GaltaZa.Data;
 using System.Threading.Tasks;

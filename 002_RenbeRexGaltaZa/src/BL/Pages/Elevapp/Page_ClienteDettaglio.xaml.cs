@@ -5,7 +5,6 @@ using RenbeRex.GaltaZa.BL.Control;
 using RenbeRex.GaltaZa.Control;
 using RenbeRex.GaltaZa.Data;
 using RenbeRex.GaltaZa.MasterDetail;
-using RenbeRex.GaltaZa.MasterDetail;
 using RenbeRex.GaltaZa.Model;
 using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ElevApp.Model;
