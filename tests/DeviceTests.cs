@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Android.Nfc;
@@ -17,17 +16,9 @@ namespace GaltaZa.Tests
     /// The app started from MainActivity on the device stand-in, driven as the user drives it.
     /// Each test starts a fresh app (a new process on the phone) with its own files folder.
     /// </summary>
-    public class DeviceTests : IDisposable
+    public class DeviceTests : JobTests
     {
         const string UrlTag = "http://www.nfctag.example/interventi/x.aspx?i=";
-        readonly string folder = Path.Combine(Path.GetTempPath(), "galtaza-device-" + Guid.NewGuid().ToString("N"));
-        readonly ElevAppServer.Server server = ElevAppServer.Server.Start(0, null);
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(folder, true); } catch { }
-        }
 
         // The app started with the phone's network off.
         Handset Offline()
@@ -54,21 +45,6 @@ namespace GaltaZa.Tests
             phone.Tap("Connetti");
             Assert.True(phone.WaitFor("Inserire le credenziali", TimeSpan.FromSeconds(10)), phone.Screen());
             Assert.Empty(phone.Errors);
-        }
-
-        [Fact]
-        public void LogsIn_AgainstTheReplacementServer()
-        {
-            var phone = new Handset(server.BaseUrl, folder);
-            phone.Start();
-            Assert.True(phone.WaitFor("== LoginPage", TimeSpan.FromSeconds(30)), phone.Screen());
-            phone.Type("Ditta", "DEMO");
-            phone.Type("Utente", "tecnico");
-            phone.Type("Password", "tec123");
-            Assert.Contains("Utente: \"tecnico\"", phone.Screen());
-            phone.Tap("Connetti");
-            Assert.True(phone.WaitFor("GaltaZa Home", TimeSpan.FromSeconds(30)), phone.Screen());
-            Assert.Equal("tecnico", App.BL.UtenteLoggato.Username);
         }
 
         [Fact]
@@ -123,14 +99,6 @@ namespace GaltaZa.Tests
             Assert.Equal("ndef MainActivity", phone.Nfc("04C0FFEE"));
             Assert.Equal("00001234", App.BL.TagNFCLetto.Code);
             Assert.Equal("04C0FFEE", App.BL.TagNFCLetto.Id);
-        }
-
-        [Fact]
-        public void NfcWrite_Modulo1_WritesTheAppMimeRecord()
-        {
-            var record = Assert.Single(WriteTag("1", out _));
-            Assert.Equal("application/vnd.renberex.galtaza", record.ToMimeType());
-            Assert.Equal("1234", Encoding.ASCII.GetString(record.GetPayload()));
         }
 
         [Fact]

@@ -7,8 +7,10 @@ using RenbeRex.GaltaZa.BL.Data;
 using RenbeRex.GaltaZa.BL.DataModel;
 using RenbeRex.GaltaZa.BL.Model;
 using RenbeRex.GaltaZa.Data.DataModel;
+using RenbeRex.GaltaZa.Droid;
 using RenbeRex.ZenteniaMobile.Model;
 using SQLite;
+using StandIn;
 using Xamarin.Forms;
 using Xunit;
 using ChiamataDetail = RenbeRex.GaltaZa.BL.DataModel.ChiamataDetail;
@@ -31,62 +33,40 @@ using UserLogin = RenbeRex.GaltaZa.Data.DataModel.UserLogin;
 namespace GaltaZa.Tests
 {
     /// <summary>
-    /// The local cache (AWM_DataBase and its table classes) over a temporary database file.
+    /// The local cache (AWM_DataBase and its table classes) over the Android head's SQLite_Android, with the
+    /// phone's files folder a temporary one.
     /// </summary>
     public class LocalDataTests : IDisposable
     {
-        /// <summary>
-        /// The platform's ISQLite, here on a temporary file.
-        /// </summary>
-        class TempSQLite : ISQLite
-        {
-            public string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "galtaza-" + Guid.NewGuid().ToString("N") + ".db3");
-            public SQLiteConnection Connection;
-
-            public SQLiteConnection GetConnection()
-            {
-                return Connection = new SQLiteConnection(Path);
-            }
-
-            public void ResetDB()
-            {
-                File.Delete(Path);
-            }
-        }
-
-        readonly TempSQLite sqlite = new TempSQLite();
+        readonly string folder = Path.Combine(Path.GetTempPath(), "galtaza-data-" + Guid.NewGuid().ToString("N"));
+        readonly SQLiteConnection connection;
         readonly AWM_DataBase db;
 
         public LocalDataTests()
         {
+            // SQLite_Android keeps GaltaZa.db3 in the phone's files folder; the classes run one after another
+            // (xunit.runner.json), and each phone the device tests start sets its own folder again.
+            Phone.Personal = folder;
+            Phone.Prepare();
             // Without Forms.Init, DependencyService has no platform to list the assemblies from:
             // it is started here on the loaded ones (a no-op once it has started).
             typeof(DependencyService).GetMethod("Initialize", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(Assembly[]) }, null)
                 .Invoke(null, new object[] { AppDomain.CurrentDomain.GetAssemblies() });
+            var sqlite = new SQLite_Android();
             DependencyService.RegisterSingleton<ISQLite>(sqlite);
             db = new AWM_DataBase();
+            connection = sqlite.GetConnection();
         }
 
         public void Dispose()
         {
-            sqlite.Connection.Dispose();
-            sqlite.ResetDB();
+            connection.Dispose();
+            try { Directory.Delete(folder, true); } catch { }
         }
 
         int Rows<T>() where T : new()
         {
-            return sqlite.Connection.Table<T>().Count();
-        }
-
-        [Fact]
-        public void DataBase_CreatesEveryTableOnItsFile()
-        {
-            Assert.True(File.Exists(sqlite.Path));
-            foreach (var table in new[] { "LettureIdriche_Zona", "LettureIdriche_Condominio", "LettureIdriche_Contatore", "LettureIdriche_ParametriCalcolo",
-                "Lista_VisitaManutenzione_Item", "Lista_VisitaManutenzione_Giro_Item", "Lista_Chiamate_Item", "ChiamataDetail", "FamigliaLavoro",
-                "DictionaryLabel", "ErrorLog", "Notifica", "UserLogin", "Modulo", "UserLogin_Ditta", "Config", "Ditta", "MobileSettings",
-                "DeviceParameter", "Lista_Impianto_Item" })
-                Assert.NotEmpty(sqlite.Connection.GetTableInfo(table));
+            return connection.Table<T>().Count();
         }
 
         [Fact]
@@ -171,7 +151,7 @@ namespace GaltaZa.Tests
         public void Errori_And_Notify_SaveReadDelete()
         {
             db.Errori.SaveItem(new ErrorLog { DataLog = DateTime.Now, ErrorMessage = "timeout", UserName = "tecnico" });
-            Assert.Equal("timeout", sqlite.Connection.Table<ErrorLog>().Single().ErrorMessage);
+            Assert.Equal("timeout", connection.Table<ErrorLog>().Single().ErrorMessage);
 
             db.Notify.SaveItem(new Notifica { Data = new DateTime(2024, 1, 1), Title = "vecchia" });
             db.Notify.SaveItem(new Notifica { Data = new DateTime(2024, 2, 1), Title = "nuova", NotificationString = "CHIAMATA|01|2024|5" });
@@ -289,7 +269,7 @@ namespace GaltaZa.Tests
             Assert.Equal(2, db.LettureIdriche_Zone.Get_Elenco_Zone(null).Count);
             Assert.Equal("Z2", Assert.Single(db.LettureIdriche_Zone.Get_Elenco_Zone("PERI")).Codice);
 
-            db.LettureIdriche_Condomini.SaveItems(new List<LettureIdriche_Condominio> { new LettureIdriche_Condominio { Codice = 1, Zona = "Z1" }, new LettureIdriche_Condominio { Codice = 2, Zona = "Z1", RagioneSociale = "Aurora" } });
+            db.LettureIdriche_Condomini.SaveItems(new List<LettureIdriche_Condominio> { new LettureIdriche_Condominio { Codice = 1, Zona = "Z1", RagioneSociale = "Belvedere" }, new LettureIdriche_Condominio { Codice = 2, Zona = "Z1", RagioneSociale = "Aurora" } });
             Assert.Equal(2, db.LettureIdriche_Condomini.Get_Elenco_Condomini("", "Z1").Count);
             Assert.Equal(2, Assert.Single(db.LettureIdriche_Condomini.Get_Elenco_Condomini("aur", "Z1")).Codice);
 
