@@ -12,19 +12,13 @@ namespace GaltaZa.Tests
     /// <summary>The call jobs (J4-J7, J9, J10 and a push for a call), as tecnico on the seed's calls 2024/12-16.</summary>
     public class CallJobsTests : JobTests
     {
-        // An image the phone's camera or signature pad gives: a PNG header, then 40000 bytes (two upload chunks).
         readonly string image;
 
         public CallJobsTests()
         {
             // A new process on a phone starts with no NFC confirmation; here one test's tag would last into the next.
             RenbeRex.GaltaZa.BL.Pages.Elevamobile.Page_NFC_Conferma.dataUltimaLettura = null;
-            Directory.CreateDirectory(folder);
-            image = Path.Combine(folder, "image.png");
-            var bytes = new byte[40000];
-            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
-            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 }.CopyTo(bytes, 0);
-            File.WriteAllBytes(image, bytes);
+            image = Image();
         }
 
         static void Type(Handset phone, string field, string text)

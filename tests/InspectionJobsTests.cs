@@ -171,10 +171,7 @@ namespace GaltaZa.Tests
         [Fact]
         public void J14_Reports_APhotoIsAttachedRenotedAndDeleted_TheSignaturePadDrawsAndAsksTheSigner()
         {
-            var image = Path.Combine(folder, "verbale.png");
-            Directory.CreateDirectory(folder);
-            var png = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 };
-            File.WriteAllBytes(image, png.Concat(Enumerable.Range(0, 40000).Select(n => (byte)(n % 251 + 1))).ToArray());
+            var image = Image();
             var phone = List();
             Open(phone, "MI-ROMA-1", "[0 | Verbali]");
             Open(phone, "Verbali", "[Galleria]");

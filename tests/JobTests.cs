@@ -77,6 +77,19 @@ namespace GaltaZa.Tests
             return false;
         }
 
+        // An image the phone's camera or signature pad gives: a PNG header, then 40000 bytes (two upload chunks),
+        // written in the test's folder.
+        protected string Image()
+        {
+            Directory.CreateDirectory(folder);
+            var image = Path.Combine(folder, "image.png");
+            var bytes = new byte[40000];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
+            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 }.CopyTo(bytes, 0);
+            File.WriteAllBytes(image, bytes);
+            return image;
+        }
+
         protected Handset LoggedIn(string user, string password)
         {
             var phone = Started();

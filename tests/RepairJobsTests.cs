@@ -121,13 +121,7 @@ namespace GaltaZa.Tests
         [Fact]
         public void J11_Repair_CustomersSignatureIsStoredWithTheSigner()
         {
-            Directory.CreateDirectory(folder);
-            var image = Path.Combine(folder, "firma.png");
-            var bytes = new byte[40000];
-            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
-            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 }.CopyTo(bytes, 0);
-            File.WriteAllBytes(image, bytes);
-
+            var image = Image();
             var phone = Repairs();
             Open(phone, "N. 2 del 07/05/2024", "[Firma]");
             phone.Tap("Firma");
@@ -136,7 +130,7 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor("[Sospendi]", Long), phone.Screen());
             Assert.DoesNotContain("LoadingPage", phone.Screen());
             var r = Repair("RIP-2024-002");
-            lock (store) Assert.True(r.Signer == "Giulia Verdi" && store.DocumentOf(r.SignatureDocument).Data.SequenceEqual(bytes));
+            lock (store) Assert.True(r.Signer == "Giulia Verdi" && store.DocumentOf(r.SignatureDocument).Data.SequenceEqual(File.ReadAllBytes(image)));
             phone.Back();
             Open(phone, "N. 2 del 07/05/2024", "[OK | Firma]");
         }

@@ -10,19 +10,13 @@ namespace GaltaZa.Tests
     /// <summary>The maintenance visits (J12), the maintenance round (J13) and the push that opens a visit.</summary>
     public class VisitJobsTests : JobTests
     {
-        // An image the phone's camera or signature pad gives: a PNG header, then 40000 bytes (two upload chunks).
         readonly string image;
 
         public VisitJobsTests()
         {
             // A new process on a phone starts with no NFC confirmation; here one test's tag would last into the next.
             RenbeRex.GaltaZa.BL.Pages.Elevamobile.Page_NFC_Conferma.dataUltimaLettura = null;
-            System.IO.Directory.CreateDirectory(folder);
-            image = System.IO.Path.Combine(folder, "image.png");
-            var bytes = new byte[40000];
-            for (int i = 0; i < bytes.Length; i++) bytes[i] = (byte)(i % 251 + 1);
-            new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 1, 0, 0, 0, 1, 0 }.CopyTo(bytes, 0);
-            System.IO.File.WriteAllBytes(image, bytes);
+            image = Image();
         }
 
         // Taps an action of the visit with the elevator's tag, and waits for what it gives.
