@@ -15,15 +15,21 @@ namespace GaltaZa.Tests
             var phone = LoggedIn("tecnico", "tec123");
             phone.Tap("Letture Idriche");
             Assert.True(phone.WaitFor("row: Zona Nord", Long), phone.Screen());
+            QuarterRows(phone);
+            phone.Tap("Gen-Feb-Mar");
+            phone.Tap("OK");
+            Assert.True(phone.WaitFor("row: Zona Nord", Long), phone.Screen());
+            return phone;
+        }
+
+        // From the zone list: every zone selected, the download's period page, and the quarters to choose from.
+        static void QuarterRows(Handset phone)
+        {
             phone.Tap("Seleziona Tutti");
             phone.Tap("Scarica Dati");
             Assert.True(phone.WaitFor("Periodo da rilevare", Long), phone.Screen());
             phone.Tap("image ico_search.png");
             Assert.True(phone.WaitFor("row: Gen-Feb-Mar", Long), phone.Screen());
-            phone.Tap("Gen-Feb-Mar");
-            phone.Tap("OK");
-            Assert.True(phone.WaitFor("row: Zona Nord", Long), phone.Screen());
-            return phone;
         }
 
         static void Saved(Handset phone, string button, string expected)
@@ -144,11 +150,7 @@ namespace GaltaZa.Tests
             phone.Answer("SI");
             Assert.True(phone.WaitFor("Dati eliminati con successo", Long), phone.Screen());
             phone.Answer("Cancel");
-            phone.Tap("Seleziona Tutti");
-            phone.Tap("Scarica Dati");
-            Assert.True(phone.WaitFor("Periodo da rilevare", Long), phone.Screen());
-            phone.Tap("image ico_search.png");
-            Assert.True(phone.WaitFor("row: Gen-Feb-Mar", Long), phone.Screen());
+            QuarterRows(phone);
         }
     }
 }
