@@ -144,6 +144,25 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void J28_Settings_DescriptionModeAndContains_OpenTheDescriptionTab_WhereAMiddleWordFindsTheArticle()
+        {
+            var phone = LoggedIn("tecnico", "tec123");
+            phone.Tap("Magazzino");
+            Assert.True(phone.WaitFor("Causale da utilizzare", Long), phone.Screen());
+            phone.Tap("11"); // the page's Impostazioni button, after the six toolbar items and the four searches
+            Assert.True(phone.WaitFor("Modalità inserimento codice articolo", Long), phone.Screen());
+            Pick(phone, "Modalità inserimento", "Da ricerca descrizione articolo");
+            Pick(phone, "Ricerca per", "Contiene...");
+            phone.Tap("image ico_chiudi.png");
+            Choose(phone, "2-Movimento interno", "2-Scarico", "1-Magazzino centrale", null);
+            phone.Tap("Inizia");
+            Assert.True(phone.WaitFor("Descrizione:: \"\"", Long), phone.Screen());
+            phone.Type("Descrizione", "acciaio");
+            phone.Tap("Cerca");
+            Assert.True(phone.WaitFor("FUN-3001 | Fune di acciaio 8 mm", Long), phone.Screen());
+        }
+
+        [Fact]
         public void J29_Count_ManualNumberFromTheSettings_OneToFive_ScannedTwiceAddsUp_UnknownBarcodeNotCoded()
         {
             var phone = LoggedIn("tecnico", "tec123");

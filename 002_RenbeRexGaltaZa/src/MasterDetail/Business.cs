@@ -82,7 +82,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
         public Lista_Risorse_Supervisore UltimoUtenteSupervisionato { get; set; }
         public Ditta Ditta { get; set; }
         public List<DictionaryLabel> DictionaryLabels { get; set; }
-        public void Set_DeviceParameter(EnDeviceParameter parameter, string value, EnDeviceParameterFuncion function = EnDeviceParameterFuncion.Magazzino)
+        public void Set_DeviceParameter(EnDeviceParameter parameter, string value, EnDeviceParameterFuncion function = EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo)
         {
             if (DeviceParameters != null)
             {

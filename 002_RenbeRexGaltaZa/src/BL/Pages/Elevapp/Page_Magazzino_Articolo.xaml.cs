@@ -441,19 +441,19 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         }
         private void LeggiImpostazioni()
         {
-        Filtra_StatoNonUtilizzabile = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.StatoNonUtilizzabileArticolo, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-        Filtra_StatoAttivo = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.StatoAttivoArticolo, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-        Filtra_StatoEliminabile = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.StatoEliminabileArticolo, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-            Filtra_StatoFuoriListino = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.StatoFuoriListinoArticolo, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-            Filtra_LetturaBarcode = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.TipoRicercaRaccittaErogata, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+        Filtra_StatoNonUtilizzabile = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraŃonUtilizzabile, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+        Filtra_StatoAttivo = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraAttivo, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+        Filtra_StatoEliminabile = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraEliminabile, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+            Filtra_StatoFuoriListino = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraFuoriListino, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+            Filtra_LetturaBarcode = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ModalitaInserimento, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
             // The same device parameter is read three times and compared with "1", "2" and "3": at
             // most one of the three search modes is set, and an unknown value leaves all three
             // false.
-            Filtra_CodiceArticolo = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.TipoRicercaRaccittaErogata, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "2";
-            Filtra_Descrizione = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.TipoRicercaRaccittaErogata, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "3";
-            Filtra_RicercaDigitazione = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.RicercaDigitazione, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-            Proponi1SuQuantitàRilevata = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ProponiUnoSuQuantitaRilevata, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
-            var RicercaPer = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.RicercaPer, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo);
+            Filtra_CodiceArticolo = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ModalitaInserimento, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "2";
+            Filtra_Descrizione = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ModalitaInserimento, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "3";
+            Filtra_RicercaDigitazione = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.RicercaInDigitazione, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+            Proponi1SuQuantitàRilevata = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ProponiUno, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo) == "1";
+            var RicercaPer = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.ModalitaDiRicerca, EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo);
             // An empty or missing RicercaPer value falls back to "1". A non-numeric value makes
             // Convert.ToInt32 throw.
             if (string.IsNullOrEmpty(RicercaPer))
@@ -478,7 +478,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
               // This line runs even when the tabs are null, so it needs OnLoad to have created
               // tab_Barcode first.
               tab_Barcode.IsSelected = true;
-                    App.BL.Set_DeviceParameter(EnDeviceParameter.TipoRicercaRaccittaErogata, "1", EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo);
+                    App.BL.Set_DeviceParameter(EnDeviceParameter.ModalitaInserimento, "1", EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo);
             }
 
         // Each call adds one more subscription, and LeggiImpostazioni runs on every OnLoad and
@@ -574,7 +574,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // reads the Magazzino group. The two settings can differ and both can attach the
             // description handler.
             if (App.BL.Client.client_Users.Get_DeviceParameter(
-                            EnDeviceParameter.RicercaDigitazione, EnDeviceParameterFuncion.InventarioImpostazioniRicercaArticolo) == "1")
+                            EnDeviceParameter.RicercaInDigitazione, EnDeviceParameterFuncion.InventarioImpostazioniRicercaArticolo) == "1")
             {
                 txtSearchCodiceArticolo.TextChange += TxtSearchCodiceArticolo_TextChange;
                 txtSearchArticolo.TextChange += TxtSearchArticolo_TextChange;

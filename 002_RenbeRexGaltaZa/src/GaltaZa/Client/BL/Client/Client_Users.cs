@@ -120,9 +120,9 @@ namespace GaltaZa.Client.BL.Client
         /// <summary>
         /// Reads from the parameters held in memory, not from the service. Returns null when they
         /// are not loaded or no entry matches both the function name and the parameter name.
-        /// Without a function, the warehouse (Magazzino) parameters are read.
+        /// Without a function, the warehouse's article-search settings (MagazzinoImpostazioniRicercaArticolo) are read.
         /// </summary>
-        public string Get_DeviceParameter(EnDeviceParameter param, EnDeviceParameterFuncion function = EnDeviceParameterFuncion.Magazzino)
+        public string Get_DeviceParameter(EnDeviceParameter param, EnDeviceParameterFuncion function = EnDeviceParameterFuncion.MagazzinoImpostazioniRicercaArticolo)
         {
             if (MasterDetail.App.BL.DeviceParameters != null)
             {
