@@ -167,17 +167,7 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         Inventario_CodiceMagazzino = 63,
         [EnumMember]
-        LettureContatori_DataA = 65,
-        [EnumMember]
-        LettureContatori_DataDa = 66,
-        [EnumMember]
-        LettureContatori_DescrizionePeriodo = 67,
-        [EnumMember]
         LettureContatori_NumeroZona = 68,
-        [EnumMember]
-        LettureContatori_PeriodoSelezionato = 69,
-        [EnumMember]
-        LettureContatori_TipoData = 70,
         [EnumMember]
         Local_TTS_Active = 71,
         [EnumMember]
@@ -211,11 +201,7 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         ProponiUno = 91,
         [EnumMember]
-        ProponiUnoSuQuantitaRilevata = 92,
-        [EnumMember]
         RadioEscludiCondominiCompletati = 93,
-        [EnumMember]
-        RicercaDigitazione = 94,
         [EnumMember]
         RicercaDigitazioneInventario = 95,
         [EnumMember]
@@ -235,23 +221,13 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         StatoAttivo = 103,
         [EnumMember]
-        StatoAttivoArticolo = 104,
-        [EnumMember]
         StatoEliminabile = 105,
-        [EnumMember]
-        StatoEliminabileArticolo = 106,
         [EnumMember]
         StatoFuoriListino = 107,
         [EnumMember]
-        StatoFuoriListinoArticolo = 108,
-        [EnumMember]
         StatoNonUtilizzabile = 109,
         [EnumMember]
-        StatoNonUtilizzabileArticolo = 110,
-        [EnumMember]
         TipoDocumentoUtilizzato = 111,
-        [EnumMember]
-        TipoRicercaRaccittaErogata = 112,
         [EnumMember]
         USER_MAIL = 113,
         [EnumMember]
@@ -319,8 +295,6 @@ namespace RenbeRex.ElevApp.Model
         InventarioImpostazioniRicercaArticolo = 20,
         [EnumMember]
         LetturaIdrici = 21,
-        [EnumMember]
-        LettureContatori = 22,
         [EnumMember]
         M = 23,
         [EnumMember]
