@@ -203,6 +203,8 @@ namespace RenbeRex.ElevApp.Model
         [EnumMember]
         RadioEscludiCondominiCompletati = 93,
         [EnumMember]
+        RicercaDigitazione = 94,
+        [EnumMember]
         RicercaDigitazioneInventario = 95,
         [EnumMember]
         RicercaFiltro_TextChange = 96,

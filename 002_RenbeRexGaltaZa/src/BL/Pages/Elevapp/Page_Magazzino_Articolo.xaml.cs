@@ -574,7 +574,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // reads the Magazzino group. The two settings can differ and both can attach the
             // description handler.
             if (App.BL.Client.client_Users.Get_DeviceParameter(
-                            EnDeviceParameter.RicercaInDigitazione, EnDeviceParameterFuncion.InventarioImpostazioniRicercaArticolo) == "1")
+                            EnDeviceParameter.RicercaDigitazione, EnDeviceParameterFuncion.InventarioImpostazioniRicercaArticolo) == "1")
             {
                 txtSearchCodiceArticolo.TextChange += TxtSearchCodiceArticolo_TextChange;
                 txtSearchArticolo.TextChange += TxtSearchArticolo_TextChange;
