@@ -142,6 +142,10 @@ namespace RenbeRex.GaltaZa.BL.Control
     /// </summary>
     class DataOrario : ContentView
     {
+        private int clockGeneration;
+        private Action startClock;
+        private Page hostPage;
+
         public DataOrario()
         {
             Label lblOra = new Label()
@@ -195,16 +199,64 @@ namespace RenbeRex.GaltaZa.BL.Control
             layout.ColumnSpacing = 0;
             layout.RowSpacing = 0;
 
-            // Runs every second and never stops, because the callback always returns true. It
-            // keeps running after this view leaves the screen.
-            Device.StartTimer(new TimeSpan(0, 0, 1), () =>
+            // Runs every second while this view is attached and its page is shown; it stops when
+            // the view is removed or the page disappears, and starts again when they come back.
+            startClock = () =>
             {
-                lblOra.Text = DateTime.Now.ToString("HH:mm:ss");
-                lblData.Text = DateTime.Now.ToString("dd/MM/yyyy");
-                return true; // True = Repeat again, False = Stop the timer
-            });
+                int generation = ++clockGeneration;
+                Device.StartTimer(new TimeSpan(0, 0, 1), () =>
+                {
+                    if (generation != clockGeneration)
+                        return false;
+                    WatchPage();
+                    lblOra.Text = DateTime.Now.ToString("HH:mm:ss");
+                    lblData.Text = DateTime.Now.ToString("dd/MM/yyyy");
+                    return true; // True = Repeat again, False = Stop the timer
+                });
+            };
+            startClock();
 
             this.Content = layout;
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            if (Parent == null)
+                clockGeneration++;
+            else
+                startClock();
+        }
+
+        private void WatchPage()
+        {
+            Element e = Parent;
+            while (e != null && !(e is Page))
+                e = e.Parent;
+            if (e == hostPage)
+                return;
+            if (hostPage != null)
+            {
+                hostPage.Appearing -= HostPage_Appearing;
+                hostPage.Disappearing -= HostPage_Disappearing;
+            }
+            hostPage = e as Page;
+            if (hostPage != null)
+            {
+                hostPage.Appearing += HostPage_Appearing;
+                hostPage.Disappearing += HostPage_Disappearing;
+            }
+        }
+
+        private void HostPage_Appearing(object sender, EventArgs e)
+        {
+            if (Parent != null)
+                startClock();
+        }
+
+        private void HostPage_Disappearing(object sender, EventArgs e)
+        {
+            clockGeneration++;
         }
     }
 }
