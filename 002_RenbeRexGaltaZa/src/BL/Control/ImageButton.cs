@@ -178,6 +178,10 @@ namespace RenbeRex.GaltaZa.BL.Control
 								}
 								catch (Exception)
 								{
+									itemContentMenu.IsEnabled = true;
+									LoadingIndicator.IsEnabled = false;
+									LoadingIndicator.IsRunning = false;
+									LoadingIndicator.IsVisible = false;
 									return false;
 								}
 							}
