@@ -11,7 +11,7 @@ namespace RenbeRex.GaltaZa.BL.Control
         private Action<object, EventArgs> _setOnClick;
 
         /// <summary>
-        /// The button is disabled before the action runs and re-enabled after it succeeds.
+        /// The button is disabled before the action runs and re-enabled after it finishes.
         /// </summary>
         public SingleClickListener(Action<object, EventArgs> setOnClick
             , Button button)
@@ -44,6 +44,8 @@ namespace RenbeRex.GaltaZa.BL.Control
                         }
                         catch (Exception ex)
                         {
+                            System.Diagnostics.Debug.WriteLine(ex);
+                            _button.IsEnabled = true;
                             return false;
                         }
                     }
