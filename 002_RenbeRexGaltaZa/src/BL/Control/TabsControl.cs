@@ -10,7 +10,7 @@ namespace RenbeRex.GaltaZa.BL.Control
     public class TabsControl : ContentView
     {
 
-        public Color BackgroundColor { get; set; }
+        public new Color BackgroundColor { get { return base.BackgroundColor; } set { base.BackgroundColor = value; } }
         public Color BorderColor { get; set; }
         public int BorderSize { get; set; }
 
