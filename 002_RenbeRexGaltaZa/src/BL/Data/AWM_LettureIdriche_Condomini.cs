@@ -126,15 +126,15 @@ namespace RenbeRex.GaltaZa.BL.Data
             List<LettureIdriche_Condominio> Condominii = new List<LettureIdriche_Condominio>();
             lock (locker)
             {
-                // A building counts as pending when it has no meters, or when the first meter row
-                // found for it is not saved. This runs one extra query per building.
+                // A building counts as pending when it has no meters, or when any of its meter rows
+                // is not saved. This runs extra queries per building.
                 var condomini = database.Table<LettureIdriche_Condominio>().Where(condomini => condomini.Zona == zona).ToList();
                 foreach(var l in condomini)
                 {
                     var contatoriLetti = database.Table<LettureIdriche_Contatore>().Where(contatoriLetti => l.Codice == contatoriLetti.CodiceCondominio).FirstOrDefault();
                     if (contatoriLetti != null)
                     {
-                        if (!contatoriLetti.IsSaved)
+                        if (database.Table<LettureIdriche_Contatore>().Where(c => l.Codice == c.CodiceCondominio).ToList().Any(c => !c.IsSaved))
                             Condominii.Add(l);
                     }
                     else
