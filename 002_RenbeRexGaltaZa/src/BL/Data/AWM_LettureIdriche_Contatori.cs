@@ -142,6 +142,9 @@ namespace RenbeRex.GaltaZa.BL.Data
                     elenco = elenco.Where(M => !M.IsSaved).ToList();
                 if (EscludiContatoriNonLetti.HasValue && EscludiContatoriNonLetti.Value)
                     elenco = elenco.Where(M => M.IsSaved).ToList();
+                if (!string.IsNullOrWhiteSpace(filter))
+                    elenco = elenco.Where(M => (M.Codice != null && M.Codice.IndexOf(filter.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)
+                        || (M.RagioneSociale != null && M.RagioneSociale.IndexOf(filter.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
 
                 return elenco;
             }
