@@ -271,6 +271,16 @@ namespace RenbeRex.GaltaZa.BL.Dependency
                         }
                         DependencyService.Get<ISystemUtility>().LoadingDialog(text, true, null, null);
                         RootPage.EndLoading();
+                        try
+                        {
+                            if (callbackClose != null)
+                            {
+                                callbackClose();
+                            }
+                        }
+                        catch
+                        {
+                        }
                     }
                     return false;
                 });
