@@ -76,6 +76,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 					// the cell empty apart from the reset background.
 					visitaItem = (Lista_VisitaIspettive_Item)bindingContext;
 					statusBoxView.BackgroundColor = Color.Transparent;
+					statusBoxView.Children.Clear();
+					centralStack.Children.Clear();
 					var imgSrc = "";
 					if (visitaItem != null)
 					{
@@ -127,8 +129,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 						}
 
 
-						// Children are added on every context change and never cleared, so a
-						// recycled cell shows rows from each item it has held.
+						// Children are cleared and added again on every context change, so a
+						// recycled cell shows only the rows of the item it holds now.
 						statusBoxView.Children.Add(new ImageLabelDetail(imgSrc, "", IconSize: 45, fontSize: 18, style: FontAttributes.Bold, hAlign: LayoutOptions.CenterAndExpand));
 
 						// Sets the cell's own read-only colour property, not the grid's, which
