@@ -92,6 +92,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     // A null context leaves visitaItem null and nothing is built.
                     visitaItem = (RenbeRex.GaltaZa.BL.DataModel.Lista_VisitaManutenzione_Item)visitaItem2;
                     statusBoxView.BackgroundColor = Color.Transparent;
+                    statusBoxView.Children.Clear();
+                    centralStack.Children.Clear();
 
                     string img = "";
 
@@ -194,6 +196,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblCliente", "Cliente"), visitaItem.Cliente_NomeCompleto));
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblTipoContratto", "Tipo Contratto"), visitaItem.Impianto_TipoContratto));
+
+                        if (visitaItem.DataProxVisitaManutenzione != null)
+                        {
+                            visitaItem.DataProxVisitaManutenzioneDescrizione = ((DateTime)visitaItem.DataProxVisitaManutenzione).ToString("dd-MM-yyyy");
+                        }
                        
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblProssimaVisitaManutenzioneProgrammata", "Prossima visita manutenzione programmata:"), visitaItem.DataProxVisitaManutenzioneDescrizione));
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblGiorniTraVisite", "Giorni Tra Visite:"), visitaItem.GiorniTraVisite));
@@ -202,16 +209,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblCodFabbr", "Cod Fabbr:"), visitaItem.Impianto_CodFabbr));
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "LblGiro", "Giro:"), visitaItem.DescrizioneGiroAutomatico));
 
-                        // This fills in the description shown at line 185. It uses dashes, unlike
+                        // This fills in the description shown just below. It uses dashes, unlike
                         // the slashes of the visit date.
                         if (visitaItem.DataProxVisitaSemestrale != null)
                         {
                             visitaItem.DataProxVisitaSemestraleDescrizione = ((DateTime)visitaItem.DataProxVisitaSemestrale).ToString("dd-MM-yyyy");
-                        }
-
-                        if (visitaItem.DataProxVisitaManutenzione != null)
-                        {
-                            visitaItem.DataProxVisitaManutenzioneDescrizione = ((DateTime)visitaItem.DataProxVisitaManutenzione).ToString("dd-MM-yyyy");
                         }
 
                         centralStack.Children.Add(new LabelValue_List(null, App.BL.Get_LabelText(this, "lblDataProxVisitaSem", "Data Prox Visita Sem:"), visitaItem.DataProxVisitaSemestraleDescrizione));
