@@ -93,7 +93,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
 
                     resizedbitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 100, outStream);
-                    documentoAllegato = new DocumentoAllegato { Data = outStream.GetBuffer() };
+                    documentoAllegato = new DocumentoAllegato { Data = outStream.ToArray() };
 
                     pageModalBase.Close(documentoAllegato, true);
 
@@ -127,7 +127,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                    resizedbitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 100, outStream);
 
 
-                   documentoAllegato = new DocumentoAllegato { Data = outStream.GetBuffer() };
+                   documentoAllegato = new DocumentoAllegato { Data = outStream.ToArray() };
                    pageModalBase.Close(documentoAllegato, true);
 
                };
