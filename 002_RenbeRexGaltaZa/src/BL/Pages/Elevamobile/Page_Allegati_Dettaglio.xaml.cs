@@ -130,6 +130,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 {
                     case EnOperazioniAllegati.Nuovo:
                         {
+                            if (documento == null)
+                                break;
                             //Visita manutenzione
                             documento.Note = TxtNote.Text;
                             if (visitaDetail != null)
@@ -325,7 +327,10 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             // The factory reads documento.Data only when the image asks for a stream, and each
             // request gets a new MemoryStream over the same bytes.
-            imgAllegato.Source = ImageSource.FromStream(() => new MemoryStream(documento.Data));
+            if (documento != null)
+            {
+                imgAllegato.Source = ImageSource.FromStream(() => new MemoryStream(documento.Data));
+            }
 
             // The non-short-circuit | evaluates every operand. The content is built only when some
             // parent is set or the page is read-only.
