@@ -141,10 +141,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         /// <summary>
         /// async void: exceptions thrown after the await are not returned to the menu handler. If
-        /// no installation has been chosen, SelectedValue is null and reading Value throws.
+        /// no installation has been chosen, nothing is saved.
         /// </summary>
         private async void Salva()
         {
+            if (TxtImpianto.SelectedValue == null)
+                return;
 
             if (await App.displayConfirm(App.BL.Get_LabelText(this, "CambioImpianto_TitleConferma", "Conferma"), App.BL.Get_LabelText(this, "CambioImpianto_TxtConferma", "Sei sicuro di voler cambiare l'impianto?"), App.BL.Get_LabelText(this, "CambioImpianto_SiConferma", "SI"), App.BL.Get_LabelText(this, "TCambioImpianto_NoConferma", "NO")) == true)
             {
