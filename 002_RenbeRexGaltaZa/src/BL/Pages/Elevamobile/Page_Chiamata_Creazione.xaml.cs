@@ -178,6 +178,15 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                             // reason.
                             break;
                         }
+                        if (TxtImpianto.SelectedValue == null)
+                        {
+                            App.displayAlert(App.BL.Get_LabelText(this, "Chiamata_Crea_ImpiantoObbligatorio_title",
+                                "Impianto obbligatorio"),
+                                App.BL.Get_LabelText(this, "Chiamata_Crea_ImpiantoObbligatorio_message", ""),
+                                  App.BL.Get_LabelText(this, "Salva_cancel", "Chiudi"));
+
+                            break;
+                        }
                         ChiamataDetail chiamata_nuova = App.BL.Client.client_Interventi.Chiamata_NuovaChiamata_Salva
                             (TxtImpianto.SelectedValue.Value,
                             companyCode,
