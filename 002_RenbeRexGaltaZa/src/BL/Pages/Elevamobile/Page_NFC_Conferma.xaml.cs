@@ -54,6 +54,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         {
             // Plant and company are stored statically before the page is shown, so the expected
             // tag code is already set when NFC_Letto runs.
+            if (progImpianto != codeImpianto || Ditta != ditta) dataUltimaLettura = null;
             progImpianto = codeImpianto;
             DescrizioneImpianto = descrizioneImpianto;
             Ditta = ditta;
