@@ -98,8 +98,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         {
             try
             {
-                // A failure here is swallowed, leaving the loading indicator from OnInit in place
-                // and ImpiantoDetail null for the later tag link.
+                // A failure here replaces the loading indicator from OnInit with an error message
+                // and leaves ImpiantoDetail null for the later tag link.
                 ImpiantoDetail = RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Impianti.Get_ImpiantoDetail(RenbeRex.GaltaZa.MasterDetail.App.BL.UtenteLoggato.CodeUser, progImpianto, Ditta);
 
                 StackLayout stackLayout = new StackLayout
@@ -125,7 +125,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     }
                 };
             }
-            catch { }
+            catch (Exception ex)
+            {
+                scrollContent.Content = null;
+                lblTitle_.Text = RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "lblTitle_ErroreCaricamento", "Errore caricamento impianto:") + " " + ex.Message;
+            }
 
         }
 
@@ -133,7 +137,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         public void ScritturaNFC_Eseguita(TagNFC tagLetto)
         {
             // Links the hardware tag id to the installation; ImpiantoDetail must already be loaded
-            // by OnLoad, otherwise this throws on null because nothing here catches it.
+            // by OnLoad, otherwise an error is shown and nothing is linked.
+            if (ImpiantoDetail == null)
+            {
+                ScritturaNFC_Errore("dettaglio impianto non caricato");
+                return;
+            }
             TagNfc tagNfc = new ElevApp.Model.TagNfc
             {
                 CodCliente = ImpiantoDetail.CustomerCode,
@@ -143,9 +152,17 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 ExternalType = (int)EnumTipoOggettoLettoNfc.Impianto,
               
             };
-            // The success text is set only after the backend call returns, so a failing service
-            // call leaves the "bring the phone near" prompt on screen.
-            RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Impianti.Set_Tag_Impianto(tagNfc);
+            // The success text is set only after the backend call returns; a failing service
+            // call shows an error message instead.
+            try
+            {
+                RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Impianti.Set_Tag_Impianto(tagNfc);
+            }
+            catch (Exception ex)
+            {
+                ScritturaNFC_Errore(ex.Message);
+                return;
+            }
             
             RenbeRex.GaltaZa.MasterDetail.App.BL.Get_LabelText(this, lblTitle_, "lblTitle_Eseguita", "Scrittura NFC avvenuta con successo");
         }
