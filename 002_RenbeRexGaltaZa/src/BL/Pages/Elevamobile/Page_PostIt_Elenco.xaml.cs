@@ -305,8 +305,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
           this.OnLoad(true);
         }
         /// <summary>
-        /// Entity passed to the note card. RiparazioneDetail is not checked here, so a repair
-        /// source returns null.
+        /// Entity passed to the note card, following the same source priority as the constructor.
         /// </summary>
         public object Get_Entity
         {
@@ -319,6 +318,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 else if (this.visitaDetail != null)
                 {
                     return this.visitaDetail;
+                }
+                else if (this.RiparazioneDetail != null)
+                {
+                    // The card has no repair form; a repair's notes are its elevator's.
+                    return this.RiparazioneDetail.Impianto;
                 }
                 else if (this.impiantoDetail != null)
                 {
