@@ -118,8 +118,13 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                     }
                     catch (Exception)
                     {
-                        // A failed assignment is swallowed and the page stays open with the list
-                        // still disabled.
+                        // A failed assignment keeps the page open, stops the indicator and enables
+                        // the list again so that the user can retry.
+                        this.ListRisorse.IsEnabled = true;
+                        this.icoLoading.IsEnabled = false;
+                        icoLoading.IsRunning = false;
+                        this.icoLoading.IsVisible = false;
+                        App.displayAlert(this.Title, @"Assegnazione non riuscita", "OK");
                         return false;
                     }
                 }
