@@ -5,6 +5,7 @@ using RenbeRex.GaltaZa.Pages;
 using RenbeRex.ZenteniaMobile.Model;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -121,16 +122,15 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             int MeseInizio = Convert.ToInt32(DataInizio.ValueText.Substring(3, 2));
             int AnnoInizio = Convert.ToInt32(DataInizio.ValueText.Substring(6, 4));
 
-            int oraFine = Convert.ToInt32(OraFine.ValueText.Substring(0, 2));
-            int minFine = Convert.ToInt32(OraFine.ValueText.Substring(3, 2));
+            int oraFine = string.IsNullOrEmpty(OraFine.ValueText) ? 0 : Convert.ToInt32(OraFine.ValueText.Substring(0, 2));
+            int minFine = string.IsNullOrEmpty(OraFine.ValueText) ? 0 : Convert.ToInt32(OraFine.ValueText.Substring(3, 2));
 
             DateTime dataInizio = new DateTime(AnnoInizio, MeseInizio, GiornoInizio, oraInizio, minInizio, 0);
 
 
             DateTime? dataFine;
-            // DataFine is always built in OnLoad, so this test is true on this page; the null
-            // branch applies only if Salva runs before OnLoad.
-            if (DataFine != null)
+            // The null branch applies when Salva runs before OnLoad or the entry has no end date.
+            if (DataFine != null && !string.IsNullOrEmpty(DataFine.ValueText))
             {
                 int GiornoFine = Convert.ToInt32(DataFine.ValueText.Substring(0, 2));
                 int MeseFine = Convert.ToInt32(DataFine.ValueText.Substring(3, 2));
@@ -148,13 +148,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             var testo = "";
             ElevApp.Services.Model.Results result = null;
-            // Shift-start and shift-end items are single points in time, so they skip the overlap
-            // check and are given a synthetic success result.
-            if (TempoRisorsa.AttivitaEAssenze.VoceInizioTurno == false && TempoRisorsa.AttivitaEAssenze.VoceFineTurno == false)
+            // Shift-start and shift-end items are single points in time, and an activity still in
+            // progress has no end, so they skip the overlap check and are given a synthetic
+            // success result.
+            if (TempoRisorsa.AttivitaEAssenze.VoceInizioTurno == false && TempoRisorsa.AttivitaEAssenze.VoceFineTurno == false && dataFine.HasValue)
             {
-                // dataFine.Value throws when the end date field exists but the entry has no end,
-                // since Substring on an empty ValueText fails earlier; for plain activities an end
-                // date and time are required.
                 result = App.BL.Client.client_TempiRisorsa.IsTempiSovrapposti(App.BL.UtenteSelezionato, dataInizio, dataFine.Value);
                 if (result.ResultCode == ElevApp.Services.Model.EnResultsType.Error)
                 {
@@ -165,7 +163,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
             {
                 // For a shift-end item only the end fields are shown, so the start is set equal to
                 // the end before saving.
-                if (TempoRisorsa.AttivitaEAssenze.VoceFineTurno)
+                if (TempoRisorsa.AttivitaEAssenze.VoceFineTurno && dataFine.HasValue)
                 {
                     dataInizio = dataFine.Value;
                 }
@@ -254,9 +252,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             DataInizio = new LabelValue_Detail("Data inizio", this.TempoRisorsa.DataInizio.Date.ToString("dd/MM/yyyy"), "LblDataInizio_tempi", this, false);
             DataInizio.Tapped += DataInizio_Tapped;
-            // DataInizio is added here and again in the shift-start and plain-activity branches
-            // below, so it can appear in the list twice.
-            detail.Children.Add(DataInizio);
+            // DataInizio is added in the shift-start and plain-activity branches below.
 
             DataFine = new LabelValue_Detail("Data fine", this.TempoRisorsa.DataFine == null ? "" : this.TempoRisorsa.DataFine.Value.Date.ToString("dd/MM/yyyy"), "LblDataFine_tempi", this, false);
             DataFine.Tapped += DataFine_Tapped;
@@ -310,9 +306,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         {
             if (!string.IsNullOrEmpty(DataFine.ValueText))
             {
-                // Convert.ToDateTime parses with the current culture, so the "dd/MM/yyyy" text may
-                // be read with day and month swapped, or may fail, under other cultures.
-                DateTime date = Convert.ToDateTime(DataFine.ValueText);
+                // The text is parsed with the "dd/MM/yyyy" shape in the culture it was written with.
+                DateTime date = DateTime.ParseExact(DataFine.ValueText, "dd/MM/yyyy", CultureInfo.CurrentCulture);
                 App.BL.SystemUtility.OpenDatePicker(date, new datetPicherCallbackDelegate(this.SelectedDatePicker_Fine));
             }
             else
@@ -323,7 +318,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         }
         private void DataInizio_Tapped()
         {
-            DateTime date = Convert.ToDateTime(DataInizio.ValueText);
+            DateTime date = DateTime.ParseExact(DataInizio.ValueText, "dd/MM/yyyy", CultureInfo.CurrentCulture);
             App.BL.SystemUtility.OpenDatePicker(date, new datetPicherCallbackDelegate(this.SelectedDatePicker));
         }
         private void OraFine_Tapped()
