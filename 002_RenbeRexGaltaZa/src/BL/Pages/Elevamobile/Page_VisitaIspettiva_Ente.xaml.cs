@@ -115,13 +115,18 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         private void Salva()
         {
           
-            // No pick means an empty code and name. The blank first row of the engineer list also
-            // sets an empty code, which clears the engineer.
+            // No pick means an empty code and the typed name. The blank first row of the engineer
+            // list also sets an empty code, which clears the engineer.
             string codice_ingegnere = TxtIngegnere.SelectedValue == null ? "" : TxtIngegnere.SelectedValue.Value;
-            string nome_ingegnere = TxtIngegnere.SelectedValue == null ? "" : TxtIngegnere.SelectedValue.Text;
+            string nome_ingegnere = TxtIngegnere.SelectedValue == null || string.IsNullOrEmpty(TxtIngegnere.SelectedValue.Text) ? (TxtNomeIngegnere.Text ?? "") : TxtIngegnere.SelectedValue.Text;
 
-            // Requires a selected body. If SelectedValue is null, this throws before anything is
-            // saved.
+            // Requires a selected body. If SelectedValue is null, a message is shown and nothing
+            // is saved.
+            if (TxtEnte.SelectedValue == null)
+            {
+                App.displayAlert(App.BL.Get_LabelText(this, "TxtEnte", "Ente"), App.BL.Get_LabelText(this, "EnteObbligatorio", "Selezionare un ente"), "OK");
+                return;
+            }
             App.BL.Client.client_Interventi.Set_Cambio_Ente(VisitaIspettiva.CompanyCode, VisitaIspettiva.Impianto.Codice, VisitaIspettiva.DataVisita, VisitaIspettiva.TipoVisita, TxtEnte.SelectedValue.Value);
             App.BL.Client.client_Interventi.Set_Cambio_Ingegnere(VisitaIspettiva.CompanyCode, VisitaIspettiva.Impianto.Codice, VisitaIspettiva.DataVisita, VisitaIspettiva.TipoVisita, codice_ingegnere, nome_ingegnere);
             this.pageModalBase.Close();
