@@ -66,13 +66,17 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
         /// </summary>
         private async void Salva()
         {
+            if (TxtEsito.SelectedValue == null)
+            {
+                return;
+            }
 			// Nothing is sent unless the user confirms; answering no keeps the modal open.
 			if (!await App.displayConfirm(App.BL.Get_LabelText(this, "CambioEsito_TitleConferma", "Conferma"),App.BL.Get_LabelText(this, "CambioEsito_TxtConferma", "Sei sicuro di voler cambiare l'esito?"),App.BL.Get_LabelText(this, "CambioEsito_SiConferma", "SI"), App.BL.Get_LabelText(this, "CambioEsito_NoConferma", "NO")))
             {
                 return;
             }
             // The selected value is the enum's integer as text, for example "0" -> 0, sent as a
-            // byte. This fails if nothing is selected or the value is not 0–255.
+            // byte. Nothing is sent if no outcome is selected; this fails if the value is not 0–255.
             App.BL.Client.client_Interventi.Set_Cambio_Esito(VisitaIspettiva.CompanyCode, VisitaIspettiva.Impianto.Codice,VisitaIspettiva.DataVisita, VisitaIspettiva.TipoVisita, Convert.ToByte(TxtEsito.SelectedValue.Value));
             this.pageModalBase.Close();
         }
