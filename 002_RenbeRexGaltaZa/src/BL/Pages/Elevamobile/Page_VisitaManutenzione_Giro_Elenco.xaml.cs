@@ -190,7 +190,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                 ListValue = DatiImpianti,
                 SelectValue = new PageSearch_ListItem()
                 {
-                    Value = SelectedValue,
+                    Value = "",
                     Text = ""
                 }
 
