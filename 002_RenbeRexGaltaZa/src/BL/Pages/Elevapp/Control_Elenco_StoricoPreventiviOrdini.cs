@@ -89,9 +89,9 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 				// The class id is bound to the status field of the item.
 				statusBoxView.SetBinding(Label.ClassIdProperty, "Chiamata_Stato");
 
-				// The cell is filled each time its binding context changes. Labels are only ever
-				// added and never cleared, so if the cell is reused for another item, the old rows
-				// stay next to the new ones.
+				// The cell is filled each time its binding context changes. The earlier rows are
+				// cleared first, so if the cell is reused for another item, only the new rows
+				// are shown.
 				statusBoxView.BindingContextChanged += (sender, e) =>
 				{
 					this.OnBindingContextChanged();
@@ -121,6 +121,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 							break;
 					}
 
+					centralStack.Children.Clear();
 					centralStack.Children.Add(new ImageLabelDetail("", labelDescr, 26, 16, FontAttributes.Bold));
 					centralStack.Children.Add(new ImageLabelDetail("", (ChiamataRapportinoLibero.Codice_Impianto + " - " + ChiamataRapportinoLibero.Descrizione_Impianto), 24, 14, FontAttributes.Bold));
                     // The placeholders in the label text are replaced with the document fields.
