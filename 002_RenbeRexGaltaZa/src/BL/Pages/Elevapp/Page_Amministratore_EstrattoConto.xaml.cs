@@ -78,8 +78,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         }
 
         /// <summary>
-        /// With reload false the cached AdminStatment is reused; the header below reads
-        /// AdminStatment.TotalBalance outside the null check, so a null statement throws there.
+        /// With reload false the cached AdminStatment is reused; without a statement the header
+        /// shows no total and no customer list is added.
         /// </summary>
         public void OnLoad(bool reload)
         {
@@ -108,7 +108,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                                                     "lblAdminEstrattiConto_indirizzo",
                                                     this),
                         new LabelValue_Detail(      "Totale lordo:",
-                                                    AdminStatment.TotalBalance,
+                                                    AdminStatment != null ? AdminStatment.TotalBalance : default,
                                                     "lblAdminEstrattiConto_TotLordo",
                                                     this)
                         }
@@ -141,9 +141,10 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 Children =
                         {
                             topAdminInfo,
-                            labelClienti,
-                        listaClienti }
+                            labelClienti }
             };
+            if (listaClienti != null)
+                ((StackLayout)scrollContent.Content).Children.Add(listaClienti);
         }
 
         /// <summary>
