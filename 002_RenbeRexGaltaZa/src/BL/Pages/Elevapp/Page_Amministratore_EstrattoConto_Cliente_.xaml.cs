@@ -64,11 +64,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             Style = AppStyle.PageStyle;
 
             // Refetches the statement by customer code even though one was passed in.
-            // AdminStatment.Administrator.CompanyCode is read without the null guard used for the
-            // code, so this path needs an administrator statement.
+            // AdminStatment.Administrator.CompanyCode is read with the same null guard used for the
+            // code, so this path does not need an administrator statement.
             if (this.CustomerStatment != null)
             {
-                this.CustomerStatment = RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Customers.Get_CustomerStatementDetails(this.CustomerStatment.Customer.Code.ToString(), this.AdminStatment != null ? this.AdminStatment.Administrator.Code : "", this.AdminStatment.Administrator.CompanyCode);
+                this.CustomerStatment = RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Customers.Get_CustomerStatementDetails(this.CustomerStatment.Customer.Code.ToString(), this.AdminStatment != null ? this.AdminStatment.Administrator.Code : "", this.AdminStatment != null ? this.AdminStatment.Administrator.CompanyCode : this.CustomerStatment.Customer.CompanyCode);
             }
 
             // Runs after the branch above, so when both inputs are given the Cliente lookup wins.
