@@ -276,9 +276,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // a link carrying another type throws InvalidCastException.
             Elevator_Registry Admin = (Elevator_Registry)source;
             Page_AmministratoreDettaglio Page_AmministratoreDettaglio = new Page_AmministratoreDettaglio(null, Admin);
-            // This overwrites this page's own pageModalBase with the child popup's handle, so
-            // later subtitle updates here would target the child.
-            this.pageModalBase = RootPage.NavigateToPopup(Page_AmministratoreDettaglio);
+            // The child popup's handle goes to the new page, so this page keeps its own pageModalBase.
+            Page_AmministratoreDettaglio.pageModalBase = RootPage.NavigateToPopup(Page_AmministratoreDettaglio);
         }
 
 
