@@ -123,9 +123,10 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 this.detail.Children.Add(listaAmministratori);
             }
 
-            // The filter list is rebuilt on every load from the stored device parameter, so the
-            // saved search type is what the menu shows afterwards.
-            Search_Filtri();
+            // The filter list is built from the stored device parameter on the first load only, so
+            // a type picked in the menu is kept on later reloads.
+            if (!reload)
+                Search_Filtri();
 
             TypeSearch = ((PageSearch_ListItem)Search.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
             // A null search text is sent as an empty filter.
