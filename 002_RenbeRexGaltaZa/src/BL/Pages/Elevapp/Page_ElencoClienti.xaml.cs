@@ -148,9 +148,9 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 layout.Children.Add(listaClienti);
             }
 
-            // Runs on every load, reloads included, so the filter list and its selection are
-            // rebuilt from the saved device parameter each time.
-            Search_Filtri();
+            // Runs on the first load only, so the filter list and its selection are built from the
+            // saved device parameter once and a choice made in the filter menu survives reloads.
+            if (!reload) Search_Filtri();
 
             string TypeSearch = ((PageSearch_ListItem)search.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
 
