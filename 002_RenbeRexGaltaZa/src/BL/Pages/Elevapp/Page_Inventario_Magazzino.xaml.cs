@@ -85,6 +85,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
     private void GetDeviceParameters()
     {
       this.listaMagazzini = App.BL.Client.client_Products.Get_Magazzino(true, false);
+      if (this.listaMagazzini == null)
+        return;
       List<PageSearch_ListItem> listMagazzini = new List<PageSearch_ListItem>();
       foreach (Magazzini magazzini in this.listaMagazzini)
       {
