@@ -215,8 +215,6 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             });
             btnCercaBarcode.Tapped += BtnCercaBarcode_Tapped;
             TabBarcode.ContentTab.Children.Add(txtSearchBarcode);  // aggiungo alla pagina il dato che sto visualizzando
-            // This adds txtSearchBarcode a second time, right after the line above.
-            TabBarcode.ContentTab.Children.Add(txtSearchBarcode);
             TabBarcode.ContentTab.Children.Add(btnCercaBarcode);
 
 
