@@ -236,8 +236,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 OnLoad();
         }
         /// <summary>
-        /// Rebuilds the list from stored readings. Each reading adds listaContent to
-        /// mainListaContent once more, and EndLoading runs even when the list is empty.
+        /// Rebuilds the list from stored readings. listaContent is added to mainListaContent
+        /// only when it is not already there, and EndLoading runs even when the list is empty.
         /// </summary>
         private void ListaArticoli()
         {
@@ -279,7 +279,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 searchContentItem.Tapped += ListaItem_Tapped;
 
                 mainListaContent.BackgroundColor = Color.Aqua;
-                mainListaContent.Children.Add(listaContent);
+                if (!mainListaContent.Children.Contains(listaContent))
+                    mainListaContent.Children.Add(listaContent);
                 mainListaContent.VerticalOptions = LayoutOptions.CenterAndExpand;
                 mainListaContent.HorizontalOptions = LayoutOptions.Fill;
             }
@@ -298,8 +299,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             if (e.Source is ArticoloLetto_ListItem)
             {
                 Page_Magazzino_raccolta_dati_articolo_Modifica page = new Page_Magazzino_raccolta_dati_articolo_Modifica((ArticoloLetto_ListItem)e.Source);
-                pageModalBase = RootPage.NavigateToPopup(page, false);
-                pageModalBase.OnClose += PageModalBase_OnClose;
+                var popupModifica = RootPage.NavigateToPopup(page, false);
+                popupModifica.OnClose += PageModalBase_OnClose;
             }
         }
 
