@@ -179,6 +179,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             // The master flag is read separately from the four status flags. Turning it off in the
             // page resets those flags as well.
             var showstatus = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraStatusArticolo) == "1";
+            this.FrmStatoArticoli.IsVisible = showstatus;
             StatoArticoli = new Switch_Info(this, "Stato Articoli", App.BL.Get_LabelText(this, "Switch_StatoArticoli_info", ""), showstatus);
             StatoArticoli.changedvalue += StatoArticoli_changedvalue;
             var statoAttivo = App.BL.Client.client_Users.Get_DeviceParameter(EnDeviceParameter.MostraAttivo) == "1";
