@@ -120,7 +120,6 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             grid.Children.Add(ImageICon, 1, 0);
             grid.Children.Add(stepper, 1, 1);
             grid.Children.Add(lblQuanti, 0, 1);
-            grid.Children.Add(lblArtIns, 0, 2);
 
             ContentInput.Children.Add(grid);
             ContentInput.Children.Add(lblArtIns);
@@ -156,6 +155,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
         private void OnSelection(object sender, SelectedItemChangedEventArgs e)
         {
+            if (e.SelectedItem == null)
+                return;
 
             // Runs on every selection change; the selected item must be an ArticoloLetto_ListItem,
             // the type the list is filled with.
