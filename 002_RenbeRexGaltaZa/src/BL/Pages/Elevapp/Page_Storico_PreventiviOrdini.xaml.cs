@@ -69,9 +69,9 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         private List<PreventiviOrdini_Lista> Get_ElencoPreventiviOrdini()
         {
             // Same day and month three years back, for example 10/05/2024 gives 10/05/2021. On 29
-            // February the constructor throws, because that day does not exist three years
+            // February it gives 28 February, because that day does not exist three years
             // earlier.
-            DateTime Data_Ini = new DateTime(DateTime.Now.Year - 3, DateTime.Now.Month, DateTime.Now.Day);
+            DateTime Data_Ini = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day).AddYears(-3);
             var elenco = MasterDetail.App.BL.Client.client_Estimate.Get_Elenco_PreventiviOrdini(CodiceImpianto, Data_Ini, (int)EnPreventiviOrdini);
 
             // Closes the loading indicator that OnInit started, even when the list is empty.
