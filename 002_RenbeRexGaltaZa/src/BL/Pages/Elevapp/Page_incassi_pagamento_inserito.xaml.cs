@@ -29,8 +29,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         /// <summary>
         /// This starts true and is set to false once any cash or cheque entry is drawn.
         /// BtnModif_Tapped reads it to choose between adding a new cash entry and editing an
-        /// existing one. It is never set back to true on this instance, so after a reload that
-        /// removes every entry the cash button still opens the edit form.
+        /// existing one. OnLoad sets it back to true before drawing the entries, so after a reload
+        /// that removes every entry the cash button opens the add form.
         /// </summary>
         private bool AggContanti = true;
 
@@ -215,6 +215,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             grdElementi.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Auto) });
             grdElementi.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Auto) });
 
+            AggContanti = true;
             //viene visualizzato se presente pagamento in contanti in fase temporanea
             if (AccountingPayTemp.Payments.Count != 0)
             {
