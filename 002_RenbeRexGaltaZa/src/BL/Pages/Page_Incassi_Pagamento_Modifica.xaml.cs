@@ -148,10 +148,10 @@ namespace RenbeRex.GaltaZa.BL.Pages
                         {
                             if (Control.IsNumeric.BoolIsNumeric(TxtImporto.Text))
                             {
-                                // With existing payments, only a payment whose Id matches ID is
-                                // saved; if none matches, nothing is sent and the page still
-                                // closes.
-                                if (Accounting.Payments.Count != 0)
+                                // With existing payments and an id, only a payment whose Id
+                                // matches ID is saved; if none matches, nothing is sent and the
+                                // page still closes.
+                                if (Accounting.Payments.Count != 0 && ID != 0)
                                 {
                                     foreach (Accounting_Payment_Temp payment in Accounting.Payments)
                                     {
@@ -189,8 +189,8 @@ namespace RenbeRex.GaltaZa.BL.Pages
                                 }
                                 else
                                 {
-                                    // When there are no payments, the save runs with the current
-                                    // ID, which is 0 when the page was opened without an id.
+                                    // When there are no payments or no id, the save runs with the
+                                    // current ID, which is 0 when the page was opened without an id.
                                     if (Accounting.Administrator != null)
                                     {
                                         Accounting = MasterDetail.App.BL.Client.client_Accounting.Save_Accounting_Payment_Temp("null", Accounting.Administrator.Code, ID, TxtImporto.Text, TxtNote.Text, "", "", "", 2, Accounting.CompanyCode);
