@@ -61,13 +61,13 @@ namespace RenbeRex.GaltaZa.Control
 		public List<Calendar_DataSource> DataSource {get;set;}
 
 		/// <summary>
-		/// ChangedMonth is raised without a null check, so a month change throws if nobody has
-		/// subscribed. It runs before the reload, so a subscriber can replace DataSource and the
-		/// grid is redrawn with the new data.
+		/// ChangedMonth is raised only when someone has subscribed to it. It runs before the
+		/// reload, so a subscriber can replace DataSource and the grid is redrawn with the new
+		/// data.
 		/// </summary>
 		private void CalendaDate_date_(DateTime day)
 		{
-			this.ChangedMonth(day, DataSource);
+			this.ChangedMonth?.Invoke(day, DataSource);
 			this.ReloadCalendar(day);
 		}
 
