@@ -96,8 +96,8 @@ namespace RenbeRex.GaltaZa.Control
                                         try
                                         {
                                             // If the handler throws, the exception is swallowed
-                                            // and the item stays disabled with the spinner
-                                            // running, so later taps on it do nothing.
+                                            // and the item is enabled again with the spinner
+                                            // hidden.
                                             handler(this, new Chiamata_ControlMenuEventArgs(item));
                                             itemContentMenu.IsEnabled = true;
                                             LoadingIndicator.IsEnabled = false;
@@ -107,6 +107,10 @@ namespace RenbeRex.GaltaZa.Control
                                         }
                                         catch (Exception ex)
                                         {
+                                            itemContentMenu.IsEnabled = true;
+                                            LoadingIndicator.IsEnabled = false;
+                                            LoadingIndicator.IsRunning = false;
+                                            LoadingIndicator.IsVisible = false;
                                             return false;
                                         }
 
