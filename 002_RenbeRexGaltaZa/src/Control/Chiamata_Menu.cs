@@ -168,7 +168,8 @@ namespace RenbeRex.GaltaZa.Control
 
 
                 MenuGrid.Children.Add(layout, Convert.ToInt32(COLONNA), Convert.ToInt32(RIGA));
-                stacklayout.Children.Add(MenuGrid);
+                if (i == 0)
+                    stacklayout.Children.Add(MenuGrid);
 
                 i++;
             }
