@@ -228,15 +228,18 @@ namespace RenbeRex.GaltaZa.Control
 
             //-------------------------
             //Show Summary in push/pop on click
+            stackExpand = new StackLayout
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                BackgroundColor = Color.White,
+                Padding = new Thickness(5, 5, 5, 5),
+                IsVisible = false
+            };
+
+            stackL.Children.Add(stackExpand);
+
             if (!Accounting.Collapsed)
             {
-                stackExpand = new StackLayout
-                {
-                    VerticalOptions = LayoutOptions.FillAndExpand,
-                    BackgroundColor = Color.White,
-                    Padding = new Thickness(5, 5, 5, 5),
-                    IsVisible = false
-                };
 
                 // stackExpand was just created hidden, so toggling here shows the list and both
                 // bulk buttons. Callers that reload after a save pass true to keep the list open.
@@ -248,7 +251,7 @@ namespace RenbeRex.GaltaZa.Control
                     btnIncassaTutto.IsVisible = !btnIncassaTutto.IsVisible;
                 }
                 
-                stackL.Children.Add(stackExpand);
+
                 
                 foreach (Accounting_Encashment_Customer_Statement_Details item in this.Accounting.StatementList)
                 {
@@ -723,8 +726,8 @@ namespace RenbeRex.GaltaZa.Control
                 }
                 else
                 {
-                    // This branch sends the whole StatementList rather than docsel.
-                    this.AccountingEncash = App.BL.Client.client_Accounting.Save_Accounting_Encashment_Items_PayAll(this.Accounting.Customer.Code.ToString(), "null", "null", this.Accounting.StatementList, this.Accounting.CompanyCode);
+                    // This branch sends docsel, like the administrator branch.
+                    this.AccountingEncash = App.BL.Client.client_Accounting.Save_Accounting_Encashment_Items_PayAll(this.Accounting.Customer.Code.ToString(), "null", "null", docsel, this.Accounting.CompanyCode);
                 }
             }
 
