@@ -203,6 +203,11 @@ namespace RenbeRex.GaltaZa.Control
                                 }
                                 catch (Exception ex)
                                 {
+                                    System.Diagnostics.Debug.WriteLine(ex);
+                                    contentLayout.IsEnabled = true;
+                                    LoadingIndicator.IsEnabled = false;
+                                    LoadingIndicator.IsRunning = false;
+                                    LoadingIndicator.IsVisible = false;
                                     return false;
                                 }
                             }
@@ -220,7 +225,12 @@ namespace RenbeRex.GaltaZa.Control
                 column2.GestureRecognizers.Add(TapGestureRecognizer);
                 column1.GestureRecognizers.Add(TapGestureRecognizer);
 
-                contentLayout.Children.Add(contentStackLayout);
+                AbsoluteLayout.SetLayoutFlags(contentStackLayout, AbsoluteLayoutFlags.WidthProportional);
+                AbsoluteLayout.SetLayoutBounds(contentStackLayout, new Rectangle(0, 0, 1, AbsoluteLayout.AutoSize));
+                containerLayout.Children.Insert(0, contentStackLayout);
+                AbsoluteLayout.SetLayoutFlags(LoadingIndicator, AbsoluteLayoutFlags.PositionProportional);
+                AbsoluteLayout.SetLayoutBounds(LoadingIndicator, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+                contentLayout.Children.Add(containerLayout);
             }
             Content = contentLayout;
         }
