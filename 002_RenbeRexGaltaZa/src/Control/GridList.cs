@@ -149,9 +149,18 @@ namespace RenbeRex.GaltaZa.Control
 
                       aa.Text = "aaaa";
 
-                      // The parameterless ChiamataView never calls load, so cells made by this
-                      // template stay empty.
+                      // The parameterless ChiamataView never calls load, so the cell loads its
+                      // layout once a binding context arrives.
                       var _view = new ChiamataView() ;
+                      _view.BindingContextChanged += (s, e) =>
+                      {
+                          var item = _view.BindingContext as Chiamata_Item;
+                          if (item != null)
+                          {
+                              _view._chiamata = item;
+                              _view.load();
+                          }
+                      };
 
                       return _view;
                   });
