@@ -187,9 +187,6 @@ namespace RenbeRex.GaltaZa.Control
 			// The null check means tapping with no subscriber does nothing.
 			if (iniziaRicercaEvent != null)
 				iniziaRicercaEvent();
-
-			if (dataSource != null)
-				iniziaRicercaEvent();
 		}
 
 		public event IniziaRicercaSource_delegated RicercaSource;
