@@ -33,8 +33,8 @@ namespace RenbeRex.GaltaZa.Control
 
 		public Keyboard KeyBoardType
 		{
-			get => this.valueTxt.Keyboard;
-			set { this.valueTxt.Keyboard = value; }
+			get => Multiline ? this.valueTxt.Keyboard : this.valueTxtEntry.Keyboard;
+			set { if (Multiline) this.valueTxt.Keyboard = value; else this.valueTxtEntry.Keyboard = value; }
 		}
 		Color white;
 
