@@ -108,7 +108,7 @@ namespace RenbeRex.GaltaZa.Control
         /// </summary>
         private void Entry_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (e.NewTextValue.Length > NumberCharacter)
+            if (e.NewTextValue != null && e.NewTextValue.Length > NumberCharacter)
             {
                 (sender as Entry).Text = e.NewTextValue.Remove(e.NewTextValue.Length - 1);
                 CountCharacter--;
