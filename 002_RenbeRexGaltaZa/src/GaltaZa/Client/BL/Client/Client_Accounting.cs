@@ -44,6 +44,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             // The cast assumes DataResult holds the named type; any other type throws
             // InvalidCastException outside the try block.
@@ -237,6 +238,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -297,6 +299,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
