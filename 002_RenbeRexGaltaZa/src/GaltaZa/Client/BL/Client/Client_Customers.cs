@@ -43,6 +43,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -61,6 +62,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
