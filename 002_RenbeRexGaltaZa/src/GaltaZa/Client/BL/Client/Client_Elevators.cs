@@ -38,6 +38,7 @@ namespace GaltaZa.Client.BL.Client
 
         public List<Elevator_ListItem> Get_ElencoImpianti(string Typesearch, string search, bool? VisualizzaImpCessati)
         {
+            Result = null;
             try
             {
                 // Fetches at most 50 rows from offset 0, passing App.BL.UtenteSelezionato as the
@@ -60,6 +61,7 @@ namespace GaltaZa.Client.BL.Client
         /// </summary>
         public Elevator_Details Get_ElencoElevator(string Code, string companyCode)
         {
+            Result = null;
             try
             {
                 Result = client.Get_ElevatorDetail(App.BL.DeviceId, Code, companyCode);
@@ -80,6 +82,7 @@ namespace GaltaZa.Client.BL.Client
         /// </summary>
         public Elevator_Registry Get_ElevatorRegistry(string Code, string companyCode)
         {
+            Result = null;
             try
             {
                 Result = client.Get_ElevatorRegistry(App.BL.DeviceId, Code, companyCode);
