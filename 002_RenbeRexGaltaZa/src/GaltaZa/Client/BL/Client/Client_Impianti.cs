@@ -271,16 +271,11 @@ namespace GaltaZa.Client.BL.Client
         }
 
         /// <summary>
-        /// Failures are swallowed and nothing is returned, so the caller gets no sign that the stop
-        /// was not recorded.
+        /// Nothing is returned; a failure reaches the caller as the exception raised by the call.
         /// </summary>
         public void Set_FermaImpianto(string Ditta, string Note, DateTime DataOraInizio, string CausaleKey, string CodiceImpianto, string idCommessa,    int? ChiamataAnno, int? ChiamataNumero , string TipoVis, DateTime?    DataVisita)
         {
-            try
-            {
-                client.Set_FermaImpianto(App.BL.DeviceId, Ditta, Note, DataOraInizio, CausaleKey, App.BL.UtenteLoggato.CodeUser, CodiceImpianto, idCommessa, ChiamataAnno, ChiamataNumero, TipoVis, DataVisita);
-            }
-            catch { }
+            client.Set_FermaImpianto(App.BL.DeviceId, Ditta, Note, DataOraInizio, CausaleKey, App.BL.UtenteLoggato.CodeUser, CodiceImpianto, idCommessa, ChiamataAnno, ChiamataNumero, TipoVis, DataVisita);
         }
 
         /// <summary>
@@ -289,12 +284,8 @@ namespace GaltaZa.Client.BL.Client
         public void Set_FineFermoImpianto(string ditta, string CodiceImpianto, DateTime? DataAttivazioneImpianto,
             string idCommessa, int? ChiamataAnno, int? ChiamataNumero, string TipoVis, DateTime? DataVisita)
         {
-            try
-            {
-                client.Set_FineFermoImpianto(App.BL.DeviceId, ditta, App.BL.UtenteSelezionato,
-                    CodiceImpianto, DataAttivazioneImpianto, idCommessa, ChiamataAnno, ChiamataNumero, TipoVis, DataVisita);
-            }
-            catch { }
+            client.Set_FineFermoImpianto(App.BL.DeviceId, ditta, App.BL.UtenteSelezionato,
+                CodiceImpianto, DataAttivazioneImpianto, idCommessa, ChiamataAnno, ChiamataNumero, TipoVis, DataVisita);
         }
     }
 }
