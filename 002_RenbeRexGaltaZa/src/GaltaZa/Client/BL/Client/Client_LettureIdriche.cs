@@ -50,7 +50,7 @@ namespace GaltaZa.Client.BL.Client
                 // On an incremental download, each zone is matched to its stored row by Codice, so
                 // the update overwrites that row. IsLocal is carried over from the stored row so a
                 // downloaded zone is not marked for download again.
-                if (lastDate.HasValue)
+                if (l != null && lastDate.HasValue)
                 {
                     foreach(var lettura in l)
                     {
@@ -63,10 +63,10 @@ namespace GaltaZa.Client.BL.Client
                         RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Zone.SaveItem(lettura);
                     }
                 }
-                else
+                else if (l != null)
                 {
                     // The first download has no stored rows to match, so the whole list is saved
-                    // at once. If the WCF call failed, l is null here and in the foreach above.
+                    // at once. Nothing is saved if the WCF call failed.
                     RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Zone.SaveItems(l);
                 }
             }
@@ -231,10 +231,12 @@ namespace GaltaZa.Client.BL.Client
 
                     results.Add(Result);
 
-                    // The pending flag is cleared even when the server returns a non-OK code,
-                    // because only an exception stops the loop.
-                    zona.DaInviareAdQuaneLix = false;
-                    RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Zone.SaveItem(zona);
+                    // The pending flag is cleared only when the server answers OK.
+                    if (Result != null && Result.ResultCode == RenbeRex.ElevApp.Services.Model.EnResultsType.OK)
+                    {
+                        zona.DaInviareAdQuaneLix = false;
+                        RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.LettureIdriche_Zone.SaveItem(zona);
+                    }
                 }
             }
             catch { }
