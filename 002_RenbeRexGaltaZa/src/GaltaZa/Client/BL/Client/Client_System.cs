@@ -181,14 +181,14 @@ namespace GaltaZa.Client.BL.Client
             {
                 try
                 {
-                    // The local record keeps the exception from the failed send, not the original
-                    // Exc or message. Any failure while saving is swallowed.
+                    // The local record keeps the caller's message and the original Exc details.
+                    // Any failure while saving is swallowed.
                     MasterDetail.App.BL.DataContext.Errori.SaveItem(new RenbeRex.GaltaZa.BL.DataModel.ErrorLog()
                     {
                         DataLog = DateTime.Now,
                         Ditta = ditta,
-                        ErrorMessage = ex.Message,
-                        StackTrace = ex.StackTrace,
+                        ErrorMessage = message + ";" + error,
+                        StackTrace = stackTrace,
                         UserName = userName
                     });
                 }
@@ -228,9 +228,9 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
-            // Result is a shared field, so after a failed call this reads whatever an earlier call
-            // left there.
+            // Result is a shared field; a failed call clears it so no earlier result is read.
             if (Result != null && Result.ResultCode == EnResultsType.InfoMessage)
             {
                 return (int)Result.DataResult;
