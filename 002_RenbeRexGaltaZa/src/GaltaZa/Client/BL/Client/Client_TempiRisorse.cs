@@ -32,7 +32,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
-
+                return new List<RenbeRex.ZenteniaMobile.Model.TempiRisorse>();
             }
             // Result is not checked for null here. If no call has ever succeeded, this throws.
             if (Result.ResultCode == EnResultsType.InfoMessage)
@@ -45,13 +45,13 @@ namespace GaltaZa.Client.BL.Client
         {
             try
             {
-                // data.Value throws inside the try when data is null. The exception is swallowed
-                // and an older Result is used.
+                // data.Value throws inside the try when data is null. The exception is caught
+                // and an empty list is returned.
                 Result = client.Get_TotTempiMese(MasterDetail.App.BL.DeviceId, idRisorsa, data.Value);
             }
             catch
             {
-
+                return new List<TempiRisorse>();
             }
             if (Result.ResultCode == EnResultsType.InfoMessage)
             {
@@ -70,7 +70,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
-
+                return 0;
             }
             if (Result.ResultCode == EnResultsType.InfoMessage)
             {
@@ -96,7 +96,7 @@ namespace GaltaZa.Client.BL.Client
         }
         /// <summary>
         /// Passes back the service Results unchanged, so the caller sees warnings and errors as
-        /// well. Returns null only if Result was never set.
+        /// well. Returns null if the call fails or Result was never set.
         /// </summary>
         public Results Set_Edit_TempiRisorse_Interventi(string idRisorsa, string IdTempoRisorsa, DateTime? DataInizio, DateTime? DataFine, string Note)
         {
@@ -106,7 +106,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
-
+                return null;
             }
             if (Result != null)
             {
@@ -392,6 +392,7 @@ namespace GaltaZa.Client.BL.Client
             catch
             {
                 ok = true;
+                return null;
             }
             if (Result != null && Result.ResultCode == EnResultsType.InfoMessage)
             {
