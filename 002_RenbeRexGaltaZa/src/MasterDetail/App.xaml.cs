@@ -277,7 +277,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
 
             // The message is read aloud only when the device parameter is above zero and the body
             // is longer than 200 characters.
-            if (Convert.ToDouble(BL.Client.client_Users.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.Local_TTS_Active, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.userParamValue)) > 0 && body.Length > 200)
+            if (BL != null && Convert.ToDouble(BL.Client.client_Users.Get_DeviceParameter(RenbeRex.ElevApp.Model.EnDeviceParameter.Local_TTS_Active, RenbeRex.ElevApp.Model.EnDeviceParameterFuncion.userParamValue)) > 0 && body.Length > 200)
             {
                 var TTS_Action = Plugin.TextToSpeech.CrossTextToSpeech.Current;
                 TTS_Action.Speak(body);
