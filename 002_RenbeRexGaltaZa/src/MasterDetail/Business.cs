@@ -577,7 +577,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
                             page.OnClose -= PageModalBase_OnClose;
                             page.OnClose += PageModalBase_OnClose;
                         }
-                        else
+                        else if (list.Count > 0)
                         {
                             LoadImpianto(list.Distinct().FirstOrDefault(), true);
                         }
