@@ -377,7 +377,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
             });
 
             // The callback runs once. If it throws, the error is logged and the loading page is
-            // left as it is; closing it is up to the callback.
+            // closed; otherwise closing it is up to the callback.
             Device.StartTimer(TimeSpan.FromSeconds(1.0), () =>
             {
                 if (!isCalling)
@@ -397,6 +397,8 @@ namespace RenbeRex.GaltaZa.MasterDetail
                             App.InsertLog(loadingPage.ToString(), "", e);
                         }
                         catch { }
+                        if (Application.Current.MainPage.Navigation.ModalStack.Any(M => M is LoadingPage))
+                            CloseLoadingPage();
                   
                         return false;
                     }
@@ -517,7 +519,8 @@ namespace RenbeRex.GaltaZa.MasterDetail
         static void ToolBarSuperVisore(MasterDetailPage pageMaster)
         {
 
-            // Only the logout and exit items built after this branch are added to the toolbar.
+            // While supervising, the close-supervision item is added before the logout and exit
+            // items; the supervisor-resources item is built but not added.
             if (App.BL.UtenteSupervisionato == null)
             {
                 ToolbarItem tbUtenti = new ToolbarItem();
@@ -536,6 +539,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
                 tbNotifyICO.Order = ToolbarItemOrder.Secondary;
                 tbNotifyICO.Clicked -= Tbi_Clicked;
                 tbNotifyICO.Clicked += Tbi_Clicked;
+                pageMaster.ToolbarItems.Add(tbNotifyICO);
             }
             ToolbarItem tbinfo = new ToolbarItem();
             App.BL.Get_LabelText(pageMaster, tbinfo, "tbDisconetti", "Disconetti");
@@ -756,7 +760,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
         {
             try
             {
-                Application.Current.MainPage.Navigation.PopAsync();
+                Application.Current.MainPage.Navigation.PopModalAsync();
 
 
             }
@@ -808,7 +812,6 @@ namespace RenbeRex.GaltaZa.MasterDetail
 
                 ((MasterDetailPage)Application.Current.MainPage).Detail = new NavigationPage(CustomPage);
                 refresh(((NavigationPage)((MasterDetailPage)Application.Current.MainPage).Detail), (ContentPage)MainPageNavigateTo);
-                NavigateTo(MainPageNavigateTo);
                 menuPage.Menu.SelectedItem = null;
                 ((MasterDetailPage)Application.Current.MainPage).IsPresented = false;
                 if (NavigationStack == null)
