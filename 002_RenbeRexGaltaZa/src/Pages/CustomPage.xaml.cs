@@ -117,9 +117,14 @@ namespace RenbeRex.GaltaZa.Pages
         protected override bool OnBackButtonPressed()
         {
 
-            // The first press only records its time. A later press within one second asks to leave
-            // the app; a slower one goes to the base handler. Returning true always reports the
+            // On a page pushed above the navigation root the base handler pops it. Otherwise the
+            // first press only records its time. A later press within one second asks to leave
+            // the app; a slower one goes to the base handler. Returning true reports the
             // press as handled.
+            if (Navigation != null && Navigation.NavigationStack.Count > 1)
+            {
+                return base.OnBackButtonPressed();
+            }
             if (DateLastExitClick != null)
             {
                 App.BL.SystemUtility.LoadingDialog("", true, null, null);
@@ -167,6 +172,8 @@ namespace RenbeRex.GaltaZa.Pages
         public CustomPage(Page page)
         {
             InitializeComponent();
+            Page = page as ContentPage;
+            Onload = Page != null;
             this.Title = page.Title;
             this.Icon = page.Icon;
             StackLayout a = new StackLayout()
@@ -174,9 +181,17 @@ namespace RenbeRex.GaltaZa.Pages
                 Spacing = 0,
                 Orientation = StackOrientation.Vertical,
                 VerticalOptions = LayoutOptions.Fill,
-
+                Children =
+                {
+                    RootPage.InitLoading(null)
+                }
 
             };
+            if (Page != null)
+            {
+                a.Children.Add(Page.Content);
+            }
+            this.Content = a;
         }
 
     }
