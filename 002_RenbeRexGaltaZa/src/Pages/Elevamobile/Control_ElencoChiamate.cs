@@ -100,7 +100,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 {
                     statusBoxView.SetBinding(VisualElement.ClassIdProperty, "Chiamata_Stato");
                     // Every row below is built here when the binding context arrives. A null
-                    // context adds nothing, and only the transparent background is applied.
+                    // context adds nothing; the old rows are cleared and the transparent background is applied.
                     statusBoxView.BindingContextChanged += new EventHandler((sender, e) =>
                     {
                         OnBindingContextChanged();
@@ -108,6 +108,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         // Throws if the context is not a Lista_Chiamate_Item.
                         Item = ((BL.DataModel.Lista_Chiamate_Item)oItem);
                         statusBoxView.BackgroundColor = Color.Transparent;
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         string image = "";
                         if (Item != null)
                         {
