@@ -91,8 +91,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                         string testoPerc = "";
                         ImageLabelDetail lblPerc = new ImageLabelDetail(testoPerc, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand);
-                        // Labels are added without clearing earlier ones, so rebinding a recycled
-                        // cell stacks duplicate rows.
+                        // Earlier labels are cleared before adding, so rebinding a recycled
+                        // cell does not stack duplicate rows.
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.Children.Add(lblPerc);
 
                         BackgroundColor = AppStyle.List_Item_BG_Color;
