@@ -38,8 +38,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 cellWrapper.SetBinding(StackLayout.ClassIdProperty, "Chiamata_Stato");
-                // Handler for each new binding context. Labels are appended on every rebind and
-                // never cleared.
+                // Handler for each new binding context. Labels are cleared and rebuilt on every
+                // rebind.
                 cellWrapper.BindingContextChanged += (sender, e) =>
                 {
                     OnBindingContextChanged();
@@ -48,6 +48,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     // A direct cast; a context of another type throws outside the constructor's
                     // try.
                     Items = (Estimate_Details)model;
+                    centralStack.Children.Clear();
 
                     if (Items != null)
                     {
@@ -55,10 +56,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         centralStack.Children.Add(new ImageLabelDetail("", Items.TypeDoc + " " + Items.Description + " n." + Items.Number + " del " + Items.DataToString, 26, 18, FontAttributes.Bold, LayoutOptions.FillAndExpand));
                         centralStack.Children.Add(new ImageLabelDetail("", "Prezzo netto: " + Items.AmountToString + "- Stato: " + Items.State, 20, 14, FontAttributes.None, LayoutOptions.FillAndExpand));
                         // Turns HTML line breaks into text line breaks. The result is written back
-                        // into the model, so the bound object itself changes. A null Text throws
-                        // here.
-                        Items.Text = Items.Text.Replace("<br/>", "\r\n");
-                        centralStack.Children.Add(new ImageLabelDetail("", Items.Text, 20, 14, FontAttributes.None, LayoutOptions.FillAndExpand));
+                        // into the model, so the bound object itself changes. A null Text is left
+                        // as is and shown empty.
+                        Items.Text = Items.Text?.Replace("<br/>", "\r\n");
+                        centralStack.Children.Add(new ImageLabelDetail("", Items.Text ?? "", 20, 14, FontAttributes.None, LayoutOptions.FillAndExpand));
 
                     }
                 };
