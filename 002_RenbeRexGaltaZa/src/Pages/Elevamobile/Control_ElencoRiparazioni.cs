@@ -115,6 +115,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     // were.
                     if (riparazioneItem != null)
                     {
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         // The stripe colour and icon follow the state. For nd only the colour is
                         // set and imageSource keeps its initial value, so no icon file is named.
                         switch (riparazioneItem.Stato)
@@ -367,6 +369,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     {
                         // Every entry gets the same stripe colour, because no state is looked at.
                         borderStateRow.BackgroundColor = AppStyle.Tempi_Esempio;
+                        centralStack.Children.Clear();
 
                         BackgroundColor = AppStyle.List_Item_BG_Color;
 
