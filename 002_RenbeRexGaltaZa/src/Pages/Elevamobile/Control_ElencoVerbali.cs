@@ -29,7 +29,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 Spacing = 0,
                 Padding = new Thickness(5, 0, 0, 0),
             };
-            // The zero-width first column keeps the preview out of the text layout. The star
+            // The auto-width first column sizes to the preview. The star
             // column fills the remaining width.
             Grid HeaderGrid = new Grid
             {
@@ -45,7 +45,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 },
                 ColumnDefinitions =
                 {
-                    new ColumnDefinition { Width  = new GridLength(0) },
+                    new ColumnDefinition { Width  = GridLength.Auto },
                     new ColumnDefinition {Width = new GridLength(2,GridUnitType.Star) },
                 }
             };
@@ -72,14 +72,16 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 statusBoxView.SetBinding(StackLayout.ClassIdProperty, "Chiamata_Stato");
-                // Runs on every new binding context. The preview and label are appended without
-                // clearing, so a reused cell accumulates content.
+                // Runs on every new binding context. Previous content is cleared before the
+                // preview and label are appended.
                 statusBoxView.BindingContextChanged += (sender, e) =>
                 {
                     OnBindingContextChanged();
                     var model = BindingContext;
                     // A direct cast; a context of another type throws outside the try.
                     DocumentItem = (DocumentoAllegato)model;
+                    statusBoxView.Children.Clear();
+                    centralStack.Children.Clear();
 
                     if (DocumentItem != null)
                     {
