@@ -80,8 +80,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 // ClassId carries the job status on the status box so other code can read it from
                 // the view.
                 statusBoxView.SetBinding(ImageCircle.Forms.Plugin.Abstractions.CircleImage.ClassIdProperty, "Chiamata_Stato");
-                // Rows and the icon are appended, never cleared, so a reused cell accumulates
-                // content from each item it shows.
+                // Rows and the icon are cleared and rebuilt each time the binding context
+                // changes.
                 statusBoxView.BindingContextChanged += (sender, e) =>
                 {
                     OnBindingContextChanged();
@@ -89,6 +89,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     var BindingContext = this.BindingContext;
                     montaggioItem = (MountingOrder_ListItem)BindingContext;
                     statusBoxView.BackgroundColor = Color.Transparent;
+                    statusBoxView.Children.Clear();
+                    centralStack.Children.Clear();
 
                     string ImgStato = "";
                     if (montaggioItem != null)
