@@ -95,6 +95,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     {
 
 
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Color.Transparent;
                         string Stato = "";
 
