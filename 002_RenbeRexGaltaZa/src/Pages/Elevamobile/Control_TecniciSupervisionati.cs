@@ -91,8 +91,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         new Binding("Photo"));
                     // The rows are built when the photo image's binding context changes, because
                     // the image inherits it from the cell. Each time this fires it reads the
-                    // cell's own BindingContext and appends rows to centralStack without clearing
-                    // it first, so a recycled cell keeps the rows it already had.
+                    // cell's own BindingContext, clears centralStack and adds the rows again, so a
+                    // recycled cell shows only the rows of its current item.
                     vetProfileImage.BindingContextChanged += (sender, e) =>
                     {
 
@@ -128,6 +128,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             // ElencoInterventi must not be null, or the foreach throws. Each entry
                             // adds one row, so two entries with the same TipoEvento give two rows,
                             // and an empty list gives no rows.
+                            centralStack.Children.Clear();
                             foreach (Risorse_Supervisore_TipoEvento Risorsa in Item.ElencoInterventi)
                             {
                                 // Each state has its own label key, and its fallback text is used
