@@ -137,6 +137,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         App.BL.Client.client_Interventi.Chiamata_DescrizioneChiusura_Salva(chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo,
                             TxtDescrizione.Text, ddlCondizioneUscita.SelectedText, "");
 
+                        if (changeData != null)
+                        {
+                            changeData(true);
+                        }
+
                         pageModalBase.Close();
                         break;
 
@@ -162,6 +167,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             App.BL.Client.client_Interventi.Chiamata_DescrizioneChiusura_Salva(chiamataDetail.CompanyCode, chiamataDetail.Anno, chiamataDetail.Progressivo,
                                 TxtDescrizione.Text, ddlCondizioneUscita.SelectedText, "");
 
+                            if (changeData != null)
+                            {
+                                changeData(true);
+                            }
+
                             pageModalBase.Close(TxtDescrizione.Text, true);
                         }
 
@@ -169,13 +179,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 }
             };
 
-            // This runs while the menu is being built, before any button is tapped, so listeners
-            // are notified as soon as OnInit runs rather than after a save.
-            if (changeData != null)
-            {
-                changeData(true);
-            }
-
+            // Listeners are notified from the tapped handler, only after a save.
             ControlBar.Children.Add(menu);
         }
 
