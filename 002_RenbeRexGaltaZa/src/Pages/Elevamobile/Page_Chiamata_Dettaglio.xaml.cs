@@ -320,7 +320,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             var UpdateChiamata=App.BL.Client.client_Interventi.Chiamata_Termina(chiamataDetail, descrizione, Magazzino_PerScaricoInterventoSelezionato);
             bool IsValid;
             UpdateChiamata = ValidateOperation(UpdateChiamata, out IsValid);
-            if (UpdateChiamata != null && UpdateChiamata.Anno != 0)
+            if (IsValid == true && UpdateChiamata.Anno != 0)
             {
                 chiamataDetail = UpdateChiamata;
                 OnLoad(false);
@@ -704,7 +704,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
             if(ApriInterventoConElevamobile)
             {
-                pageModalBase.Close();
+                if (pageModalBase != null)
+                    pageModalBase.Close();
                 
                 return;
             }
