@@ -98,7 +98,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
             return new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>()
                 {
-                    new Chiamata_ControlMenu.Chiamata_ControlMenuItem(){BackgroundColor=Color.Transparent,IconImage="ico_menu_salva.png",Operazione=EnOperazioniDescrizioneChiusura.SalvaAperturaChiamata, Text=App.BL.Get_LabelText(this, EnOperazioniDescrizioneChiusura.SalvaAperturaChiamata.ToString(), "Salva")},
+                    new Chiamata_ControlMenu.Chiamata_ControlMenuItem(){BackgroundColor=Color.Transparent,IconImage="ico_menu_salva.png",Operazione=EnOperazioniDescrizioneChiusura.TerminaChiamata, Text=App.BL.Get_LabelText(this, EnOperazioniDescrizioneChiusura.SalvaAperturaChiamata.ToString(), "Salva")},
                 };
         }
 
