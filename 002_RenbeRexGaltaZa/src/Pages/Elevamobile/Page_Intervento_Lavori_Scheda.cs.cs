@@ -180,7 +180,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 {
                     Source = lavoroDetail.Famiglia
                     ,
-                    Text = lavoroDetail.Famiglia.Descrizione
+                    Text = lavoroDetail.DescrizioneSinteticaConSostituzioni
                 };
                 TxtNote.Text = lavoroDetail.Note;
             }
@@ -188,7 +188,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 TxtLavoro.Text = LavoroComponenti.DescrizioneSintetica;
                 // For components, Source holds FamigliaComponente and Value holds the component
-                // code. Salva sends these as Source.ToString() and Value rather than casting.
+                // code, which Salva sends as they are; after a new pick Source is a FamigliaLavoro
+                // and Salva sends its CodeFamiglia and Code.
                 TxtLavoro.SelectedValue = new PageSearch_ListItem()
                 {
                     Source = LavoroComponenti.FamigliaComponente
@@ -365,7 +366,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             if (LavoroComponenti != null)
                             {
                                 App.BL.Client.client_Interventi.Lavori_Salva(chiamataDetail, visitaDetail, null, LavoroComponenti.Sequenza
-                                                              , TxtLavoro.SelectedValue.Source.ToString(), TxtLavoro.SelectedValue.Value, TxtLavoro.SelectedValue.Text
+                                                              , TxtLavoro.SelectedValue.Source is FamigliaLavoro famSel ? famSel.CodeFamiglia : TxtLavoro.SelectedValue.Source.ToString()
+                                                              , TxtLavoro.SelectedValue.Source is FamigliaLavoro famSelCod ? famSelCod.Code : TxtLavoro.SelectedValue.Value
+                                                              , TxtLavoro.SelectedValue.Text
                                                               , TxtNote.Text, TipoIntervento, riparazioneDetail, VisitaIspettivaDetail
                                                               );
                             }
