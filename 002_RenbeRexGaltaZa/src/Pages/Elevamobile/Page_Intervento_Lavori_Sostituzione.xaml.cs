@@ -108,10 +108,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         var s = Sostituzioni.Where(M => !M.Inserita).FirstOrDefault();
                         if (s == null)
                         {
-                            // Once the entered characters run out, the loop stops entirely, so any
-                            // "*" or "?" after this point is left unreplaced and fails the checks
-                            // below.
-                            break;
+                            // Once the entered characters run out, this "$" is left in place and
+                            // the loop goes on with the rest of the description.
+                            continue;
                         }
 
                         ArrayLavoro[i] = s.Text;
@@ -129,10 +128,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             // o con il valore o con niete (cancellato)
                             ArrayLavoro[i] = "";
                         }
-                        else if (TxtAsterico.Text != "0")
+                        else if (TxtAsterico != null && TxtAsterico.Text != "0")
                         {
-                            // TxtAsterico is only created in OnLoad when the description contains
-                            // "**"; a lone "*" reaches this line with the field unset.
+                            // TxtAsterico is null only when the description has no "*" (a "*"
+                            // typed into the "$" field).
                             ArrayLavoro[i] = TxtAsterico.Text;
                             asterisco = true;
                         }
@@ -144,10 +143,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         {
                             ArrayLavoro[i] = "";
                         }
-                        else if (TxtPuntoInterrogativo.Text != "0")
+                        else if (TxtPuntoInterrogativo != null && TxtPuntoInterrogativo.Text != "0")
                         {
-                            // TxtPuntoInterrogativo is only created when the description contains
-                            // "??"; a lone "?" reaches this line with the field unset.
+                            // TxtPuntoInterrogativo is null only when the description has no "?".
                             ArrayLavoro[i] = TxtPuntoInterrogativo.Text;
                             puntoInterrogativo = true;
                         }
@@ -199,15 +197,15 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
 
             int fontSize = 15;
-            // The "?" and "*" fields are only added when the placeholder appears doubled, and
-            // start at "0", which means no substitution.
-            if (FamigliaLavoro.Descrizione.Contains("??"))
+            // The "?" and "*" fields are added whenever the placeholder appears, and start at
+            // "0", which means no substitution.
+            if (FamigliaLavoro.Descrizione.Contains("?"))
             {
                 TxtPuntoInterrogativo = new TextBox("??", "0", "0", Color.Gray, null, fontSize);
                 TxtPuntoInterrogativo.KeyBoardType = Keyboard.Numeric;
                 ContentInput.Children.Add(TxtPuntoInterrogativo);
             }
-            if (FamigliaLavoro.Descrizione.Contains("**"))
+            if (FamigliaLavoro.Descrizione.Contains("*"))
             {
                 TxtAsterico = new TextBox("**", "0", "0", Color.Gray, null, fontSize);
                 TxtAsterico.KeyBoardType = Keyboard.Numeric;
