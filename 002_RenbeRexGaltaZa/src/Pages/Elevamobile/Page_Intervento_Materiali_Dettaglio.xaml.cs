@@ -198,10 +198,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             if (ArticoloIntervento == null)
             {
-                // A new ArticoloTemp replaces the old one, so the quantity set earlier on it is
-                // dropped. stepper.Value still holds that quantity, and stepper.Value is what gets
-                // sent.
-                ArticoloTemp = new AppMag.Model.ArticoloLetto_ListItem();
+                // An existing ArticoloTemp is kept so its Id still points at the stored row; a new
+                // one is created only when none exists. stepper.Value is what gets sent.
+                if (ArticoloTemp == null)
+                    ArticoloTemp = new AppMag.Model.ArticoloLetto_ListItem();
                 // item.Value is the family code followed by the article code, and the family part
                 // is always exactly 3 characters. Example: Value "ABC12345" gives Famiglia "ABC"
                 // and Code "12345". A Value shorter than 3 characters makes Remove and Substring
@@ -407,8 +407,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
         void TxtArticolo_inizioRicercaEvent(string Text, string typesearch)
         {
-            // Typesearch comes from the filter picked for this search: "0" searches by description
-            // text, "1" by code, "2" by the fourth Get_ListaArticoli argument.
+            // Typesearch comes from the filter picked for this search: "0" searches by barcode,
+            // "1" by code, "2" by description (the third and fourth Get_ListaArticoli arguments).
             Typesearch = typesearch;
             txtArticolo.DataSource = TxtArticolo_binding(Text);
 
@@ -442,13 +442,13 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         case EnOperazioniMaterialiUtilizzati.Aggiungi:
                             // The lookup runs against ListArticoli, so it only finds articles that
                             // the last CercaArticoli call loaded under the current status filters.
-                            // If nothing matches, ArticoloFiltro is null and reading Stato throws.
-                            var ArticoloFiltro = ListArticoli.Where(M => M.Famiglia.Trim() == Famiglia.Trim() && M.Code.Trim() == CodiceArticolo.Trim()).FirstOrDefault();
+                            // If nothing matches, ArticoloFiltro is null and the state check is skipped.
+                            var ArticoloFiltro = ListArticoli.Where(M => M.Famiglia.Trim() == (Famiglia ?? "").Trim() && M.Code.Trim() == (CodiceArticolo ?? "").Trim()).FirstOrDefault();
                             if (stepper.Value > 0)
                             {
                                 // Article states are compared by their ToString names, so the two
                                 // enums must keep the same member name for the unusable state.
-                                if (ArticoloFiltro.Stato.ToString() != EnStatoArticolo.Non_Utilizzabile.ToString())
+                                if (ArticoloFiltro?.Stato.ToString() != EnStatoArticolo.Non_Utilizzabile.ToString())
                                 {
                                     if (Chiamata != null)
                                     {
@@ -538,10 +538,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             pageModalBase.Close();
                             break;
                         case EnOperazioniMaterialiUtilizzati.Salva:
-                            // Unlike Aggiungi, this lookup compares Famiglia and Code without
-                            // Trim. Values padded differently on each side will not match here.
-                            var Articolo = ListArticoli.Where(M => M.Famiglia == Famiglia && M.Code == CodiceArticolo).FirstOrDefault();
-                            if (Articolo.Stato.ToString() != EnStatoArticolo.Non_Utilizzabile.ToString())
+                            // Like Aggiungi, this lookup compares the trimmed Famiglia and Code.
+                            var Articolo = ListArticoli.Where(M => M.Famiglia.Trim() == Famiglia.Trim() && M.Code.Trim() == CodiceArticolo.Trim()).FirstOrDefault();
+                            if (Articolo?.Stato.ToString() != EnStatoArticolo.Non_Utilizzabile.ToString())
                             {
                                 if (Chiamata != null)
                                 {
