@@ -414,7 +414,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 // Reads Articoli.Count, so OnLoad must have filled Articoli first. Salva is
                 // offered only when there is at least one article and the call is InCorso.
-                if (Articoli.Count > 0 && Chiamata.StatoChiamata == EnStatoChiamata.InCorso)
+                if (Articoli != null && Articoli.Count > 0 && Chiamata.StatoChiamata == EnStatoChiamata.InCorso)
                 {
                     items.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem()
                     {
@@ -429,7 +429,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             if (RiparazioneDetail != null)
             {
                 // For a repair, Salva needs at least one article and state InEsecuzione.
-                if (Articoli.Count > 0 && RiparazioneDetail.StatoRiparazione == EnStatoRiparazione.InEsecuzione)
+                if (Articoli != null && Articoli.Count > 0 && RiparazioneDetail.StatoRiparazione == EnStatoRiparazione.InEsecuzione)
                 {
                     items.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem()
                     {
@@ -444,7 +444,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             if (VisitaManutenzione != null)
             {
                 // For a visit, Salva needs at least one article and state InCorso.
-                if (Articoli.Count > 0 && VisitaManutenzione.StatoVisita == EnStatoVisitaManutenzione.InCorso)
+                if (Articoli != null && Articoli.Count > 0 && VisitaManutenzione.StatoVisita == EnStatoVisitaManutenzione.InCorso)
                 {
                     items.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem()
                     {
