@@ -238,7 +238,20 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 if (this.txtSearchAttivita.SelectedValue.Source == (object)"")
                 {
-                    this.MontaggioDetail = App.BL.Client.client_Mounting.EndWork(this.MontaggioDetail.Id, "",true);
+                    MountingOrder_Details montaggio = App.BL.Client.client_Mounting.EndWork(this.MontaggioDetail.Id, "",true);
+                    if (montaggio.validation == null)
+                    {
+                        this.MontaggioDetail = montaggio;
+                    }
+                    else
+                    {
+                        App.displayAlert
+                            (
+                            App.BL.Get_LabelText(this, "InizioLavoro_Errore_title", "Attenzione"),
+                            App.BL.Get_LabelText(this, "InizioLavor_Errore_message", montaggio.validation[0].Text),
+                            App.BL.Get_LabelText(this, "InizioLavoro_Errore_close", "Chiudi")
+                            );
+                    }
                     this.OnLoad(false);
                 }
                 else
@@ -254,11 +267,24 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     // Nothing is sent unless the user picks the "SI" button.
                     if(_return == true)
                     {
-                        this.MontaggioDetail = App.BL.Client.client_Mounting.EndWork(this.MontaggioDetail.Id, activity.Code,true);
-                        await App.displayConfirm(
-                            App.BL.Get_LabelText(this, "FineAttivitaSuccesso_title", "Attività chiusa"),
-                            App.BL.Get_LabelText(this, "FineAttivitaSuccesso_message", "Attività chiusa con successo"),
-                            App.BL.Get_LabelText(this, "FineAttivitaSuccesso_close", "Chiudi"));
+                        MountingOrder_Details montaggio = App.BL.Client.client_Mounting.EndWork(this.MontaggioDetail.Id, activity.Code,true);
+                        if (montaggio.validation == null)
+                        {
+                            this.MontaggioDetail = montaggio;
+                            await App.displayConfirm(
+                                App.BL.Get_LabelText(this, "FineAttivitaSuccesso_title", "Attività chiusa"),
+                                App.BL.Get_LabelText(this, "FineAttivitaSuccesso_message", "Attività chiusa con successo"),
+                                App.BL.Get_LabelText(this, "FineAttivitaSuccesso_close", "Chiudi"));
+                        }
+                        else
+                        {
+                            App.displayAlert
+                                (
+                                App.BL.Get_LabelText(this, "InizioLavoro_Errore_title", "Attenzione"),
+                                App.BL.Get_LabelText(this, "InizioLavor_Errore_message", montaggio.validation[0].Text),
+                                App.BL.Get_LabelText(this, "InizioLavoro_Errore_close", "Chiudi")
+                                );
+                        }
                         this.OnLoad(false);
                     }
                 }
