@@ -113,29 +113,30 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             Chiamata_ControlMenu controlChiamataMenu = new Chiamata_ControlMenu(Items);
             // isValid is shared by all branches of this handler. Riprendi, Inizia and Sospendi
-            // reload with OnLoad(true) whatever isValid says, so the page redraws from the
-            // returned detail without fetching it again.
+            // redraw from the returned detail with OnLoad(true) when it is valid, and otherwise
+            // fetch the detail again with OnLoad(false).
             controlChiamataMenu.Tapped += (sender, e) =>
             {
                 switch ((EnOperazioneRiparazione)e.Item.Operazione)
                 {
                     case EnOperazioneRiparazione.Riprendi:
-                        // The service result replaces Riparazione before validation. A null result
-                        // therefore leaves Riparazione null, and the OnLoad(true) that follows
-                        // reads it.
-                        this.Riparazione = App.BL.Client.client_Interventi.Set_Riparazione_Riprendi(Riparazione.CompanyCode, Riparazione.IdCommessa);
-                        this.Riparazione = ValidateOperation(Riparazione, out isValid);
-                        this.OnLoad(true);
+                        // The service result replaces Riparazione only after it passes validation.
+                        RiparazioneDetail resRiprendi = ValidateOperation(App.BL.Client.client_Interventi.Set_Riparazione_Riprendi(Riparazione.CompanyCode, Riparazione.IdCommessa), out isValid);
+                        if (isValid)
+                            this.Riparazione = resRiprendi;
+                        this.OnLoad(isValid);
                         break;
                     case EnOperazioneRiparazione.Inizia:
-                        this.Riparazione = App.BL.Client.client_Interventi.Set_Riparazione_Inizia(Riparazione.CompanyCode, Riparazione.IdCommessa);
-                        this.Riparazione = ValidateOperation(Riparazione, out isValid);
-                        this.OnLoad(true);
+                        RiparazioneDetail resInizia = ValidateOperation(App.BL.Client.client_Interventi.Set_Riparazione_Inizia(Riparazione.CompanyCode, Riparazione.IdCommessa), out isValid);
+                        if (isValid)
+                            this.Riparazione = resInizia;
+                        this.OnLoad(isValid);
                         break;
                     case EnOperazioneRiparazione.Sospendi:
-                        this.Riparazione = App.BL.Client.client_Interventi.Set_Riparazione_Sospendi(Riparazione.CompanyCode, Riparazione.IdCommessa);
-                        this.Riparazione = ValidateOperation(Riparazione, out isValid);
-                        this.OnLoad(true);
+                        RiparazioneDetail resSospendi = ValidateOperation(App.BL.Client.client_Interventi.Set_Riparazione_Sospendi(Riparazione.CompanyCode, Riparazione.IdCommessa), out isValid);
+                        if (isValid)
+                            this.Riparazione = resSospendi;
+                        this.OnLoad(isValid);
                         break;
                     case EnOperazioneRiparazione.Termina:
 
@@ -159,9 +160,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         {
             bool isValid;
             // The result is kept in a local variable first. It becomes Riparazione only after
-            // ValidateOperation, which returns it unchanged.
+            // ValidateOperation accepts it.
             RiparazioneDetail riparazioneRes = App.BL.Client.client_Interventi.Set_Riparazioni_Termina_Partecipazione(Riparazione.CompanyCode, Riparazione.IdCommessa);
-            this.Riparazione = ValidateOperation(riparazioneRes, out isValid);
+            ValidateOperation(riparazioneRes, out isValid);
+            if (isValid)
+                this.Riparazione = riparazioneRes;
 
             // The confirmation and the full reload run only when there is no validation message
             // and the result is not null.
@@ -177,7 +180,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         /// <summary>
         /// When the multi-company warehouse module is active, closing the job needs a warehouse
         /// code for unloading the materials. Without that module, the job is closed with an empty
-        /// warehouse code and the page is not reloaded.
+        /// warehouse code and the page is reloaded from the server.
         /// </summary>
         void TerminaRiparazione()
         {
@@ -216,7 +219,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             }
             #endregion
-            this.Riparazione = App.BL.Client.client_Interventi.Set_Riparazione_Termina(Riparazione.CompanyCode, Riparazione.IdCommessa, this.Riparazione.Impianto.Codice, "");
+            bool isValid;
+            ValidateOperation(App.BL.Client.client_Interventi.Set_Riparazione_Termina(Riparazione.CompanyCode, Riparazione.IdCommessa, this.Riparazione.Impianto.Codice, ""), out isValid);
+            this.OnLoad(false);
 
         }
         /// <summary>
