@@ -455,12 +455,15 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             // The side menu and control bar are rebuilt on every load, so their badges and buttons
             // follow the current detail.
-            List<GaltaZa.Control.Chiamata_Menu.ChiamataMenuItem> chiamataMenuItemList = GetMenuItems();
+            List<GaltaZa.Control.Chiamata_Menu.ChiamataMenuItem> chiamataMenuItemList = visitaDetail != null ? GetMenuItems() : new List<GaltaZa.Control.Chiamata_Menu.ChiamataMenuItem>();
 
             menu = new GaltaZa.Control.Chiamata_Menu(chiamataMenuItemList);
             menu.Tapped += Menu_Tapped;
 
-            LoadControlMenu();
+            if (visitaDetail != null)
+                LoadControlMenu();
+            else
+                ControlBar.Children.Clear();
 
 
             // The details come first and the side menu sits below them in one scroll view.
