@@ -570,8 +570,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
             if (visitaDetail == null)
             {
-                visitaDetail = MasterDetail.App.BL.Client.client_Interventi.Get_VisitaManutenzioneDetail(visitaDetail.CompanyCode, visitaDetail.Impianto.Codice, visitaDetail.DataVisita, visitaDetail.TipoVisita);
-
+                if (Visita != null)
+                    visitaDetail = MasterDetail.App.BL.Client.client_Interventi.Get_VisitaManutenzioneDetail(Visita.CompanyCode, Visita.Impianto_Codice, Visita.Visita_Data.Value, Visita.CodiceTipo, Visita.IdRiga);
+                if (visitaDetail == null)
+                    return;
             }
             LabelValue_Detail lblImpianto =  new LabelValue_Detail("", visitaDetail.Impianto.Indirizzo, "Impianto_Indirizzo", this, MasterDetail.App.BL.GetModule_Enable(EnModulo.Alib_visite_manutenzione_indirizzo));
 
