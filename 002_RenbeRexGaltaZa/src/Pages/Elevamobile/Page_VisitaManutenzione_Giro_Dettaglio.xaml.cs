@@ -178,7 +178,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 }
 
                 // Salvataggio nuova visita su db 
-                Results item = App.BL.Client.client_Interventi.VisitaManutenzione_NuovaVisita_Salva(App.BL.UtenteLoggato.ListCompany[0].Codice, this.VisitaGiro.Impianto_Codice, ddlTipo.SelectedValue.Value, ddlTipo.SelectedValue.Text);
+                Results item = App.BL.Client.client_Interventi.VisitaManutenzione_NuovaVisita_Salva(this.companyCode, this.VisitaGiro.Impianto_Codice, ddlTipo.SelectedValue.Value, ddlTipo.SelectedValue.Text);
 
 
                 // Only OK and Warning give feedback. Any other result code leaves the page as it
@@ -510,17 +510,17 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         private void TpdStkPreventivi_OnTapped(object dataSource)
         {
             Page_Storico_PreventiviOrdini page = new Page_Storico_PreventiviOrdini(VisitaGiro.Impianto_Codice, EnPreventiviOrdini.PreventiviInCorso);
-            pageModalBase = RootPage.NavigateToPopup(page);
-            pageModalBase.OnClose -= PageModalBase_OnClose;
-            pageModalBase.OnClose += PageModalBase_OnClose;
+            ModalPage modal = RootPage.NavigateToPopup(page);
+            modal.OnClose -= PageModalBase_OnClose;
+            modal.OnClose += PageModalBase_OnClose;
         }
 
         private void TpdStkOrdini_OnTapped(object dataSource)
         {
             Page_Storico_PreventiviOrdini page = new Page_Storico_PreventiviOrdini(VisitaGiro.Impianto_Codice, EnPreventiviOrdini.OrdiniInCorso);
-            pageModalBase = RootPage.NavigateToPopup(page);
-            pageModalBase.OnClose -= PageModalBase_OnClose;
-            pageModalBase.OnClose += PageModalBase_OnClose;
+            ModalPage modal = RootPage.NavigateToPopup(page);
+            modal.OnClose -= PageModalBase_OnClose;
+            modal.OnClose += PageModalBase_OnClose;
         }
 
         private void DdlTipo_selectedItem(PageSearch_ListItem item, object source)
@@ -559,9 +559,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 case EnMenuVisitaManutenzione.PostIt:
                     Page_PostIt_Elenco pagePostIt = new Page_PostIt_Elenco(EnTipo_PostIt.Impianti, VisitaGiro);
-                    pageModalBase = RootPage.NavigateToPopup(pagePostIt);
-                    pageModalBase.OnClose -= PageModalBase_OnClose;
-                    pageModalBase.OnClose += PageModalBase_OnClose;
+                    ModalPage modalPostIt = RootPage.NavigateToPopup(pagePostIt);
+                    modalPostIt.OnClose -= PageModalBase_OnClose;
+                    modalPostIt.OnClose += PageModalBase_OnClose;
                     break;
 
                 case EnMenuVisitaManutenzione.ImpiantoDettaglio:
@@ -574,9 +574,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                 case EnMenuVisitaManutenzione.StoricoPreventiviOrdini:
                     Page_Storico_PreventiviOrdini Page_StoricoPreventiviOrdini = new Page_Storico_PreventiviOrdini(this.VisitaGiro.Impianto_Codice, EnPreventiviOrdini.StoricoPreventiviOrdini);
-                    pageModalBase = RootPage.NavigateToPopup(Page_StoricoPreventiviOrdini);
-                    pageModalBase.OnClose -= PageModalBase_OnClose;
-                    pageModalBase.OnClose += PageModalBase_OnClose;
+                    ModalPage modalStorico = RootPage.NavigateToPopup(Page_StoricoPreventiviOrdini);
+                    modalStorico.OnClose -= PageModalBase_OnClose;
+                    modalStorico.OnClose += PageModalBase_OnClose;
                     break;
 
                 case EnMenuVisitaManutenzione.ImpiantiVicini:
@@ -584,9 +584,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     // are searched from the installation's position, not from the device's
                     // position.
                     Page_Impianti_Vicini page = new Page_Impianti_Vicini(new Impianto() { Latitude = this.VisitaGiro.Impianto_Latitude, Longitude = this.VisitaGiro.Impianto_Longitude }, EnOperazioniImpiantiVicini.DaPosizioneImpianto);
-                    pageModalBase = RootPage.NavigateToPopup(page);
-                    pageModalBase.OnClose -= PageModalBase_OnClose;
-                    pageModalBase.OnClose += PageModalBase_OnClose;
+                    ModalPage modalVicini = RootPage.NavigateToPopup(page);
+                    modalVicini.OnClose -= PageModalBase_OnClose;
+                    modalVicini.OnClose += PageModalBase_OnClose;
                     break;
 
                 case EnMenuVisitaManutenzione.CertificatiConformita:
