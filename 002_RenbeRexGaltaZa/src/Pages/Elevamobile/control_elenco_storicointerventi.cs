@@ -93,8 +93,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 // statusBoxView is the element whose BindingContextChanged fires, and the cell
                 // passes its context down to it.
                 statusBoxView.SetBinding(ClassIdProperty, "Chiamata_Stato");
-                // Each time the binding context changes, labels are appended to centralStack and
-                // never cleared, so a recycled cell keeps the labels of the earlier job too.
+                // Each time the binding context changes, centralStack is cleared and refilled with
+                // the labels of the current job.
                 statusBoxView.BindingContextChanged += (sender, e) =>
                 {
                     base.OnBindingContextChanged();
@@ -121,6 +121,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                             borderStateRow.BackgroundColor = Color.FromHex("#eaf620");
                             break;
                     }
+                    centralStack.Children.Clear();
                     centralStack.Children.Add(new AppControl.LabelDetail(Intervento.Descrizione, 18, FontAttributes.Bold));
 
                     if (!string.IsNullOrEmpty(Intervento.DataApertura_String))
