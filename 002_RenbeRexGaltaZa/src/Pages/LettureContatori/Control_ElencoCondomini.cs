@@ -112,6 +112,8 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
 
                     //Reset
                     statusBoxView.BackgroundColor = Xamarin.Forms.Color.Transparent;
+                    statusBoxView.Children.Clear();
+                    centralStack.Children.Clear();
 
                     string StateText = "";
 
@@ -143,8 +145,8 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                             borderStateRow.BackgroundColor = AppStyle.Stato_Montaggi_TuttiContatoriLetti_Color;
                         }
 
-                        // Children are only ever added, never cleared. If the cell is rebound, the
-                        // new labels stack under the old ones.
+                        // Children are cleared at reset, so a rebound cell shows only the current
+                        // building's labels.
                         statusBoxView.Children.Add(
                             new ImageLabelDetail(
                             StateText,
