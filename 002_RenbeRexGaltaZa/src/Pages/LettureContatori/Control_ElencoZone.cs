@@ -106,6 +106,8 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
 
                         //Reset
                         statusBoxView.BackgroundColor = Xamarin.Forms.Color.Transparent;
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
 
                         //simbolo di selezione
                         ImageButton btSeleziona = new ImageButton(new ImageButtonItem()
@@ -117,7 +119,7 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                         // The initial tick state comes from the zone's Selected flag.
                         btSeleziona.Checked = zonaItem.Selected;
                         // Handler attached to a button created per binding. Buttons from earlier
-                        // bindings stay in the box, and each one keeps its handler.
+                        // bindings are removed from the box above.
                         btSeleziona.Tapped += ChkSeleziona_Tapped;
                         statusBoxView.Children.Add(btSeleziona);
 
