@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -67,23 +68,22 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                 .Replace("[ZONA]", zonaSelezionata.Descrizione);
 
 
-            // The date is kept day-first as dd/MM/yyyy, and Convert.ToDateTime parses it with the
-            // current culture. Reading it back gives the same day only under a culture that also
-            // reads the day first.
+            // The date is kept day-first as dd/MM/yyyy, and it is read back with that same exact
+            // format, so the day and month keep their places under any culture.
             string _dataRilevazione = App.BL.Get_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi,
                 EnDeviceParameterFuncion.LetturaIdrici);
 
             if (!string.IsNullOrEmpty(_dataRilevazione))
             {
                 dataRilevazione = _dataRilevazione;
-                var _data = Convert.ToDateTime(dataRilevazione);
+                var _data = DateTime.ParseExact(dataRilevazione, "dd/MM/yyyy", CultureInfo.CurrentCulture);
             }
             else
             {
                 dataRilevazione = DateTime.Now.ToString("dd/MM/yyyy");
                 // Saving today's date here means later visits reuse it until the reader picks
                 // another one.
-                App.BL.Set_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi, Convert.ToDateTime(dataRilevazione).ToString("dd/MM/yyyy"),
+                App.BL.Set_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi, DateTime.ParseExact(dataRilevazione, "dd/MM/yyyy", CultureInfo.CurrentCulture).ToString("dd/MM/yyyy"),
                     EnDeviceParameterFuncion.LetturaIdrici);
             }
 
@@ -232,7 +232,7 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
               EnDeviceParameterFuncion.LetturaIdrici);
 
 
-            dtDataRilevazione.Value = Convert.ToDateTime(this.dataRilevazione);
+            dtDataRilevazione.Value = DateTime.ParseExact(this.dataRilevazione, "dd/MM/yyyy", CultureInfo.CurrentCulture);
 
             // OnLoad runs again after each search, refresh and popup close. Detaching first keeps
             // a single Tapped handler, so one tap opens one date picker.
@@ -252,6 +252,7 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
             // Persisted so the next OnInit starts from the date the reader chose.
             App.BL.Set_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi,
                 Convert.ToDateTime(date).ToString("dd/MM/yyyy"), EnDeviceParameterFuncion.LetturaIdrici);
+            dataRilevazione = date.Date.ToString("dd/MM/yyyy");
             dtDataRilevazione.Value = date;
             dtDataRilevazione.ValueText = date.Date.ToString("dd/MM/yyyy");
         }
