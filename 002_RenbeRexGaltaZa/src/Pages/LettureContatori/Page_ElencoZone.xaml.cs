@@ -221,6 +221,7 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                     else
                     {
                         var errorMessage = App.BL.Get_LabelText(this, "SalvaLettura_No_message", "Invio dei dati ad QuaneLix fallito. Sono state rilevate anomalie nei seguenti contatori: ");
+                        errorMessage += listValori != null ? string.Join(", ", listValori.Select(c => c.Codice + " - " + c.RagioneSociale)) : "";
                         App.displayAlert(App.BL.Get_LabelText(this, "InviaDati_No_title", "Errore"), errorMessage, App.BL.Get_LabelText(this, "SalvaLettura_No_close", "OK"));
                     }
                 }
