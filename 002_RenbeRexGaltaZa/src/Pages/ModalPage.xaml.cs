@@ -234,12 +234,6 @@ namespace RenbeRex.GaltaZa.Pages
                     OnClose(param, false, null);
                 }
             }), null);
-
-            base.OnBackButtonPressed();
-            if (OnClose != null)
-            {
-                OnClose(param, false, null);
-            }
         }
 
         /// <summary>
