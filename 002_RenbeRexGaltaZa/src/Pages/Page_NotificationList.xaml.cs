@@ -94,6 +94,9 @@ namespace RenbeRex.GaltaZa.Pages
             var lista = Get_ElencoNotifiche();
             viewList.ItemsSource = lista;
 
+            this.pageModalBase.OnClose -= PageModalBase_OnClose;
+            this.pageModalBase.OnClose += PageModalBase_OnClose;
+
             // A null or empty list alerts the user and closes the modal, so pageModalBase must be
             // set before OnLoad runs.
             if (lista != null && lista.Count > 0)
