@@ -63,11 +63,12 @@ namespace RenbeRex.GaltaZa.Pages
             loading.Color = AppStyle.loadingColor_page;
             lblTitle.TextColor = AppStyle.loadingColor_page;
 
-            // isLoading makes sure Close runs at most once.
+            // isLoading keeps Close from running twice at once; a failed Close clears it so the
+            // next tick tries again.
             var isLoading = false;
             // The one-second delay lets the splash render before the permission and version checks
-            // run. The callback always returns false, so the timer fires once. An exception in
-            // Close stops it and leaves the splash on screen.
+            // run. The callback returns false once Close completes, so the timer stops. An exception
+            // in Close clears isLoading and returns true, so the checks are tried again a second later.
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
                 if (!isLoading)
@@ -79,7 +80,8 @@ namespace RenbeRex.GaltaZa.Pages
                     }
                     catch
                     {
-                        return false;
+                        isLoading = false;
+                        return true;
                     }
                 }
                 else
