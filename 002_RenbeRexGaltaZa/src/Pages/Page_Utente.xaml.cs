@@ -233,7 +233,7 @@ namespace RenbeRex.GaltaZa.Pages
 					{
 						BackgroundColor = Color.Transparent,
 						IconImage = "ico_bg_firma.png",
-						Operazione = Model.EnUtente.CambiaImmagineFotocamere,
+						Operazione = Model.EnUtente.Firma,
 						Text = App.BL.Get_LabelText(this, Model.EnUtente.Firma.ToString(), "Firma"),
 					}
 			   };
