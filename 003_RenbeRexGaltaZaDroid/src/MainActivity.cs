@@ -572,18 +572,6 @@ namespace RenbeRex.GaltaZa.Droid
             IsVisible = true;
             base.OnResume();
 
-            //Verifico che L'app è stata avviata da una notifica
-            if (!string.IsNullOrEmpty(Intent.GetStringExtra("NOTIFICATION")))
-            {
-                if (Intent.GetStringExtra("NOTIFICATION").Contains("OPEN:true"))
-                {
-                    if (SystemUtility.mainActivity != null)
-                    {
-                        _app = new App(language, appVersion, true);
-                    }
-                }
-            }
-
             if (_nfcAdapter != null)
             {
                 _nfcAdapter.DisableForegroundDispatch(this);
