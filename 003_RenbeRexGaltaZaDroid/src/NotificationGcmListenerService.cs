@@ -66,9 +66,9 @@ namespace RenbeRex.GaltaZa.Droid
             // ClearTop brings an existing MainActivity to the front instead of stacking another
             // copy.
             intent.AddFlags(ActivityFlags.ClearTop);
-            // Request code 0 for every message makes Android reuse one PendingIntent, so OneShot
-            // lets it fire only once.
-            var pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.OneShot);
+            // The message ID is the request code, so each message gets its own PendingIntent and
+            // OneShot lets each fire once.
+            var pendingIntent = PendingIntent.GetActivity(this, messageId, intent, PendingIntentFlags.OneShot);
 
             var notificationBuilder = new Notification.Builder(this)
                                       .SetSmallIcon(Resource.Drawable.icon)
