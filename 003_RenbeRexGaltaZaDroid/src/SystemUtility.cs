@@ -416,7 +416,7 @@ namespace RenbeRex.GaltaZa.Droid
                 var intent = new Intent(mainActivity, typeof(OpenPhotoFromGalley));
                 var intent2 = new Intent("com.RenbeRex.GaltaZa.AppPreferenceActivity");
                 mainActivity.SetTheme(Resource.Style.GalleryTitle);
-                mainActivity.StartActivity(intent2);
+                mainActivity.StartActivity(intent);
             }
             catch (Exception ex)
             {
@@ -776,7 +776,7 @@ namespace RenbeRex.GaltaZa.Droid
 
                 imageUriString = targetUri.ToString();
                 var intent = new Intent(MediaStore.ActionImageCapture);
-                intent.PutExtra(Android.Provider.MediaStore.ExtraOutput, PathExternalContent);
+                intent.PutExtra(Android.Provider.MediaStore.ExtraOutput, targetUri);
                 StartActivityForResult(intent, TakePicture);
             }
             catch (Exception)
@@ -798,21 +798,19 @@ namespace RenbeRex.GaltaZa.Droid
 
             if (resultCode == Result.Ok && requestCode == TakePicture)
             {
-                // PathExternalContent is set only when storage was mounted. The newest file in the
-                // Pictures folder is taken as the captured photo and deleted after encoding.
-                DirectoryInfo directoryInfo = new DirectoryInfo(PathExternalContent);
-                IOrderedEnumerable<System.IO.FileInfo> directoryListing =
-                    from file in directoryInfo.GetFiles()
-                    orderby file.LastWriteTime descending
-                    select file;
-                if (directoryListing.Count() > 0)
+                // The camera writes into the MediaStore row created in StartCamera. Its content is
+                // taken as the captured photo and the row is deleted after encoding.
+                var targetUri = Android.Net.Uri.Parse(imageUriString);
+                Byte[] imageByteArray;
+                using (var stream = ContentResolver.OpenInputStream(targetUri))
+                using (var buffer = new MemoryStream())
+                {
+                    stream.CopyTo(buffer);
+                    imageByteArray = buffer.ToArray();
+                }
+                if (imageByteArray.Length > 0)
                 {
 
-                    FileInfo finfo = directoryListing.FirstOrDefault();
-                    imageUriString = finfo.FullName;
-                    var stream = File.OpenRead(imageUriString);
-                    Byte[] imageByteArray = new byte[stream.Length];
-                    stream.Read(imageByteArray, 0, imageByteArray.Length);
                 #region Ridimensionamento
                     var realImage = Android.Graphics.BitmapFactory.DecodeByteArray(imageByteArray, 0, imageByteArray.Length);
 
@@ -823,16 +821,20 @@ namespace RenbeRex.GaltaZa.Droid
 
 
                     #endregion
-                    photo = new DocumentoAllegato() { Data = memoryStreamResize.GetBuffer() };
+                    photo = new DocumentoAllegato() { Data = memoryStreamResize.ToArray() };
 
-                    finfo.Delete();
+                    ContentResolver.Delete(targetUri, null, null);
                 }
-                // The activity finishes before the callback runs. If no file was found, the static
+                // The activity finishes before the callback runs. If the photo was empty, the static
                 // photo still holds the previous capture, or null.
                 Finish();
                 if (callbackActivity != null)
                     callbackActivity(photo);
 
+            }
+            else if (requestCode == TakePicture)
+            {
+                Finish();
             }
 
 

@@ -110,6 +110,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string value) => Put(name, value);
         public Intent PutExtra(string name, int value) => Put(name, value);
         public Intent PutExtra(string name, string[] value) => Put(name, value);
+        public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
         public string GetStringExtra(string name) => Get(name) as string;
         public string[] GetStringArrayExtra(string name) => Get(name) as string[];
@@ -149,10 +150,24 @@ namespace Android.Content
     {
         internal static readonly ContentResolver Instance = new ContentResolver();
         int rows;
+        // The media rows' contents, by content:// address.
+        readonly System.Collections.Concurrent.ConcurrentDictionary<string, byte[]> contents = new System.Collections.Concurrent.ConcurrentDictionary<string, byte[]>();
 
         // A new, empty media row: its content:// address.
-        public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values) =>
-            Android.Net.Uri.Parse(url + "/" + System.Threading.Interlocked.Increment(ref rows));
+        public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values)
+        {
+            var uri = Android.Net.Uri.Parse(url + "/" + System.Threading.Interlocked.Increment(ref rows));
+            contents[uri.ToString()] = new byte[0];
+            return uri;
+        }
+
+        public System.IO.Stream OpenInputStream(Android.Net.Uri uri) =>
+            contents.TryGetValue(uri.ToString(), out var data) ? new System.IO.MemoryStream(data, false) : throw new System.IO.FileNotFoundException(uri.ToString());
+
+        public int Delete(Android.Net.Uri url, string where, string[] selectionArgs) => contents.TryRemove(url.ToString(), out _) ? 1 : 0;
+
+        // What an app writing into the row (the camera) stores there.
+        internal void Write(Android.Net.Uri uri, byte[] data) => contents[uri.ToString()] = data;
     }
 
     public class DialogClickEventArgs : EventArgs

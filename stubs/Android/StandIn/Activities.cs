@@ -269,9 +269,10 @@ namespace StandIn
             }));
         }
 
-        // The camera app stores the photo where the intent's "output" says (a folder or a file).
+        // The camera app stores the photo where the intent's "output" says (a media row, a folder or a file).
         static void SavePhoto(string source, object output)
         {
+            if (output is Android.Net.Uri uri && uri.Scheme == "content") { ContentResolver.Instance.Write(uri, File.ReadAllBytes(source)); return; }
             var target = (output as Android.Net.Uri)?.Path ?? output as string;
             if (target == null) return;
             if (Directory.Exists(target)) target = Path.Combine(target, "IMG_" + DateTime.Now.ToString("yyyyMMdd_HHmmssfff") + (Path.GetExtension(source) is var e && e != "" ? e : ".jpg"));
