@@ -35,6 +35,11 @@ namespace RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile
         /// </summary>
         public void Open()
         {
+            if (client != null)
+            {
+                ((ICommunicationObject)client).Abort();
+                ((ICommunicationObject)ChannelFactory).Abort();
+            }
             ChannelFactory = new ChannelFactory<IRisorseServices>(Binding, Endpoint);
             base.Open();//apre la connessione wcf
             client = ((ChannelFactory<IRisorseServices>)ChannelFactory).CreateChannel();
