@@ -322,6 +322,15 @@ namespace RenbeRex.ZenteniaMobile.Model
             o.Visita_Stato = this.Visita_Stato;
             o.Visita_Tipo = this.Visita_Tipo;
             o.Visita_Tipo_ToString = this.Visita_Tipo_ToString;
+            o.SequenzaGiro = this.SequenzaGiro;
+            o.Impianto_Ubicazione = this.Impianto_Ubicazione;
+            o.Impianto_Localita = this.Impianto_Localita;
+            o.distance = this.distance;
+            o.amministratore_Code = this.amministratore_Code;
+            o.amministratore_Descrizione = this.amministratore_Descrizione;
+            o.Impianto_PresenzaDisabile = this.Impianto_PresenzaDisabile;
+            o.tipoGiro = this.tipoGiro;
+            o.OrderField = this.OrderField;
             return o;
         }
 
