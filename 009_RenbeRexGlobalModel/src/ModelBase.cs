@@ -84,11 +84,11 @@ namespace RenbeRex.Global.Model
         }
 
         /// <summary>
-        /// Returns the first entry's text, or an empty string when the list is null.
+        /// Returns the first entry's text, or an empty string when the list is null or empty.
         /// </summary>
         public string ToText()
         {
-            if (validation != null)
+            if (validation != null && validation.Count > 0)
             {
                 return validation[0].Text;
             }
@@ -97,12 +97,12 @@ namespace RenbeRex.Global.Model
         }
 
         /// <summary>
-        /// Returns text only when the first entry is OperationOk; any other type or a null list
-        /// gives an empty string.
+        /// Returns text only when the first entry is OperationOk; any other type or a null or empty
+        /// list gives an empty string.
         /// </summary>
         public string GetOperationMessage()
         {
-            if (validation != null)
+            if (validation != null && validation.Count > 0)
             {
                 if (validation[0].ValidateType != EnValidateType.OperationOk) return "";
                 return validation[0].Text;
