@@ -19,7 +19,7 @@ namespace RenbeRex.Global.Model
         Vers_030099 = 30099,
         Vers_030102 = 30102,
         Vers_030097 = 30097,
-        Vers_040008 = 40001,
+        Vers_040008 = 40008,
         Vers_040024 = 40024,
         Vers_040104 = 40104,
         Vers_040106 = 40106,
