@@ -66,6 +66,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -91,6 +92,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -114,6 +116,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -136,6 +139,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -158,6 +162,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -179,6 +184,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -199,6 +205,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -216,6 +223,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -260,6 +268,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -279,6 +288,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)

@@ -84,6 +84,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch (Exception)
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -122,6 +123,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)

@@ -81,6 +81,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch (Exception)
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)

@@ -40,6 +40,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)

@@ -86,7 +86,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
-
+                return new List<RenbeRex.ZenteniaMobile.Model.TempiRisorse>();
             }
             if (Result.ResultCode == EnResultsType.InfoMessage)
             {
@@ -136,8 +136,9 @@ namespace GaltaZa.Client.BL.Client
             {
                 Result = client.IsTempiSovrapposti(MasterDetail.App.BL.DeviceId, idRisorsa, DataDa, DataA);
             }
-            catch
+            catch (Exception ex)
             {
+                return new Results(EnResultsType.Error, ex.Message);
             }
             if (Result != null)
             {
@@ -415,6 +416,7 @@ namespace GaltaZa.Client.BL.Client
             catch
             {
                 ok = true;
+                return null;
             }
             if (Result != null && Result.ResultCode == EnResultsType.InfoMessage)
             {
@@ -433,6 +435,7 @@ namespace GaltaZa.Client.BL.Client
             catch
             {
                 ok = true;
+                return null;
             }
             if (Result != null && Result.ResultCode == EnResultsType.InfoMessage)
             {
@@ -450,6 +453,7 @@ namespace GaltaZa.Client.BL.Client
             catch
             {
                 ok = true;
+                return null;
             }
             if (Result != null && Result.ResultCode == EnResultsType.InfoMessage)
             {
