@@ -553,7 +553,8 @@ namespace RenbeRex.GaltaZa.MasterDetail
                 {
                     var impianto = App.BL.Client.client_Impianti.Get_ImpiantoDetail(UtenteLoggato.Username, TagNFCLetto.Code, Nfc.Ditta);
                     TagNFCLetto = null;
-                    LoadImpianto(impianto, true);
+                    if (impianto != null)
+                        LoadImpianto(impianto, true);
                 }
                 else
                 {
