@@ -38,11 +38,11 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 this.Contatore = contatore;
                 // An existing reading date is kept. Otherwise the date is the reading date chosen
-                // on the buildings page, converted with the current culture.
+                // on the buildings page, read back with the dd/MM/yyyy format it is kept in.
                 if (Contatore.DataLetturaAttuale != null)
                     _dataLettura = Contatore.DataLetturaAttuale.Value;
                 else
-                    _dataLettura = Convert.ToDateTime(App.BL.Get_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi, EnDeviceParameterFuncion.LetturaIdrici));
+                    _dataLettura = DateTime.ParseExact(App.BL.Get_DeviceParameter(EnDeviceParameter.UltimaDataRilevazioneConsumi, EnDeviceParameterFuncion.LetturaIdrici), "dd/MM/yyyy", System.Globalization.CultureInfo.CurrentCulture);
                 _nextContatoreIndex = nextContatoreIndex;
             }
             catch (Exception er)
@@ -531,9 +531,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             {
                 consumoAttuale.Text = GetConsumoAttuale().ToString();
             }
-            // Returning true keeps Device.StartTimer repeating for as long as the app runs. Each
-            // call to OnLoad starts one more of these timers.
-            return true;
+            // Repeats only while this meter's popup is still open.
+            return Application.Current.MainPage.Navigation.ModalStack.Contains(pageModalBase);
         }
 
         private void DdlListaCausali_selectedItem( PageSearch_ListItem item , object source)
