@@ -367,12 +367,12 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 var s = new RenbeRex.GaltaZa.BL.Pages.Elevamobile.Page_Tempi_Modifica(t);
            
                
-                pageModalBase =  RootPage.NavigateToPopup(s);
-                RootPage.NavigateToPopup(pageModalBase);
+                var modalModifica = RootPage.NavigateToPopup(s);
+                RootPage.NavigateToPopup(modalModifica);
                 // Detaching before attaching keeps a single close handler on the popup, so one
                 // close triggers one reload.
-                pageModalBase.OnClose -= PageModalBase_OnClose1;
-                pageModalBase.OnClose += PageModalBase_OnClose1;
+                modalModifica.OnClose -= PageModalBase_OnClose1;
+                modalModifica.OnClose += PageModalBase_OnClose1;
             }
 
 

@@ -712,8 +712,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             if (e.Source is ArticoloLetto_ListItem)
             {
                 Page_Magazzino_raccolta_dati_articolo_Modifica page = new Page_Magazzino_raccolta_dati_articolo_Modifica((ArticoloLetto_ListItem)e.Source);
-                pageModalBase = RootPage.NavigateToPopup(page, false);
-                pageModalBase.OnClose += PageModalBase_OnClose;
+                var popupModifica = RootPage.NavigateToPopup(page, false);
+                popupModifica.OnClose += PageModalBase_OnClose;
             }
         }
 
@@ -728,8 +728,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             if (e.Source is ArticoloLetto_ListItem)
             {
                 Page_Magazzino_raccolta_dati_articolo_Modifica page = new Page_Magazzino_raccolta_dati_articolo_Modifica((ArticoloLetto_ListItem)e.Source);
-                pageModalBase = RootPage.NavigateToPopup(page, false);
-                pageModalBase.OnClose += PageModalBase_OnClose;
+                var popupModifica = RootPage.NavigateToPopup(page, false);
+                popupModifica.OnClose += PageModalBase_OnClose;
             }
         }
  
