@@ -261,12 +261,12 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
         /// <summary>
         /// Every popup opened from this page reports its close here, and the list is reloaded after
-        /// every close, saved or not. When saved is true, param is cast to DocumentoAllegato, so
-        /// any other object there throws InvalidCastException.
+        /// every close, saved or not. The detail page opens only for a saved DocumentoAllegato; a
+        /// popup closed with its X reports saved with no document.
         /// </summary>
         private void PageModalBase_OnClose(object param, bool saved, System.Action callback)
         {
-            if (saved)
+            if (saved && param is DocumentoAllegato)
             {
                 var _currpage = new Page_Allegati_Dettaglio(chiamataDetail, visitaManutenzione, VisitaIspettivaDetail, (DocumentoAllegato)param, false);
 
