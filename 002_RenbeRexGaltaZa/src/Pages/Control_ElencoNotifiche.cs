@@ -84,8 +84,8 @@ namespace RenbeRex.GaltaZa.Pages
             try
             {
                 statusBoxView.SetBinding(ClassIdProperty, "Chiamata_Stato");
-                // Everything is built here instead of through bindings, so children are added each
-                // time the context changes; a recycled cell would stack extra icons and lines.
+                // Everything is built here on each context change; the old icons and lines are
+                // cleared first.
                 statusBoxView.BindingContextChanged += (sender, e) =>
                 {
                     base.OnBindingContextChanged();
@@ -96,6 +96,8 @@ namespace RenbeRex.GaltaZa.Pages
 
                     if (tmp != null)
                     {
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Xamarin.Forms.Color.Transparent;
 
                         // Stays empty for any kind not listed, so the cell shows no icon for it.

@@ -88,6 +88,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                         if (Item != null)
                         {
+                            stackContent.Children.Clear();
+                            centralStack.Children.Clear();
                             var Image = new BL.Control.TappedImageIcon()
                             {
 

@@ -73,6 +73,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     if (AdmiItems != null)
                     {
 
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Color.Transparent;
 
                         //Stato 

@@ -71,6 +71,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     if (Item != null)
                     {
 
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Color.Transparent;
 
                         //Stato 

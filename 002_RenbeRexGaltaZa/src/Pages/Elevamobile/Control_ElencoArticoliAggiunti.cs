@@ -98,11 +98,13 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     ArtiAgg = (ArticoloLetto_ListItem)sourceBase;
                     if (ArtiAgg != null)
                     {
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Color.Transparent;
                         string testoPerc = "";
                         ImageLabelDetail lblPerc = new ImageLabelDetail(testoPerc, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand);
-                        // Children are appended on every context change and never cleared, so a
-                        // reused cell gains another set of labels each time it is rebound.
+                        // Children are cleared first on every context change, so a reused cell
+                        // shows only its own labels.
                         statusBoxView.Children.Add(lblPerc);
                         BackgroundColor = AppStyle.List_Item_BG_Color;
 

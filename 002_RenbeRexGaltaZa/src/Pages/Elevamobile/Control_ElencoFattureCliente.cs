@@ -46,8 +46,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 StatusBox.SetBinding(ClassIdProperty, "Chiamata_Stato");
-                // Runs each time the cell is bound or rebound; on reuse the new labels are
-                // appended after the ones already present, because no children are cleared first.
+                // Runs each time the cell is bound or rebound; old children are cleared before new
+                // labels are added.
                 StatusBox.BindingContextChanged += (sender, e) =>
                 {
                     // Calls the ViewCell base handler from inside the event, so it runs on every
@@ -60,6 +60,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     var d = BindingContext; Item = (RenbeRex.ElevApp.Model.Accounting_AccountingEntry)d;
                     if (Item != null)
                     {
+                        StatusBox.Children.Clear();
+                        centralStack.Children.Clear();
                         StatusBox.BackgroundColor = Color.Transparent;
                         string img = "";
                         StatusBox.Children.Add(new ImageLabelDetail(img, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand));

@@ -41,8 +41,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 StatusBox.SetBinding(ClassIdProperty, "Chiamata_Stato");
-                // Fires on every bind; reused cells keep their earlier labels and gain a new set,
-                // since children are never removed.
+                // Fires on every bind; the earlier labels are cleared first, so reused cells show
+                // only the new set.
                 StatusBox.BindingContextChanged += (sender, e) =>
                 {
                     base.OnBindingContextChanged();
@@ -52,6 +52,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                     var d = BindingContext; ImpiantiItems = (RenbeRex.ElevApp.Model.Elevator_ListItem)d;
                     if (ImpiantiItems != null)
                     {
+                        StatusBox.Children.Clear();
+                        centralStack.Children.Clear();
                         StatusBox.BackgroundColor = Color.Transparent;
                         string img = "";
                         StatusBox.Children.Add(new ImageLabelDetail(img, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand));

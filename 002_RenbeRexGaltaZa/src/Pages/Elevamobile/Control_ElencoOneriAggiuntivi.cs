@@ -74,8 +74,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             try
             {
                 statusBoxView.SetBinding(StackLayout.ClassIdProperty, "Chiamata_Stato");
-                // Runs whenever the box receives a new binding context. Children are added but
-                // never removed, so a recycled cell gains one extra pair of labels on each rebind.
+                // Runs whenever the box receives a new binding context; old children are cleared
+                // first.
                 statusBoxView.BindingContextChanged += (sender, e) =>
                 {
                     OnBindingContextChanged();
@@ -86,6 +86,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                     if (Item != null)
                     {
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         statusBoxView.BackgroundColor = Color.Transparent;
                         string socFiltertitle = "";
                         statusBoxView.Children.Add(new ImageLabelDetail(socFiltertitle, "", 45, 18, FontAttributes.Bold, LayoutOptions.CenterAndExpand));

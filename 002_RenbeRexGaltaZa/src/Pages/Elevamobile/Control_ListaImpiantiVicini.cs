@@ -49,8 +49,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 // Binding ClassId to the address keeps the installation address on the image,
                 // where tap handlers can read it without the item.
                 imgMaps.SetBinding(ImageCircle.Forms.Plugin.Abstractions.CircleImage.ClassIdProperty, "Indirizzo");
-                // Rows are appended and never cleared, so if a recycled cell receives a second
-                // item its rows stack beneath the first item's rows.
+                // Rows are cleared first, so a recycled cell shows only the current item's rows.
                 imgMaps.BindingContextChanged += (sender, e) =>
                 {
                     OnBindingContextChanged();
@@ -62,6 +61,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
                     if (Item != null)
                     {
+                        centralStack.Children.Clear();
                         // A maintenance visit item gets a fixed set of rows and the return skips
                         // the route branch below; items of any other Intervento type add no rows.
                         if (Item.Intervento is Lista_VisitaManutenzione_Item)

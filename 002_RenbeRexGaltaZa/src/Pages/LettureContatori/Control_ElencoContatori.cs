@@ -116,6 +116,8 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                     {
 
 
+                        statusBoxView.Children.Clear();
+                        centralStack.Children.Clear();
                         BackgroundColor = AppStyle.List_Item_BG_Color;
 
                         // Read meters get the read colour on the left strip, and all others get
@@ -129,8 +131,8 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                             borderStateRow.BackgroundColor = AppStyle.Stato_Contatore_NonLetto_Color;
                         }
                         
-                        // Added without clearing first, so rebinding the same cell appends
-                        // duplicate labels.
+                        // Old labels are cleared first, so rebinding the same cell no longer
+                        // appends duplicates.
                         statusBoxView.Children.Add(new ImageLabelDetail(
                             StateText,
                             "",

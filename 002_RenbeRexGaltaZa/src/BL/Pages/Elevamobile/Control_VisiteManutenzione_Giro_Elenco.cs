@@ -66,6 +66,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 					string stato_icona = "";
 					if (visitaItem != null)
 					{
+						statusBoxView.Children.Clear();
+						centralStack.Children.Clear();
 						switch (visitaItem.Stato)
 						{
 							
