@@ -272,8 +272,8 @@ namespace GaltaZa.Tests
             }
         }
 
-        [Fact]
-        public void Push_ForACall_ShowsItsSplash_ThenOpeningItShowsTheCallsDetail()
+        // The technician saved the password and left the app; then call 2024/15 is pushed to the phone.
+        Handset CallPushedAfterExit()
         {
             var phone = Started();
             Tap(phone, "Salva Password");
@@ -281,11 +281,29 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor("[Chiamate]", Long), phone.Screen());
             Tap(phone, "Esci");
             phone.Push("Chiamata assegnata", "Ti è stata assegnata la chiamata 2024/15", "CALL_DETAIL/PROG:15|ANNO:2024|COMPANYCODE:DEMO|ELEVATOR_ADDRESS:Via Roma 1");
+            return phone;
+        }
+
+        [Fact]
+        public void Push_ForACall_ShowsItsSplash_ThenOpeningItShowsTheCallsDetail()
+        {
+            var phone = CallPushedAfterExit();
             Assert.True(phone.WaitFor("[Apri:]", Long), phone.Screen());
             Assert.Contains("Ti è stata assegnata la chiamata 2024/15", phone.Screen());
             phone.Answer("open");
             Assert.True(phone.WaitFor("Cabina ferma al terzo piano", Long), phone.Screen());
             Assert.Contains("[Accetta]", phone.Screen());
+        }
+
+        [Fact]
+        public void Push_TheSplashsOwnApri_OpensTheCallsDetail_OnTheAppItLoaded()
+        {
+            var phone = CallPushedAfterExit();
+            Tap(phone, "Apri:");
+            Assert.True(phone.WaitFor("Cabina ferma al terzo piano", Long), phone.Screen());
+            Tap(phone, "Accetta");
+            Assert.True(phone.WaitFor("Accettata", Long), phone.Screen());
+            Assert.Equal(EnStatoChiamata.Accettata, CallOf(15).State);
         }
     }
 }
