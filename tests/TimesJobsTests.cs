@@ -204,6 +204,32 @@ namespace GaltaZa.Tests
 
         static Color Bar() => MainThread.Run(() => ((NavigationPage)((MasterDetailPage)Application.Current.MainPage).Detail).BarBackgroundColor);
 
+        [Fact]
+        public void J31_AnActivityInProgress_OpensForEditing_AndSavesItsNote()
+        {
+            lock (store) store.TimeEntries.RemoveAll(t => t.User == "T01" && t.Start.Date == DateTime.Today);
+            var phone = LoggedIn("tecnico", "tec123");
+            phone.Menu();
+            phone.Tap("Tempi");
+            Assert.True(phone.WaitFor("[Calendario]", Long), phone.Screen());
+            phone.Tap("image ico_search.png");
+            Assert.True(phone.WaitFor("row: Formazione", Long), phone.Screen());
+            phone.Tap("Formazione");
+            phone.Tap("Inizia");
+            Assert.True(phone.WaitFor("[Termina]", Long), phone.Screen());
+
+            phone.Tap("Calendario");
+            Assert.True(phone.WaitFor("(ico_calendar_Precedente.png)", Long), phone.Screen());
+            phone.Tap(Number(phone, $"[{DateTime.Today.Day} | "));
+            Assert.True(phone.WaitFor("row: Formazione", Long), phone.Screen());
+            phone.Tap("Formazione");
+            Assert.True(phone.WaitFor("[SALVA]", Long), phone.Screen());
+            phone.Type("Note:", "Corso sicurezza");
+            phone.Tap("SALVA");
+            Assert.True(Gone(phone, "[SALVA]"), phone.Screen());
+            lock (store) Assert.Equal("Corso sicurezza", store.TimeEntries.Single(t => t.User == "T01" && t.End == null).Note);
+        }
+
         // The number the screen gives the nth element showing this text (a day's number would be taken for one).
         static string Number(Handset phone, string shown, int nth = 0) =>
             Regex.Matches(phone.Screen(), @"\[(\d+)\] " + Regex.Escape(shown))[nth].Groups[1].Value;
