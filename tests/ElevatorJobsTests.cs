@@ -139,6 +139,20 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void J22_ATagWhoseCodeIsNoElevator_KnownOrNot_BringsBackTheHomeTiles()
+        {
+            var phone = LoggedIn("tecnico", "tec123");
+            foreach (var tag in new[] { "04F0F0F0", "04E1E2E3" })
+            {
+                phone.Menu();
+                phone.Tap("Tempi");
+                Assert.True(phone.WaitFor("[Calendario]", Long), phone.Screen());
+                phone.Nfc(tag, "mime", "NOPE");
+                Assert.True(phone.WaitFor("[Impianti]", Long), phone.Screen());
+            }
+        }
+
+        [Fact]
         public void J26_QuotesAndOrders_OfTheElevator_AndTheirHistoryFromAVisit()
         {
             var phone = CardOf("Roma Uno", "IMP001");
