@@ -219,6 +219,11 @@ namespace GaltaZa.Tests
             Tap(phone, "Salva");
             Assert.True(phone.WaitFor("Freno registrato di nuovo", Long), phone.Screen());
             Tap(phone, "pattini porta");
+            Assert.True(phone.WaitFor("[Elimina]", Long), phone.Screen());
+            Type(phone, "Note", "lato sud");
+            Tap(phone, "Salva");
+            Assert.True(phone.WaitFor("[Sostituzione di 12 pattini porta | lato sud]", Long), phone.Screen());
+            Tap(phone, "pattini porta");
             Tap(phone, "Elimina");
             Assert.True(Gone(phone, "pattini"), phone.Screen());
             lock (store) Assert.Equal("Freno registrato di nuovo", CallOf(14).Works.Single().Note);
