@@ -553,7 +553,8 @@ namespace RenbeRex.GaltaZa.MasterDetail
                 {
                     var impianto = App.BL.Client.client_Impianti.Get_ImpiantoDetail(UtenteLoggato.Username, TagNFCLetto.Code, Nfc.Ditta);
                     TagNFCLetto = null;
-                    LoadImpianto(impianto, true);
+                    if (impianto != null)
+                        LoadImpianto(impianto, true);
                 }
                 else
                 {
@@ -577,7 +578,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
                             page.OnClose -= PageModalBase_OnClose;
                             page.OnClose += PageModalBase_OnClose;
                         }
-                        else
+                        else if (list.Count > 0)
                         {
                             LoadImpianto(list.Distinct().FirstOrDefault(), true);
                         }

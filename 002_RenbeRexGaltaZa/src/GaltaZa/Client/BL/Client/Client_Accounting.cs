@@ -44,6 +44,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             // The cast assumes DataResult holds the named type; any other type throws
             // InvalidCastException outside the try block.
@@ -65,6 +66,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -90,6 +92,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -113,6 +116,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -135,6 +139,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -157,6 +162,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -178,6 +184,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -198,6 +205,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -215,6 +223,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -237,6 +246,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -258,6 +268,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -277,6 +288,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
@@ -297,6 +309,7 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
+                Result = null;
             }
             if (Result != null)
                 if (Result.ResultCode == EnResultsType.OperationOK)
