@@ -86,7 +86,8 @@ namespace RenbeRex.GaltaZa.Pages
             this.pageModalBase.OnClose += PageModalBase_OnClose;
             this.pageModalBase.Title =  this.Title;
             Content.BackgroundColor = Control.AppStyle.PageBG_color;
-            // The loading indicator stays shown until OnLoad builds the entries.
+            // Content is the XAML's StackLayout named "Content", which hides the page's Content: this
+            // sets that field only, and the page keeps the XAML layout until OnLoad fills it.
             this.Content = new StackLayout() { BackgroundColor = Color.Transparent, Orientation = StackOrientation.Vertical, VerticalOptions = LayoutOptions.FillAndExpand, HorizontalOptions = LayoutOptions.FillAndExpand, Padding = new Thickness(5, 0, 5, 0), Children = 
                 { MasterDetail.RootPage.InitLoading() }
             }; 

@@ -67,8 +67,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 			Title = MasterDetail.App.BL.Get_LabelText(this, "Title", "GaltaZa Home");
 			Style = AjControl.AppStyle.PageStyle;
 
-			// Replaces the StackLayout declared in XAML, so scrollContent is no longer a child of
-			// the page's content; Load still sets scrollContent.Content.
+			// Content is the XAML's StackLayout named "Content", which hides the page's Content: this
+			// sets that field only, and the page keeps the XAML layout holding scrollContent.
 			Content = new StackLayout()
 			{
 				VerticalOptions = LayoutOptions.FillAndExpand,

@@ -45,7 +45,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             viewList = new ListView { HasUnevenRows = true, ItemTemplate = new DataTemplate(typeof(Control_ElencoTempi)) };
             Content.BackgroundColor = AppStyle.PageBG_color;
 
-            // Until OnLoad builds the list, the page shows only the loading indicator.
+            // Content is the XAML's StackLayout named "Content", which hides the page's Content: this
+            // sets that field only, and the page keeps the XAML layout until OnLoad fills it.
             Content = new StackLayout()
             {
                 BackgroundColor = Color.Transparent,
