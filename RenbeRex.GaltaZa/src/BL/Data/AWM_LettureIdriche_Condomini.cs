@@ -127,14 +127,14 @@ namespace RenbeRex.GaltaZa.BL.Data
             lock (locker)
             {
                 // A building counts as pending when it has no meters, or when any of its meter rows
-                // is not saved. This runs extra queries per building.
+                // is not saved. This runs one extra query per building.
                 var condomini = database.Table<LettureIdriche_Condominio>().Where(condomini => condomini.Zona == zona).ToList();
                 foreach(var l in condomini)
                 {
-                    var contatoriLetti = database.Table<LettureIdriche_Contatore>().Where(contatoriLetti => l.Codice == contatoriLetti.CodiceCondominio).FirstOrDefault();
-                    if (contatoriLetti != null)
+                    var contatoriLetti = database.Table<LettureIdriche_Contatore>().Where(contatoriLetti => l.Codice == contatoriLetti.CodiceCondominio).ToList();
+                    if (contatoriLetti.Count > 0)
                     {
-                        if (database.Table<LettureIdriche_Contatore>().Where(c => l.Codice == c.CodiceCondominio).ToList().Any(c => !c.IsSaved))
+                        if (contatoriLetti.Any(c => !c.IsSaved))
                             Condominii.Add(l);
                     }
                     else
