@@ -414,7 +414,6 @@ namespace RenbeRex.GaltaZa.Droid
             try
             {
                 var intent = new Intent(mainActivity, typeof(OpenPhotoFromGalley));
-                var intent2 = new Intent("com.RenbeRex.GaltaZa.AppPreferenceActivity");
                 mainActivity.SetTheme(Resource.Style.GalleryTitle);
                 mainActivity.StartActivity(intent);
             }
@@ -759,17 +758,10 @@ namespace RenbeRex.GaltaZa.Droid
             get { return Android.OS.Environment.ExternalStorageState.Equals(Android.OS.Environment.MediaMounted); }
         }
         string PathInternalContent { get; set; }
-        string PathExternalContent { get; set; }
         public void StartCamera()
         {
             try
             {
-                if (isMounted)
-                {
-                    var publicDirectory = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures);
-                    PathExternalContent = publicDirectory.AbsolutePath;
-                }
-
                 // Inserts an empty MediaStore row, external when storage is mounted and internal
                 // otherwise.
                 var targetUri = ContentResolver.Insert(isMounted ? Android.Provider.MediaStore.Images.Media.ExternalContentUri : Android.Provider.MediaStore.Images.Media.InternalContentUri, new ContentValues());
