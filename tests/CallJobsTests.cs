@@ -59,6 +59,25 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void J4_WithTheWebDetailModule_TheCallOpensInTheBrowser_ThePasswordEncodedInItsAddress()
+        {
+            lock (store)
+            {
+                var user = store.Users.Single(u => u.Username == "tecnico");
+                user.Password = "tec&123#";
+                user.Modules.Add("97");
+                store.Modules.Add(new Modulo { Codice = "97", TipoValore = 3, Valore = "1" });
+            }
+            // The app holds the password only when "Salva Password" is on.
+            var phone = Started();
+            phone.Tap("Salva Password");
+            LogIn(phone, "tecnico", "tec&123#");
+            Tap(phone, "Chiamate");
+            Tap(phone, "Cabina ferma al terzo piano");
+            See(phone, "autoLogin.aspx?DITTA=ASCENSORI DEMO&USERNAME=tecnico&PASSWORD=tec%26123%23&CA=2024&CN=");
+        }
+
+        [Fact]
         public void J5_CreateACall_TheReasonIsRequired_ThenItIsSavedAndListed()
         {
             var phone = LoggedIn("tecnico", "tec123");

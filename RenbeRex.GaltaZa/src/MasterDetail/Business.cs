@@ -604,7 +604,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
 
                     url = url + "autoLogin.aspx?DITTA=" + company.ToUpper() +
                             "&USERNAME=" + this.UtenteLoggato.Username.Trim().Replace(" ", "%20") +
-                            "&PASSWORD=" + this.UtenteLoggato.Password.Trim() +
+                            "&PASSWORD=" + Uri.EscapeDataString(this.UtenteLoggato.Password.Trim()) +
                             "&I=" + impianto.Codice.Trim();
 
                 App.BL.SystemUtility.OpenExternalBrowser(url);
@@ -693,7 +693,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
             }
             urlAddress = urlAddress + "autoLogin.aspx?DITTA=" + ditta.ToUpper() +
                         "&USERNAME=" + App.BL.UtenteLoggato.Username.Trim().Replace(" ", "%20") +
-                        "&PASSWORD=" + App.BL.UtenteLoggato.Password.Trim() + it;
+                        "&PASSWORD=" + Uri.EscapeDataString(App.BL.UtenteLoggato.Password.Trim()) + it;
             if (return_val)
             {
                 App.BL.SystemUtility.OpenExternalBrowser(urlAddress);

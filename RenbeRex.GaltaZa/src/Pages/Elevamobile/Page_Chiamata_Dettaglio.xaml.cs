@@ -885,7 +885,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 else
                     CompanyCodeByintervento = App.BL.UtenteLoggato.CompanyCode;
                 URL +=  $"autoLogin.aspx?DITTA={CompanyCodeByintervento.ToUpper()}" + "&USERNAME=" + App.BL.UtenteLoggato.Username.Trim().Replace(" ", "%20")
-                                     + "&PASSWORD=" + App.BL.UtenteLoggato.Password.Trim() + "&CA=" + chiamata.Chiamata_Anno + "&CN=" + chiamata.Chiamata_Numero;
+                                     + "&PASSWORD=" + Uri.EscapeDataString(App.BL.UtenteLoggato.Password.Trim()) + "&CA=" + chiamata.Chiamata_Anno + "&CN=" + chiamata.Chiamata_Numero;
                 App.BL.SystemUtility.OpenExternalBrowser(URL);
             }
         }
