@@ -72,7 +72,7 @@ namespace RenbeRex.ElevApp.Services
         GetAmministratoriListDettaglio GetClientiAll(string chiave, string TokenUser, string id);
 
         [OperationContract]
-        [WebGet(UriTemplate = "GetLogin.json?ck={chiave}&user={user}&password={password}", BodyStyle = WebMessageBodyStyle.Bare, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
+        [WebInvoke(Method = "POST", UriTemplate = "GetLogin.json?ck={chiave}", BodyStyle = WebMessageBodyStyle.WrappedRequest, RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         GetLoginAccess GetLogin(string chiave, string user, string password);
 
         [OperationContract]

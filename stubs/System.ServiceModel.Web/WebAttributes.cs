@@ -8,7 +8,8 @@ namespace System.ServiceModel.Web
     public enum WebMessageBodyStyle
     {
         Bare,
-        Wrapped
+        Wrapped,
+        WrappedRequest
     }
 
     public enum WebMessageFormat
