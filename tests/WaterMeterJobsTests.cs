@@ -40,6 +40,14 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor(expected, Long), phone.Screen());
         }
 
+        // Picks a reason for not reading from the meter page's list.
+        static void Causale(Handset phone, string causale)
+        {
+            phone.Tap("image ico_search.png");
+            Assert.True(phone.WaitFor("row: " + causale, Long), phone.Screen());
+            phone.Tap(causale);
+        }
+
         [Fact]
         public void J30_WaterMeters_DownloadedForAPeriod_ReadOneAfterTheOther_AndSent()
         {
@@ -151,6 +159,38 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor("Dati eliminati con successo", Long), phone.Screen());
             phone.Answer("Cancel");
             QuarterRows(phone);
+        }
+
+        [Fact]
+        public void MeterPage_SavesAReadingWithoutAPreviousOne_AndACausaleWithoutAReading()
+        {
+            lock (store) store.WaterMeters.Single(m => m.Codice == "101").Readings.Clear();
+            var phone = Downloaded();
+            Open(phone, "Zona Nord", "Condominio Aurora");
+            Open(phone, "Condominio Aurora", "Bianchi Anna");
+            Open(phone, "Bianchi Anna", "Dettaglio del contatore del condomino Bianchi Anna (101)");
+            phone.Type("Lettura", "1250");
+            // The page works the consumption out again every 5 seconds.
+            phone.Wait(TimeSpan.FromSeconds(6));
+            Saved(phone, "Salva e vai al contatore successivo", "Colombo Luca (102)");
+            Causale(phone, "Fermo");
+            Saved(phone, "Salva e vai al contatore successivo", "Ferrari Giulia (103)");
+            Causale(phone, "Chiuso");
+            Saved(phone, "Salva e vai al contatore successivo", "row: 103 - Ferrari Giulia | LETTO");
+            phone.Tap("image ico_chiudi.png");
+            Assert.True(phone.WaitFor("Contatori totali (letti): 3 (3)", Long), phone.Screen());
+            phone.Tap("image ico_chiudi.png");
+            Assert.True(phone.WaitFor("[Invia Dati]", Long), phone.Screen());
+            phone.Tap("Invia Dati");
+            Assert.True(phone.WaitFor("Invio dei dati ad QuaneLix avvenuto con successo", Long), phone.Screen());
+            Assert.Empty(phone.Errors);
+            lock (store)
+            {
+                var readings = store.WaterMeters.Where(m => m.CodiceCondominio == 501).Select(m => m.ReadingOf(DateTime.Now.Year, 1)).ToList();
+                Assert.Equal(new int?[] { 1250, null, null }, readings.Select(r => r.Lettura));
+                Assert.All(readings, r => Assert.Null(r.Consumo));
+                Assert.Equal(new[] { "F", "C" }, readings.Skip(1).Select(r => r.CausaleNonLettura));
+            }
         }
     }
 }

@@ -175,9 +175,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 try
                 {
                     // Runs only after Validate returned no error. An empty reading with a causale
-                    // still reaches Convert.ToInt32 here.
-                    Contatore.LetturaAttuale = Convert.ToInt32(txtLettura.Text);
-                    Contatore.ConsumoAttuale = GetConsumoAttuale();
+                    // is saved as no reading and no consumption.
+                    Contatore.LetturaAttuale = String.IsNullOrEmpty(txtLettura.Text) ? (int?)null : Convert.ToInt32(txtLettura.Text);
+                    Contatore.ConsumoAttuale = String.IsNullOrEmpty(txtLettura.Text) ? null : GetConsumoAttuale();
                     // With no selection, CausaleNonLettura keeps the value it had when the page
                     // was loaded.
                     if (ddlListaCausali.SelectedValue != null)
@@ -246,10 +246,10 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             }
             return saved;
         }
-        private int GetConsumoAttuale()
+        private int? GetConsumoAttuale()
         {
             // Meter types not listed in the switch keep a consumption of 0.
-            int _consumo = 0;
+            int? _consumo = 0;
             // Convert.ToInt32 throws FormatException on empty or non-numeric text, so callers only
             // reach this with text present.
             int _letturaInserita = Convert.ToInt32(txtLettura.Text);
@@ -258,14 +258,14 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 case LettureIdriche_EnTipoContatore.Primario:
                 case LettureIdriche_EnTipoContatore.Secondario:
                     // Counting-up meters give current minus previous. For example, previous 1200
-                    // and entered 1250 gives 50. This needs LetturaPrecedente to have a value,
-                    // because reading .Value of an empty nullable throws.
-                    _consumo = _letturaInserita - Contatore.LetturaPrecedente.Value;
+                    // and entered 1250 gives 50. With no previous reading the consumption is
+                    // null.
+                    _consumo = _letturaInserita - Contatore.LetturaPrecedente;
                     break;
                 case LettureIdriche_EnTipoContatore.Rovescio:
                     // Rovescio meters count down, so the order is reversed. For example, previous
                     // 1250 and entered 1200 gives 50.
-                    _consumo = Contatore.LetturaPrecedente.Value - _letturaInserita;
+                    _consumo = Contatore.LetturaPrecedente - _letturaInserita;
                     break;
             }
             return _consumo;
@@ -551,7 +551,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                 return App.BL.Get_LabelText(this, "Validation_ErroreLetturaVuota", "Impossibile salvare una lettura se si è specificata una causale Non Lettura");
             // Rovescio meters count down, so the new reading may not exceed the previous one. For
             // example, previous 500 and entered 520 is rejected.
-            if (Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Rovescio)
+            if (Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Rovescio && !String.IsNullOrEmpty(txtLettura.Text))
             {
                 int _letturaInserita = Convert.ToInt32(txtLettura.Text);
                 // Lifted comparisons on a null LetturaPrecedente are false, so with no previous
@@ -562,7 +562,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
             }
             // Primario and Secondario meters count up, so the new reading may not be below the
             // previous one. For example, previous 500 and entered 480 is rejected.
-            if (Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Primario || Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Secondario)
+            if ((Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Primario || Contatore.TipoContatore == LettureIdriche_EnTipoContatore.Secondario) && !String.IsNullOrEmpty(txtLettura.Text))
             {
                 int _letturaInserita = Convert.ToInt32(txtLettura.Text);
                 // Lifted comparisons on a null LetturaPrecedente are false, so with no previous
