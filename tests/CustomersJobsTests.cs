@@ -55,7 +55,7 @@ namespace GaltaZa.Tests
             Assert.DoesNotContain("IMP002", phone.Screen());
 
             phone.Tap("Estratto conto");
-            See(phone, "row: Fattura | Partita: 45 del 10/03/2024 | Saldo lordo: 590,00");
+            See(phone, "row: Fattura | Partita: 45 del 10/03/2024 | Saldo lordo: 610,00");
             Assert.Contains("1.530,00", phone.Screen());
             phone.Tap("Partita: 12");
             See(phone, "Movimenti Partita");
@@ -63,6 +63,19 @@ namespace GaltaZa.Tests
             Assert.Contains("Bonifico", screen);
             Assert.Contains("Rata n.", screen);
             lock (store) Assert.Contains(ElevAppServer.Store.Eur(store.Invoices.Single(i => i.NumDoc == "12").ResidualGross), screen);
+        }
+
+        // An item the office has meanwhile closed: its detail shows that there is no data.
+        [Fact]
+        public void Statement_ItemGoneFromServer_DetailShowsNoData()
+        {
+            var phone = Supervisor();
+            Card(phone, "Clienti", "101 Condominio Roma Uno");
+            phone.Tap("Estratto conto");
+            See(phone, "Partita: 12");
+            lock (store) store.Invoices.RemoveAll(i => i.NumDoc == "12");
+            phone.Tap("Partita: 12");
+            See(phone, "Nessun dato da visualizzare");
         }
 
         [Fact]
@@ -91,6 +104,25 @@ namespace GaltaZa.Tests
             phone.Tap("102 - Hotel Verdi");
             See(phone, "02 2345679");
             Assert.Contains("== ModalPage: Cliente", phone.Screen());
+        }
+
+        // The administrator link of an elevator's registry opens the administrator's card, with its statement and collections.
+        [Fact]
+        public void AdministratorCard_FromElevatorRegistry_StatementAndCollections()
+        {
+            var phone = Supervisor();
+            Card(phone, "Clienti", "101 Condominio Roma Uno");
+            phone.Tap("Impianto");
+            Tap(phone, "IMP001 MI-ROMA-1");
+            Tap(phone, "201 - Studio Bianchi Amministrazioni");
+            See(phone, "studio@bianchi.example");
+            phone.Tap("Estratto conto");
+            See(phone, "Totale lordo:");
+            Assert.Contains("2.506,00", phone.Screen());
+            phone.Back();
+            See(phone, "studio@bianchi.example");
+            phone.Tap("Incassi");
+            See(phone, "Totale dovuto: 2.506,00 Totale partite");
         }
 
         [Fact]

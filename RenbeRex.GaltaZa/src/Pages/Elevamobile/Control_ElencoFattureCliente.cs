@@ -70,7 +70,7 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
                         // Label text comes from Get_LabelText with the given string as fallback,
                         // e.g. "Partita: 12 del 01/02" when the keys have no override.
                         centralStack.Children.Add(new ImageLabelDetail("", GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "lblpartita", "Partita: ") + Item.NRif + GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "lbldel", " del ") + Item.Date_toString, 20, 14, FontAttributes.None, LayoutOptions.Start));
-                        centralStack.Children.Add(new ImageLabelDetail("", GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "lblSaldoLordo", "Saldo lordo: ") + Item.Balance_Net_toString,20,14,FontAttributes.None, LayoutOptions.Start));
+                        centralStack.Children.Add(new ImageLabelDetail("", GaltaZa.MasterDetail.App.BL.Get_LabelText(this, "lblSaldoLordo", "Saldo lordo: ") + Item.Balance_Total_toString,20,14,FontAttributes.None, LayoutOptions.Start));
                     }
                 };
                 TitleBar.Children.Add(StatusBox, 0, 1, 0, 2);

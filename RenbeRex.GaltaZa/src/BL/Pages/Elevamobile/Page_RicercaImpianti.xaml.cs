@@ -34,6 +34,8 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
 
             icoLoading = MasterDetail.RootPage.InitLoading();
 
+            Search = new RenbeRex.GaltaZa.Control.Searchfilter();
+
             // The loading indicator sits above the search filter.
             scrollContent.Content = new StackLayout
             {

@@ -139,12 +139,11 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 // loaded for Amministratori.
                 if (ElevatorAmmini != null)
                 {
-                    // This branch passes Amministratori.CompanyCode, so it needs Amministratori
-                    // set as well as ElevatorAmmini; with only ElevatorAmmini given, the
-                    // CompanyCode access throws a NullReferenceException.
-                    this.AdminDetail = App.BL.Client.client_Administrators.Get_AdministratorDetail(Convert.ToInt32(ElevatorAmmini.Administrator.Code), Amministratori.CompanyCode);
-                    ElevatorAdmin = App.BL.Client.client_Administrators.Get_ElencoElevator(ElevatorAmmini.Administrator.Code, Amministratori.CompanyCode);
-                    AdminStatementDetails = App.BL.Client.client_Administrators.Get_AdministratorStatementDetails(ElevatorAmmini.Administrator.Code, Amministratori.CompanyCode);
+                    // The company code comes from the registry's own administrator, so this branch
+                    // works with only ElevatorAmmini given.
+                    this.AdminDetail = App.BL.Client.client_Administrators.Get_AdministratorDetail(Convert.ToInt32(ElevatorAmmini.Administrator.Code), ElevatorAmmini.Administrator.CompanyCode);
+                    ElevatorAdmin = App.BL.Client.client_Administrators.Get_ElencoElevator(ElevatorAmmini.Administrator.Code, ElevatorAmmini.Administrator.CompanyCode);
+                    AdminStatementDetails = App.BL.Client.client_Administrators.Get_AdministratorStatementDetails(ElevatorAmmini.Administrator.Code, ElevatorAmmini.Administrator.CompanyCode);
 
                 }
             }
@@ -282,23 +281,24 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
         /// </summary>
         void Menu_Tapped(object sender, Chiamata_MenuEventArgs e)
         {
+            // Opened from an elevator registry alone, statement and collections take the
+            // administrator loaded from it.
+            var amministratori = this.Amministratori ?? new RenbeRex.ElevApp.Model.Amministrator_ListItem() { Code = AdminDetail.Code, Description = AdminDetail.Description, Address = AdminDetail.Address, Cap = AdminDetail.Cap, Locality = AdminDetail.Locality, Prov = AdminDetail.Prov, CompanyCode = AdminDetail.CompanyCode };
             switch ((EnMenuAmminiDettaglio)e.Chiamata.Operazione)
             {
                 case EnMenuAmminiDettaglio.EstrattoConto:
-                    // Only Amministratori is passed on, so when the page was opened from an
-                    // elevator registry alone this page gets null.
-                    Page_Amministratore_EstrattoConto page_Amministratore_EstrattoConto = new Page_Amministratore_EstrattoConto(this.Amministratori);
+                    Page_Amministratore_EstrattoConto page_Amministratore_EstrattoConto = new Page_Amministratore_EstrattoConto(amministratori);
                     this.pageModalBase = MasterDetail.RootPage.NavigateToPopup(page_Amministratore_EstrattoConto);
 
                     break;
                 case EnMenuAmminiDettaglio.PreventiviOrdini:
                     // Quotes and orders take the loaded AdminDetail, which comes from either
-                    // source, unlike statements and collections.
+                    // source.
                     Page_Preventivi_Ordini Page_Preventivi_Ordini = new Page_Preventivi_Ordini(EnTipo_PreventiviOrdini.Amministratore, this.AdminDetail);
                     pageModalBase = MasterDetail.RootPage.NavigateToPopup(Page_Preventivi_Ordini);
                     break;
                 case EnMenuAmminiDettaglio.Incassi:
-                    Page_Incassi Page_Incassi = new Page_Incassi(EnIncassi.Amministratore, this.Amministratori, null);
+                    Page_Incassi Page_Incassi = new Page_Incassi(EnIncassi.Amministratore, amministratori, null);
                     pageModalBase = MasterDetail.RootPage.NavigateToPopup(Page_Incassi);
                     break;
                 default:

@@ -128,16 +128,16 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 				}
 			}
 
-			// Reads AccountingStatementDetails.Customer directly, so the fetched details and their
-			// customer must not be null at this point.
+			// When the service returns no details the fields stay empty, and the due-dates frame
+			// below shows the no-data label.
 			stackLayout = new StackLayout()
 			{
 				VerticalOptions = LayoutOptions.FillAndExpand,
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				Children =
 				{
-					new LabelValue_Detail("Indirizzo:",AccountingStatementDetails.Customer.Address + " - " + AccountingStatementDetails.Customer.Cap + " " + AccountingStatementDetails.Customer.Locality,"lblDettaglioParti_indirizzo", this),
-					new LabelValue_Detail("Totale lordo",AccountingStatementDetails.TotalBalanceString,"lblDettaglioParti_TotLordo", this)
+					new LabelValue_Detail("Indirizzo:",AccountingStatementDetails?.Customer.Address + " - " + AccountingStatementDetails?.Customer.Cap + " " + AccountingStatementDetails?.Customer.Locality,"lblDettaglioParti_indirizzo", this),
+					new LabelValue_Detail("Totale lordo",AccountingStatementDetails?.TotalBalanceString,"lblDettaglioParti_TotLordo", this)
 				}
 			};
 
@@ -160,12 +160,15 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 				}
 			};
 
-			// One row per movement, in the order the service returns them. An empty list leaves
-			// only the section header.
-			foreach (Accounting_AccountingEntry dettaglio in AccountingStatementDetails.AccountingEntries)
+			// One row per movement, in the order the service returns them. An empty list, or no
+			// details, leaves only the section header.
+			if (AccountingStatementDetails != null)
 			{
-				Control_ElencoDettaglioPartita control_ElencoDettaglioPartita = new Control_ElencoDettaglioPartita(dettaglio);
-				stackMovi.Children.Add(control_ElencoDettaglioPartita);
+				foreach (Accounting_AccountingEntry dettaglio in AccountingStatementDetails.AccountingEntries)
+				{
+					Control_ElencoDettaglioPartita control_ElencoDettaglioPartita = new Control_ElencoDettaglioPartita(dettaglio);
+					stackMovi.Children.Add(control_ElencoDettaglioPartita);
+				}
 			}
 
 			this.frmMovi = new Frame()
@@ -184,7 +187,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 			//****************************************************************SCADENZE***************************************************
 
 
-			if (AccountingStatementDetails != null)
+			// The due-dates frame is built in any case; with no details it holds the no-data label.
 			{
 				this.StackScad = new StackLayout()
 				{

@@ -757,8 +757,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
 
         /// <summary>
         /// The checks run in a fixed order: administrator discount, then no amount collected, then
-        /// overpayment. Because of this order, any non-empty discount text shows only the discount
-        /// prompt, and the zero and excess checks are skipped.
+        /// overpayment. A confirmed discount prompt goes on to the zero and excess checks.
         /// </summary>
         public async void RiepilogoFinale()
         {
@@ -768,8 +767,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
             {
                 if (await App.displayConfirm(App.BL.Get_LabelText(this, "lblTitleAtt", "Attenzione"), App.BL.Get_LabelText(this, "lblAlert", "Attenzione è presente lo sconto amministratore di ") + AccountingPayTemp.AdministratorDiscount_ToString + App.BL.Get_LabelText(this, "lblAlertA", " si vuol proseguire?"), App.BL.Get_LabelText(this, "LblAlertSi", "Si"), App.BL.Get_LabelText(this, "LblAlertNo", "No")))
                 {
-                    Page_incassi_Sintesi_Pagamento pagesin = new Page_incassi_Sintesi_Pagamento(AccountingPayTemp);
-                    pageModalBase = RootPage.NavigateToPopup(pagesin);
+                    // Confirmed: the checks below still run before the summary opens.
                 }
                 else
                 {
@@ -777,7 +775,7 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevapp
                 }
             }
 
-            else if (AccountingPayTemp.TotalPayment <= 0)
+            if (AccountingPayTemp.TotalPayment <= 0)
             {
                 //messaggio per il pagamento =0
                 await App.displayConfirm(App.BL.Get_LabelText(this, "lblTitleAler", "Attenzione"), App.BL.Get_LabelText(this, "MsgTotZeropInca", "Attenzione nessun importo incassato!"), App.BL.Get_LabelText(this, "MsgTotZeropInclose", "Chiudi"));
