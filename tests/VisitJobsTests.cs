@@ -219,6 +219,26 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void Round_OfASupervisedTechnician_RefusedOnceTheSessionEnds_ReloadsEmpty()
+        {
+            var phone = Started();
+            LogIn(phone, "supervisore", "sup123");
+            Tap(phone, "Cliccare qui per confermare");
+            See(phone, "[Chiamate]");
+            phone.Menu();
+            phone.Tap("Supervisione");
+            Tap(phone, "Mario Rossi");
+            See(phone, "(Termina supervisione)");
+            phone.Menu();
+            Open(phone, "Giro di manutenzione", "row: MB-DANTE-3");
+            // The server ends the phone's session, so the reload's calls come back refused.
+            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            phone.Tap("image ico_search.png");
+            Assert.True(Gone(phone, "row: "), phone.Screen());
+            Assert.Contains("Giro di manutenzione(Mario Rossi)", phone.Screen());
+        }
+
+        [Fact]
         public void J12_WorksAttachmentAndSignature_ThenTheVisitEnds()
         {
             var phone = Opened("Manutenzioni", "row: In esecuzione | MI-ROMA-1");

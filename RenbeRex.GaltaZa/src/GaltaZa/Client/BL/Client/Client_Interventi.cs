@@ -93,12 +93,13 @@ namespace GaltaZa.Client.BL.Client
                     lastDate = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.Chiamate.LastDate(RenbeRex.GaltaZa.MasterDetail.App.BL.UtenteSelezionato);
                     lastDate = null;
 
-                    // The local table is emptied before the download. If the server call fails,
-                    // Get_ElencoChiamate_wcf returns an empty list and the cache stays empty until
-                    // the next successful refresh.
-                    RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.Chiamate.DeleteAll();
-
                     List<Lista_Chiamate_Item> lastList = Get_ElencoChiamate_wcf(user, lastDate);
+
+                    // The local table is emptied only once the server has sent the list, or said
+                    // there is none. If the call fails, Get_ElencoChiamate_wcf returns an empty
+                    // list and the cached calls stay for the offline list.
+                    if (Result != null && (Result.ResultCode == EnResultsType.OK || Result.ResultCode == EnResultsType.NoData))
+                        RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.Chiamate.DeleteAll();
 
                     //potrebbero esserci informazioni da salvare prima di aggiornare la chiamata
                     //se sto facendo un update
@@ -248,8 +249,8 @@ namespace GaltaZa.Client.BL.Client
             {
             }
 
-            // DataResult must be a bool whenever Result is not null, otherwise the cast throws.
-            return (Result != null && (bool)Result.DataResult);
+            // A reply without a bool (a refusal, e.g. an expired session) counts as not loading.
+            return (Result != null && Result.DataResult is bool && (bool)Result.DataResult);
 
 
         }
@@ -485,9 +486,8 @@ namespace GaltaZa.Client.BL.Client
                 // built from the server's cache records for the selected user instead.
                 List<Cache_Intervento_VisitaManutenzione> cacheGiro = RenbeRex.GaltaZa.MasterDetail.App.BL.Client.client_Interventi.Cache_Get_ElencoVisiteGiroAutomatico();
                 List<Lista_VisitaManutenzione_Giro_Item> giroResult = new List<Lista_VisitaManutenzione_Giro_Item>();
-                // If Cache_Get_ElencoVisiteGiroAutomatico returns null, the foreach throws
-                // NullReferenceException. An empty list gives an empty giroResult.
-                foreach (Cache_Intervento_VisitaManutenzione giro in cacheGiro)
+                // A failed call (null) gives an empty giroResult, as an empty list does.
+                foreach (Cache_Intervento_VisitaManutenzione giro in cacheGiro ?? new List<Cache_Intervento_VisitaManutenzione>())
                 {
                     Lista_VisitaManutenzione_Giro_Item item = new Lista_VisitaManutenzione_Giro_Item();
                     item.amministratore_Descrizione = giro.Intervento.amministratore_Descrizione;
@@ -2124,9 +2124,9 @@ namespace GaltaZa.Client.BL.Client
             {
             }
 
-            // Result is dereferenced without a null check. If the call threw and Result was never
-            // set before, this line throws.
-            if (Result.DataResult is RenbeRex.ZenteniaMobile.Model.ChiamataDetail)
+            // If the call threw, Result is null (Client_Opened clears it) and the detail comes
+            // back unchanged, as below.
+            if (Result?.DataResult is RenbeRex.ZenteniaMobile.Model.ChiamataDetail)
                 return ConvertToChiamataDetail((RenbeRex.ZenteniaMobile.Model.ChiamataDetail)Result.DataResult);
 
 
