@@ -60,6 +60,7 @@ namespace GaltaZa.Tests
             Assert.Contains("MI-ROMA-1", screen);
             Assert.Contains("201 - Studio Bianchi Amministrazioni", screen);
             Assert.Contains("101 - Condominio Roma Uno", screen);
+            Assert.DoesNotContain("CREA VISITA ISPETTIVA", screen);
 
             Open(phone, "Dati tecnici/Allegati", "Combi 3000");
             Assert.Contains("15-06-2009", phone.Screen());

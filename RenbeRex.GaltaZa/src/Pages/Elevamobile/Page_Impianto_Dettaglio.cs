@@ -250,9 +250,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 			var controlItems = new List<Chiamata_ControlMenu.Chiamata_ControlMenuItem>();
 
 
-			if (MasterDetail.App.BL.GetModule_Value(EnModulo.Menu_impianto_visitaIspettiva_abilitato) == "1")
+			if (MasterDetail.App.BL.GetModule_Value(EnModulo.Menu_impianto_visitaManutenzione_abilitato) == "1")
 			{
-				if (ElevatorDetail.IsContrattualizzato)
+				if (ElevatorDetail != null && ElevatorDetail.IsContrattualizzato)
 				{
 					controlItems.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem()
 					{
@@ -289,9 +289,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
 
 
-			if (MasterDetail.App.BL.GetModule_Value(EnModulo.Menu_impianto_visitaManutenzione_abilitato) == "1")
+			if (MasterDetail.App.BL.GetModule_Value(EnModulo.Menu_impianto_visitaIspettiva_abilitato) == "1")
 			{
-				if (ElevatorDetail.IsContrattualizzato)
+				if (ElevatorDetail != null && ElevatorDetail.IsContrattualizzato)
 				{
 					controlItems.Add(new Chiamata_ControlMenu.Chiamata_ControlMenuItem()
 					{
