@@ -1,5 +1,9 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization;
 using System.ServiceModel;
+using System.Text;
+using RenbeRex.ElevApp.Model;
 using RenbeRex.Global.Model;
 using RenbeRex.Quanelix.Wcf.Client.ZenteniaMobile;
 using Xunit;
@@ -25,6 +29,18 @@ namespace GaltaZa.Tests
         public void ClientBase_RefusesUserOverPlainHttp()
         {
             Assert.ThrowsAny<ArgumentException>(() => new UsersClient("http://127.0.0.1:1/svc", new ServiceCredential { User = "tecnico", Password = "x" }));
+        }
+
+        // The app finds a device parameter by its function's name, and the server keeps the name it is sent.
+        [Theory]
+        [InlineData(EnDeviceParameterFuncion.Magazzino, "Magazzino")]
+        [InlineData(EnDeviceParameterFuncion.Generico, "Generico")]
+        public void DeviceParameterFunction_HasItsOwnName_InTheAppAndOnTheWire(EnDeviceParameterFuncion function, string name)
+        {
+            var stream = new MemoryStream();
+            new DataContractSerializer(typeof(EnDeviceParameterFuncion)).WriteObject(stream, function);
+            Assert.Equal(name, function.ToString());
+            Assert.Contains(">" + name + "<", Encoding.UTF8.GetString(stream.ToArray()));
         }
     }
 }

@@ -249,7 +249,7 @@ namespace RenbeRex.ElevApp.Model
     }
 
     /// <summary>
-    /// Numbering runs 1 to 9 with 4 unused.
+    /// Each member has a value of its own: 1 to 9, then from 10 on.
     /// </summary>
     [DataContract]
     public enum EnDeviceParameterFuncion
@@ -260,11 +260,8 @@ namespace RenbeRex.ElevApp.Model
         Notifiche=2,
         [EnumMember]
         Magazzino=3,
-        /// <summary>
-        /// Generico and Magazzino share the value 3, so they compare equal after serialization.
-        /// </summary>
         [EnumMember]
-        Generico=3,
+        Generico=4,
         [EnumMember]
         Clienti=5,
         [EnumMember]
