@@ -141,12 +141,9 @@ namespace RenbeRex.GaltaZa.Control
                 layout.WidthRequest = 150;
 
                 mainGrid.Children.Add(layout, item.Column, item.Row);
-
-                // Runs on every pass, so the same grid is added to mainContent once per item; with
-                // an empty list the grid is never added.
-                mainContent.Children.Add(mainGrid);
             }
 
+            mainContent.Children.Add(mainGrid);
 
             this.Content = mainContent;
         }

@@ -391,9 +391,8 @@ namespace RenbeRex.GaltaZa.Control
 
         private void Page_searchFilter_Closed(System.Collections.Generic.List<ControlMenu_Filtri> source)
         {
-            // Invoked without a null check, so a filter close with no subscriber throws
-            // NullReferenceException.
-            searchFilterClosedEvent(source);
+            if (searchFilterClosedEvent != null)
+                searchFilterClosedEvent(source);
 
         }
 
@@ -460,7 +459,8 @@ namespace RenbeRex.GaltaZa.Control
             var typeValue = ((PageSearch_ListItem)pageSearchFilter.DataSourceFiltri.Where(M => M.Id == "RicercaPer").FirstOrDefault().SelectValue).Value;
             Load(true);
 
-            inizioRicercaEvent(pageSearchFilter.Text, typeValue);
+            if (inizioRicercaEvent != null)
+                inizioRicercaEvent(pageSearchFilter.Text, typeValue);
 
         }
 

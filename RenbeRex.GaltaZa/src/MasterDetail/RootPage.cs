@@ -950,7 +950,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
         {
             public const string ResourcePath = "ToolBarAndroidBadge.Resources.cartIcon.svg";
 
-            static Graphic _svgGraphic;
+            static Graphic _svgGraphic = new Graphic(new NGraphics.Size(30));
             /// <summary>
             /// Builds a closed outline clockwise from the top edge, with one quarter arc of the
             /// given radius at each corner.
@@ -1024,7 +1024,7 @@ namespace RenbeRex.GaltaZa.MasterDetail
                     }
 
                     var New_Rect = new Rect(20, 12, 0, 0);
-                    canvas.DrawText("5", New_Rect, font, NGraphics.TextAlignment.Left, new Pen { Color = new NGraphics.Color { Value = 555 } }, null);
+                    canvas.DrawText(text, New_Rect, font, NGraphics.TextAlignment.Left, new Pen { Color = new NGraphics.Color { Value = 555 } }, null);
                 }
 
                 // The image is saved before it is read back, so the string returned reflects this

@@ -140,6 +140,10 @@ namespace RenbeRex.GaltaZa.BL.Control
 			stack.Children.Add (iconLayout);
 			itemContentMenu.Children.Add(stack);
 			itemContentMenu.Children.Add(mainLabel);
+			if (!string.IsNullOrEmpty(titleLabel.Text))
+				itemContentMenu.Children.Add(titleLabel);
+			if (!string.IsNullOrEmpty(valueLabel.Text))
+				itemContentMenu.Children.Add(valueLabel);
 
 
 
