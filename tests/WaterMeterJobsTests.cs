@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using ElevAppServer;
 using GaltaZa.Device;
 using RenbeRex.GaltaZa.MasterDetail;
 using Xunit;
@@ -48,6 +50,18 @@ namespace GaltaZa.Tests
             phone.Tap(causale);
         }
 
+        // Closes building 501 and its zone, sends the readings, and gives 501's readings of this year's first period as the server keeps them.
+        List<WaterReading> SentReadingsOf501(Handset phone)
+        {
+            phone.Tap("image ico_chiudi.png");
+            Assert.True(phone.WaitFor("Contatori totali (letti): 3 (3)", Long), phone.Screen());
+            phone.Tap("image ico_chiudi.png");
+            Assert.True(phone.WaitFor("[Invia Dati]", Long), phone.Screen());
+            phone.Tap("Invia Dati");
+            Assert.True(phone.WaitFor("Invio dei dati ad QuaneLix avvenuto con successo", Long), phone.Screen());
+            lock (store) return store.WaterMeters.Where(m => m.CodiceCondominio == 501).Select(m => m.ReadingOf(DateTime.Now.Year, 1)).ToList();
+        }
+
         [Fact]
         public void J30_WaterMeters_DownloadedForAPeriod_ReadOneAfterTheOther_AndSent()
         {
@@ -75,21 +89,12 @@ namespace GaltaZa.Tests
             Saved(phone, "Salva e vai al contatore successivo", "Ferrari Giulia (103)");
             phone.Type("Lettura", "4980");
             Saved(phone, "Salva e vai al contatore successivo", "row: 103 - Ferrari Giulia | LETTO");
-            phone.Tap("image ico_chiudi.png");
-            Assert.True(phone.WaitFor("Contatori totali (letti): 3 (3)", Long), phone.Screen());
-            phone.Tap("image ico_chiudi.png");
-            Assert.True(phone.WaitFor("[Invia Dati]", Long), phone.Screen());
 
-            phone.Tap("Invia Dati");
-            Assert.True(phone.WaitFor("Invio dei dati ad QuaneLix avvenuto con successo", Long), phone.Screen());
-            lock (store)
-            {
-                var readings = store.WaterMeters.Where(m => m.CodiceCondominio == 501).Select(m => m.ReadingOf(DateTime.Now.Year, 1)).ToList();
-                Assert.Equal(new int?[] { 1250, 870, 4980 }, readings.Select(r => r?.Lettura));
-                Assert.Equal(50, readings[0].Consumo);
-                Assert.All(readings, r => Assert.Equal("T01", r.User));
-                Assert.Null(store.WaterMeters.Single(m => m.Codice == "202").ReadingOf(DateTime.Now.Year, 1));
-            }
+            var readings = SentReadingsOf501(phone);
+            Assert.Equal(new int?[] { 1250, 870, 4980 }, readings.Select(r => r?.Lettura));
+            Assert.Equal(50, readings[0].Consumo);
+            Assert.All(readings, r => Assert.Equal("T01", r.User));
+            lock (store) Assert.Null(store.WaterMeters.Single(m => m.Codice == "202").ReadingOf(DateTime.Now.Year, 1));
         }
 
         [Fact]
@@ -177,20 +182,11 @@ namespace GaltaZa.Tests
             Saved(phone, "Salva e vai al contatore successivo", "Ferrari Giulia (103)");
             Causale(phone, "Chiuso");
             Saved(phone, "Salva e vai al contatore successivo", "row: 103 - Ferrari Giulia | LETTO");
-            phone.Tap("image ico_chiudi.png");
-            Assert.True(phone.WaitFor("Contatori totali (letti): 3 (3)", Long), phone.Screen());
-            phone.Tap("image ico_chiudi.png");
-            Assert.True(phone.WaitFor("[Invia Dati]", Long), phone.Screen());
-            phone.Tap("Invia Dati");
-            Assert.True(phone.WaitFor("Invio dei dati ad QuaneLix avvenuto con successo", Long), phone.Screen());
+            var readings = SentReadingsOf501(phone);
             Assert.Empty(phone.Errors);
-            lock (store)
-            {
-                var readings = store.WaterMeters.Where(m => m.CodiceCondominio == 501).Select(m => m.ReadingOf(DateTime.Now.Year, 1)).ToList();
-                Assert.Equal(new int?[] { 1250, null, null }, readings.Select(r => r.Lettura));
-                Assert.All(readings, r => Assert.Null(r.Consumo));
-                Assert.Equal(new[] { "F", "C" }, readings.Skip(1).Select(r => r.CausaleNonLettura));
-            }
+            Assert.Equal(new int?[] { 1250, null, null }, readings.Select(r => r.Lettura));
+            Assert.All(readings, r => Assert.Null(r.Consumo));
+            Assert.Equal(new[] { "F", "C" }, readings.Skip(1).Select(r => r.CausaleNonLettura));
         }
     }
 }
