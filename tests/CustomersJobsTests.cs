@@ -10,16 +10,6 @@ namespace GaltaZa.Tests
     /// <summary>The customers, administrators and payments jobs (J23-J25), as supervisore.</summary>
     public class CustomersJobsTests : JobTests
     {
-        Handset Supervisor()
-        {
-            var phone = Started();
-            LogIn(phone, "supervisore", "sup123");
-            Assert.True(phone.WaitFor("Dichiarazione DPI", Long), phone.Screen());
-            phone.Tap("Cliccare qui per confermare");
-            Assert.True(phone.WaitFor("[Clienti]", Long), phone.Screen());
-            return phone;
-        }
-
         // Opens the card of a row of the list the home tile opens.
         static void Card(Handset phone, string tile, string row)
         {

@@ -22,15 +22,6 @@ namespace GaltaZa.Tests
             return phone;
         }
 
-        Handset Supervisor()
-        {
-            var phone = Started();
-            LogIn(phone, "supervisore", "sup123");
-            Tap(phone, "Cliccare qui per confermare");
-            See(phone, "[Chiamate]");
-            return phone;
-        }
-
         Call CallOf(int number) { lock (store) return store.CallOf("DEMO", 2024, number); }
 
         [Fact]

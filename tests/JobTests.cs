@@ -97,5 +97,15 @@ namespace GaltaZa.Tests
             Assert.True(phone.WaitFor("[Chiamate]", Long), phone.Screen());
             return phone;
         }
+
+        // supervisore logs in and confirms the safety-equipment declaration that follows.
+        protected Handset Supervisor()
+        {
+            var phone = Started();
+            LogIn(phone, "supervisore", "sup123");
+            Tap(phone, "Cliccare qui per confermare");
+            See(phone, "[Chiamate]");
+            return phone;
+        }
     }
 }

@@ -221,10 +221,7 @@ namespace GaltaZa.Tests
         [Fact]
         public void Round_OfASupervisedTechnician_RefusedOnceTheSessionEnds_ReloadsEmpty()
         {
-            var phone = Started();
-            LogIn(phone, "supervisore", "sup123");
-            Tap(phone, "Cliccare qui per confermare");
-            See(phone, "[Chiamate]");
+            var phone = Supervisor();
             phone.Menu();
             phone.Tap("Supervisione");
             Tap(phone, "Mario Rossi");
