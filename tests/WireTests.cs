@@ -42,5 +42,16 @@ namespace GaltaZa.Tests
             Assert.Equal(name, function.ToString());
             Assert.Contains(">" + name + "<", Encoding.UTF8.GetString(stream.ToArray()));
         }
+
+        // The shared models go on the wire by their data members' names.
+        [Fact]
+        public void SharedModel_IsADataContract_ItsMembersSentByName()
+        {
+            var stream = new MemoryStream();
+            new DataContractSerializer(typeof(Validation)).WriteObject(stream, new Validation { Text = "Lettura non valida", Code = "L1", ValidateType = EnValidateType.Alert });
+            var xml = Encoding.UTF8.GetString(stream.ToArray());
+            Assert.Contains("<Text>Lettura non valida</Text>", xml);
+            Assert.DoesNotContain("L1", xml);
+        }
     }
 }

@@ -1,8 +1,8 @@
-namespace RenbeRex.Global.Model
+namespace RenbeRex.Global.Model.Internal
 {
     /// <summary>
-    /// Declared in this namespace, so it takes precedence over System.Runtime.Serialization's
-    /// attribute for every [DataContract] here.
+    /// Declared outside the models' namespace, so that their [DataContract] stays
+    /// System.Runtime.Serialization's attribute and their data members go on the wire by name.
     /// </summary>
     internal class DataContractAttribute : System.Attribute
     {

@@ -3,11 +3,6 @@ using System.Runtime.Serialization;
 
 namespace RenbeRex.Global.Model
 {
-    /// <summary>
-    /// Within this namespace [DataContract] binds to the local internal attribute, not the
-    /// System.Runtime.Serialization one, because names in the enclosing namespace take precedence
-    /// over using directives.
-    /// </summary>
     [DataContract]
     [Serializable]
     public class DeviceLogon

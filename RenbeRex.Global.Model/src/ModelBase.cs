@@ -44,9 +44,10 @@ namespace RenbeRex.Global.Model
         public DateTime? DataLastUpdate { get; set; }
 
         /// <summary>
-        /// Not a DataMember, unlike in ModelEntityBase, so it is left out of contract
-        /// serialization.
+        /// A DataMember, as in ModelEntityBase: the app reads it from the server's replies (the
+        /// elevator's customer, sent again with its NFC tag).
         /// </summary>
+        [DataMember]
         public int CustomerCode { get; set; }
 
         [DataMember]
