@@ -9,7 +9,7 @@ using Xunit;
 
 namespace GaltaZa.Tests
 {
-    /// <summary>The call jobs (J4-J7, J9, J10 and a push for a call), as tecnico on the seed's calls 2024/12-16.</summary>
+    /// <summary>The call jobs (J4-J7, J9, J10, a push for a call, and a pushed call kept on the phone), as tecnico on the seed's calls 2024/12-16.</summary>
     public class CallJobsTests : JobTests
     {
         readonly string image;
@@ -328,6 +328,41 @@ namespace GaltaZa.Tests
             Tap(phone, "Accetta");
             Assert.True(phone.WaitFor("Accettata", Long), phone.Screen());
             Assert.Equal(EnStatoChiamata.Accettata, CallOf(15).State);
+        }
+
+        // The phone keeps its calls (cache and disconnected mode on); call 2024/15 is opened from its push.
+        Handset CachedCallOpened()
+        {
+            lock (store)
+            {
+                store.DeviceParameters.Add(new DeviceParameter { Id = 90, Name = "UsaCache", Funcion = "GetImpianto", Value = "1" });
+                store.DeviceParameters.Add(new DeviceParameter { Id = 91, Name = "UsaDisconesso_Chiamate", Funcion = "GetImpianto", Value = "1" });
+            }
+            var phone = CallPushedAfterExit();
+            Tap(phone, "Apri:");
+            See(phone, "[Accetta]");
+            return phone;
+        }
+
+        [Fact]
+        public void Cached_TheDetailRefusedOnceTheSessionEnds_ThePostItsOpenOnThePhonesCopy()
+        {
+            var phone = CachedCallOpened();
+            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            Tap(phone, "Post-IT");
+            See(phone, "[Aggiungi]");
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public void Disconnected_AcceptRefusedOnceTheSessionEnds_TheCallIsMarkedOnThePhone()
+        {
+            var phone = CachedCallOpened();
+            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            Tap(phone, "Accetta");
+            See(phone, "InAttesaDiInizio");
+            Assert.Empty(phone.Errors);
+            Assert.Equal(EnStatoChiamata.Assegnata, CallOf(15).State);
         }
     }
 }

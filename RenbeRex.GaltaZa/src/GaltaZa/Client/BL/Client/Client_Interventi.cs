@@ -1949,7 +1949,7 @@ namespace GaltaZa.Client.BL.Client
                     // The families cache is refreshed only when no filter text is given. A
                     // filtered search reads the local table as it is.
                     lastDate = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.FamiglieLavori.LastDate();
-                    List<FamigliaLavoro> LavoriEseguiti = Get_Elenco_LavoriEseguiti_wcf(ditta, "10", typeSearch, tipo, lastDate);
+                    List<FamigliaLavoro> LavoriEseguiti = Get_Elenco_LavoriEseguiti_wcf(ditta, "10", "", tipo, lastDate);
                     RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.FamiglieLavori.SaveItems(LavoriEseguiti);
                 }
                 return RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.FamiglieLavori.Get_Elenco_Lavori(typeSearch, filter, tipo, lastDate);
@@ -2027,23 +2027,26 @@ namespace GaltaZa.Client.BL.Client
                     // is present the detail is downloaded again and saved over the cached copy.
                     if (!lastDate.HasValue || (lastDate.HasValue && lastDate.Value < DateTime.Now))
                     {
-                        // Get_ChiamataDetail_WCF can return null, and the next line then throws
-                        // NullReferenceException on item.CompanyCode.
+                        // Get_ChiamataDetail_WCF returns null when the download fails; the stored
+                        // copy is then returned below.
                         ChiamataDetail item = Get_ChiamataDetail_WCF(user, ditta, anno, numero, typeSearch, lastDate);
-                        // The cached detail is found by company, year and progressive number.
-                        // Reusing its ID makes SaveItem overwrite the stored copy.
-                        ChiamataDetail itemSaved = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.ChiamateDetail.GetItem(item.CompanyCode, item.Anno, item.Progressivo);
+                        if (item != null)
+                        {
+                            // The cached detail is found by company, year and progressive number.
+                            // Reusing its ID makes SaveItem overwrite the stored copy.
+                            ChiamataDetail itemSaved = RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.ChiamateDetail.GetItem(item.CompanyCode, item.Anno, item.Progressivo);
 
-                        if (itemSaved != null)
-                            item.ID = itemSaved.ID;
+                            if (itemSaved != null)
+                                item.ID = itemSaved.ID;
 
-                        RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.ChiamateDetail.SaveItem(item);
-                        return item;
+                            RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.ChiamateDetail.SaveItem(item);
+                            return item;
+                        }
                     }
                 }
 
-                // Offline, or when no refresh was needed, the stored copy is returned. This is
-                // null if the call was never cached.
+                // Offline, when no refresh was needed or when the download failed, the stored copy
+                // is returned. This is null if the call was never cached.
                 return RenbeRex.GaltaZa.MasterDetail.App.BL.DataContext.ChiamateDetail.GetItem(ditta, anno, numero);
             }
             else
@@ -2099,7 +2102,7 @@ namespace GaltaZa.Client.BL.Client
 
             // In disconnected mode the state is set locally to Iniziata with resource state None
             // and the detail is saved. The user then sees the change even if the server was not
-            // reached. If the server call returned null, the property writes below throw.
+            // reached.
             if (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate)
             {
                 chiamataDetail.StatoChiamata_description = EnStatoChiamata.Iniziata.ToString();
@@ -2181,10 +2184,11 @@ namespace GaltaZa.Client.BL.Client
         internal ChiamataDetail Chiamata_Termina(ChiamataDetail chiamataDetail, string descrizioneChiusura, string Magazzino_PerScaricoInterventoSelezionato)
         {
             if (RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(!RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate))
-                chiamataDetail = Chiamata_Termina_WCF(chiamataDetail, descrizioneChiusura, Magazzino_PerScaricoInterventoSelezionato);
+                chiamataDetail = Chiamata_Termina_WCF(chiamataDetail, descrizioneChiusura, Magazzino_PerScaricoInterventoSelezionato) ?? (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate ? chiamataDetail : null);
 
             // In disconnected mode the call is marked Terminata locally and saved. This happens
-            // whether or not the server was reached.
+            // whether or not the server was reached: in this mode a failed server call keeps the
+            // caller's detail (here and in the other changes of state below); otherwise it gives null.
             if (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate)
             {
                 chiamataDetail.StatoChiamata_description = EnStatoChiamata.Terminata.ToString();
@@ -2333,7 +2337,7 @@ namespace GaltaZa.Client.BL.Client
         internal ChiamataDetail Chiamata_Riprendi(ChiamataDetail chiamataDetail)
         {
             if (RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(!RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate))
-                chiamataDetail = Chiamata_Riprendi_WCF(chiamataDetail);
+                chiamataDetail = Chiamata_Riprendi_WCF(chiamataDetail) ?? (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate ? chiamataDetail : null);
 
             // Resuming puts the call back to Iniziata in the local copy, the same state used when
             // it is first started.
@@ -2376,7 +2380,7 @@ namespace GaltaZa.Client.BL.Client
         internal ChiamataDetail Chiamata_Sospendi(ChiamataDetail chiamataDetail, string note)
         {
             if (RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(!RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate))
-                chiamataDetail = Chiamata_Sospendi_WCF(chiamataDetail, note);
+                chiamataDetail = Chiamata_Sospendi_WCF(chiamataDetail, note) ?? (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate ? chiamataDetail : null);
 
             // Suspension also stores the note locally, so the offline copy shows why the call was
             // suspended.
@@ -2420,7 +2424,7 @@ namespace GaltaZa.Client.BL.Client
         internal ChiamataDetail Chiamata_Accetta(ChiamataDetail chiamataDetail)
         {
             if (RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(!RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate))
-                chiamataDetail = Chiamata_Accetta_WCF(chiamataDetail);
+                chiamataDetail = Chiamata_Accetta_WCF(chiamataDetail) ?? (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate ? chiamataDetail : null);
 
             // Accepting a call puts it into InAttesaDiInizio in the local copy. It is not yet
             // started.
@@ -2461,7 +2465,7 @@ namespace GaltaZa.Client.BL.Client
         internal ChiamataDetail Chiamata_Restituisci(ChiamataDetail chiamataDetail, string noteRifiuto)
         {
             if (RenbeRex.GaltaZa.MasterDetail.App.VerificaConnessioneAttiva(!RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate))
-                chiamataDetail = Chiamata_Restituisci_WCF(chiamataDetail, noteRifiuto);
+                chiamataDetail = Chiamata_Restituisci_WCF(chiamataDetail, noteRifiuto) ?? (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate ? chiamataDetail : null);
 
             // Returning a call to dispatch puts it back into InAttesaPresaInCarico locally.
             if (RenbeRex.GaltaZa.MasterDetail.App.BL.UsaCache && RenbeRex.GaltaZa.MasterDetail.App.BL.UsaDisconesso_Chiamate)
