@@ -119,6 +119,21 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void J11_Repair_AWorkWithPlaceholders_IsFilledInOnTheSubstitutionPageWhenSaved()
+        {
+            lock (store) Repair("RIP-2024-002").Works.Single().DescrizioneSintetica = "Sostituzione di $$ pattini porta";
+            var phone = Repairs();
+            Open(phone, "N. 2 del 07/05/2024", "[Sospendi]");
+            Open(phone, "Lavori eseguiti", "Sostituzione di $$ pattini porta | Piano terra");
+            Open(phone, "pattini porta", "[Elimina]");
+            Open(phone, "Salva", "$$:");
+            phone.Type("1", "12");
+            Open(phone, "Sostituzione", "[Sostituzione di 12 pattini porta]");
+            Open(phone, "Salva", "Sostituzione di 12 pattini porta | Piano terra");
+            lock (store) Assert.Equal(("POR", "01", "Sostituzione di 12 pattini porta"), Repair("RIP-2024-002").Works.Select(w => (w.FamigliaComponente, w.CodiceComponente, w.DescrizioneSintetica)).Single());
+        }
+
+        [Fact]
         public void J11_Repair_CustomersSignatureIsStoredWithTheSigner()
         {
             var image = Image();

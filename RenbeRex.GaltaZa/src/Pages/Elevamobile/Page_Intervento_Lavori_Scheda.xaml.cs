@@ -387,12 +387,13 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
         }
 
         /// <summary>
-        /// Requires a current selection whose Source is a FamigliaLavoro; the cast throws
-        /// otherwise.
+        /// Requires a current selection. A component pre-filled in OnInit has its family code as
+        /// Source, so its family, code and description are put into a FamigliaLavoro here.
         /// </summary>
         public void ApriPaginaSostituzioni()
         {
-            var lavoro = (FamigliaLavoro)TxtLavoro.SelectedValue.Source;
+            var lavoro = TxtLavoro.SelectedValue.Source is FamigliaLavoro famSel ? famSel
+                : new FamigliaLavoro() { CodeFamiglia = TxtLavoro.SelectedValue.Source.ToString(), Code = TxtLavoro.SelectedValue.Value, Descrizione = TxtLavoro.SelectedValue.Text };
 
             var page = new Page_Intervento_Lavori_Sostituzione(lavoro);
 
