@@ -560,7 +560,8 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 				case EnMenuImpianto.PreventiviOrdini:
 
 
-					var page_PreventiviOrdini = new RenbeRex.GaltaZa.BL.Pages.Elevapp.Page_Preventivi_Ordini(EnTipo_PreventiviOrdini.Impianto, this.ElevatorDetail);
+					// The page takes the installation detail too, for when the elevator lookup found nothing.
+					var page_PreventiviOrdini = new RenbeRex.GaltaZa.BL.Pages.Elevapp.Page_Preventivi_Ordini(EnTipo_PreventiviOrdini.Impianto, (object)this.ElevatorDetail ?? this.ImpiantoDetail);
 					// pageModalBase is replaced with the popup's modal, so OnInit's subtitle
 					// target changes after this.
 					this.pageModalBase = RootPage.NavigateToPopup(page_PreventiviOrdini);
@@ -572,8 +573,9 @@ namespace RenbeRex.GaltaZa.Pages.Elevamobile
 
 				case EnMenuImpianto.DatiTecnici:
 
-					// Technical data is keyed by the elevator code, so it needs ElevatorDetail.
-					RootPage.NavigateToPopup(new Page_Impianto_DatiTecnici(ElevatorDetail.Code));
+					// Technical data is keyed by the elevator code, the one ElevatorDetail was looked
+					// up by, so it is there even when that lookup found nothing.
+					RootPage.NavigateToPopup(new Page_Impianto_DatiTecnici(ImpiantoDetail.Codice));
 
 					break;
 
