@@ -98,6 +98,20 @@ namespace GaltaZa.Tests
         }
 
         [Fact]
+        public void BuildingList_WithCompletedBuildingsExcluded_ShowsOnlyThoseTheSearchFinds()
+        {
+            var phone = Downloaded();
+            Open(phone, "Zona Nord", "row: 502 - Condominio Belvedere");
+            Open(phone, "image ico_filter.png", "Escludi condomini completati <off>");
+            phone.Tap("Escludi condomini completati");
+            Open(phone, "Ricerca", "row: 502 - Condominio Belvedere");
+            phone.Type("Selezionare il condominio", "Belvedere");
+            Assert.True(Gone(phone, "Condominio Aurora"), phone.Screen());
+            Open(phone, "image ico_search.png", "row: 502 - Condominio Belvedere");
+            Assert.DoesNotContain("Condominio Aurora", phone.Screen());
+        }
+
+        [Fact]
         public void ZonePage_DownloadsOnlyWithAZoneAndAPeriod_AndOpensOnlyDownloadedZones()
         {
             var phone = LoggedIn("tecnico", "tec123");

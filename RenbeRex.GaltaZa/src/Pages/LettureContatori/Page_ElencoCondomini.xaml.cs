@@ -221,7 +221,9 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
 
         public void OnLoad()
         {
-            viewList.ItemsSource = Get_ElencoCondomini("");
+            // The text in the search box stays applied when the list is loaded again (search icon,
+            // filter popup, refresh).
+            viewList.ItemsSource = Get_ElencoCondomini(txtSearch.Text ?? "");
             // This repeats the read done inside Get_ElencoCondomini and stores the value as "1" or
             // "0". Get_ListControlFiltri restores it from that setting the next time the page is
             // built.
@@ -348,11 +350,12 @@ namespace RenbeRex.GaltaZa.Pages.LettureContatori
                 .List_Condomini("0", zonaSelezionata.Codice, filter);
 
             // With the switch on, the result is replaced by the zone's non-completed list, which
-            // takes no filter argument.
+            // takes no filter argument, so only the buildings the filter found above are kept.
             if (EscludiCondominiCompletati)
             {
                 data =
-                    App.BL.Client.client_LettureIdriche.Get_Elenco_CondominiNonCompletati(zonaSelezionata.Codice);
+                    App.BL.Client.client_LettureIdriche.Get_Elenco_CondominiNonCompletati(zonaSelezionata.Codice)
+                        .Where(M => data.Any(d => d.Codice == M.Codice)).ToList();
             }
 
 
