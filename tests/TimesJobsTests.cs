@@ -230,6 +230,26 @@ namespace GaltaZa.Tests
             lock (store) Assert.Equal("Corso sicurezza", store.TimeEntries.Single(t => t.User == "T01" && t.End == null).Note);
         }
 
+        [Fact]
+        public void J31_ADeletionTheServerRefuses_KeepsTheEntryOpen_AndSaysWhy()
+        {
+            var phone = LoggedIn("tecnico", "tec123");
+            phone.Menu();
+            phone.Tap("Tempi");
+            Tap(phone, "Calendario");
+            Assert.True(phone.WaitFor("(ico_calendar_Precedente.png)", Long), phone.Screen());
+            phone.Tap(Number(phone, $"[{DateTime.Today.Day} | "));
+            See(phone, "row: Magazzino");
+            Open(phone, "Magazzino", "[ELIMINA]");
+            // The server ends the phone's session, so the deletion comes back refused.
+            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            phone.Tap("ELIMINA");
+            phone.Answer("SI");
+            See(phone, "Attività non eliminata");
+            Assert.Contains("Modifica attività del", phone.Screen());
+            lock (store) Assert.Contains(store.TimeEntries, t => t.User == "T01" && t.Activity == "MAGAZ" && t.Start.Date == DateTime.Today);
+        }
+
         // The number the screen gives the nth element showing this text (a day's number would be taken for one).
         static string Number(Handset phone, string shown, int nth = 0) =>
             Regex.Matches(phone.Screen(), @"\[(\d+)\] " + Regex.Escape(shown))[nth].Groups[1].Value;

@@ -97,10 +97,13 @@ namespace RenbeRex.GaltaZa.BL.Pages.Elevamobile
                                      App.BL.Get_LabelText(this, "TempiModifica_SiConfermaEliminazione", "SI"),
                                      App.BL.Get_LabelText(this, "TempiModifica_NoConfermaEliminazione", "NO")))
             {
-                // The delete result is not inspected; the page closes reporting a change whatever
-                // the service returned.
-                App.BL.Client.client_TempiRisorsa.Delete_TempiRisorsa_Intevento(App.BL.UtenteSelezionato, TempoRisorsa.Id);
-                this.pageModalBase.Close(null, true);
+                // The page closes reporting a change only once the service confirms the deletion;
+                // a failed or refused call keeps the page open and shows why.
+                var res = App.BL.Client.client_TempiRisorsa.Delete_TempiRisorsa_Intevento(App.BL.UtenteSelezionato, TempoRisorsa.Id);
+                if (res != null && res.ResultCode == ElevApp.Services.Model.EnResultsType.Success)
+                    this.pageModalBase.Close(null, true);
+                else
+                    App.displayAlert("Attività non eliminata", res?.MessageResult ?? "", "Cancel");
             }
             else
             {

@@ -114,7 +114,10 @@ namespace GaltaZa.Client.BL.Client
             }
             return null;
         }
-        public void Delete_TempiRisorsa_Intevento(string idRisorsa, string IdTempoRisorsa)
+        /// <summary>
+        /// Passes back the service Results, or null if the call fails.
+        /// </summary>
+        public Results Delete_TempiRisorsa_Intevento(string idRisorsa, string IdTempoRisorsa)
         {
             try
             {
@@ -122,8 +125,9 @@ namespace GaltaZa.Client.BL.Client
             }
             catch
             {
-
+                return null;
             }
+            return Result;
         }
 
         /// <summary>
