@@ -64,7 +64,8 @@ namespace GaltaZa.Client.BL.Client
 
         /// <summary>
         /// Requires DocumentiUpload to hold at least one item; a null or empty list throws. Only
-        /// the first document is sent, and it stays in the list.
+        /// the first document is sent, and it stays in the list. Returns its key, or null when a
+        /// chunk is not accepted.
         /// </summary>
         public string StartUploadDocument()
         {
@@ -86,9 +87,11 @@ namespace GaltaZa.Client.BL.Client
                 // Skip and Take re-enumerate the array from the start on every chunk.
                 var bytes = doc.Data.Skip(indiceByteUpload).Take(sizeChunk);
                 indice = indice + sizeChunk;
-                // The result of each chunk overwrites the previous one and is not checked, so the
-                // loop continues whatever the result.
+                // A chunk the service does not accept ends the upload with no key, so the caller
+                // links no partial file.
                 Result = client.InsertFileDocumentAsyn(App.BL.DeviceId, doc.Id, bytes.ToArray(), indice, doc.Data.Length, doc.FileName);
+                if (Result == null || Result.ResultCode != RenbeRex.ElevApp.Services.Model.EnResultsType.Success)
+                    return null;
                 indiceByteUpload = indiceByteUpload + bytes.Count();
             }
             return doc.Id;
