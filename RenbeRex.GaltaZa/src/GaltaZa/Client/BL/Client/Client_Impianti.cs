@@ -164,21 +164,27 @@ namespace GaltaZa.Client.BL.Client
                     dateLastUpdate = App.BL.DataContext.Lista_Impianto_Item.LastDate();
 
                     List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item> list = new List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item>();
+                    List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item> scaricati = new List<RenbeRex.GaltaZa.BL.DataModel.Lista_Impianto_Item>();
                     index = 0;
                     top = 200;
-                    // Pages of 200 are fetched from index 0 upward (0, 200, 400, ...) and saved
-                    // until a page comes back empty. Get_ElencoImpianti_wcf returns an empty list
-                    // on any failure, so a failed call ends the loop rather than throwing.
+                    // Pages of 200 are fetched from index 0 upward (0, 200, 400, ...) until a page
+                    // comes back empty. Get_ElencoImpianti_wcf returns an empty list on any failure
+                    // too, so the pages are saved together only when the server sent the empty
+                    // page or said there is none: after a failed page none is saved, and the next
+                    // sync starts again from the same date instead of skipping the rows that never
+                    // came.
                     while (list != null)
                     {
                         list = Get_ElencoImpianti_wcf("10", "", lenghtSearchStart, index, top, dateLastUpdate);
                         if (list.Count > 0)
                         {
                             index += top;
-                            App.BL.DataContext.Lista_Impianto_Item.SaveItems(list);
+                            scaricati.AddRange(list);
                         }
                         else
                         {
+                            if (Result != null && (Result.ResultCode == EnResultsType.Corretto || Result.ResultCode == EnResultsType.NoData))
+                                App.BL.DataContext.Lista_Impianto_Item.SaveItems(scaricati);
                             list = null;
                         }
                     }
