@@ -348,7 +348,7 @@ namespace GaltaZa.Tests
         public void Cached_TheDetailRefusedOnceTheSessionEnds_ThePostItsOpenOnThePhonesCopy()
         {
             var phone = CachedCallOpened();
-            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            EndSessions();
             Tap(phone, "Post-IT");
             See(phone, "[Aggiungi]");
             Assert.Empty(phone.Errors);
@@ -358,7 +358,7 @@ namespace GaltaZa.Tests
         public void Disconnected_AcceptRefusedOnceTheSessionEnds_TheCallIsMarkedOnThePhone()
         {
             var phone = CachedCallOpened();
-            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            EndSessions();
             Tap(phone, "Accetta");
             See(phone, "InAttesaDiInizio");
             Assert.Empty(phone.Errors);

@@ -107,5 +107,11 @@ namespace GaltaZa.Tests
             See(phone, "[Chiamate]");
             return phone;
         }
+
+        // The server ends every phone's session, so it refuses their next calls.
+        protected void EndSessions()
+        {
+            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+        }
     }
 }

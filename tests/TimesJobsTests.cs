@@ -242,7 +242,7 @@ namespace GaltaZa.Tests
             See(phone, "row: Magazzino");
             Open(phone, "Magazzino", "[ELIMINA]");
             // The server ends the phone's session, so the deletion comes back refused.
-            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            EndSessions();
             phone.Tap("ELIMINA");
             phone.Answer("SI");
             See(phone, "Attività non eliminata");

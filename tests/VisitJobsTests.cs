@@ -229,7 +229,7 @@ namespace GaltaZa.Tests
             phone.Menu();
             Open(phone, "Giro di manutenzione", "row: MB-DANTE-3");
             // The server ends the phone's session, so the reload's calls come back refused.
-            lock (store) foreach (var device in store.Devices.Values) device.UserCode = null;
+            EndSessions();
             phone.Tap("image ico_search.png");
             Assert.True(Gone(phone, "row: "), phone.Screen());
             Assert.Contains("Giro di manutenzione(Mario Rossi)", phone.Screen());
